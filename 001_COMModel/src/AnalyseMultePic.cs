@@ -1,0 +1,23 @@
+/*
+ * Analysis grid sizes start at 2, so the enum's default value 0 names no member.
+ */
+namespace COM.Model
+{
+    public enum AnalyseMultePic
+    {
+        /// <summary>
+        /// 四图
+        /// </summary>
+        FOUR_PIC = 2,
+
+        /// <summary>
+        /// 九图
+        /// </summary>
+        NINE_PIC = 3,
+
+        /// <summary>
+        /// 十六图
+        /// </summary>
+        SIXTEEN_PIC = 4
+    }
+}

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Test.DataBase.UI")]
+[assembly: InternalsVisibleTo("QuotationUI")]
