@@ -6,6 +6,11 @@ namespace COM.Model
     public enum AnalyseMultePic
     {
         /// <summary>
+        /// 单图
+        /// </summary>
+        _1X1 = 1,
+
+        /// <summary>
         /// 四图
         /// </summary>
         FOUR_PIC = 2,
@@ -18,6 +23,11 @@ namespace COM.Model
         /// <summary>
         /// 十六图
         /// </summary>
-        SIXTEEN_PIC = 4
+        SIXTEEN_PIC = 4,
+
+        /// <summary>
+        /// 四行四列
+        /// </summary>
+        Four = SIXTEEN_PIC
     }
 }

@@ -18,6 +18,11 @@ namespace COM.Model
         /// <summary>
         /// H5 URL地址
         /// </summary>
-        OutsideURL = 2
+        OutsideURL = 2,
+
+        /// <summary>
+        /// 其他
+        /// </summary>
+        Other = 3
     }
 }

@@ -321,7 +321,7 @@ namespace COM.Model
         /// <summary>
         /// 批量委托模式（1：固定下单 2：批量下单 3：批量撤单
         /// </summary>
-        public enum EntrustMode { Entrust = 1, BatchEntrust = 2, Revoke = 3 }
+        public enum EntrustMode { Entrust = 1, BatchEntrust = 2, Revoke = 3, BUY_SELL = Entrust, REVOKE = Revoke, BUY_SELL_KPWTD = 4 }
 
 
         #endregion

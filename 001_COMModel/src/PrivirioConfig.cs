@@ -74,6 +74,25 @@ namespace COM.Model
         public static int MaxQueryAmount = 500;
         public static bool IsOffLine = false;
         public static bool IsRightPayWay = false;
-        
+
+        /// <summary>
+        /// 价格格式
+        /// </summary>
+        public static string PRICE_FORMAT_STR = "0.00";
+        public static string ZERO_INT_STR = "0";
+        /// <summary>
+        /// 交易服务器(T2日志说明)
+        /// </summary>
+        public static string T2Server = "交易服务器";
+        /// <summary>
+        /// 交易功能菜单
+        /// </summary>
+        public static string funcMenuXmlPath = "Config\\sys\\SystemFuncAll\\MeldaLiaMenu.xml";
+        public static string T2NoAssetAndMarket = "没有可登录的资金账户和市场";
+        /// <summary>
+        /// 主界面文本中登录提示的键
+        /// </summary>
+        public static string CLoginAccountNode = "CLoginAccount";
+        public static string CLoginMessageNode = "CLoginMessage";
     }
 }

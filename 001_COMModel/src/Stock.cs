@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using HSUCF.WPF.Core;
 using System.Collections.ObjectModel;
 using Hundsun.Framework.H5Common;
-using Hundsun.Framework.H5Common.Message;
 
 namespace COM.Model
 {

@@ -33,6 +33,8 @@ namespace COM.Model
         /// Blue is 0, so default(CurrentTheme) is Blue.
         /// </summary>
         Blue = 0,
-        White = 1
+        White = 1,
+        Dark = 2,
+        Gold = 3
     }
 }

@@ -24,7 +24,14 @@ namespace COM.XmlOperate
         Time=4,
         Index=5,
         Out=6,
-        NumberType = 7
+        NumberType = 7,
+        CheckBox = 8,
+        Decimal = 9,
+        DateTime = 10,
+        LiteDecimal = 11,
+        String = 12,
+        RowIndex = 13,
+        SpecialAdder = 14
     }
 
     public enum ComputeWay
@@ -36,7 +43,12 @@ namespace COM.XmlOperate
         Sub=0x02,
         Mul=0x04,
         Div=0x08,
-        None=0x10
+        None=0x10,
+        OneColOnly=0x20,
+        Plus=Add,
+        Minus=Sub,
+        Multiple=Mul,
+        Divide=Div
     }
 
     
@@ -58,6 +70,20 @@ namespace COM.XmlOperate
         /// <summary>
         /// Option is 5, so no member has the value 4.
         /// </summary>
-        Option=5
+        Option=5,
+        Base,
+        Trade,
+        Front,
+        ZF,
+        Sale,
+        MIX,
+        客户端,
+        T2,
+        entrustTrade,
+        Languages,
+        TBT,
+        AA_BALANCE,
+        status,
+        Hsuc
     }
 }

@@ -11,6 +11,10 @@ namespace COM.XmlOperate
     //系统配置表，文件路径的一些配置
     public  class Const
     {
+        /// <summary>
+        /// 委托查询页面
+        /// </summary>
+        public const string MODULE_T2_CONTRACTENTRUST = "SelectEntrust";
 
         #region 配置文件（xml）的文件路径
         /// <summary>

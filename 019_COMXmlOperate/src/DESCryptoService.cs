@@ -16,6 +16,11 @@ namespace COM.XmlOperate
         private static string key = "DES_KEY_PLACEHOLDER";
         public static string InitVector = "DES_KEY_PLACEHOLDER";
 
+        /// <summary>
+        /// 最新通知编号所在文件
+        /// </summary>
+        public static string NotifyIniPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "MessageDetail.xml");
+
         public static string Key
         {
             get { return key; }

@@ -3,7 +3,8 @@
  * grid name, and offers small formatting and DataRow reading helpers. InitHorAliStyle must run
  * before any text column is built, because text cell styles are read from static fields that only
  * it fills from application resources. One DisplayDatagrid overload binds each non-button cell to
- * a positional row property ConverterColumnN, counted over visible columns in display order. The
+ * the row's positional field DatagridColFileds[N].Field, counted over visible columns in display
+ * order, the order in which the rows' fields are filled from GetT2OutParaList. The
  * other overload binds each cell to its layout ColName. Text cells whose layout has a converter
  * parameter pass through one shared converter instance. GetGrid and the GetT2OutPara methods read
  * the same layout to list fields, and the GetCol methods read row values with fallbacks when a
@@ -195,10 +196,9 @@ namespace COM.XmlOperate
                        orderby t.DisplayIndex
                        select t;
 
-            // Every column except a button takes the next index. A layout ordered [TextBlock,
-            // Button, CheckBox] binds ConverterColumn0, then the button's ColName, then
-            // ConverterColumn1, so row objects must expose ConverterColumnN properties in that
-            // same order.
+            // Every column takes the next index, as every visible column takes a field of the row.
+            // A layout ordered [TextBlock, Button, CheckBox] binds field 0, then the button's
+            // ColName, then field 2.
             int converterIndex = 0;//需要转换的字段计数
             foreach (var item in list)
             {
@@ -216,6 +216,7 @@ namespace COM.XmlOperate
                         break;
                     case ColType.Button:
                         col = CreateButtonColumn(item);
+                        ++converterIndex;
                         break;
                     case ColType.CheckBox:
                         col = CreateCheckBoxColumn(item, converterIndex);
@@ -236,13 +237,13 @@ namespace COM.XmlOperate
         }
 
         /// <summary>
-        /// TwoWay with PropertyChanged writes a click back to ConverterColumnN at once. The column
+        /// TwoWay with PropertyChanged writes a click back to field N at once. The column
         /// is fixed: no sorting, reordering or resizing.
         /// </summary>
         private static System.Windows.Controls.DataGridColumn CreateCheckBoxColumn(MyGrid.Column colinfo, int index)
         {
             System.Windows.DataTemplate dataTemplate = new System.Windows.DataTemplate();
-            Binding dataBinding = new Binding(String.Format("ConverterColumn{0}", index));
+            Binding dataBinding = new Binding(String.Format("DatagridColFileds[{0}].Field", index));
             dataBinding.Mode = BindingMode.TwoWay;
             dataBinding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             System.Windows.FrameworkElementFactory displayFraElementFactory2 = new System.Windows.FrameworkElementFactory(typeof(HSUCF.WPF.Controls.HsCheckBox));
@@ -265,13 +266,13 @@ namespace COM.XmlOperate
         }
 
         /// <summary>
-        /// LostFocus delays the write back to ConverterColumnN until the editor loses focus, not on
+        /// LostFocus delays the write back to field N until the editor loses focus, not on
         /// every keystroke. Sorting is off, but users can still reorder and resize.
         /// </summary>
         private static System.Windows.Controls.DataGridColumn CreateTextBoxColumn(MyGrid.Column colinfo, int index)
         {
             System.Windows.DataTemplate dataTemplate = new System.Windows.DataTemplate();
-            Binding dataBinding = new Binding(String.Format("ConverterColumn{0}", index));
+            Binding dataBinding = new Binding(String.Format("DatagridColFileds[{0}].Field", index));
             dataBinding.Mode = BindingMode.TwoWay;
             dataBinding.UpdateSourceTrigger = UpdateSourceTrigger.LostFocus;
             System.Windows.FrameworkElementFactory displayFraElementFactory2 = new System.Windows.FrameworkElementFactory(typeof(HSUCF.WPF.Controls.HsTextBox));
@@ -291,8 +292,8 @@ namespace COM.XmlOperate
         }
 
         /// <summary>
-        /// The button's content binds one way straight to the layout's ColName rather than a
-        /// ConverterColumn index. That is why the caller does not advance the counter for buttons.
+        /// The button's content binds one way straight to the layout's ColName rather than to its
+        /// field.
         /// The button is as wide as its column.
         /// </summary>
         private static System.Windows.Controls.DataGridColumn CreateButtonColumn(MyGrid.Column colinfo)
@@ -319,7 +320,7 @@ namespace COM.XmlOperate
         }
 
         /// <summary>
-        /// Builds a read-only text column bound to ConverterColumnN. CanSort false turns sorting
+        /// Builds a read-only text column bound to field N. CanSort false turns sorting
         /// off, while true leaves the DataGrid default.
         /// </summary>
         private static System.Windows.Controls.DataGridColumn CreateTextColumn(MyGrid.Column colinfo, int index)
@@ -333,7 +334,7 @@ namespace COM.XmlOperate
                 textColumn.CanUserSort = false;
             }
 
-            Binding binding = new Binding(String.Format("ConverterColumn{0}", index));
+            Binding binding = new Binding(String.Format("DatagridColFileds[{0}].Field", index));
             // The converter is attached only when CoverterPara differs from the empty string. WPF
             // applies StringFormat after the converter, so DisplayFormat formats the converted
             // value.
@@ -350,7 +351,7 @@ namespace COM.XmlOperate
 
         /// <summary>
         /// Same layout lookup, filter and order as the first overload, but every cell binds to its
-        /// layout ColName, so no ConverterColumnN properties are needed.
+        /// layout ColName, so no positional fields are needed.
         /// </summary>
         public static void DisplayDatagrid(System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn> columns, string datagridName, int funcID, object useFor)
         {

@@ -13,9 +13,34 @@ namespace COM.XmlOperate
     /// </summary>
     public class IniOperate
     {
+        /// <summary>
+        /// 主界面用到的表格名和字典名
+        /// </summary>
+        public static class Main
+        {
+            public const string SystemCode = "HoldDetailGrid";
+            public const string HoldBs = "HoldBs";
+        }
+
         public static string GetDisplaySetting(string Section, string Key,enumBizType bizType)
         {
             return XMLForTxtHelper.GetTradeItemValue(bizType, Section, Key);
+        }
+
+        /// <summary>
+        /// 不分业务类型的显示内容，在默认业务类型下查找
+        /// </summary>
+        public static string GetDisplaySetting(string Section, string Key)
+        {
+            return GetDisplaySetting(Section, Key, default(enumBizType));
+        }
+
+        /// <summary>
+        /// 业务类型下的公共显示内容
+        /// </summary>
+        public static string GetDisplaySetting(enumBizType bizType, string Key)
+        {
+            return GetDisplaySetting(bizType.ToString(), Key, bizType);
         }
 
         public static List<Tuple<string, string>> GetPagePartList(enumBizType bizType,string partName)

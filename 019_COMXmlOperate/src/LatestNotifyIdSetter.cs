@@ -1,5 +1,5 @@
 /*
- * Reads and writes the latest notification id held in the Notify/Latest node. Get loads the
+ * Reads and writes the latest notification id held in the Config/Path node. Get loads the
  * decrypted notify file itself and returns an empty string if the document or node is missing. Set
  * only changes the node text in the caller's reader and writes nothing to disk itself.
  */
@@ -35,7 +35,7 @@ namespace COM.XmlOperate
             {
                 reader.Document = document;
 
-                XmlNode node = reader.GetXmlNode(@"Notify/Latest", 0);
+                XmlNode node = reader.GetXmlNode(@"Config/Path", 0);
                 if (node != null)
                 {
                     content = node.InnerText;

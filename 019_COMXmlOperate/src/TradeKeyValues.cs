@@ -18,6 +18,15 @@ namespace COM.XmlOperate
     public class TradeKeyValues
     {
         /// <summary>
+        /// 持仓买卖方向字典及其键，持仓表格和导出文件名
+        /// </summary>
+        public const string Key_Hold_BS = "HoldBs";
+        public const string Key_Hold_BS_Purchase = "0";
+        public const string Key_Hold_BS_Sale = "1";
+        public const string Key_Hold_Template = "HoldGrid";
+        public const string Key_Hold_FileName = "持仓查询.xls";
+
+        /// <summary>
         /// The comparer uses string.CompareTo, which is a culture-sensitive comparison, and calling
         /// it on a null name throws NullReferenceException.
         /// </summary>

@@ -35,6 +35,19 @@ namespace COM.XmlOperate
         private static Dictionary<enumBizType, Dictionary<string, List<Tuple<string, string>>>> jsonDic = null;
 
         /// <summary>
+        /// 主界面显示内容的节点路径，每个节点带Key和Value
+        /// </summary>
+        private static string[] mainContentPath = new string[] { "RegistorWnd", "FORGETPWDWND", "PRIVIRIOMessage", "SystemConfig",
+            "XMLMainDictionary/d_TradeStatus", "XMLMainDictionary/MarketCodeName", "XMLMainDictionary/IndexSell", "XMLMainDictionary/IndexBuy",
+            "XMLMainDictionary/DelistIndexSell", "XMLMainDictionary/DelistIndexBuy", "XMLMainDictionary/BS_Dic" };
+
+        /// <summary>
+        /// 交易界面显示内容：Biz[@Code=业务类型]/*[@Code=界面]/*[@Key,@Value]
+        /// </summary>
+        private static string ContractPath = System.IO.Path.Combine("Config", "sys", "Dispaly", "DisplayTrade.xml");
+        private static string ContractPath_Bizs = "Biz";
+
+        /// <summary>
         /// 获取主界面 显示内容
         /// </summary>
         /// <param name="xpath"></param>

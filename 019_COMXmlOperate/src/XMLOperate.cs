@@ -821,10 +821,10 @@ namespace COM.XmlOperate
                     selectSysConfigNode.AppendChild(ele);
                 }
 
-                // Each element matched under OrdRansact is cleared of its children and attributes.
-                // It then receives one Type element per group key, each holding Info elements
-                // whose flags are written as True or False.
-                foreach(XmlNode node in doc.SelectNodes("//OrdRansact/*"))
+                // The OrdRansact element is cleared of its groups. It then receives one Type
+                // element per group key, each holding Info elements whose flags are written as
+                // True or False.
+                foreach(XmlNode node in doc.SelectNodes("//OrdRansact"))
                 {
                     node.RemoveAll();
                     foreach(var type in XmlGrobal.OrdRansact.Keys)

@@ -71,6 +71,28 @@ namespace COM.XmlOperate
         /// Starts false, and InitialXml does not set it.
         /// </summary>
         public static bool H5InitSuccess = false;
+
+        /// <summary>
+        /// 插件目录
+        /// </summary>
+        public static string Qh_PluginLin = ToolCustomize.CustomizeProductSoluteDirectiory + "\\Plugins\\";
+        /// <summary>
+        /// 系统提示文本的节点
+        /// </summary>
+        public static string sysName = "System";
+        /// <summary>
+        /// 主页菜单节点及其属性名
+        /// </summary>
+        public static string GB_MainPageMenuID = "/MainSet/MainPageMenu";
+        public static string GB_MainMenu_FunctionPageID = "ID";
+        public static string GB_MainMenu_FunctionPageName = "Name";
+        public static string GB_MainMenu_MenuIcon = "IconResourceKey";
+        public static string GB_MainPage_MenuToolTip = "ToolTip";
+        public static string GB_MainPage_MenuHeadIcon = "HeadIcon";
+        /// <summary>
+        /// 语言选择节点
+        /// </summary>
+        public static string GB_XmlParas_Language_Choose = "/GeneralSet/Language/Choose";
         /// <summary>
         /// 加载所有行情Xml配置文件
         /// </summary>

@@ -8,6 +8,7 @@
  * throwing.
  */
 using HSUCF.Cache;
+using LiteDB;
 using System;
 using System.Collections;
 using System.IO;
@@ -192,11 +193,11 @@ namespace DataCache
 
                     using (LiteDatabase _DB = new LiteDatabase(path))
                     {
-                        using (LiteTransaction trans = _DB.BeginTrans())
+                        if (_DB.BeginTrans())
                         {
                             var _dataTbale = _DB.GetCollection<T>(_tableName);
                             _dataTbale.Insert(_DataList);
-                            trans.Commit();
+                            _DB.Commit();
                         }
                     }
                 }
@@ -204,17 +205,17 @@ namespace DataCache
                 {
                     using (LiteDatabase _DB = new LiteDatabase(path))
                     {
-                        using (LiteTransaction trans = _DB.BeginTrans())
+                        if (_DB.BeginTrans())
                         {
-                            // Replaces the table: an existing collection is dropped before the new
-                            // list is inserted.
+                            // Replaces the table: an existing collection is emptied, inside the
+                            // transaction, before the new list is inserted.
                             if (_DB.CollectionExists(_tableName))
                             {
-                                _DB.DropCollection(_tableName);
+                                _DB.GetCollection(_tableName).DeleteAll();
                             }
 
-                            // A null list returns here, after the drop and before Commit is
-                            // reached.
+                            // A null list returns here, before Commit is reached, so the
+                            // emptying is rolled back.
                             if (_DataList == null)
                             {
                                 return;
@@ -222,7 +223,7 @@ namespace DataCache
 
                             var _dataTbale = _DB.GetCollection<T>(_tableName);
                             _dataTbale.Insert(_DataList);
-                            trans.Commit();
+                            _DB.Commit();
                         }
                     }
                 }
@@ -250,9 +251,9 @@ namespace DataCache
 
             // Unlike the other methods, errors while opening the file are not caught here and
             // reach the caller; only the drop itself is wrapped.
+            // The drop runs in a transaction of its own.
             using (var _DB = new LiteDatabase(path))
             {
-                using (LiteTransaction trans = _DB.BeginTrans())
                 {
                     try
                     {
@@ -265,8 +266,6 @@ namespace DataCache
                     {
                         UcfContext.LogError(ex.ToString());
                     }
-
-                    trans.Commit();
                 }
             }
         }
@@ -291,7 +290,7 @@ namespace DataCache
 
                 using (var _DB = new LiteDatabase(path))
                 {
-                    using (LiteTransaction trans = _DB.BeginTrans())
+                    if (_DB.BeginTrans())
                     {
                         var _dataTbale = _DB.GetCollection<TItem>(_tableName);
                         // All records are loaded only to get a sample item whose runtime type
@@ -304,10 +303,10 @@ namespace DataCache
                             PropertyInfo _p = _TC.GetProperty(pkName);
                             // Matches by boxed Equals, so the value's type must equal the
                             // property's type: an int property holding 5 does not match a long 5.
-                            _dataTbale.Delete(t => _p.GetValue(t, null).Equals(value));
+                            DeleteWhere<TItem>(_DB, _tableName, t => _p.GetValue(t, null).Equals(value));
                         }
 
-                        trans.Commit();
+                        _DB.Commit();
                     }
                 }
 
@@ -351,7 +350,7 @@ namespace DataCache
                         // only when the table has records.
                         foreach (var item in valueList)
                         {
-                            _dataTbale.Delete(t => _p.GetValue(t, null).Equals(item));
+                            DeleteWhere<TItem>(_DB, _tableName, t => _p.GetValue(t, null).Equals(item));
                         }
                     }
                 }
@@ -359,6 +358,22 @@ namespace DataCache
             catch (Exception ex)
             {
                 UcfContext.LogError(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Deletes the documents whose mapped item matches: the match runs in memory, on each
+        /// document mapped back to TItem, and the documents go by their _id.
+        /// </summary>
+        private static void DeleteWhere<TItem>(LiteDatabase _DB, string _tableName, Func<TItem, bool> match)
+        {
+            var documents = _DB.GetCollection(_tableName);
+            foreach (BsonDocument document in documents.FindAll().ToList())
+            {
+                if (match(_DB.Mapper.ToObject<TItem>(document)))
+                {
+                    documents.Delete(document["_id"]);
+                }
             }
         }
 
@@ -408,11 +423,11 @@ namespace DataCache
                 {
                     // The whole list is inserted inside one transaction committed after the
                     // insert.
-                    using (LiteTransaction trans = _DB.BeginTrans())
+                    if (_DB.BeginTrans())
                     {
                         var _Table = _DB.GetCollection<T>(_tableName);
                         _Table.Insert(_List);
-                        trans.Commit();
+                        _DB.Commit();
                     }
                 }
             }

@@ -703,13 +703,13 @@ namespace PRIVIRIO
 
         private void ConnectMarketMQ()
         {
-            if (string.IsNullOrEmpty(GlobalData.G_IPAddr) || string.IsNullOrEmpty(GlobalData.G_MacAddr))
+            if (string.IsNullOrEmpty(GlobalData.IpAddress) || string.IsNullOrEmpty(GlobalData.MacAddress))
             {
                 UcfContext.LogError("获取IP和MAC为Null", null);
                 return;
             }
             //连接行情
-            if (H5ServiceCaller.H5LoginIn(GlobalData.G_IPAddr, GlobalData.G_MacAddr) != true)
+            if (H5ServiceCaller.H5LoginIn(GlobalData.IpAddress, GlobalData.MacAddress) != true)
             {
                 isEveMarketCnnSuccess = false;
                 Application.Current.Dispatcher.Invoke(new Action(
