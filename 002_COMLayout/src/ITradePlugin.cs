@@ -1,8 +1,8 @@
 /*
- * The interface exchanges TrendState values, whose type comes from the LayoutOperation namespace
- * imported here.
+ * The interface exchanges TrendState values, whose type is nested in LayoutOperation, imported
+ * here.
  */
-using COM.Layout.LayoutOperation;
+using static COM.Layout.LayoutOperation;
 
 namespace COM.Layout
 {

@@ -365,6 +365,11 @@ namespace COM.Layout
             /// 空的
             /// </summary>
             None = -1,
+            TIMECHART = TimeChart,
+            lpMain = TimeChart,
+            KLINE = KLine,
+            kline = KLine,
+            FONE = FOne,
         }
         /// <summary>
         /// 趋势图的状态
@@ -387,6 +392,17 @@ namespace COM.Layout
             /// 最小化
             /// </summary>
             TrendMin = 3,
+            Open = TrendOpen,
+            Normal = TrendOpen,
+            openingTrend = TrendOpen,
+            openTrended = TrendOpen,
+            Closed = TrendClose,
+            MarketTrend = TrendClose,
+            Analysis = TrendClose,
+            最大化 = TrendMax,
+            Trend = TrendMax,
+            最小化 = TrendMin,
+            closingTrend = TrendMin,
         }
         /// <summary>
         /// 菜单界面Id改变
