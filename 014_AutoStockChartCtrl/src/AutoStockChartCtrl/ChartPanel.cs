@@ -370,7 +370,7 @@ namespace AutoStockChartCtrl
             FSPanelGrid.Width = this.Width - MainSeries.Width - RightSeries.Width;
             Grid.SetColumn(FSPanelGrid, 1);
             Grid.SetRow(FSPanelGrid, 1);
-            Panel.SetZIndex(FSPanelGrid, Identifiers.IdRanges.SecondId);
+            Panel.SetZIndex(FSPanelGrid, ZIndexConstants.GridLines);
             this.Children.Add(FSPanelGrid);
 
             // IntialCtrl refreshes FSPanelGrid2 with RefreshPanel and FSPanelGrid3 with
@@ -383,7 +383,7 @@ namespace AutoStockChartCtrl
             FSPanelGrid2.Width = this.Width - MainSeries.Width - RightSeries.Width;
             Grid.SetColumn(FSPanelGrid2, 1);
             Grid.SetRow(FSPanelGrid2, 1);
-            Panel.SetZIndex(FSPanelGrid2, Identifiers.IdRanges.FourthId);
+            Panel.SetZIndex(FSPanelGrid2, ZIndexConstants.MainImage);
             this.Children.Add(FSPanelGrid2);
 
             FSPanelGrid3 = new ChartHostControl(PanelType);
@@ -392,7 +392,7 @@ namespace AutoStockChartCtrl
             FSPanelGrid3.Width = this.Width - MainSeries.Width - RightSeries.Width;
             Grid.SetColumn(FSPanelGrid3, 1);
             Grid.SetRow(FSPanelGrid3, 1);
-            Panel.SetZIndex(FSPanelGrid3, Identifiers.IdRanges.ThirdId);
+            Panel.SetZIndex(FSPanelGrid3, ZIndexConstants.UpdateImage);
             this.Children.Add(FSPanelGrid3);
         }
 
@@ -408,7 +408,7 @@ namespace AutoStockChartCtrl
             RightSeries.SetOwnerPanel(this);
             Grid.SetRowSpan(RightSeries, 2);
             Grid.SetColumn(RightSeries, 2);
-            Panel.SetZIndex(RightSeries, Identifiers.IdRanges.SixthId);
+            Panel.SetZIndex(RightSeries, ZIndexConstants.YAxis);
             // Only the minute panel switches the right axis to percentage labels;
             // UpdatePercentScale later supplies those labels through RightSeries.YPoints.
             if (panelType == ChartPanelType.MinutePanel)
@@ -430,7 +430,7 @@ namespace AutoStockChartCtrl
             MainSeries.SetOwnerPanel(this);
             Grid.SetRowSpan(MainSeries, 2);
             Grid.SetColumn(MainSeries, 0);
-            Panel.SetZIndex(MainSeries, Identifiers.IdRanges.SixthId);
+            Panel.SetZIndex(MainSeries, ZIndexConstants.YAxis);
             // The value type follows the panel type: minute, RSI and BOLL use Price, volume uses
             // Amount, and MACD and KDJ have their own types. A panel type not listed here keeps
             // whatever default YValueLabelPanel sets.
@@ -527,12 +527,12 @@ namespace AutoStockChartCtrl
         /// <param name="paneltype"></param>
         public void SetPanelType(ChartPanelType paneltype)
         {
-            // Updates the field and the two typed hosts (through their VgNl1ToveN member) but not
+            // Updates the field and the two typed hosts (through their PanelType field) but not
             // the axis panels, whose value type was fixed by CreateMainSeries in the constructor.
             // The next UpdatePanelData or AppendPanelData branches on the new type.
             PanelType = paneltype;
-            FSPanelGrid2.VgNl1ToveN = paneltype;
-            FSPanelGrid3.VgNl1ToveN = paneltype;
+            FSPanelGrid2.PanelType = paneltype;
+            FSPanelGrid3.PanelType = paneltype;
         }
 
         /// <summary>
@@ -1706,13 +1706,19 @@ namespace AutoStockChartCtrl
             }
 
             int diffcount = diff_trance_Send.Count;
+            List<TrancePoint> dea_drawn = GetIndicatorList(FSAnalyseType.DEA);
             List<TrancePoint> dea_trance = ResetCachedList(FSAnalyseType.DEA);
             for (int i = 0; i < diffcount; i++)
             {
                 double ema9 = 2.0 / Convert.ToDouble(StockChartGlobalData.MacdPeriods[2] + 1);
                 if (i == 0)
                 {
+                    // The first staged DEA continues from the last drawn DEA, as in AppendKdj.
                     double dea = ema9 * diff_trance_Send[i].Y_value;
+                    if (dea_drawn.Count > 0)
+                    {
+                        dea += (1 - ema9) * dea_drawn.Last().Y_value;
+                    }
                     TrancePoint t = new TrancePoint { X = diff_trance_Send[i].X, Y_value = dea, Timestamp = diff_trance_Send[i].Timestamp };
 
                     CacheSeriesPoint(t, FSAnalyseType.DEA);
@@ -2027,7 +2033,7 @@ namespace AutoStockChartCtrl
                         double low = sources[k_ListCount + i].Value;
                         for (int j = i; j > i - StockChartGlobalData.KdjPeriods[0]; j--)
                         {
-                            if (j < 0)
+                            if (k_ListCount + j < 0)
                                 break;
                             if (sources[k_ListCount + j].Value > high)
                                 high = sources[k_ListCount + j].Value;
@@ -2074,7 +2080,7 @@ namespace AutoStockChartCtrl
                     double low = sources[k_ListCount + i].Value;
                     for (int j = i; j > i - StockChartGlobalData.KdjPeriods[0]; j--)
                     {
-                        if (j < 0) break;
+                        if (k_ListCount + j < 0) break;
                         if (sources[k_ListCount + j].Value > high)
                             high = sources[k_ListCount + j].Value;
                         if (sources[k_ListCount + j].Value < low)
@@ -2546,7 +2552,7 @@ namespace AutoStockChartCtrl
                         else if (j - start <= 5)
                         {
                             sum3 += sources[j].Value;
-                            sum3 -= sources[j - 2].Value;
+                            sum3 -= sources[j - 3].Value;
                             sum6 += sources[j].Value;
                             sum12 += sources[j].Value;
                             sum24 += sources[j].Value;
@@ -2554,32 +2560,32 @@ namespace AutoStockChartCtrl
                         else if (j - start <= 11)
                         {
                             sum3 += sources[j].Value;
-                            sum3 -= sources[j - 2].Value;
+                            sum3 -= sources[j - 3].Value;
                             sum6 += sources[j].Value;
-                            sum6 -= sources[j - 5].Value;
+                            sum6 -= sources[j - 6].Value;
                             sum12 += sources[j].Value;
                             sum24 += sources[j].Value;
                         }
                         else if (j - start <= 23)
                         {
                             sum3 += sources[j].Value;
-                            sum3 -= sources[j - 2].Value;
+                            sum3 -= sources[j - 3].Value;
                             sum6 += sources[j].Value;
-                            sum6 -= sources[j - 5].Value;
+                            sum6 -= sources[j - 6].Value;
                             sum12 += sources[j].Value;
-                            sum12 -= sources[j - 11].Value;
+                            sum12 -= sources[j - 12].Value;
                             sum24 += sources[j].Value;
                         }
                         else
                         {
                             sum3 += sources[j].Value;
-                            sum3 -= sources[j - 2].Value;
+                            sum3 -= sources[j - 3].Value;
                             sum6 += sources[j].Value;
-                            sum6 -= sources[j - 5].Value;
+                            sum6 -= sources[j - 6].Value;
                             sum12 += sources[j].Value;
-                            sum12 -= sources[j - 11].Value;
+                            sum12 -= sources[j - 12].Value;
                             sum24 += sources[j].Value;
-                            sum24 -= sources[j - 23].Value;
+                            sum24 -= sources[j - 24].Value;
                         }
                     }
                     double x = canvas.XPoints.FirstOrDefault(p => p.XTimeStamp == sources[i].TimeStamp).X;    //计算当前数据点X值
@@ -2614,11 +2620,11 @@ namespace AutoStockChartCtrl
                     {
                         variance += Math.Pow(boll_trance[j].Y_value - avg, 2);
                     }
-                    // The band width is the square root of the summed squared deviations: 1.414 in
-                    // the example above.
-                    double std = Math.Sqrt(variance);
+                    // The band width is the standard deviation over the window: the square root
+                    // of 2 / 3, about 0.816, in the example above.
+                    double std = Math.Sqrt(variance / StockChartGlobalData.WilliamsPeriods[1]);
                     // The upper band is BBI plus WilliamsPeriods[0] times that width: 12 + 2 *
-                    // 1.414 ≈ 14.83 with a multiplier of 2.
+                    // 0.816 ≈ 13.63 with a multiplier of 2.
                     double upr = boll_trance[i].Y_value + StockChartGlobalData.WilliamsPeriods[0] * std;
                     TrancePoint t = new TrancePoint { X = boll_trance[i].X, Y_value = upr, Timestamp = boll_trance[i].Timestamp };
 
@@ -2630,7 +2636,7 @@ namespace AutoStockChartCtrl
 
             #region DWN
             // The lower band repeats the same window calculation and subtracts the width instead:
-            // 12 - 2.83 ≈ 9.17 in the example.
+            // 12 - 1.63 ≈ 10.37 in the example.
             List<TrancePoint> dwn_trance = ResetIndicatorList(FSAnalyseType.DWN);
             for (int i = 0; i < boll_trance.Count; i++)
             {
@@ -2647,7 +2653,7 @@ namespace AutoStockChartCtrl
                     {
                         variance += Math.Pow(boll_trance[j].Y_value - avg, 2);
                     }
-                    double std = Math.Sqrt(variance);
+                    double std = Math.Sqrt(variance / StockChartGlobalData.WilliamsPeriods[1]);
                     double dwn = boll_trance[i].Y_value - StockChartGlobalData.WilliamsPeriods[0] * std;
                     TrancePoint t = new TrancePoint { X = boll_trance[i].X, Y_value = dwn, Timestamp = boll_trance[i].Timestamp };
 
@@ -2764,7 +2770,7 @@ namespace AutoStockChartCtrl
                         else if (j - start <= 5)
                         {
                             sum3 += sources[j].Value;
-                            sum3 -= sources[j - 2].Value;
+                            sum3 -= sources[j - 3].Value;
                             sum6 += sources[j].Value;
                             sum12 += sources[j].Value;
                             sum24 += sources[j].Value;
@@ -2772,32 +2778,32 @@ namespace AutoStockChartCtrl
                         else if (j - start <= 11)
                         {
                             sum3 += sources[j].Value;
-                            sum3 -= sources[j - 2].Value;
+                            sum3 -= sources[j - 3].Value;
                             sum6 += sources[j].Value;
-                            sum6 -= sources[j - 5].Value;
+                            sum6 -= sources[j - 6].Value;
                             sum12 += sources[j].Value;
                             sum24 += sources[j].Value;
                         }
                         else if (j - start <= 23)
                         {
                             sum3 += sources[j].Value;
-                            sum3 -= sources[j - 2].Value;
+                            sum3 -= sources[j - 3].Value;
                             sum6 += sources[j].Value;
-                            sum6 -= sources[j - 5].Value;
+                            sum6 -= sources[j - 6].Value;
                             sum12 += sources[j].Value;
-                            sum12 -= sources[j - 11].Value;
+                            sum12 -= sources[j - 12].Value;
                             sum24 += sources[j].Value;
                         }
                         else
                         {
                             sum3 += sources[j].Value;
-                            sum3 -= sources[j - 2].Value;
+                            sum3 -= sources[j - 3].Value;
                             sum6 += sources[j].Value;
-                            sum6 -= sources[j - 5].Value;
+                            sum6 -= sources[j - 6].Value;
                             sum12 += sources[j].Value;
-                            sum12 -= sources[j - 11].Value;
+                            sum12 -= sources[j - 12].Value;
                             sum24 += sources[j].Value;
-                            sum24 -= sources[j - 23].Value;
+                            sum24 -= sources[j - 24].Value;
                         }
                     }
                     double x = canvas.XPoints.FirstOrDefault(p => p.XTimeStamp == sources[i].TimeStamp).X;    //计算当前数据点X值
@@ -2846,7 +2852,7 @@ namespace AutoStockChartCtrl
                             variance += Math.Pow(boll_send[j - bollCount].Y_value - avg, 2);
                         }
                     }
-                    double std = Math.Sqrt(variance);
+                    double std = Math.Sqrt(variance / StockChartGlobalData.WilliamsPeriods[1]);
                     // The staged band point takes its position and timestamp from the staged BBI
                     // at the same combined position.
                     double upr = boll_send[i - bollCount].Y_value + StockChartGlobalData.WilliamsPeriods[0] * std;
@@ -2891,7 +2897,7 @@ namespace AutoStockChartCtrl
                             variance += Math.Pow(boll_send[j - bollCount].Y_value - avg, 2);
                         }
                     }
-                    double std = Math.Sqrt(variance);
+                    double std = Math.Sqrt(variance / StockChartGlobalData.WilliamsPeriods[1]);
                     double dwn = boll_send[i - bollCount].Y_value - StockChartGlobalData.WilliamsPeriods[0] * std;
                     TrancePoint t = new TrancePoint { X = boll_send[i - bollCount].X, Y_value = dwn, Timestamp = boll_send[i - bollCount].Timestamp };
 

@@ -384,7 +384,7 @@ namespace AutoStockChartCtrl
 
         /// <summary>
         /// Draws MACD: the diff and dea curves as joined segments, then one vertical bar per macdfs
-        /// point from Y to Y1. Only diffList decides whether anything is drawn; when it is empty
+        /// point from Y to SecondaryY. Only diffList decides whether anything is drawn; when it is empty
         /// the other two lists are ignored and the result is a blank bitmap.
         /// </summary>
         public void Refresh(List<TrancePoint> diffList, List<TrancePoint> deaList, List<TrancePoint> macdfsList, double cv_height, double cv_width, SkinType skintype)
@@ -422,11 +422,11 @@ namespace AutoStockChartCtrl
                 {
                     if (macdfsList[i].Tag == ColurType.Down)
                     {
-                        dc.DrawLine(macdDownPen, new Point(macdfsList[i].X, macdfsList[i].Y), new Point(macdfsList[i].X, macdfsList[i].Y1));
+                        dc.DrawLine(macdDownPen, new Point(macdfsList[i].X, macdfsList[i].Y), new Point(macdfsList[i].X, macdfsList[i].SecondaryY));
                     }
                     else if (macdfsList[i].Tag == ColurType.Up)
                     {
-                        dc.DrawLine(macdUpPen, new Point(macdfsList[i].X, macdfsList[i].Y), new Point(macdfsList[i].X, macdfsList[i].Y1));
+                        dc.DrawLine(macdUpPen, new Point(macdfsList[i].X, macdfsList[i].Y), new Point(macdfsList[i].X, macdfsList[i].SecondaryY));
                     }
                 }
                 dc.Close();

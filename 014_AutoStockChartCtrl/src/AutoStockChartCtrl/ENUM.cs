@@ -15,7 +15,13 @@ namespace AutoStockChartCtrl
     public enum SkinType 
     { 
         Blue, 
-        White
+        White,
+        /// <summary>深色底图表（即 Blue）</summary>
+        Black = Blue,
+        /// <summary>深色主题下的图表</summary>
+        Dark = Black,
+        /// <summary>金色主题下的图表</summary>
+        Gold = White
     }
 
     /// <summary>
@@ -84,6 +90,10 @@ namespace AutoStockChartCtrl
     {
         /// <summary>分时图或者K线图的前一板块</summary>
         TrendPanel = 0,
+        /// <summary>分时价格面板（即 TrendPanel）</summary>
+        MinutePanel = TrendPanel,
+        /// <summary>主图面板（即 TrendPanel）</summary>
+        MainPanel = TrendPanel,
         /// <summary>成交量、成交金额面板</summary>
         VolumePanel,
         /// <summary>行情窗口</summary>

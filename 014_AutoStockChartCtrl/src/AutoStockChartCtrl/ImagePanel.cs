@@ -102,7 +102,7 @@ namespace AutoStockChartCtrl
         /// Redraws from parentPanel's full series: price and average lines for the main panel,
         /// volume, grid x and y positions, or three indicator curves. KDJ, RSI and BOLL all go
         /// through RefreshKDJ because each is three curves. The grid is skipped when either spot
-        /// list is empty. Indicator lists are read from Dic_Analyse by indexer, so an absent key
+        /// list is empty. Indicator lists are read from IndicatorPoints by indexer, so an absent key
         /// throws KeyNotFoundException.
         /// </summary>
         public void Refresh()
@@ -111,45 +111,45 @@ namespace AutoStockChartCtrl
             {
                 if (parentPanel == null)
                     return;
-                Refresh(parentPanel.lastPriceList, parentPanel.averagePriceList, StockChartGlobalData.G_skinType);
+                Refresh(parentPanel.UpperPoints, parentPanel.LowerPoints, StockChartGlobalData.G_skinType);
             }
             else if (_panelType == ChartPanelType.VolumePanel)
             {
                 if (parentPanel == null)
                     return;
-                Refresh(parentPanel.volumeList, StockChartGlobalData.G_skinType);
+                Refresh(parentPanel.VolumePoints, StockChartGlobalData.G_skinType);
             }
             else if (_panelType == ChartPanelType.GridPanel)
             {
                 if (parentPanel == null)
                     return;
-                if (parentPanel.x_spots.Count == 0 || parentPanel.y_spots.Count==0)
+                if (parentPanel.XCoordinates.Count == 0 || parentPanel.ScaleTicks.Count==0)
                     return;
-                Refresh(parentPanel.x_spots, parentPanel.y_spots, StockChartGlobalData.G_skinType);
+                Refresh(parentPanel.XCoordinates, parentPanel.ScaleTicks, StockChartGlobalData.G_skinType);
             }
             else if (_panelType == ChartPanelType.MACDFS)
             {
                 if (parentPanel == null)
                     return;
-                Refresh(parentPanel.Dic_Analyse[FSAnalyseType.DIFF], parentPanel.Dic_Analyse[FSAnalyseType.DEA], parentPanel.Dic_Analyse[FSAnalyseType.MACDFS], StockChartGlobalData.G_skinType);
+                Refresh(parentPanel.IndicatorPoints[FSAnalyseType.DIFF], parentPanel.IndicatorPoints[FSAnalyseType.DEA], parentPanel.IndicatorPoints[FSAnalyseType.MACDFS], StockChartGlobalData.G_skinType);
             }
             else if (_panelType == ChartPanelType.KDJFS)
             {
                 if (parentPanel == null)
                     return;
-                RefreshKDJ(parentPanel.Dic_Analyse[FSAnalyseType.K], parentPanel.Dic_Analyse[FSAnalyseType.D], parentPanel.Dic_Analyse[FSAnalyseType.J], StockChartGlobalData.G_skinType);
+                RefreshKDJ(parentPanel.IndicatorPoints[FSAnalyseType.K], parentPanel.IndicatorPoints[FSAnalyseType.D], parentPanel.IndicatorPoints[FSAnalyseType.J], StockChartGlobalData.G_skinType);
             }
             else if (_panelType == ChartPanelType.RSIFS)
             {
                 if (parentPanel == null)
                     return;
-                RefreshKDJ(parentPanel.Dic_Analyse[FSAnalyseType.RSI6], parentPanel.Dic_Analyse[FSAnalyseType.RSI12], parentPanel.Dic_Analyse[FSAnalyseType.RSI24], StockChartGlobalData.G_skinType);
+                RefreshKDJ(parentPanel.IndicatorPoints[FSAnalyseType.RSI6], parentPanel.IndicatorPoints[FSAnalyseType.RSI12], parentPanel.IndicatorPoints[FSAnalyseType.RSI24], StockChartGlobalData.G_skinType);
             }
             else if (_panelType == ChartPanelType.BOLLFS)
             {
                 if (parentPanel == null)
                     return;
-                RefreshKDJ(parentPanel.Dic_Analyse[FSAnalyseType.BBIBOLL], parentPanel.Dic_Analyse[FSAnalyseType.UPR], parentPanel.Dic_Analyse[FSAnalyseType.DWN], StockChartGlobalData.G_skinType);
+                RefreshKDJ(parentPanel.IndicatorPoints[FSAnalyseType.BBIBOLL], parentPanel.IndicatorPoints[FSAnalyseType.UPR], parentPanel.IndicatorPoints[FSAnalyseType.DWN], StockChartGlobalData.G_skinType);
             }
         }
 
@@ -158,16 +158,16 @@ namespace AutoStockChartCtrl
         /// </summary>
         public void RefreshUpdateImage()
         {
-            // Same dispatch as Refresh but from parentPanel's update_ lists, with no grid branch;
+            // Same dispatch as Refresh but from parentPanel's staged lists, with no grid branch;
             // indicator lists come through GetAnalysList, so an absent key draws an empty curve
             // instead of throwing.
             if (this._panelType == ChartPanelType.MainPanel)
             {
-                Refresh(parentPanel.update_lastPriceList, parentPanel.update_averagePriceList, StockChartGlobalData.G_skinType);
+                Refresh(parentPanel.PrimaryLinePoints, parentPanel.SecondaryLinePoints, StockChartGlobalData.G_skinType);
             }
             else if (_panelType == ChartPanelType.VolumePanel)
             {
-                Refresh(parentPanel.update_VolumeList, StockChartGlobalData.G_skinType);
+                Refresh(parentPanel.PrimaryPoints, StockChartGlobalData.G_skinType);
             }
             else if (_panelType == ChartPanelType.MACDFS)
             {
@@ -188,15 +188,15 @@ namespace AutoStockChartCtrl
         }
 
         /// <summary>
-        /// Returns the update series for fstype, or a new empty list when update_Dic_Analyse has no
+        /// Returns the update series for fstype, or a new empty list when IndicatorCache has no
         /// entry; that empty list is not stored in the dictionary.
         /// </summary>
         private List<TrancePoint> GetAnalysList(FSAnalyseType fstype)
         {
             List<TrancePoint> m_list;
-            if (parentPanel.update_Dic_Analyse.ContainsKey(fstype))
+            if (parentPanel.IndicatorCache.ContainsKey(fstype))
             {
-                m_list = parentPanel.update_Dic_Analyse[fstype];
+                m_list = parentPanel.IndicatorCache[fstype];
             }
             else
             {

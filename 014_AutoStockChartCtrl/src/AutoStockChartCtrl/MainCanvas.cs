@@ -212,6 +212,16 @@ namespace AutoStockChartCtrl
         public static readonly DependencyProperty HairCrossLineBrushProperty;
         public static readonly DependencyProperty InfoTextForegroundProperty;
         public static readonly DependencyProperty InfoTextBackgroundProperty;
+        public static readonly DependencyProperty InfoPanelColorProperty;
+        public static readonly DependencyProperty EveryPanelborderColorProperty;
+        public static readonly DependencyProperty ChartUpColorProperty;
+        public static readonly DependencyProperty ChartDownColorProperty;
+        public static readonly DependencyProperty ChartFlatColorProperty;
+        public static readonly DependencyProperty ChartValueColorProperty;
+        public static readonly DependencyProperty ForegroundValueProperty;
+        public static readonly DependencyProperty BackBrushValueProperty;
+        public static readonly DependencyProperty ChartHostCtrlBorderBrushProperty;
+        public static readonly DependencyProperty InfoPanelGroundColorProperty;
         /// <summary>
         /// Every brush is registered with a null default, so the crosshair lines draw no stroke
         /// until HairCrossLineBrush is set. The registered name is what XAML and the bindings in
@@ -248,6 +258,16 @@ namespace AutoStockChartCtrl
             HairCrossLineBrushProperty = DependencyProperty.Register("HairCrossLineBrush", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
             InfoTextForegroundProperty = DependencyProperty.Register("InfoTextForeground", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
             InfoTextBackgroundProperty = DependencyProperty.Register("InfoTextBackground", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            InfoPanelColorProperty = DependencyProperty.Register("InfoPanelColor", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            EveryPanelborderColorProperty = DependencyProperty.Register("EveryPanelborderColor", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            ChartUpColorProperty = DependencyProperty.Register("ChartUpColor", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            ChartDownColorProperty = DependencyProperty.Register("ChartDownColor", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            ChartFlatColorProperty = DependencyProperty.Register("ChartFlatColor", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            ChartValueColorProperty = DependencyProperty.Register("ChartValueColor", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            ForegroundValueProperty = DependencyProperty.Register("ForegroundValue", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            BackBrushValueProperty = DependencyProperty.Register("BackBrushValue", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            ChartHostCtrlBorderBrushProperty = DependencyProperty.Register("ChartHostCtrlBorderBrush", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
+            InfoPanelGroundColorProperty = DependencyProperty.Register("InfoPanelGroundColor", typeof(SolidColorBrush), typeof(MainCanvas), new UIPropertyMetadata(null));
         }
 
         #region YAxisBackgroundBrushInfo
@@ -518,6 +538,96 @@ namespace AutoStockChartCtrl
             set { SetValue(InfoTextBackgroundProperty, value); }
         }
         #endregion
+        #region InfoPanelColor
+        [Description("面板标题栏、坐标轴的背景色。")]
+        [Browsable(true)]
+        public SolidColorBrush InfoPanelColor
+        {
+            get { return (SolidColorBrush)GetValue(InfoPanelColorProperty); }
+            set { SetValue(InfoPanelColorProperty, value); }
+        }
+        #endregion
+        #region EveryPanelborderColor
+        [Description("面板标题栏边框色。")]
+        [Browsable(true)]
+        public SolidColorBrush EveryPanelborderColor
+        {
+            get { return (SolidColorBrush)GetValue(EveryPanelborderColorProperty); }
+            set { SetValue(EveryPanelborderColorProperty, value); }
+        }
+        #endregion
+        #region ChartUpColor
+        [Description("Y轴刻度涨前景色。")]
+        [Browsable(true)]
+        public SolidColorBrush ChartUpColor
+        {
+            get { return (SolidColorBrush)GetValue(ChartUpColorProperty); }
+            set { SetValue(ChartUpColorProperty, value); }
+        }
+        #endregion
+        #region ChartDownColor
+        [Description("Y轴刻度跌前景色。")]
+        [Browsable(true)]
+        public SolidColorBrush ChartDownColor
+        {
+            get { return (SolidColorBrush)GetValue(ChartDownColorProperty); }
+            set { SetValue(ChartDownColorProperty, value); }
+        }
+        #endregion
+        #region ChartFlatColor
+        [Description("Y轴刻度平前景色。")]
+        [Browsable(true)]
+        public SolidColorBrush ChartFlatColor
+        {
+            get { return (SolidColorBrush)GetValue(ChartFlatColorProperty); }
+            set { SetValue(ChartFlatColorProperty, value); }
+        }
+        #endregion
+        #region ChartValueColor
+        [Description("X轴时间前景色。")]
+        [Browsable(true)]
+        public SolidColorBrush ChartValueColor
+        {
+            get { return (SolidColorBrush)GetValue(ChartValueColorProperty); }
+            set { SetValue(ChartValueColorProperty, value); }
+        }
+        #endregion
+        #region ForegroundValue
+        [Description("信息面板收起按钮前景色。")]
+        [Browsable(true)]
+        public SolidColorBrush ForegroundValue
+        {
+            get { return (SolidColorBrush)GetValue(ForegroundValueProperty); }
+            set { SetValue(ForegroundValueProperty, value); }
+        }
+        #endregion
+        #region BackBrushValue
+        [Description("信息面板背景色。")]
+        [Browsable(true)]
+        public SolidColorBrush BackBrushValue
+        {
+            get { return (SolidColorBrush)GetValue(BackBrushValueProperty); }
+            set { SetValue(BackBrushValueProperty, value); }
+        }
+        #endregion
+        #region ChartHostCtrlBorderBrush
+        [Description("信息面板边框色。")]
+        [Browsable(true)]
+        public SolidColorBrush ChartHostCtrlBorderBrush
+        {
+            get { return (SolidColorBrush)GetValue(ChartHostCtrlBorderBrushProperty); }
+            set { SetValue(ChartHostCtrlBorderBrushProperty, value); }
+        }
+        #endregion
+        #region InfoPanelGroundColor
+        [Description("信息面板条目标题前景色。")]
+        [Browsable(true)]
+        public SolidColorBrush InfoPanelGroundColor
+        {
+            get { return (SolidColorBrush)GetValue(InfoPanelGroundColorProperty); }
+            set { SetValue(InfoPanelGroundColorProperty, value); }
+        }
+        #endregion
         #endregion
         public delegate void HairCrossEvent(InfoPanel _infopanel);
         /// <summary>
@@ -718,8 +828,8 @@ namespace AutoStockChartCtrl
                     horizontalHairLine.Y1 = horizontalHairLine.Y2 = realPoint.Y;
                 }
 
-                // The clamped value, not the raw mouse Y, is passed to dokc9mFL9.
-                chartpanel.dokc9mFL9(horizontalHairLine.Y1);
+                // The clamped value, not the raw mouse Y, is passed to UpdateYAxisLabel.
+                chartpanel.UpdateYAxisLabel(horizontalHairLine.Y1);
 
                 // The horizontal line starts at the width of the trend panel's MainSeries and runs
                 // to the right edge of the canvas.
@@ -783,9 +893,9 @@ namespace AutoStockChartCtrl
                 InfoOverlay.HostCanvas = this;
                 Canvas.SetLeft(InfoOverlay, 0);
                 Canvas.SetTop(InfoOverlay, 0);
-                // Z-index constants from Identifiers.IdRanges set the stacking order of the
+                // Z-index constants from ZIndexConstants set the stacking order of the
                 // overlay, crosshair lines, labels and axis relative to the panels.
-                Canvas.SetZIndex(InfoOverlay, Identifiers.IdRanges.NinthId);
+                Canvas.SetZIndex(InfoOverlay, ZIndexConstants.InfoPanel);
                 this.Children.Add(InfoOverlay);
             }
             if (verticalHairLine == null)
@@ -803,7 +913,7 @@ namespace AutoStockChartCtrl
                 hairCrossBindingBrush.Source = this;
                 hairCrossBindingBrush.Path = new PropertyPath("HairCrossLineBrush");
                 BindingOperations.SetBinding(verticalHairLine, Line.StrokeProperty, hairCrossBindingBrush);
-                Canvas.SetZIndex(verticalHairLine, Identifiers.IdRanges.FifthId);
+                Canvas.SetZIndex(verticalHairLine, ZIndexConstants.CrossHairs);
                 this.Children.Add(verticalHairLine);
             }
             if (horizontalHairLine == null)
@@ -817,7 +927,7 @@ namespace AutoStockChartCtrl
                 hairCrossBindingBrush.Source = this;
                 hairCrossBindingBrush.Path = new PropertyPath("HairCrossLineBrush");
                 BindingOperations.SetBinding(horizontalHairLine, Line.StrokeProperty, hairCrossBindingBrush);
-                Canvas.SetZIndex(horizontalHairLine, Identifiers.IdRanges.FifthId);
+                Canvas.SetZIndex(horizontalHairLine, ZIndexConstants.CrossHairs);
                 this.Children.Add(horizontalHairLine);
             }
             if (YAxisLabel == null)
@@ -835,7 +945,7 @@ namespace AutoStockChartCtrl
                 _labelvValueCHangedBinding.Path = new PropertyPath("InfoTextForeground");
                 BindingOperations.SetBinding(YAxisLabel, Label.ForegroundProperty, _labelvValueCHangedBinding);
                 YAxisLabel.HorizontalContentAlignment =  HorizontalAlignment.Left;
-                Canvas.SetZIndex(YAxisLabel, Identifiers.IdRanges.EighthId);
+                Canvas.SetZIndex(YAxisLabel, ZIndexConstants.CrossHairsLabel);
                 this.Children.Add(YAxisLabel);
             }
             if (TimeLabel == null)
@@ -851,7 +961,7 @@ namespace AutoStockChartCtrl
                 _labelvValueCHangedBinding.Path = new PropertyPath("InfoTextForeground");
                 BindingOperations.SetBinding(TimeLabel, Label.ForegroundProperty, _labelvValueCHangedBinding);
                 TimeLabel.HorizontalContentAlignment =  HorizontalAlignment.Center;
-                Canvas.SetZIndex(TimeLabel, Identifiers.IdRanges.EighthId);
+                Canvas.SetZIndex(TimeLabel, ZIndexConstants.CrossHairsLabel);
                 this.Children.Add(TimeLabel);
             }
             // The axis is pinned to the bottom-left corner. Its Height is subtracted below to get
@@ -861,7 +971,7 @@ namespace AutoStockChartCtrl
                 //X_Axis
                 XAxisView = new X_Axis();
                 XAxisView.SetOwnerCanvas(this);
-                Canvas.SetZIndex(XAxisView, Identifiers.IdRanges.SeventhId);
+                Canvas.SetZIndex(XAxisView, ZIndexConstants.XAxis);
                 Canvas.SetLeft(XAxisView, 0);
                 Canvas.SetBottom(XAxisView, 0);
                 this.Children.Add(XAxisView);
@@ -876,7 +986,7 @@ namespace AutoStockChartCtrl
             }
             // Z-indices count down from BaseId, so a panel earlier in the list is stacked over the
             // panels after it.
-            int tempCount = Identifiers.IdRanges.BaseId;
+            int tempCount = ZIndexConstants.ChartPanel;
             foreach (var item in chartPanels)
             {
                 item.Width = this.ActualWidth;

@@ -3,7 +3,7 @@
  * rebuilds one label per entry of yPointList, formats its number by y_valueType, places it and
  * binds its colour; RefreshCtrl later rewrites text and colour of those same labels in place, so
  * it relies on InitialCtrl having run for the current number of points. Background and rise, fall
- * and flat colours are bound to brush properties on parentPanel.parentCanvas, so labels follow
+ * and flat colours are bound to brush properties on parentPanel.GetSharedCanvas(), so labels follow
  * changes to those brushes.
  */
 using System;
@@ -50,8 +50,8 @@ namespace AutoStockChartCtrl
         { 
             //背景颜色绑定
             Binding b = new Binding();
-            // parentPanel and its parentCanvas must be set before this call.
-            b.Source = parentPanel.parentCanvas;
+            // parentPanel and its shared canvas must be set before this call.
+            b.Source = parentPanel.GetSharedCanvas();
             b.Path = new PropertyPath("YAxisBackgroundBrush");
             BindingOperations.SetBinding(this, Canvas.BackgroundProperty, b);
             lock (tb_yPointlist)
@@ -156,19 +156,19 @@ namespace AutoStockChartCtrl
             {
                 case ColurType.Flat:
                     Binding bf = new Binding();
-                    bf.Source = parentPanel.parentCanvas;
+                    bf.Source = parentPanel.GetSharedCanvas();
                     bf.Path = new PropertyPath("YAxisFlatForegroundBrush");
                     BindingOperations.SetBinding(tb, TextBlock.ForegroundProperty, bf);
                     break;
                 case ColurType.Down:
                     Binding bd = new Binding();
-                    bd.Source = parentPanel.parentCanvas;
+                    bd.Source = parentPanel.GetSharedCanvas();
                     bd.Path = new PropertyPath("YAxisDownForegroundBrush");
                     BindingOperations.SetBinding(tb, TextBlock.ForegroundProperty, bd);
                     break;
                 case ColurType.Up:
                     Binding bu = new Binding();
-                    bu.Source = parentPanel.parentCanvas;
+                    bu.Source = parentPanel.GetSharedCanvas();
                     bu.Path = new PropertyPath("YAxisUpForegroundBrush");
                     BindingOperations.SetBinding(tb, TextBlock.ForegroundProperty, bu);
                     break;
