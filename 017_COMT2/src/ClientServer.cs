@@ -6,9 +6,7 @@
  * timeout argument, and read only its first row. Registration is sent asynchronously and answered
  * through the caller's callback, and no state is kept between calls.
  */
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using HSUCF.Communication;
 using HSUCF.WPF.Core;
 using System.Data;
@@ -39,7 +37,7 @@ namespace COM.T2
                 T2Exception t2Exception = null;
                 string errorMsg = string.Empty;
 
-                DataTable dt = T2Operate.SyncSendT2(funNo, "TOOL_HQ_USER_LOGIN", fieldNameList, fieldTextList, out t2Exception, out errorMsg, logParas,10000);
+                DataTable dt = T2Operate.SyncSendT2(funNo, "TOOL_HQ_USER_LOGIN", fieldNameList, fieldTextList, ref t2Exception, ref errorMsg, logParas,10000);
                 // A failure reported in t2Exception takes precedence, so its ErrorInfo becomes the
                 // message and the table is ignored.
                 if (t2Exception == null)
@@ -96,7 +94,7 @@ namespace COM.T2
                 T2Exception t2Exception = null; 
                 // The reply arrives later through callback. The boolean only reports whether the
                 // send raised a t2Exception, not whether registration succeeded.
-                T2Operate.AsyncSendT2(funNo, "TOOL_HQ_USER_REGISTER", fieldNameList, fieldTextList, callback, out t2Exception, logParas);
+                T2Operate.AsyncSendT2(funNo, "TOOL_HQ_USER_REGISTER", fieldNameList, fieldTextList, callback, ref t2Exception, logParas);
                 if (t2Exception != null)
                     result = false;
             } 
@@ -117,7 +115,7 @@ namespace COM.T2
 
                 T2Exception t2Exception = null;
                 string errorMsg = string.Empty;
-               dt = T2Operate.SyncSendT2(funNo, "TOOL_HQ_USER_QRY_PRODUCT", fieldNameList, fieldTextList, out t2Exception, out errorMsg, null, 10000);
+               dt = T2Operate.SyncSendT2(funNo, "TOOL_HQ_USER_QRY_PRODUCT", fieldNameList, fieldTextList, ref t2Exception, ref errorMsg, null, 10000);
             }
             return dt;
         }
@@ -136,7 +134,7 @@ namespace COM.T2
 
                 T2Exception t2Exception = null;
                 string errorMsg = string.Empty;
-                DataTable dt = T2Operate.SyncSendT2(funNo, "TOOL_HQ_USER_INS_PRODUCT", fieldNameList, fieldTextList, out t2Exception, out errorMsg, null, 10000);
+                DataTable dt = T2Operate.SyncSendT2(funNo, "TOOL_HQ_USER_INS_PRODUCT", fieldNameList, fieldTextList, ref t2Exception, ref errorMsg, null, 10000);
 
                
                 // Returns true only when the first reply row carries ErrorNo "0". A null or empty
@@ -167,7 +165,7 @@ namespace COM.T2
                 List<object> fieldTextList = new List<object> { phoneNo, stockCode, market };
                 T2Exception t2Exception = null;
                 string errorMsg = string.Empty;
-                DataTable dt = T2Operate.SyncSendT2(funNo, "TOOL_HQ_USER_DEL_PRODUCT", fieldNameList, fieldTextList, out t2Exception, out errorMsg, null, 10000);
+                DataTable dt = T2Operate.SyncSendT2(funNo, "TOOL_HQ_USER_DEL_PRODUCT", fieldNameList, fieldTextList, ref t2Exception, ref errorMsg, null, 10000);
 
                 if (dt == null || dt.Rows.Count <= 0)
                 { return false; }

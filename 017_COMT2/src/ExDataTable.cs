@@ -16,7 +16,7 @@ namespace COM.T2
     using System.Windows.Media;
     using COM.Model;
     using COM.XmlOperate;
-    using COM.XmlOperate.MyGrid;
+    using static COM.XmlOperate.MyGrid;
 
     using System.Linq;
 

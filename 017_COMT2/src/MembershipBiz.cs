@@ -305,6 +305,7 @@ namespace COM.T2
                 outstream.Write(new byte[] { }, 0, 0);
                 request.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.2; WOW64";
                 response = (HttpWebResponse)request.GetResponse();
+                System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
                 StreamReader responseReader = new StreamReader(response.GetResponseStream(), System.Text.Encoding.GetEncoding("gbk"));
                 string responseText = responseReader.ReadToEnd();
                 responseReader.Close();

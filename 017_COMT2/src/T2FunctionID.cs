@@ -575,11 +575,104 @@ namespace COM.T2
         {
             get
             {
-                // Last property of the class. A new function needs a matching member in T2FuncPara
-                // and a getter here that forwards to it in the same way.
+                // A new function needs a matching member in T2FuncPara and a getter here that
+                // forwards to it in the same way.
                 return T2FuncPara.ArbitragePlanDetailQuery;
             }
         }
         #endregion
+
+        /// <summary>
+        /// 套利下单
+        /// </summary>
+        public static int ArbitrageEntrust
+        {
+            get
+            {
+                return T2FuncPara.ArbitrageEntrust;
+            }
+        }
+
+        /// <summary>
+        /// 套利撤单
+        /// </summary>
+        public static int ArbitrageEntrustCancel
+        {
+            get
+            {
+                return T2FuncPara.ArbitrageEntrustCancel;
+            }
+        }
+
+        /// <summary>
+        /// 实时持仓
+        /// </summary>
+        public static int RealTimePosition
+        {
+            get
+            {
+                return T2FuncPara.RealTimePosition;
+            }
+        }
+
+        /// <summary>
+        /// 分离结算过程查询
+        /// </summary>
+        public static int SettlementProcessQuery
+        {
+            get
+            {
+                return T2FuncPara.SettlementProcessQuery;
+            }
+        }
+
+        /// <summary>
+        /// 合并结算过程查询
+        /// </summary>
+        public static int SettlementProcessQueryDetail
+        {
+            get
+            {
+                return T2FuncPara.SettlementProcessQueryDetail;
+            }
+        }
+
+        /// <summary>
+        /// 行情数据
+        /// </summary>
+        public static int MarketData
+        {
+            get
+            {
+                return T2FuncPara.MarketData;
+            }
+        }
+
+        /// <summary>
+        /// 持仓比例
+        /// </summary>
+        public static int HoldPositionPortion
+        {
+            get
+            {
+                return T2FuncPara.HoldPositionPortion;
+            }
+        }
+
+        /// <summary>
+        /// 交易手续费查询
+        /// </summary>
+        public static int TradePoundageQuery
+        {
+            get
+            {
+                return T2FuncPara.TradePoundageQuery;
+            }
+        }
+
+        /// <summary>
+        /// 录入方式（下单设置 OrdRansact 中的分组名）
+        /// </summary>
+        public const string InputMethod = "InputMethod";
     }
 }

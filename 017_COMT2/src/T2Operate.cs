@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Collections.Generic;
 
@@ -273,7 +272,7 @@ namespace COM.T2
                 return result;
             }
 
-            int funcID = Privirio.MeldaLia.Common.T2FunctionID.GetNoticeInfoList;
+            int funcID = T2FunctionID.GetNoticeInfoList;
             List<string> keys = XmlOperate.T2FuncPara.GetT2Para(funcID);
             List<object> values = new List<object>(new object[] { noticeType, pageSize, pageNo, GlobalData.LoginMarkets[0].MarketID });
 
@@ -427,7 +426,7 @@ namespace COM.T2
             }
 
             IT2ESBMessage esbMsg = null;
-            int funcID = Privirio.MeldaLia.Common.T2FunctionID.GetNotice;
+            int funcID = T2FunctionID.GetNotice;
             List<string> keys = XmlOperate.T2FuncPara.GetT2Para(funcID);
             List<object> values = new List<object>(new object[] { GlobalData.UserId, pageCount, pageSize, curPage });
 

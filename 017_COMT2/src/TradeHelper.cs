@@ -6,16 +6,11 @@
  * shows a summary on the UI thread. The collected order numbers are returned to the caller.
  */
 using System;
-using System.Linq;
 using COM.Interface;
-using System.Windows.Threading;
-using COM.Model.GlobalData;
 using COM.Model;
 using System.Collections.ObjectModel;
 using HSUCF.WPF.Controls;
 using System.Windows;
-using COM.Model.Document;
-using System.Media;
 using System.Threading.Tasks;
 namespace COM.T2
 {
@@ -357,6 +352,42 @@ namespace COM.T2
                 return returnValue;
             }
             return returnValue;
+        }
+
+        /// <summary>
+        /// 交易报文字段名
+        /// </summary>
+        public static class Constant
+        {
+            public const string FUNCTION = "function";
+            public const string USERID = "user_id";
+            public const string BRANCHNO = "branch_no";
+            public const string StockCode = "stock_code";
+            public const string EntrustTS = "entrust_ts";
+            public const string ENTRUST_BS = "entrust_bs";
+            public const string ENTRUST_PROP = "entrust_prop";
+            public const string EntrustPrice = "entrust_price";
+            public const string EntrustAmount = "entrust_amount";
+            public const string REQUEST_NUM = "request_num";
+            public const string CLOSEORDER = "close_order";
+            public const string ADDR = "op_ip";
+            public const string MAC = "op_mac";
+            public const string BRIGHT = "h_brand";
+            public const string BDESC = "brand";
+            public const string HLEVEL = "h_level";
+            public const string LEVEL = "level";
+            public const string HDELIVERY_PLACE = "h_delivery_place";
+            public const string DELIVERY_PLACE = "delivery_place";
+            public const string HWAREHOUSE = "h_warehouse";
+            public const string WAREHOUSE = "warehouse";
+            public const string ENTRUST_STYLE = "entrust_style";
+            public const string ACTIONIN = "action_in";
+            public const string OFFset = "offset";
+            public const string LENGTH = "length";
+            public const string PositionStr = "position_str";
+            public const string OCCUR_AREA_FLAG = "occur_flag";
+            public const string KhCode = "kh_code";
+            public const string ACCOUNTID = "account_id";
         }
     }
 }

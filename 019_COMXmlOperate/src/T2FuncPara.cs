@@ -114,6 +114,14 @@ namespace COM.XmlOperate
         public static int ArbitrageHoldSummaryQuery;
         public static int ArbitragePlanSummaryQuery;
         public static int ArbitragePlanDetailQuery;
+        public static int ArbitrageEntrust;
+        public static int ArbitrageEntrustCancel;
+        public static int RealTimePosition;
+        public static int SettlementProcessQuery;
+        public static int SettlementProcessQueryDetail;
+        public static int MarketData;
+        public static int HoldPositionPortion;
+        public static int TradePoundageQuery;
 
 
 
@@ -521,10 +529,34 @@ namespace COM.XmlOperate
                     case "ArbitragePlanSummaryQuery":
                         ArbitragePlanSummaryQuery = nFuncID;
                         break;
-                    // This is the last case. A new operation needs both a static field above and a
-                    // case here before its ID is exposed by name.
+                    // A new operation needs both a static field above and a case here before its
+                    // ID is exposed by name.
                     case "ArbitragePlanDetailQuery":
                         ArbitragePlanDetailQuery = nFuncID;
+                        break;
+                    case "ArbitrageEntrust":
+                        ArbitrageEntrust = nFuncID;
+                        break;
+                    case "ArbitrageEntrustCancel":
+                        ArbitrageEntrustCancel = nFuncID;
+                        break;
+                    case "RealTimePosition":
+                        RealTimePosition = nFuncID;
+                        break;
+                    case "SettlementProcessQuery":
+                        SettlementProcessQuery = nFuncID;
+                        break;
+                    case "SettlementProcessQueryDetail":
+                        SettlementProcessQueryDetail = nFuncID;
+                        break;
+                    case "MarketData":
+                        MarketData = nFuncID;
+                        break;
+                    case "HoldPositionPortion":
+                        HoldPositionPortion = nFuncID;
+                        break;
+                    case "TradePoundageQuery":
+                        TradePoundageQuery = nFuncID;
                         break;
                 }
                 

@@ -4,19 +4,13 @@
  * and writes the result to the Amount property from its base. Only Fund and MaxAmount raise change
  * notifications.
  */
-using COM.Model.GlobalData;
 using HSUCF.Communication;
-using HSUCF.WPF.Core.Services;
 using System;
 using System.Windows;
 
 using COM.Model;
-using COM.Model.Document;
-using COM.Model.BaseModel;
 using HSUCF.WPF.Core;
-using static COM.Model.GlobalData.GlobalData;
 using HSUCF.WPF.Controls;
-using COM.Model.DataDic;
 using System.Windows.Controls;
 
 namespace COM.T2.TradeCore

@@ -10,7 +10,6 @@ using System;
 using System.ComponentModel;
 using HSUCF.WPF.Core;
 using System.ComponentModel.Composition;
-using COM.T2.Forms;
 using Privirio.MeldaLia.Common;
 using HSUCF.WPF.Controls;
 

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using COM.Model;
+using COM.T2;
+using COM.XmlOperate;
+using HSUCF.Communication;
+using HSUCF.WPF.Core;
+using Privirio.MeldaLia.T2;
+using Xunit;
+
+namespace PRIVIRIO.Tests
+{
+    /// <summary>
+    /// The program's T2 jobs against the trading server stand-in, reached as the login window does:
+    /// read the function map, Init and Connect the client, log in.
+    /// </summary>
+    [Collection("config files")]
+    public class T2Tests
+    {
+        public T2Tests()
+        {
+            TestEnvironment.Init();
+            File.Copy(Path.Combine("Config", "sys", "DataConfig", "Function.xml"), Directory.GetCurrentDirectory() + "\\Function.xml", true);
+            T2FuncPara.ReadT2Para("Function.xml");
+            XMLForTxtHelper.SaveMainTxt();
+            if (!UcfContext.T2.Connected)
+            {
+                UcfContext.T2.Init("THSSettleCrypt||Privirio002", true);
+                UcfContext.T2.Connect(10000);
+            }
+        }
+
+        private static void Login()
+        {
+            string result;
+            Assert.True(MembershipBiz.CheckLogin("demo", "demo123", "", "", out result), result);
+        }
+
+        /// <summary>
+        /// Sends an async query and waits for its reply table.
+        /// </summary>
+        private static DataTable Reply(Func<OnReceivedDataTableDelegate, bool> send)
+        {
+            DataTable table = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                Assert.True(send((msg, dt) => { table = dt; done.Set(); }));
+                Assert.True(done.Wait(10000));
+            }
+            return table;
+        }
+
+        private static string PlaceOrder(string code, decimal price, string bs = "0")
+        {
+            EntrustModel order = new EntrustModel { StockCode = code, StockCodeFar = "", EntrustBS = bs, EntrustTS = "0", EntrustPro = "1", EntrustPrice = price, EntrustAmount = 1, CloseOrder = "0", UserTradeAccount = "", Brand = "", Level = "", DliveryPlace = "", Warehouse = "", EntrustStyle = "0" };
+            string result, entrustNo;
+            Assert.True(T2Service.SubmitEntrust(order, out result, out entrustNo), result);
+            return entrustNo;
+        }
+
+        private static List<string> OrderNos(int actionIn)
+        {
+            return Reply(cb => T2Operate.RevokeQuery(actionIn, cb)).Rows.Cast<DataRow>().Select(r => r["entrust_no"].ToString()).ToList();
+        }
+
+        [Fact]
+        public void MemberLogsInAndAWrongPasswordIsRefused()
+        {
+            Login();
+            Assert.Equal("20001", GlobalData.CurrentUser.UserID);
+            Assert.Equal("R20000", GlobalData.CurrentUser.RootUserAccount);
+            Assert.Equal("01", GlobalData.LoginMarkets.Single().MarketID);
+            Assert.Equal("R20000001", GlobalData.LstTradeAccout.Single().Account);
+
+            string result;
+            Assert.False(MembershipBiz.CheckLogin("demo", "wrong", "", "", out result));
+            Assert.Equal("用户名或密码错误", result);
+        }
+
+        [Fact]
+        public void QuoteToolUserLogsIn()
+        {
+            string result;
+            Assert.True(ClientServer.HqLoginClient("13900000001", "hq123", out result), result);
+            Assert.False(ClientServer.HqLoginClient("13900000001", "nope", out result));
+            Assert.Equal("手机号或密码错误", result);
+        }
+
+        [Fact]
+        public void PlacedOrderIsFoundInTheOrderQuery()
+        {
+            Login();
+            string entrustNo = PlaceOrder("AG01", 5200m);
+
+            Assert.Contains(entrustNo, OrderNos(1));
+        }
+
+        [Fact]
+        public void CancelledOrderLeavesTheOpenOrders()
+        {
+            Login();
+            string entrustNo = PlaceOrder("AG01", 5200m);
+
+            string result;
+            Assert.True(T2Operate.RevokeOrder("R20000001", entrustNo, "web", out result), result);
+            Assert.DoesNotContain(entrustNo, OrderNos(1));
+            Assert.Contains(entrustNo, OrderNos(2));
+            Assert.False(T2Operate.RevokeOrder("R20000001", entrustNo, "web", out result));
+        }
+
+        [Fact]
+        public void FundInRaisesTheBalance()
+        {
+            Login();
+            string result;
+            decimal before = decimal.Parse(T2Operate.SubsidiaryAccountBanlaceQuery("01", out result), NumberStyles.Currency, CultureInfo.CurrentCulture);
+
+            Assert.True(T2Operate.FundIn("01", 12345m, "pay123", "", out result), result);
+            Assert.False(T2Operate.FundIn("01", 100m, "bad", "", out result));
+
+            decimal after = decimal.Parse(T2Operate.SubsidiaryAccountBanlaceQuery("01", out result), NumberStyles.Currency, CultureInfo.CurrentCulture);
+            Assert.Equal(123.45m, after - before);
+        }
+
+        [Fact]
+        public void DealDetailComesAPageAtATimeWithItsSummary()
+        {
+            Login();
+            DataTable summary = Reply(cb => T2Service.QueryDealDetailSummery("AU01", cb));
+            decimal buys = Convert.ToDecimal(summary.Rows[0]["BuyCount"]);
+            string first = PlaceOrder("AU01", 460m);
+            string second = PlaceOrder("AU01", 460m);
+
+            DataTable page = Reply(cb => T2Service.QueryDealDetail("0", 1, "AU01", (int)buys + 1, cb));
+            Assert.Equal(second, page.Rows.Cast<DataRow>().Single()["entrust_no"]);
+            Assert.Equal(45000m, page.Rows[0]["business_price"]);
+            summary = Reply(cb => T2Service.QueryDealDetailSummery("AU01", cb));
+            Assert.Equal(buys + 2, Convert.ToDecimal(summary.Rows[0]["BuyCount"]));
+            Assert.DoesNotContain(first, OrderNos(1));
+        }
+
+        [Fact]
+        public void OrderReportReachesTheTradeSubscriber()
+        {
+            Login();
+            DataTable published = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                MCHelper.InitMCSubscriber("TRADE_INFO_PUBLISH_TANSACTOR", (id, data, info) =>
+                {
+                    published = MCHelper.GetPublishedMsg(id, data, info);
+                    done.Set();
+                });
+                string entrustNo = PlaceOrder("AG01", 5100m);
+
+                Assert.True(done.Wait(10000));
+                MCHelper.CancelAllTopic();
+                Assert.Equal(entrustNo, published.Rows[0]["StreamID"]);
+            }
+        }
+    }
+}
