@@ -68,7 +68,17 @@ namespace HSUCF.Communication
             if (handler != null)
             {
                 int id = Interlocked.Increment(ref lastId);
-                ThreadPool.QueueUserWorkItem(delegate { handler(id, data, new SubscribeRecvData { TopicName = topic }); });
+                ThreadPool.QueueUserWorkItem(delegate
+                {
+                    try
+                    {
+                        handler(id, data, new SubscribeRecvData { TopicName = topic });
+                    }
+                    catch (Exception ex)
+                    {
+                        System.Diagnostics.Trace.WriteLine("Handler of " + topic + " failed: " + ex);
+                    }
+                });
             }
         }
     }

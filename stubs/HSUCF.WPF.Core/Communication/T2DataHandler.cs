@@ -224,7 +224,14 @@ namespace HSUCF.Communication
                         table = new T2UnPacker(reply.Body).ToDataTable();
                     }
                 }
-                callback(answer, table);
+                try
+                {
+                    callback(answer, table);
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.WriteLine("T2 callback of " + functionId + " failed: " + ex);
+                }
             });
         }
 
