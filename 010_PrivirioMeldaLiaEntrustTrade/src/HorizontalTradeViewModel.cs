@@ -1619,7 +1619,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                     entrustInfo.Level = this.Level;
                     // Synchronous submit: errMsg and entrustNo are filled by reference, and the
                     // returned bool becomes this method's return value.
-                    value = T2Service.SubmitEntrust(entrustInfo, ref errMsg, ref entrustNo);
+                    value = T2Service.SubmitEntrust(entrustInfo, out errMsg, out entrustNo);
                     result = errMsg;
 
                     // Marks the new order number in the order grid so the view can highlight it.
@@ -1729,7 +1729,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             // unchanged and the success flag returned; both branches do the same thing.
             string outMessage = string.Empty;
             bool result = COM.T2.T2Operate.RevokeOrder(tradeAccount, entrustNo,
-                entrustWay, ref outMessage);
+                entrustWay, out outMessage);
             if (result)
             {
                 strMsg = outMessage;
@@ -3048,7 +3048,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             result = "";
             string errMsg = "";
             string reqId = "";
-            bool ret = T2Service.SubmitEntrust(temp, ref errMsg, ref reqId);
+            bool ret = T2Service.SubmitEntrust(temp, out errMsg, out reqId);
             result = errMsg;
             return ret;
         }

@@ -312,7 +312,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             // The balance call fills Query by reference, but the value is not read here; Balance
             // takes the returned string unchanged.
             string Query = "";
-            Balance = T2Operate.SubsidiaryAccountBanlaceQuery(MarketId, ref Query);
+            Balance = T2Operate.SubsidiaryAccountBanlaceQuery(MarketId, out Query);
         }
         public void LoadPage()
         {

@@ -161,7 +161,7 @@ namespace COM.T2
         /// <param name="account">账户</param>
         /// <param name="result">提示语</param>
         /// <returns>bool类型，true为显示提示语，false为不显示</returns>
-        public static bool ModPasswordTip(string account, out string result)
+        public static bool ModPasswordTip(string account, ref string result)
         {
             bool l = false;
             //是否显示修改密码提示
@@ -238,7 +238,7 @@ namespace COM.T2
         /// <param name="delaydays">延期天数</param>
         /// <param name="result">输出信息</param>
         /// <returns>做成功与失败的判断</returns>
-        public static bool ModPasswordDelay(string account, string delaydays, out string result)
+        public static bool ModPasswordDelay(string account, string delaydays, ref string result)
         {
             bool l = false;
             //下次修改密码

@@ -575,7 +575,7 @@ namespace COM.T2
         /// <param name="result">返回</param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool WithdrawCash(string marketId, string bankCode, decimal amount, string payPwd, string bankPwd, out string result)
+        public static bool WithdrawCash(string marketId, string bankCode, decimal amount, string payPwd, string bankPwd, ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.WithdrawCash;
@@ -722,7 +722,7 @@ namespace COM.T2
                                                 decimal lockedAmount,
                                                 List<HoldDetailedModel> longLockPositionDetail,
                                                 List<HoldDetailedModel> shortLockPositionDetail,
-                                                out string result)
+                                                ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.LockPosition;
@@ -799,7 +799,7 @@ namespace COM.T2
                                                     string lockedNo,
                                                     List<LockedDetailModel> longUnLockPositionDetail,
                                                     List<LockedDetailModel> shortUnLockPositionDetail,
-                                                    out string result)
+                                                    ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.UnLockPosition;
@@ -947,7 +947,7 @@ namespace COM.T2
                                                         string tradeAccount,
                                                         string userAccount,
                                                         string deliveryNo,
-                                                        out string result)
+                                                        ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.DeliveryRevoke;
@@ -1007,7 +1007,7 @@ namespace COM.T2
         /// <param name="result"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool ChangePayPwd(string oldPwd, string newPwd, string pwdType, out string result)
+        public static bool ChangePayPwd(string oldPwd, string newPwd, string pwdType, ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.ChangePayPwd;

@@ -314,7 +314,7 @@ namespace Privirio.MeldaLia.EntrustTrade.QuickTrade
             // The call is synchronous, so IsLoading returns to Collapsed only after it completes;
             // contractID is used only on success, to open the new contract in the contract entrust
             // module.
-            bool flag = T2Service.SubmitEntrust(entrustModel, ref errorInfo, ref contractID);
+            bool flag = T2Service.SubmitEntrust(entrustModel, out errorInfo, out contractID);
             string errorMsg = flag ? string.Format("委托成功，合约号为: {0}", errorInfo) : string.Format("委托失败，代码为: {0}", errorInfo);
 
             if (!flag)

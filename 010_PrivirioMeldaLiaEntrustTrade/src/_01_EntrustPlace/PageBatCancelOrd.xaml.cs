@@ -303,7 +303,7 @@ namespace PRIVIRIO.MeldaLia.EntrustTrade._01_EntrustPlace
                             break;
                     }
 
-                    result = T2Service.CancelArbEntrust(ad, out errors);
+                    result = T2Service.CancelArbEntrust(ad, ref errors);
                     if (result)
                         Succount++;
                     else
