@@ -10,6 +10,7 @@ using COM.T2;
 using COM.XmlOperate;
 using HSUCF.Communication;
 using HSUCF.WPF.Core;
+using Privirio.MeldaLia.Common;
 using Privirio.MeldaLia.T2;
 using Xunit;
 
@@ -142,6 +143,41 @@ namespace PRIVIRIO.Tests
             summary = Reply(cb => T2Service.QueryDealDetailSummery("AU01", cb));
             Assert.Equal(buys + 2, Convert.ToDecimal(summary.Rows[0]["BuyCount"]));
             Assert.DoesNotContain(first, OrderNos(1));
+        }
+
+        [Fact]
+        public void OrdersOutsideTheLimitsOrFundsAreRefused()
+        {
+            Login();
+            EntrustModel order = new EntrustModel { StockCode = "AG01", StockCodeFar = "", EntrustBS = "0", EntrustTS = "0", EntrustPro = "1", EntrustPrice = 9000m, EntrustAmount = 1, CloseOrder = "0", UserTradeAccount = "", Brand = "", Level = "", DliveryPlace = "", Warehouse = "", EntrustStyle = "0" };
+            string result, entrustNo;
+
+            Assert.False(T2Service.SubmitEntrust(order, out result, out entrustNo));
+            Assert.Contains("涨跌停", result);
+            order.EntrustPrice = 5200m;
+            order.EntrustAmount = 100000;
+            Assert.False(T2Service.SubmitEntrust(order, out result, out entrustNo));
+            Assert.Contains("可用资金不足", result);
+        }
+
+        [Fact]
+        public void LockedHoldingsArePackedOutAndUnlockedAgain()
+        {
+            Login();
+            PlaceOrder("AG01", 5400m, "0");
+            PlaceOrder("AG01", 5200m, "1");
+            Func<string, DataRow> newest = bs => Reply(cb => T2Operate.HoldDetailQuery("01", bs, "AG01", cb)).Rows.Cast<DataRow>().Last();
+            List<HoldDetailedModel> longs = new List<HoldDetailedModel> { new HoldDetailedModel { HoldDetailNo = newest("0")["HoldDetailNo"].ToString(), LockedAmount = 1 } };
+            List<HoldDetailedModel> shorts = new List<HoldDetailedModel> { new HoldDetailedModel { HoldDetailNo = newest("1")["HoldDetailNo"].ToString(), LockedAmount = 1 } };
+
+            string result = string.Empty;
+            Assert.True(T2Operate.LockPosition("01", "R20000001", "R20000001", "AG01", "AG01", 1, longs, shorts, ref result), result);
+            Assert.Equal(1m, newest("0")["locked_amount"]);
+            Assert.False(T2Operate.LockPosition("01", "R20000001", "R20000001", "AG01", "AG01", 1, longs, shorts, ref result));
+
+            string lockedNo = Reply(cb => T2Operate.LockPositionQuery("01", "", cb)).Rows.Cast<DataRow>().Last()["locked_no"].ToString();
+            Assert.True(T2Operate.UnLockPosition("01", "R20000001", "R20000001", 1, lockedNo, null, null, ref result), result);
+            Assert.Equal(0m, newest("1")["locked_amount"]);
         }
 
         [Fact]
