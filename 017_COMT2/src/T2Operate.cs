@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Collections.Generic;
 
@@ -273,7 +272,7 @@ namespace COM.T2
                 return result;
             }
 
-            int funcID = Privirio.MeldaLia.Common.T2FunctionID.GetNoticeInfoList;
+            int funcID = T2FunctionID.GetNoticeInfoList;
             List<string> keys = XmlOperate.T2FuncPara.GetT2Para(funcID);
             List<object> values = new List<object>(new object[] { noticeType, pageSize, pageNo, GlobalData.LoginMarkets[0].MarketID });
 
@@ -427,7 +426,7 @@ namespace COM.T2
             }
 
             IT2ESBMessage esbMsg = null;
-            int funcID = Privirio.MeldaLia.Common.T2FunctionID.GetNotice;
+            int funcID = T2FunctionID.GetNotice;
             List<string> keys = XmlOperate.T2FuncPara.GetT2Para(funcID);
             List<object> values = new List<object>(new object[] { GlobalData.UserId, pageCount, pageSize, curPage });
 
@@ -576,7 +575,7 @@ namespace COM.T2
         /// <param name="result">返回</param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool WithdrawCash(string marketId, string bankCode, decimal amount, string payPwd, string bankPwd, out string result)
+        public static bool WithdrawCash(string marketId, string bankCode, decimal amount, string payPwd, string bankPwd, ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.WithdrawCash;
@@ -723,7 +722,7 @@ namespace COM.T2
                                                 decimal lockedAmount,
                                                 List<HoldDetailedModel> longLockPositionDetail,
                                                 List<HoldDetailedModel> shortLockPositionDetail,
-                                                out string result)
+                                                ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.LockPosition;
@@ -800,7 +799,7 @@ namespace COM.T2
                                                     string lockedNo,
                                                     List<LockedDetailModel> longUnLockPositionDetail,
                                                     List<LockedDetailModel> shortUnLockPositionDetail,
-                                                    out string result)
+                                                    ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.UnLockPosition;
@@ -948,7 +947,7 @@ namespace COM.T2
                                                         string tradeAccount,
                                                         string userAccount,
                                                         string deliveryNo,
-                                                        out string result)
+                                                        ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.DeliveryRevoke;
@@ -1008,7 +1007,7 @@ namespace COM.T2
         /// <param name="result"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool ChangePayPwd(string oldPwd, string newPwd, string pwdType, out string result)
+        public static bool ChangePayPwd(string oldPwd, string newPwd, string pwdType, ref string result)
         {
             bool success = false;
             int funcID = T2FunctionID.ChangePayPwd;
