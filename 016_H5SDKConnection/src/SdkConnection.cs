@@ -2,7 +2,7 @@
  * Builds the in-memory market catalogue that the trading screens read. GetMarketList registers the
  * market numbers, loads product, fee and margin rows from T2, and asks the H5 service for each
  * market's groups and snapshot items. It merges each item with its T2 row into a Stock and files
- * the results in the SnapShotCaches singleton, keyed by market MIC and by "MIC@type" group code.
+ * the results in the SnapShotCaches singleton, keyed by market MIC and by "MIC.type" group code.
  * GetMarketListOffLine rebuilds the same layout from the tables that SavesStockToDataBase writes,
  * so an online load and a save must happen before an offline start finds data. Both paths end by
  * rebuilding the users' saved lists in Database.OptionStockList from the fresh caches.
@@ -228,6 +228,8 @@ namespace H5SDK.Connection
             this.TradeStatus.Add("8", "开盘前");
             this.TradeStatus.Add("9", "中场休息");
             this.TradeStatus.Add("STATUS_KEY_UNKNOWN", "中场休息");
+            // The continuous-trading label under its name, as the pre-entrust check looks it up.
+            this.TradeStatus.Add("CONTINUOUSTransactionPeriod", "连续竞价");
 
             //获取买委托数列值
             foreach (var item in XMLForTxtHelper.GetMainDictionary("XMLMainDictionary/IndexBuy"))
@@ -348,10 +350,11 @@ namespace H5SDK.Connection
                         {
                             foreach (HQType tempType in tempMarket.HQTypeGroup)
                             {
-                                // Group keys join MIC and type code with "@": MIC "MKT" and type
-                                // "A1" give "MKT@A1". The offline load matches Stock.HqTypeCode
-                                // against this same form.
-                                string strHqcode = strspotmark + "@" + tempType.HQTypeCode;
+                                // Group keys join MIC and type code with ".": MIC "MKT" and type
+                                // "A1" give "MKT.A1", the HqTypeCode of the group's items, whose
+                                // part before the "." callers take as the MIC. The offline load
+                                // matches Stock.HqTypeCode against this same form.
+                                string strHqcode = strspotmark + "." + tempType.HQTypeCode;
 
                                 // One H5 request per group. This is where the T2 rows loaded above
                                 // are merged into the Stock objects.
@@ -380,10 +383,10 @@ namespace H5SDK.Connection
                                         }
                                     }
 
-                                    // CloseTime comes from the second trade section of the
-                                    // market's first group. Every non-empty group writes it again,
-                                    // so the last market processed sets the final value.
-                                    GlobalData.CloseTime = tempMarket.HQTypeGroup[0].TradeSectionGroup[1].CloseTime;
+                                    // CloseTime comes from the last trade section of the group.
+                                    // Every non-empty group writes it again, so the last market
+                                    // processed sets the final value.
+                                    GlobalData.CloseTime = tempType.TradeSectionGroup[tempType.TradeSectionGroup.Count - 1].CloseTime;
                                 }
 
                             }
@@ -681,8 +684,8 @@ namespace H5SDK.Connection
                 {
                     return;
                 }
-                //将T2返回的 数据转为list<StockBase>
-                List<StockBase> T2Stocks = new List<StockBase>();
+                //将T2返回的 数据转为list<StockXMLIn>
+                List<StockXMLIn> T2Stocks = new List<StockXMLIn>();
                 //内测版本，特殊处理
                 if (options.Columns.Contains("BuyPrice")
                      || options.Rows[0]["BuyPrice"].ToString() == "5")
@@ -694,7 +697,7 @@ namespace H5SDK.Connection
                     {
                         foreach (DataRow row in options.Rows)
                         {
-                            StockBase sb = new StockBase();
+                            StockXMLIn sb = new StockXMLIn();
                             // Here HqTypeCode holds the market code and is used as the key into
                             // AllmarketStockList, which is keyed by MIC.
                             sb.HqTypeCode = row["m_MarketCode"].ToString();
@@ -748,7 +751,7 @@ namespace H5SDK.Connection
                 ObservableCollection<Stock> optValue = new ObservableCollection<Stock>();
                 foreach (StockXMLIn stockxml in key.Value)
                 {
-                    // Saved entries carry the full "MIC@type" group key, unlike the online path,
+                    // Saved entries carry the full "MIC.type" group key, unlike the online path,
                     // which looks up by market key.
                     if (SnapShotCaches.Instance.AllsnapshotList.ContainsKey(stockxml.HqTypeCode))
                     {
@@ -841,7 +844,7 @@ namespace H5SDK.Connection
                     {
                         foreach (HQType tempType in tempMarket.HQTypeGroup)
                         {
-                            string strHqcode = strspotmark + "@" + tempType.HQTypeCode;
+                            string strHqcode = strspotmark + "." + tempType.HQTypeCode;
                             // Each group scans the full stock list, so the cost grows with groups
                             // times stocks.
                             var stocks = tempAllStocks.Where(q => q.HqTypeCode == strHqcode).ToList();

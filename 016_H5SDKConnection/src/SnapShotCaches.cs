@@ -14,13 +14,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using COM.Model;
 using COM.XmlOperate;
-using Hundsun.Framework.DataModel;
-using Hundsun.Framework.H5Common.MarketCode;
 using HSUCF.WPF.Core;
-using COM.Model;
 using Hundsun.Framework.H5Common;
-using HSUCF.DataService.H5Sdk;
-using Hundsun.Framework.Communication;
 
 namespace H5SDK.Connection
 {
@@ -35,22 +30,30 @@ namespace H5SDK.Connection
             Instance = new SnapShotCaches();
         }
         public static SnapShotCaches Instance { get; private set; }
+
+        /// <summary>
+        /// 离线库中的表名：品种、市场
+        /// </summary>
+        public const string TlMarketStock = "TlMarketStock";
+        public const string TlAllMarket = "TlAllMarket";
+
         /// <summary>
         /// 全局缓存    key=marketcode  value=stockcode collection
+        /// The m_* caches are the ones the market loads fill, under the names their readers use.
         /// </summary>
-        public ConcurrentDictionary<string, ObservableCollection<Stock>> m_snapshotList;
+        public ConcurrentDictionary<string, ObservableCollection<Stock>> m_snapshotList { get { return AllsnapshotList; } }
         /// <summary>
         /// 全局缓存   key=marketcode  value=single stock context
         /// </summary>
-        public ConcurrentDictionary<string, ObservableCollection<Stock>> m_marketStockList;
+        public ConcurrentDictionary<string, ObservableCollection<Stock>> m_marketStockList { get { return AllmarketStockList; } }
         /// <summary>
         /// 全局缓存  最新多市场合约列表
         /// </summary>
-        public List<MarketInfo> m_marketList;
+        public List<MarketInfo> m_marketList { get { return AllmarketList; } }
         /// <summary>
         /// 保存行业指数
         /// </summary>
-        public Dictionary<string, Dictionary<string, string>> m_plateDic;
+        public Dictionary<string, Dictionary<string, string>> m_plateDic { get { return AllplateDic; } }
 
         public List<string> MarketList;
 
@@ -83,10 +86,6 @@ namespace H5SDK.Connection
             AllmarketList = new List<MarketInfo>();
             AllplateDic = new Dictionary<string, Dictionary<string, string>>();
             ExpiredGoods = new Dictionary<string, string>();
-            m_snapshotList = new ConcurrentDictionary<string, ObservableCollection<Stock>>();
-            m_marketStockList = new ConcurrentDictionary<string, ObservableCollection<Stock>>();
-            m_marketList = new List<MarketInfo>();
-            m_plateDic = new Dictionary<string, Dictionary<string, string>>();
             MarketList = new List<string>();
             _t2BasicData = new T2BasicData();
             _oneRowSync = new object();
@@ -182,17 +181,12 @@ namespace H5SDK.Connection
 
         public void ClearData()
         {
-            // Both the All* and m_* collections are emptied, but ExpiredGoods, MarketList, the T2
-            // lists and the cached row are kept.
+            // The All* collections, which the m_* names show, are emptied, but ExpiredGoods,
+            // MarketList, the T2 lists and the cached row are kept.
             AllplateDic.Clear();
             AllsnapshotList.Clear();
             AllmarketStockList.Clear();
             AllmarketList.Clear();
-
-            m_snapshotList.Clear();
-            m_marketStockList.Clear();
-            m_marketList.Clear();
-            m_plateDic.Clear();
         }
 
 
@@ -358,6 +352,14 @@ namespace H5SDK.Connection
                 UcfContext.LogError(ex.ToString());
             }
             return newStock;
+        }
+
+        /// <summary>
+        /// CopyStock under the name its callers use.
+        /// </summary>
+        public Stock copy(Stock stock, SpotData spotdata)
+        {
+            return CopyStock(stock, spotdata);
         }
 
         public int DecimalDigits(decimal number)

@@ -11,7 +11,7 @@ namespace HSUCF.WPF.Core
             Trace.WriteLine("ERROR " + message);
         }
 
-        public static void LogInfo(string message)
+        public static void LogInfo(string message, object messageType = null)
         {
             Trace.WriteLine("INFO " + message);
         }
