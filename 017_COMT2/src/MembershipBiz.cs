@@ -161,7 +161,7 @@ namespace COM.T2
         /// <param name="account">账户</param>
         /// <param name="result">提示语</param>
         /// <returns>bool类型，true为显示提示语，false为不显示</returns>
-        public static bool ModPasswordTip(string account, out string result)
+        public static bool ModPasswordTip(string account, ref string result)
         {
             bool l = false;
             //是否显示修改密码提示
@@ -238,7 +238,7 @@ namespace COM.T2
         /// <param name="delaydays">延期天数</param>
         /// <param name="result">输出信息</param>
         /// <returns>做成功与失败的判断</returns>
-        public static bool ModPasswordDelay(string account, string delaydays, out string result)
+        public static bool ModPasswordDelay(string account, string delaydays, ref string result)
         {
             bool l = false;
             //下次修改密码
@@ -305,6 +305,7 @@ namespace COM.T2
                 outstream.Write(new byte[] { }, 0, 0);
                 request.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.2; WOW64";
                 response = (HttpWebResponse)request.GetResponse();
+                System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
                 StreamReader responseReader = new StreamReader(response.GetResponseStream(), System.Text.Encoding.GetEncoding("gbk"));
                 string responseText = responseReader.ReadToEnd();
                 responseReader.Close();
