@@ -21,6 +21,26 @@ namespace PRIVIRIO.Tests
         }
 
         [Fact]
+        public void SystemSettingsAreSavedAndReadBack()
+        {
+            ToolCustomize.UserConfigPath = TestEnvironment.CopyOf(Path.Combine("Config", "user", "UserSettings.xml"));
+            XMLOperate operate = new XMLOperate();
+            operate.ReadSysTemParam();
+            Assert.Equal("10", XmlGrobal.OperateSystem["TopN"]);
+            Assert.True(XmlGrobal.OperateSystem.ContainsKey("WinLeft"));
+            XmlGrobal.OperateSystem["TopN"] = "20";
+            XmlGrobal.OrdRansact["Setting"]["LockPrice"] = true;
+
+            XMLOperate.Instance.SaveTemParam();
+            operate.ReadSysTemParam();
+
+            Assert.Equal("20", XmlGrobal.OperateSystem["TopN"]);
+            Assert.True(XmlGrobal.OrdRansact["Setting"]["LockPrice"]);
+            Assert.True(XmlGrobal.OrdRansact["Common"]["IsShowHorizontalExpEntrust"]);
+            Assert.Equal(3, XmlGrobal.ShortcutKeySets.Count);
+        }
+
+        [Fact]
         public void FunctionMapGivesIdsAndRequestFields()
         {
             // The map is read from the working folder joined with a backslash: on this system that
