@@ -1,5 +1,6 @@
 // Stand-in for the outside UI framework's styled controls (HSUCF.WPF.Controls): the plain WPF
 // controls under the framework's names.
+using System.Windows;
 using System.Windows.Controls;
 
 namespace HSUCF.WPF.Controls
@@ -14,5 +15,13 @@ namespace HSUCF.WPF.Controls
 
     public class HsButton : Button
     {
+    }
+
+    public class HsWindow : Window
+    {
+        /// <summary>
+        /// Height of the title bar above the client area.
+        /// </summary>
+        public double TitlebarHeight { get; set; } = SystemParameters.WindowCaptionHeight;
     }
 }
