@@ -1,7 +1,8 @@
 /*
  * Client-wide quote state shared by the windows: the stock the quote views follow, the K-line
  * period and split-screen window count, the users' saved stock lists, and the name of the local
- * quote database. Setting QuoteStock tells every OnQuoteStockChangeEvent subscriber.
+ * quote database. Setting QuoteStock tells every OnQuoteStockChangeEvent subscriber. The quote
+ * area's controls that follow pushes register in ObjectListData, so a switch of area cancels them.
  */
 using System;
 using System.Collections.Generic;
@@ -48,6 +49,22 @@ namespace DB.Database
         /// 自选列表：列表名 -> 品种
         /// </summary>
         public static Dictionary<string, ObservableCollection<Stock>> OptionStockList = new Dictionary<string, ObservableCollection<Stock>>();
+    }
+
+    /// <summary>
+    /// 行情区控件的数据注册，主窗口切换功能区时逐个注销
+    /// </summary>
+    public interface IRegistEvent
+    {
+        void DeleteHandle();
+    }
+
+    public static class ObjectListData
+    {
+        /// <summary>
+        /// 当前功能区中已注册数据的控件
+        /// </summary>
+        public static List<IRegistEvent> RegistEventList = new List<IRegistEvent>();
     }
 
     public static class DBClass

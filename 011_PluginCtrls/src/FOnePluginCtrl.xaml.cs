@@ -1,5 +1,5 @@
 /*
- * Shows the fundamentals control for the quote stock and keeps it following stock changes until
+ * Shows the quote board (F1) of the quote stock and keeps it following stock changes until
  * the window closes. Loading pushes the current stock and subscribes. Closing unsubscribes and
  * reactivates the main window.
  */

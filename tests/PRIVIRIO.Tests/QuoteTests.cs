@@ -25,6 +25,14 @@ namespace PRIVIRIO.Tests
     {
         public QuoteTests()
         {
+            Prepare();
+        }
+
+        /// <summary>
+        /// The login window's steps before the quote login.
+        /// </summary>
+        internal static void Prepare()
+        {
             TestEnvironment.Init();
             File.Copy(Path.Combine("Config", "sys", "DataConfig", "Function.xml"), Directory.GetCurrentDirectory() + "\\Function.xml", true);
             T2FuncPara.ReadT2Para("Function.xml");
@@ -36,7 +44,7 @@ namespace PRIVIRIO.Tests
             XmlGrobal.InitialXml();
         }
 
-        private static void LoadOnline()
+        internal static void LoadOnline()
         {
             Assert.True(H5ServiceCaller.H5LoginIn("127.0.0.1", "00-00-00-00-00-00"));
             if (!UcfContext.T2.Connected)

@@ -38,7 +38,6 @@ using Hundsun.Service.H5Sdk;
 using System.Windows.Resources;
 using System.Windows.Controls.Primitives;
 using SplitScrean;
-using SplitScrean.model;
 
 namespace PRIVIRIO
 {
