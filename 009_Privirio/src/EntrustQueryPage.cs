@@ -11,12 +11,18 @@ using System.Data;
 using COM.T2;
 using HSUCF.Communication;
 using HSUCF.WPF.Controls;
+using Privirio.MeldaLia.T2;
 
 /// <summary>
 /// 计划上网-委托统计-ADAPTER
 /// </summary>
 partial class EntrustQueryPage : QueryCriteriaBase, COM.Interface.ITradeFunc, COM.Interface.IFilter, COM.Interface.IEPage, COM.Interface.IExport2FileWithName, COM.Interface.IExport2File
 {
+    public EntrustQueryPage()
+        : base(T2FuncConts.IDHisOrder, T2FuncConts.DGArbHisOrder)
+    {
+    }
+
     protected override void QueryInfo()
     {
         //使用方法调用
@@ -106,6 +112,10 @@ partial class EntrustQueryPage : QueryCriteriaBase, COM.Interface.ITradeFunc, CO
     public System.Collections.Generic.Dictionary<string, string> GetExButtons()
     {
         return null;
+    }
+
+    public void ExButtonClick(string btnName)
+    {
     }
 
     public bool Export2Excel(string fileName, out string retMessage)

@@ -11,9 +11,15 @@ using System.Data;
 using COM.T2;
 using HSUCF.Communication;
 using HSUCF.WPF.Controls;
+using Privirio.MeldaLia.T2;
 
 partial class TransactionQueryPage : QueryCriteriaBase, COM.Interface.ITradeFunc, COM.Interface.IFilter, COM.Interface.IEPage, COM.Interface.IExport2FileWithName, COM.Interface.IExport2File
 {
+    public TransactionQueryPage()
+        : base(T2FuncConts.IDHisDeal, T2FuncConts.DGArbHisDeal)
+    {
+    }
+
     protected override void QueryInfo()
     {
         //使用方法调用
@@ -104,6 +110,10 @@ partial class TransactionQueryPage : QueryCriteriaBase, COM.Interface.ITradeFunc
     public System.Collections.Generic.Dictionary<string, string> GetExButtons()
     {
         return null;
+    }
+
+    public void ExButtonClick(string btnName)
+    {
     }
 
     public bool Export2Excel(string fileName, out string retMessage)

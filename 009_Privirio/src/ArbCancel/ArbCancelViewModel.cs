@@ -25,6 +25,14 @@ namespace ArbCancel
     /// </summary>
     class ArbCancelViewModel : QueryTwoViewModel
     {
+        /// <summary>
+        /// 由创建者给出功能号、表格名及买卖拆分
+        /// </summary>
+        public ArbCancelViewModel(int funcId, string dgName, string funcName, string key, Func<string, bool> funcRight)
+            : base(funcId, dgName, funcName, key, funcRight)
+        {
+        }
+
         #region IExButton 成员
         /// <summary>
         /// 额外按钮

@@ -29,6 +29,12 @@ namespace ArbitrageCancel
 {
     class ArbEntrustCancelQuery : QueryTwoViewModel,IGetOutdata
     {
+        public ArbEntrustCancelQuery()
+            : base(T2FuncConts.IDQueryOrder, T2FuncConts.DGOrder, "当前委托", "EntrustBs", bs => bs == BuySell.cBuy)
+        {
+            SetColorer(GetcolorByData, "entrust_no");
+        }
+
         /// <summary>
         /// Button map keyed by button name with the caption as value; it is built on first request
         /// and reused afterwards.
@@ -74,7 +80,7 @@ namespace ArbitrageCancel
                 // is off, cancelling starts without asking.
                 if (XmlGrobal.OrdRansact["transaction"]["IsVerifyFlow"])
                 {
-                    if (errors.ShowWarning(MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                    if (UIElementHelper.ShowWarning(errors, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
                         AsyncRun();
                     }
@@ -86,7 +92,7 @@ namespace ArbitrageCancel
             }
             else
             {
-                errors.ShowWarning();
+                UIElementHelper.ShowWarning(errors);
             }
         }
 

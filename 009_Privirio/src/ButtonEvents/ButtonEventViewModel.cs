@@ -18,6 +18,14 @@ namespace ButtonEvents
     /// </summary>
     class ButtonEventViewModel : QueryTwoViewModel
     {
+        /// <summary>
+        /// 由创建者给出功能号、表格名及买卖拆分
+        /// </summary>
+        public ButtonEventViewModel(int funcId, string dgName, string funcName, string key, Func<string, bool> funcRight)
+            : base(funcId, dgName, funcName, key, funcRight)
+        {
+        }
+
        #region IExButton 成员
         /// <summary>
         /// 额外按钮

@@ -24,6 +24,11 @@ namespace EntrustCheck
     /// </summary>
     class EntrustCheckViewModel : QueryTwoViewModel
     {
+        public EntrustCheckViewModel()
+            : base(305643, "HoldDetailBuy", "批量强平", "EntrustBs", bs => bs == BuySell.cBuy)
+        {
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override bool CanFilter()
         {

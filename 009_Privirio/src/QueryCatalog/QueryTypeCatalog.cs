@@ -6,11 +6,8 @@
  * later reads reuse the same instance. Each read walks the list from its start, so lookups are
  * linear in the list length.
  */
-using COM.Model.Request.Communication;
-using COM.Util;
 using System.Linq;
 using COM.XmlOperate;
-using Privirio.MeldaLia.Common.Request.Query;
 using Common = Privirio.MeldaLia.Common;
 
 namespace QueryCatalog

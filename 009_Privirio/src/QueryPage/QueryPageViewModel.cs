@@ -13,6 +13,7 @@ using COM.Interface;
 using App.Query.Core;
 using HSUCF.Communication;
 using EControl.Util;
+using Privirio.MeldaLia.T2;
 
 
 namespace QueryPage
@@ -23,6 +24,11 @@ namespace QueryPage
     /// </summary>
     class QueryPageViewModel : QueryCriteriaBase, ITradeFunc, IFilter, IEPage, IExport2FileWithName, IExport2File
     {
+        public QueryPageViewModel()
+            : base(T2FuncConts.IDHisDeal, T2FuncConts.DGHisDeal)
+        {
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void QueryInfo()
         {
@@ -58,16 +64,16 @@ namespace QueryPage
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override object GetField(string fieldName)
         {
-            // Resolves field names to values. The dates are written as zero-padded year-month-day,
-            // Side is a fixed value, and ProdCode comes from GoodsCode. These fixed names are
+            // Resolves field names to values. The dates go under the history queries' date fields
+            // as yyyyMMdd, Side is a fixed value, and ProdCode comes from GoodsCode. These fixed names are
             // checked before filter values, so a filter entry with the same name never wins.
-            if (fieldName == "StartTime")
+            if (fieldName == "A26064")
             {
-                return StartTime.ToString("yyyy-MM-dd");
+                return StartTime.ToString("yyyyMMdd");
             }
-            else if (fieldName == "EndTime")
+            else if (fieldName == "A26065")
             {
-                return EndTime.ToString("yyyy-MM-dd");
+                return EndTime.ToString("yyyyMMdd");
             }
             else if (fieldName == "Side")
             {

@@ -1,7 +1,7 @@
 // Stand-in for the trading server (see TradeServer.cs): products and basic data, orders (normal
 // and arbitrage), cancels, deals, holdings and their queries. Prices are in cents. An order that
-// reaches the product's reference price deals at once at that price; any other rests until it is
-// cancelled.
+// reaches the product's reference price (a pair order: the far leg's price less the near leg's)
+// deals at once at that price; any other rests until it is cancelled.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,7 +19,7 @@ namespace TradeServerStandIn
 
         private static readonly string[] OrderColumns = { "entrust_no", "position_str", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "entrust_prop", "close_order", "entrust_price", "entrust_amount", "business_amount", "entrust_status", "entrust_time", "entrust_way", "Dynamic_VarietyCode", "Dynamic_Contract_Code" };
         private static readonly string[] DealColumns = { "business_no", "entrust_no", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "business_price", "price", "price_1", "business_amount", "business_balance", "business_time", "pricestr", "stockcodestr" };
-        private static readonly string[] HoldColumns = { "hold_no", "HoldDetailNo", "fund_account", "market_id", "stock_code", "stock_name", "hold_bs", "hold_amount", "enable_amount", "locked_amount", "delivery_amount", "hold_price", "hold_time", "num", "out_num", "HoldAmount", "RestAmount", "price_init", "price_init1" };
+        private static readonly string[] HoldColumns = { "hold_no", "HoldDetailNo", "fund_account", "market_id", "stock_code", "stock_name", "hold_bs", "hold_amount", "enable_amount", "locked_amount", "delivery_amount", "hold_price", "hold_time", "num", "out_num", "HoldAmount", "RestAmount", "price_init", "price_init1", "buy_amount", "sell_amount" };
 
         private void RegisterTradeFunctions()
         {
@@ -27,9 +27,11 @@ namespace TradeServerStandIn
             functions[305601] = (s, r) => CancelOrder(s, r.Str("entrust_no"), "status", "10");
             functions[305644] = (s, r) => CancelOrder(s, r.Str("entrust_no"), "error_no", "0");
             functions[305602] = QueryOrders;
+            functions[305633] = (s, r) => OrderRows(UserOrders(s, r).Where(o => o.Status == "2" && (r.Str("stock_code").Length == 0 || o.StockCode == r.Str("stock_code"))));
+            functions[305635] = (s, r) => HoldRows(UserHolds(s, r));
             functions[305640] = (s, r) => OrderRows(UserOrders(s, r).Where(o => o.Status == "2"));
             functions[301636] = (s, r) => PackedAll(OrderRows(UserOrders(s, r).Where(o => InDates(o.Time, r))), "F00000", "OUT001", "risk_list");
-            functions[301635] = (s, r) => PackedAll(DealRows(UserDeals(s).Where(d => InDates(d.Time, r))), "F00000", "OUT001", "risk_list");
+            functions[301635] = (s, r) => PackedAll(DealRows(UserDeals(s).Where(d => InDates(d.Time, r) && (r.Str("stock_code").Length == 0 || d.StockCode == r.Str("stock_code")))), "F00000", "OUT001", "risk_list");
             functions[305634] = DealDetail;
             functions[307064] = (s, r) => ArbitrageDetail(s, r, true);
             functions[307070] = (s, r) => ArbitrageDetail(s, r, false);
@@ -105,7 +107,9 @@ namespace TradeServerStandIn
             return Table(DealColumns, list.Select(d => new object[]
             {
                 d.No, d.OrderNo, d.Account, d.Market, d.StockCode, d.StockCodeFar, ProductOf(d.StockCode).Name, d.Bs, d.Ts, d.Price, d.Price,
-                d.StockCodeFar.Length > 0 ? ProductOf(d.StockCodeFar).Price : 0m, d.Amount, d.Price * d.Amount * ProductOf(d.StockCode).Unit, d.Time, string.Empty, string.Empty
+                d.StockCodeFar.Length > 0 ? ProductOf(d.StockCodeFar).Price : 0m, d.Amount, d.Price * d.Amount * ProductOf(d.StockCode).Unit, d.Time,
+                d.StockCodeFar.Length > 0 ? (ProductOf(d.StockCode).Price / 100m).ToString("0.00", CultureInfo.InvariantCulture) + "|" + (ProductOf(d.StockCodeFar).Price / 100m).ToString("0.00", CultureInfo.InvariantCulture) : string.Empty,
+                d.StockCodeFar.Length > 0 ? d.StockCode + "|" + d.StockCodeFar : string.Empty
             }).ToArray());
         }
 
@@ -114,7 +118,8 @@ namespace TradeServerStandIn
             return Table(HoldColumns, list.Select(h => new object[]
             {
                 h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, h.Amount, h.Amount - h.Locked - h.Delivering, h.Locked, h.Delivering,
-                h.Price, h.Time, (int)h.Amount, (int)(h.Amount - h.Locked - h.Delivering), h.Amount, h.Amount - h.Locked - h.Delivering, h.Price, ProductOf(h.StockCode).Price
+                h.Price, h.Time, (int)h.Amount, (int)(h.Amount - h.Locked - h.Delivering), h.Amount, h.Amount - h.Locked - h.Delivering, h.Price, ProductOf(h.StockCode).Price,
+                h.Bs == "0" ? h.Amount : 0m, h.Bs == "1" ? h.Amount : 0m
             }).ToArray());
         }
 
@@ -129,7 +134,8 @@ namespace TradeServerStandIn
                 decimal amount = g.Sum(x => x.Amount);
                 decimal free = g.Sum(x => x.Amount - x.Locked - x.Delivering);
                 decimal price = Math.Round(g.Sum(x => x.Amount * x.Price) / amount, 2);
-                return new object[] { h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, amount, free, g.Sum(x => x.Locked), g.Sum(x => x.Delivering), price, h.Time, (int)amount, (int)free, amount, free, price, ProductOf(h.StockCode).Price };
+                return new object[] { h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, amount, free, g.Sum(x => x.Locked), g.Sum(x => x.Delivering), price, h.Time, (int)amount, (int)free, amount, free, price, ProductOf(h.StockCode).Price,
+                    h.Bs == "0" ? amount : 0m, h.Bs == "1" ? amount : 0m };
             }).ToArray());
         }
 
@@ -199,7 +205,8 @@ namespace TradeServerStandIn
         }
 
         /// <summary>
-        /// Checks and stores an order; one that reaches the reference price deals at once.
+        /// Checks and stores an order; one that reaches the reference price (of a pair: the spread)
+        /// deals at once.
         /// </summary>
         private DataTable SubmitOrder(ServerSession s, Request r)
         {
@@ -254,9 +261,10 @@ namespace TradeServerStandIn
             {
                 fund.Frozen += value;
             }
-            if ((bs == "0" && price >= product.Price) || (bs == "1" && price <= product.Price) || far.Length > 0)
+            decimal market = far.Length > 0 ? ProductOf(far).Price - product.Price : product.Price;
+            if ((bs == "0" && price >= market) || (bs == "1" && price <= market))
             {
-                Fill(user, fund, order, far.Length > 0 ? price : product.Price);
+                Fill(user, fund, order, market);
             }
             else
             {

@@ -7,7 +7,6 @@ using System.Windows;
 using COM.Interface;
 using COM.Model;
 using COM.T2;
-using COM.XmlOperate.MyGrid;
 using Privirio.MeldaLia.Query;
 using HSUCF.WPF.Core;
 

@@ -19,6 +19,11 @@ namespace App.Query.Views
 {
     internal class ExButtonHandlerViewModel : QueryTwoViewModel
     {
+        public ExButtonHandlerViewModel()
+            : base(T2FuncConts.IDQueryDeal, T2FuncConts.DGDeal, "当日成交", "EntrustBs", bs => bs == BuySell.cBuy)
+        {
+        }
+
         private Action<string> HandlerMenu;
 
         public void AddExButtonClickListener(Action<string> value)

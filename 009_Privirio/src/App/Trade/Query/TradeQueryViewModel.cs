@@ -14,12 +14,18 @@ using COM.Interface;
 using System.Windows;
 using COM.Model;
 using App.Query.Core;
+using Privirio.MeldaLia.T2;
 
 namespace App.Trade.Query
 {
     //11190210 农产品业务查询
     internal class TradeQueryViewModel : QueryCriteriaBase, ITradeFunc, IFilter, IEPage, IExport2FileWithName, IExport2File
     {
+        public TradeQueryViewModel()
+            : base(T2FuncConts.IDHisOrder, T2FuncConts.DGHisOrder)
+        {
+        }
+
         protected override void QueryInfo()
         {
             // If the send reports failure the list is cleared at once; otherwise the results
@@ -51,13 +57,13 @@ namespace App.Trade.Query
             string val;
             switch (id)
             {
-                case "StartTime":
-                    // Both dates drop their time part, so an end time of 15:30 is sent as 00:00:00
-                    // on that same day.
-                    val = StartTime.ToString("yyyy-MM-dd 00:00:00");
+                case "A26064":
+                    // Both dates go as yyyyMMdd under the history queries' date fields, so an end
+                    // time of 15:30 is sent as that day.
+                    val = StartTime.ToString("yyyyMMdd");
                     break;
-                case "EndTime":
-                    val = EndTime.ToString("yyyy-MM-dd 00:00:00");
+                case "A26065":
+                    val = EndTime.ToString("yyyyMMdd");
                     break;
                 case "TradeNo":
                     val = "11190210";
@@ -135,6 +141,10 @@ namespace App.Trade.Query
         public System.Collections.Generic.Dictionary<string, string> GetExButtons()
         {
             return null;
+        }
+
+        public void ExButtonClick(string btnName)
+        {
         }
 
         #endregion

@@ -13,8 +13,6 @@ using COM.T2;
 using COM.Interface;
 using COM.XmlOperate;
 using COM.Model;
-using COM.XmlOperate.MyGrid;
-using CyriMex.Common;
 using HSUCF.WPF.Core;
 using HSUCF.WPF.Controls;
 using System.Data;
@@ -24,6 +22,11 @@ namespace Privirio.MeldaLia.Query
 {
     public partial class AccountSummaryViewModel:QueryBase,ITradeFunc,IFilter,IEPage
     {
+        public AccountSummaryViewModel()
+            : base(T2FunctionID.HoldSummaryQuery, "dgHoldSummary")
+        {
+        }
+
         private static AccountSummaryViewModel current = null;
         /// <summary>
         /// Created on the first call and shared by every later caller.

@@ -14,7 +14,6 @@ using Privirio.MeldaLia.Common;
 using COM.XmlOperate;
 using COM.T2;
 using Privirio.MeldaLia.Query.View;
-using Privirio.MeldaLia.Common.LogError;
 using HSUCF.WPF.Controls;
 
 namespace Privirio.MeldaLia.Query
@@ -90,8 +89,8 @@ namespace Privirio.MeldaLia.Query
             // failure on the buy pager also skips the sell pager.
             try
             {
-                ((HsComboBox)pagBuy.GetChildObjects<HsComboBox>()[0]).SelectedIndex = 1;
-                ((HsComboBox)pagSell.GetChildObjects<HsComboBox>()[0]).SelectedIndex = 1;
+                ((HsComboBox)ComHelper.GetChildObjects<HsComboBox>(pagBuy)[0]).SelectedIndex = 1;
+                ((HsComboBox)ComHelper.GetChildObjects<HsComboBox>(pagSell)[0]).SelectedIndex = 1;
                 
             }
             catch

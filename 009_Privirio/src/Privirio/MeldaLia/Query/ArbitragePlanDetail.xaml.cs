@@ -9,7 +9,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Privirio.MeldaLia.Query.View;
-using HSUCF.WPF.MVVM.ViewModel;
 using System.Windows.Threading;
 using COM.Model;
 using Privirio.MeldaLia.Common;
@@ -93,8 +92,8 @@ namespace Privirio.MeldaLia.Query
             // swallows it. If the buy pager fails, the sell pager keeps its default selection.
             try
             {
-                ((HsComboBox)pagBuy.GetChildObjects<HsComboBox>()[0]).SelectedIndex = 1;
-                ((HsComboBox)pagSell.GetChildObjects<HsComboBox>()[0]).SelectedIndex = 1;
+                ((HsComboBox)ComHelper.GetChildObjects<HsComboBox>(pagBuy)[0]).SelectedIndex = 1;
+                ((HsComboBox)ComHelper.GetChildObjects<HsComboBox>(pagSell)[0]).SelectedIndex = 1;
 
             }
             catch

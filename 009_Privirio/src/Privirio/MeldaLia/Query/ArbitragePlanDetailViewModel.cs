@@ -10,8 +10,6 @@ using COM.T2;
 using COM.Model;
 using COM.Interface;
 using COM.XmlOperate;
-using COM.XmlOperate.MyGrid;
-using CyriMex.Common;
 using HSUCF.WPF.Core;
 using HSUCF.WPF.Controls;
 namespace Privirio.MeldaLia.Query
@@ -21,6 +19,11 @@ namespace Privirio.MeldaLia.Query
     /// </summary>
     public class ArbitragePlanDetailViewModel : QueryTwoViewModel
     {
+        public ArbitragePlanDetailViewModel()
+            : base(T2FunctionID.ArbitragePlanDetailQuery, "DgBuy", "套利计划明细", "EntrustBs", bs => bs == BuySell.cBuy)
+        {
+        }
+
         public event Action<string> ActOpenSummary
         {
             add

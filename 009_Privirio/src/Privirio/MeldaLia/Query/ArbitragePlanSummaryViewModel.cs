@@ -11,7 +11,6 @@ using COM.Interface;
 using COM.XmlOperate;
 using EControl.Util;
 using COM.Definition;
-using HandlerKernel;
 using HSUCF.WPF.Controls;
 using Privirio.MeldaLia.T2;
 using Privirio.MeldaLia.Common;
@@ -23,6 +22,11 @@ namespace Privirio.MeldaLia.Query
     /// </summary>
     public class ArbitragePlanSummaryViewModel : QueryTwoViewModel
     {
+        public ArbitragePlanSummaryViewModel()
+            : base(T2FunctionID.ArbitragePlanSummaryQuery, "DgBuy", "套利计划汇总", "HoldBs", bs => bs == BuySell.cBuy)
+        {
+        }
+
 
         /// <summary>
         /// 打开详细

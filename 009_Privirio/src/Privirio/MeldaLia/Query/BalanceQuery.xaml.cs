@@ -6,7 +6,6 @@
  * it asks the view model for the balance and copies the result into the balance text. Cancel
  * resets the balance text and asks the view model to refresh.
  */
-using Privirio.MeldaLia.Common.Request.Query;
 using EControl.Util;
 using System.Windows.Controls;
 using COM.XmlOperate;

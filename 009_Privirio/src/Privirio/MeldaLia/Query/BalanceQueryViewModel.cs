@@ -10,7 +10,6 @@ using COM.Model;
 using COM.T2;
 using COM.XmlOperate;
 using HSUCF.WPF.Core;
-using EControl.UI.Controls;
 using System;
 using System.Collections.Generic;
 using System.Data;

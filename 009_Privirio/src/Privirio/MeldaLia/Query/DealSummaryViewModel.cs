@@ -16,7 +16,6 @@ using COM.Interface;
 using COM.XmlOperate;
 using EControl.Util;
 using COM.Definition;
-using HandlerKernel;
 using HSUCF.WPF.Controls;
 using Privirio.MeldaLia.T2;
 
@@ -27,6 +26,11 @@ namespace Privirio.MeldaLia.Query
     /// </summary>
     public class DealSummaryViewModel : QueryBase, ITradeFunc, IFilter, IEPage
     {
+        public DealSummaryViewModel()
+            : base(T2FunctionID.DealSummaryQuery, "DealSummary")
+        {
+        }
+
 
         /// <summary>
         /// 委托摘要打开详细

@@ -16,7 +16,6 @@ using COM.Interface;
 using COM.XmlOperate;
 using EControl.Util;
 using COM.Definition;
-using HandlerKernel;
 using HSUCF.WPF.Controls;
 using Privirio.MeldaLia.T2;
 using Privirio.MeldaLia.Common;
@@ -28,6 +27,11 @@ namespace Privirio.MeldaLia.Query
     /// </summary>
     public class GoodsSummaryViewModel : QueryBase, ITradeFunc, IFilter, IEPage
     {
+        public GoodsSummaryViewModel()
+            : base(T2FunctionID.PlanSummaryQuery, "GoodsSummary")
+        {
+        }
+
 
          /// <summary>
         /// 打开详细

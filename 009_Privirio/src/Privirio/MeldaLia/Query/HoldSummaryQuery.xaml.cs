@@ -6,7 +6,6 @@
  */
 using System;
 using Privirio.MeldaLia.Query.View;
-using HSUCF.WPF.UI;
 using System.Windows;
 using System.Windows.Controls;
 using Privirio.MeldaLia.Common;

@@ -22,6 +22,11 @@ namespace Privirio.MeldaLia.Query
     /// </summary>
     public class HoldSummaryViewModel : QueryBase, ITradeFunc, IFilter, IEPage
     {
+        public HoldSummaryViewModel()
+            : base(T2FunctionID.HoldSummaryQuery, "HoldSummaryQuery")
+        {
+        }
+
         /// <summary>
         /// Created on the first Current() call and returned from then on, so the list, the totals
         /// and the event subscribers last for the whole program rather than for one page visit.

@@ -13,14 +13,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
 using COM.T2;
-using COM.XmlOperate.MyGrid;
+using COM.XmlOperate;
+using static COM.XmlOperate.MyGrid;
 using COM.Model;
 using COM.Interface;
 using HSUCF.WPF.Core;
-using CyriMex.Common;
 using HSUCF.Communication;
 using System.Data;
 using System.Collections.ObjectModel;
+using Privirio.MeldaLia.T2;
 
 namespace Privirio.MeldaLia.Query
 {
@@ -29,6 +30,11 @@ namespace Privirio.MeldaLia.Query
     /// </summary>
     public partial class HoldViewModel : Normal
     {
+        public HoldViewModel()
+            : base(T2FuncConts.IDQueryPlan, "Privirio.MeldaLia.Query.HoldQueryView", "持仓查询")
+        {
+        }
+
         private static HoldViewModel current = null;
         /// <summary>
         /// Returns the one shared instance, creating it on the first call, so anything attached to
@@ -72,6 +78,11 @@ namespace Privirio.MeldaLia.Query
 
     public partial class OrderViewModel : Normal
     {
+        public OrderViewModel()
+            : base(T2FuncConts.IDQueryOrder, "Privirio.MeldaLia.Query.OrderQueryView", "委托查询")
+        {
+        }
+
         private static OrderViewModel current = null;
         public static OrderViewModel Currnet()
         {
@@ -131,6 +142,11 @@ namespace Privirio.MeldaLia.Query
 
     public partial class DealViewModel : Normal
     {
+        public DealViewModel()
+            : base(T2FuncConts.IDQueryDeal, "Privirio.MeldaLia.Query.DealQueryView", "成交查询")
+        {
+        }
+
         private static DealViewModel current = null;
         public static DealViewModel Currnet()
         {

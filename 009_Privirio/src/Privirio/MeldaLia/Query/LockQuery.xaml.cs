@@ -6,7 +6,6 @@
 using COM.T2;
 using COM.XmlOperate;
 using Privirio.MeldaLia.Common;
-using HSUCF.WPF.UI;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -4,11 +4,18 @@
  */
 using System;
 using System.Collections.Generic;
+using COM.Model;
+using COM.T2;
 
 namespace Privirio.MeldaLia.Query
 {
     public class PlanDetailViewModel : QueryTwoViewModel
     {
+        public PlanDetailViewModel()
+            : base(T2FunctionID.PlanDetailQuery, "User", "计划明细", "HoldBs", bs => bs == BuySell.cBuy)
+        {
+        }
+
         #region 执行下单界面
 
         /// <summary>

@@ -22,6 +22,11 @@ namespace Privirio.MeldaLia.Query
     /// </summary>
     public class PlanSummaryViewModel : QueryBase, ITradeFunc, IFilter, IEPage
     {
+        public PlanSummaryViewModel()
+            : base(T2FunctionID.PlanSummaryQuery, QueryModuleFormatterFile.PlanSummaryQueryFormatter)
+        {
+        }
+
         /// <summary>
         /// Created lazily by Current() and reused for every later call, so rows, totals and
         /// subscribers persist between visits to the screen.

@@ -18,6 +18,11 @@ namespace Privirio.MeldaLia.Query
 {
     public class QueryBillViewModel : QueryBase, ITradeFunc, IFilter, IEPage, IExport2FileWithName,IExport2File
     {
+        public QueryBillViewModel()
+            : base(T2FunctionID.BillQuery, QueryModuleFormatterFile.QueryBillFormatter)
+        {
+        }
+
         /// <summary>
         /// Created on the first Current() call and shared afterwards, so the loaded statement
         /// survives between visits until UnLoadPage clears it.

@@ -4,11 +4,18 @@
  */
 using System;
 using System.Collections.Generic;
+using Privirio.MeldaLia.T2;
+using COM.Model;
 
 namespace Privirio.MeldaLia.Query
 {    
     public class QueryHoldDetailedViewModel : QueryTwoViewModel
     {
+        public QueryHoldDetailedViewModel()
+            : base(T2FuncConts.IDQueryHoldDetailed, QueryModuleFormatterFile.QueryHoldBuyDetailedFormatter, "持仓明细", "HoldBs", bs => bs == BuySell.cBuy)
+        {
+        }
+
         #region 执行下单界面
 
         /// <summary>

@@ -23,6 +23,11 @@ namespace Privirio.MeldaLia.Query
 {
     public class QueryRevokeViewModel : QueryBase, ITradeFunc, IFilter, IEPage, IExport2FileWithName, IExport2File
     {
+        public QueryRevokeViewModel()
+            : base(T2FunctionID.QueryRevoke, QueryModuleFormatterFile.RevokeQueryFormatter)
+        {
+        }
+
         /// <summary>
         /// One shared instance, created on the first call to Current and returned by every later
         /// call.

@@ -24,12 +24,6 @@ using HSUCF.WPF.Core;
 
 namespace Privirio.MeldaLia.Query
 {
-    /// <summary>
-    /// Parameterless callback type for the hook that the StockInfoFar setter calls.
-    /// </summary>
-    public delegate void getEnabledAmountDelegate();
-
-
     public class QueryStockInfoViewModel : QueryBase
     {
         /// <summary>

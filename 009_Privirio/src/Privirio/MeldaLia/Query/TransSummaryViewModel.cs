@@ -25,6 +25,11 @@ namespace Privirio.MeldaLia.Query
 {
     public class TransSummaryViewModel : QueryBase, ITradeFunc, IFilter, IEPage
     {
+        public TransSummaryViewModel()
+            : base(T2FunctionID.TransSummaryQuery, QueryModuleFormatterFile.TransSummaryQueryFormatter)
+        {
+        }
+
         /// <summary>
         /// One shared instance, created on the first call to Current.
         /// </summary>

@@ -5,11 +5,18 @@
 using System;
 using System.Collections.Generic;
 using Privirio.MeldaLia.Query;
+using Privirio.MeldaLia.T2;
+using COM.Model;
 
 namespace Privirio.MeldaLia.QueryButtons
 {
     internal class QueryPlanViewModel : QueryTwoViewModel
     {
+        public QueryPlanViewModel()
+            : base(T2FuncConts.IDQueryPlan, CustomResource.QueryDaytimeFormatter, "未触发委托", "EntrustBs", bs => bs == BuySell.cBuy)
+        {
+        }
+
         #region 执行策略界面
 
         private Dictionary<string, string> dic = null;

@@ -20,18 +20,13 @@ namespace Privirio.MeldaLia.Query.View
     using System.Runtime.CompilerServices;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Markup;
 
     /// <summary>
-    /// Implements IComponentConnector so the markup loader can hand back named elements and event
-    /// hookups through Connect.
+    /// The markup (QueryDeal.xaml) names the grids and pagers, wires their events and binds them to
+    /// the view model.
     /// </summary>
-    public class QueryDeal : UserControl, IComponentConnector
+    public partial class QueryDeal : UserControl
     {
-        internal HsDataGrid dgBuy;
-        internal HsPagination pagBuy;
-        internal HsDataGrid dgSell;
-        internal HsPagination pagSell;
         /// <summary>
         /// One view model serves both grids and is also the DataContext, so markup bindings and the
         /// handlers below act on the same instance.
@@ -47,7 +42,6 @@ namespace Privirio.MeldaLia.Query.View
         /// this control's dispatcher thread.
         /// </summary>
         public RefreshSummary refreshSummary;
-        private bool _contentLoaded;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public QueryDeal()
@@ -104,22 +98,6 @@ namespace Privirio.MeldaLia.Query.View
             }
         }
 
-        /// <summary>
-        /// LoadComponent parses the markup and calls Connect for each named or event-bearing
-        /// element; _contentLoaded makes any second call return without loading again.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            Uri resourceLocator = new Uri(ResourceStrings.StringTable.GetString(0x1ae2), UriKind.Relative);
-            Application.LoadComponent(this, resourceLocator);
-        }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PagBuy_RefreshButtonClick(object sender, RoutedEventArgs e)
         {
@@ -134,44 +112,6 @@ namespace Privirio.MeldaLia.Query.View
         {
             this.viewModel.GetDealDetailSummery();
             this.viewModel.RefreshSell();
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0"), EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            // Ids follow the markup: 1 is the control itself, 2 and 4 are the grids, and 3 and 5
-            // are the pagers whose refresh and page-change events drive reloading.
-            switch (connectionId)
-            {
-                case 1:
-                    ((QueryDeal) target).Loaded += new RoutedEventHandler(this.QueryDeal_Loaded);
-                    break;
-
-                case 2:
-                    this.dgBuy = (HsDataGrid) target;
-                    break;
-
-                case 3:
-                    this.pagBuy = (HsPagination) target;
-                    this.pagBuy.RefreshButtonClick += new RoutedEventHandler(this.PagBuy_RefreshButtonClick);
-                    this.pagBuy.PageIndexChanged += new HsPagination.PageIndexChangedEventHandler(this.PagBuy_PageIndexChanged);
-                    break;
-
-                case 4:
-                    this.dgSell = (HsDataGrid) target;
-                    break;
-
-                case 5:
-                    this.pagSell = (HsPagination) target;
-                    this.pagSell.RefreshButtonClick += new RoutedEventHandler(this.PagSell_RefreshButtonClick);
-                    this.pagSell.PageIndexChanged += new HsPagination.PageIndexChangedEventHandler(this.PagSell_PageIndexChanged);
-                    break;
-
-                // Any other id only marks the content as loaded.
-                default:
-                    this._contentLoaded = true;
-                    break;
-            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -15,14 +15,10 @@ namespace Privirio.MeldaLia.Query.View
     using System.Runtime.CompilerServices;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Markup;
-    using zx1PbRgSuerX2btQPd;
 
-    public class QueryHisArbitrageOrder : UserControl, IComponentConnector
+    public partial class QueryHisArbitrageOrder : UserControl
     {
-        internal HsDataGrid dgBuy;
         private EntrustQueryPage viewModel;
-        private bool _contentLoaded;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public QueryHisArbitrageOrder()
@@ -33,32 +29,6 @@ namespace Privirio.MeldaLia.Query.View
             COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1bfe), 0x49a44);
             this.viewModel = new EntrustQueryPage();
             base.DataContext = this.viewModel;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            Uri resourceLocator = new Uri(ResourceStrings.StringTable.GetString(0x1c1c), UriKind.Relative);
-            Application.LoadComponent(this, resourceLocator);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode, EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            // The grid is the only element Connect receives; any other id sets _contentLoaded.
-            if (connectionId == 1)
-            {
-                this.dgBuy = (HsDataGrid) target;
-            }
-            else
-            {
-                this._contentLoaded = true;
-            }
         }
     }
 }

@@ -15,14 +15,11 @@ namespace Privirio.MeldaLia.Query.View
     using System.Runtime.CompilerServices;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Markup;
     using App.Trade.Query;
 
-    public class QueryHisOrder : UserControl, IComponentConnector
+    public partial class QueryHisOrder : UserControl
     {
-        internal HsDataGrid dgBuy;
         private TradeQueryViewModel viewModel;
-        private bool _contentLoaded;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public QueryHisOrder()
@@ -33,32 +30,6 @@ namespace Privirio.MeldaLia.Query.View
             COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1d3a), 0x49a44);
             this.viewModel = new TradeQueryViewModel();
             base.DataContext = this.viewModel;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            Uri resourceLocator = new Uri(ResourceStrings.StringTable.GetString(0x1d52), UriKind.Relative);
-            Application.LoadComponent(this, resourceLocator);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode, EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            // Only id 1, the grid, is wired; other ids set _contentLoaded.
-            if (connectionId == 1)
-            {
-                this.dgBuy = (HsDataGrid) target;
-            }
-            else
-            {
-                this._contentLoaded = true;
-            }
         }
     }
 }

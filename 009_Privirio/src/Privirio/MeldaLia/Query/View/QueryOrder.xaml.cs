@@ -25,7 +25,6 @@ namespace Privirio.MeldaLia.Query.View
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using System.Windows.Markup;
     using System.Windows.Media;
     using ArbitrageCancel;
 
@@ -33,16 +32,12 @@ namespace Privirio.MeldaLia.Query.View
     /// IHandle&lt;bool&gt; lets the event aggregator deliver messages to MsgHandle once the
     /// constructor has subscribed.
     /// </summary>
-    public class QueryOrder : UserControl, IHandle<bool>, IComponentConnector
+    public partial class QueryOrder : UserControl, IHandle<bool>
     {
         /// <summary>
         /// The grid column holding the buy grid; its width is shared through GlobalData.
         /// </summary>
-        internal ColumnDefinition colBuyWidth;
-        internal HsDataGrid dgBuy;
-        internal HsDataGrid dgSell;
         private ArbEntrustCancelQuery viewModel;
-        private bool _contentLoaded;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public QueryOrder()
@@ -68,48 +63,6 @@ namespace Privirio.MeldaLia.Query.View
             if (srcHandleID == ResourceStrings.StringTable.GetString(0x1de0))
             {
                 this.viewModel.Refresh();
-            }
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            Uri resourceLocator = new Uri(ResourceStrings.StringTable.GetString(0x1e00), UriKind.Relative);
-            Application.LoadComponent(this, resourceLocator);
-        }
-
-        [EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0"), MethodImpl(MethodImplOptions.NoInlining)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.colBuyWidth = (ColumnDefinition) target;
-                    break;
-
-                // The border's resize is the only place where the buy column width is saved.
-                case 2:
-                    ((Border) target).SizeChanged += new SizeChangedEventHandler(this.Border_SizeChanged);
-                    break;
-
-                case 3:
-                    this.dgBuy = (HsDataGrid) target;
-                    this.dgBuy.MouseDoubleClick += new MouseButtonEventHandler(this.DgBuy_MouseDoubleClick);
-                    break;
-
-                case 4:
-                    this.dgSell = (HsDataGrid) target;
-                    this.dgSell.MouseDoubleClick += new MouseButtonEventHandler(this.DgSell_MouseDoubleClick);
-                    break;
-
-                default:
-                    this._contentLoaded = true;
-                    break;
             }
         }
 

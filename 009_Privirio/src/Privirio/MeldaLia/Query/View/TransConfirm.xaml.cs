@@ -9,7 +9,6 @@ using System.Windows.Controls;
 
 namespace Privirio.MeldaLia.Query.View
 {
-    public delegate void RefreshHoldDelegate();
     /// <summary>
     /// TransConfirm.xaml 的交互逻辑
     /// </summary>

@@ -72,7 +72,7 @@ namespace Privirio.MeldaLia.Query.ViewModel
 
             if (UIElementHelper.ShowWarning("确认合约平仓吗？", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
             {
-                _vmHold.AbrSplitCommand(item);
+                _vmHold.StartEntrustCheck(item);
             }
         }
         #endregion
@@ -189,7 +189,7 @@ namespace Privirio.MeldaLia.Query.ViewModel
                    this.progressBar.Value = iIndex;
                }
                // The summary gives the ticked count and the number that succeeded.
-               UIElementHelper.ShowInfo("选中持仓记录" + this.iSelectRecordCount + "条，强平成功" + iSuccess + "条", "批量合约强平", MessageBoxButton.OK, App.Current.MainWindow);
+               UIElementHelper.ShowInfo("选中持仓记录" + this.iSelectRecordCount + "条，强平成功" + iSuccess + "条", "批量合约强平", MessageBoxButton.OK, Application.Current.MainWindow);
                    // The lists are reloaded before the boxes are unticked, so the next batch
                    // starts with nothing selected.
                    _vmHold.Refresh();
