@@ -26,4 +26,12 @@ namespace HSUCF.WPF.Controls
     public class HsButton : Button
     {
     }
+
+    public class HsWindow : Window
+    {
+        /// <summary>
+        /// Height of the title bar above the client area.
+        /// </summary>
+        public double TitlebarHeight { get; set; } = SystemParameters.WindowCaptionHeight;
+    }
 }
