@@ -44,10 +44,6 @@ namespace HSUCF.WPF.Controls
         public event TextChangedEventHandler TextChanged;
     }
 
-    public class HsWindow : Window
-    {
-    }
-
     public class HsLabel : Label
     {
     }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
@@ -8,8 +9,9 @@ namespace PRIVIRIO.Tests
 {
     /// <summary>
     /// The test host has no WPF runtime, yet XmlGrobal, on the quote paths, holds menus whose
-    /// layout has a WPF enum (MenuInfo.IsVisible). Laying out such a type needs only the enum's
-    /// definition, so the test host gets a PresentationCore that holds just that enum.
+    /// layout has a WPF enum (MenuInfo.IsVisible), and the grid-row adapter of the query screens
+    /// names a row Brush. Laying out such a type or binding such a signature needs only the
+    /// definitions, so the test host gets a PresentationCore that holds just those.
     /// </summary>
     internal static class WpfMetadata
     {
@@ -23,11 +25,25 @@ namespace PRIVIRIO.Tests
                     return null;
                 }
                 PersistedAssemblyBuilder assembly = new PersistedAssemblyBuilder(new AssemblyName("PresentationCore"), typeof(object).Assembly);
-                EnumBuilder visibility = assembly.DefineDynamicModule("PresentationCore").DefineEnum("System.Windows.Visibility", TypeAttributes.Public, typeof(byte));
+                ModuleBuilder module = assembly.DefineDynamicModule("PresentationCore");
+                EnumBuilder visibility = module.DefineEnum("System.Windows.Visibility", TypeAttributes.Public, typeof(byte));
                 visibility.DefineLiteral("Visible", (byte)0);
                 visibility.DefineLiteral("Hidden", (byte)1);
                 visibility.DefineLiteral("Collapsed", (byte)2);
                 visibility.CreateType();
+                // The grid-row adapter's signatures name a row brush, and it falls back to
+                // Brushes.Black when rows are coloured: the class and that member, without a brush.
+                TypeBuilder brush = module.DefineType("System.Windows.Media.Brush", TypeAttributes.Public | TypeAttributes.Abstract);
+                brush.CreateType();
+                TypeBuilder solid = module.DefineType("System.Windows.Media.SolidColorBrush", TypeAttributes.Public | TypeAttributes.Sealed, brush);
+                solid.CreateType();
+                TypeBuilder brushes = module.DefineType("System.Windows.Media.Brushes", TypeAttributes.Public | TypeAttributes.Abstract | TypeAttributes.Sealed);
+                MethodBuilder black = brushes.DefineMethod("get_Black", MethodAttributes.Public | MethodAttributes.Static | MethodAttributes.SpecialName | MethodAttributes.HideBySig, solid, Type.EmptyTypes);
+                ILGenerator il = black.GetILGenerator();
+                il.Emit(OpCodes.Ldnull);
+                il.Emit(OpCodes.Ret);
+                brushes.DefineProperty("Black", PropertyAttributes.None, solid, null).SetGetMethod(black);
+                brushes.CreateType();
                 MemoryStream image = new MemoryStream();
                 assembly.Save(image);
                 image.Position = 0;

@@ -196,4 +196,15 @@ namespace Privirio.MeldaLia.Query
 
 
     }
+
+    /// <summary>
+    /// 行类型为 T 的查询界面
+    /// </summary>
+    public abstract class QueryBase<T> : QueryBase
+    {
+        protected QueryBase(int id, string name)
+            : base(id, name)
+        {
+        }
+    }
 }

@@ -107,7 +107,7 @@ namespace Privirio.MeldaLia.Query
 
         public string FileDefaulName()
         {
-            return "·´³·";
+            return "反撤";
         }
 
         public bool Export2Excel(string file, out string result)
