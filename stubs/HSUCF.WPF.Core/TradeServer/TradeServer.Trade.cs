@@ -17,7 +17,7 @@ namespace TradeServerStandIn
         /// </summary>
         public const string TradeTopic = "TRADE_INFO_PUBLISH_TANSACTOR";
 
-        private static readonly string[] OrderColumns = { "entrust_no", "position_str", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "entrust_prop", "close_order", "entrust_price", "entrust_amount", "business_amount", "entrust_status", "entrust_time", "entrust_way", "Dynamic_VarietyCode", "Dynamic_Contract_Code" };
+        private static readonly string[] OrderColumns = { "entrust_no", "position_str", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "entrust_prop", "close_order", "entrust_price", "entrust_amount", "business_amount", "entrust_status", "entrust_time", "entrust_way", "Dynamic_VarietyCode", "Dynamic_Contract_Code", "stockcodestr", "pricestr" };
         private static readonly string[] DealColumns = { "business_no", "entrust_no", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "business_price", "price", "price_1", "business_amount", "business_balance", "business_time", "pricestr", "stockcodestr" };
         private static readonly string[] HoldColumns = { "hold_no", "HoldDetailNo", "fund_account", "market_id", "stock_code", "stock_name", "hold_bs", "hold_amount", "enable_amount", "locked_amount", "delivery_amount", "hold_price", "hold_time", "num", "out_num", "HoldAmount", "RestAmount", "price_init", "price_init1", "buy_amount", "sell_amount" };
 
@@ -98,7 +98,8 @@ namespace TradeServerStandIn
             return Table(OrderColumns, list.Select(o => new object[]
             {
                 o.No, o.No, o.Account, o.Market, o.StockCode, o.StockCodeFar, ProductOf(o.StockCode).Name, o.Bs, o.Ts, o.Prop, o.CloseOrder,
-                o.Price, o.Amount, o.DealAmount, o.Status, o.Time, o.Way, ProductOf(o.StockCode).Type, o.StockCode
+                o.Price, o.Amount, o.DealAmount, o.Status, o.Time, o.Way, ProductOf(o.StockCode).Type, o.StockCode,
+                o.StockCodeFar.Length > 0 ? o.StockCode + "|" + o.StockCodeFar : o.StockCode, (o.Price / 100m).ToString("0.00", CultureInfo.InvariantCulture)
             }).ToArray());
         }
 

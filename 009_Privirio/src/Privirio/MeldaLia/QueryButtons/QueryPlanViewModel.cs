@@ -13,7 +13,7 @@ namespace Privirio.MeldaLia.QueryButtons
     internal class QueryPlanViewModel : QueryTwoViewModel
     {
         public QueryPlanViewModel()
-            : base(T2FuncConts.IDQueryPlan, CustomResource.QueryDaytimeFormatter, "未触发委托", "EntrustBs", bs => bs == BuySell.cBuy)
+            : base(T2FuncConts.IDQueryPlan, CustomResource.QueryDaytimeFormatter, "持仓查询", "HoldBs", bs => bs == BuySell.cBuy)
         {
         }
 
