@@ -36,6 +36,11 @@ namespace DB.Database
         public static event QuoteStockChangeHandler OnQuoteStockChangeEvent;
 
         /// <summary>
+        /// 当前主菜单（市场菜单）ID
+        /// </summary>
+        public static int CurMainMenuID;
+
+        /// <summary>
         /// K线周期（分钟），1440为日线
         /// </summary>
         public static int KlinePeroid = 1440;

@@ -9,7 +9,7 @@ namespace HSUCF.WPF.Controls
     {
     }
 
-    public class HsTextBox : TextBox
+    public partial class HsTextBox : TextBox
     {
         public static readonly DependencyProperty LabelContentProperty = DependencyProperty.Register("LabelContent", typeof(object), typeof(HsTextBox));
 

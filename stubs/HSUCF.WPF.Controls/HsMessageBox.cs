@@ -4,7 +4,7 @@ using System.Windows;
 
 namespace HSUCF.WPF.Controls
 {
-    public static class HsMessageBox
+    public static partial class HsMessageBox
     {
         public static MessageBoxResult Show(string text, string caption, MessageBoxButton button)
         {

@@ -23,7 +23,7 @@ namespace HSUCF.WPF.Controls
         }
     }
 
-    public class HsComboBox : ComboBox
+    public partial class HsComboBox : ComboBox
     {
         public static readonly DependencyProperty LabelContentProperty = DependencyProperty.Register("LabelContent", typeof(object), typeof(HsComboBox));
 
@@ -52,7 +52,7 @@ namespace HSUCF.WPF.Controls
     {
     }
 
-    public class HsProgressBar : ProgressBar
+    public partial class HsProgressBar : ProgressBar
     {
     }
 

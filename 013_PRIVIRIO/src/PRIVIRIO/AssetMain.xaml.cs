@@ -1,10 +1,8 @@
 /*
  * Hosts the asset control and makes itself the application main window when it loads.
  */
-using Hundsun.Framework.H5Service.Services.Access;
 using HSUCF.WPF.Controls;
 using HSUCF.WPF.Core;
-using HSUCF.WPF.PropertyGrid;
 using SplitScrean;
 using System.Windows;
 using System.Windows.Controls;

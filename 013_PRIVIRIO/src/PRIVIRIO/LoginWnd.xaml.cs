@@ -87,7 +87,7 @@ namespace PRIVIRIO
             {
                 GlobalData.IsEncrypt = false;
             }
-            GlobalData.lastPageType = ConfigurationManager.AppSettings["ShowPage"];
+            GlobalData.lastPageType = ConfigurationManager.AppSettings["LastPageType"];
             ReadPara();
             HSUCF.Tools.HSXmlReader hsXmlReader = new HSUCF.Tools.HSXmlReader();
             XmlDocument configXml = DESCryptoService.GetDocument("BankType.xml");
@@ -1117,9 +1117,9 @@ namespace PRIVIRIO
 
                 if (Userdata.DefaultUserIndex > 0)
                 {
-                    if (GlobalData.LstTradeAccouts != null && GlobalData.LstTradeAccouts.Count > Userdata.DefaultUserIndex) //默认用户
+                    if (GlobalData.LstTradeAccout != null && GlobalData.LstTradeAccout.Count > Userdata.DefaultUserIndex) //默认用户
                     {
-                        Userdata.DefaultUser = GlobalData.LstTradeAccouts[Userdata.DefaultUserIndex].Account;
+                        Userdata.DefaultUser = GlobalData.LstTradeAccout[Userdata.DefaultUserIndex].Account;
 
                     }
                     else
@@ -1521,7 +1521,7 @@ namespace PRIVIRIO
                         updateNotice.Topmost = true;
                         updateNotice.NoticeStateChanged += (s, e) =>
                             {
-                                if (e.UpdateNoticeState == UpdateNoticeState.Canceled)
+                                if (e.UpdateNoticeState == UpdateNoticeState.Cancel)
                                 {
                                     result.IsCanceled = true;
                                 }

@@ -17,6 +17,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Input;
 using System.Windows.Automation;
+using System.Windows.Documents;
 using HSUCF.WPF.Controls;
 using HSUCF.WPF.Core;
 using HSUCF.Communication;
@@ -24,7 +25,6 @@ using COM.T2;
 using COM.Model;
 using COM.Interface;
 using COM.Layout;
-using Ucf.Resoreces.Bill;
 using Hundsun.Framework.H5Service;
 using Privirio.MeldaLia.Main;
 using COM.XmlOperate;
@@ -305,6 +305,41 @@ namespace PRIVIRIO
         {
             Application.Current.Dispatcher.BeginInvoke(new Action(() => StopTimer()), null);
         }
+        /// <summary>
+        /// 行情连接成功：停止本地计时，下一秒起从行情服务器重新取时间
+        /// </summary>
+        private void StopTimer()
+        {
+            TimeCount = 0;
+        }
+
+        /// <summary>
+        /// 距上次轮换公告的秒数
+        /// </summary>
+        private int GetSysInfoC;
+
+        /// <summary>
+        /// 下一条要显示的公告
+        /// </summary>
+        private int newsIndex;
+
+        /// <summary>
+        /// 状态栏轮流显示系统公告：每次显示下一条
+        /// </summary>
+        private void GetSysInfo()
+        {
+            if (NewsItems == null || NewsItems.Count == 0)
+            {
+                return;
+            }
+            if (newsIndex >= NewsItems.Count)
+            {
+                newsIndex = 0;
+            }
+            mq_prompt.Content = CreateNewsTextBlock(NewsItems[newsIndex]);
+            newsIndex++;
+        }
+
         #region 时间_四柱
         /// <summary>
         /// 初始化计时器
@@ -855,7 +890,7 @@ namespace PRIVIRIO
         {
             // First throws if no menu entry has the current plugin id, so every plugin id that
             // gets selected needs a matching MenuInfo.
-            COM.Model.MenuInfo info = this.menuInfos.Where(it => it.PlugId == LayoutOperation.CurLayout.CurPluginId).First();
+            COM.Model.MenuInfo info = this.menuInfos.Where(it => it.ID == LayoutOperation.CurLayout.CurPluginId).First();
             ApplyLayout(info);
         }
         void OnPanelIdChanged()

@@ -29,9 +29,7 @@ using HSUCF.Communication;
 using COM.XmlOperate;
 using COM.Model;
 using EControl.Util;
-using PRIVIRIO.Trade.TradeCondition;
 using System.Data;
-using PRIVIRIO.Control.Wnd;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using COM.Layout;
@@ -39,7 +37,6 @@ using EControl;
 using H5SDK.Connection;
 using H5SDK.QuotaModule.View;
 using PRIVIRIO.Mkt.AnalyseStock;
-using PRIVIRIO.Mkt.HotStockWnd;
 using PRIVIRIO.Login;
 using System.Windows.Threading;
 using AgreementLoading;
@@ -225,7 +222,7 @@ namespace PRIVIRIO
             // the current layout already has the trend open.
             if (Panel.GetZIndex(ContinuTrans) == 1)
                 return;
-            if (LayoutOperation.CurLayout.IsTrendOpen)
+            if (LayoutOperation.CurLayout.IsTrendOpen == LayoutOperation.TrendState.TrendOpen)
             {
                 return;
             }
@@ -237,7 +234,7 @@ namespace PRIVIRIO
         {
             if (Panel.GetZIndex(ContinuTrans) == 1)
                 return;
-            if (LayoutOperation.CurLayout.IsTrendOpen)
+            if (LayoutOperation.CurLayout.IsTrendOpen == LayoutOperation.TrendState.TrendOpen)
             {
                 return;
             }
@@ -249,7 +246,7 @@ namespace PRIVIRIO
         {
             if (Panel.GetZIndex(ContinuTrans) == 1)
                 return;
-            if (LayoutOperation.CurLayout.IsTrendOpen)
+            if (LayoutOperation.CurLayout.IsTrendOpen == LayoutOperation.TrendState.TrendOpen)
             {
                 return;
             }
@@ -261,7 +258,7 @@ namespace PRIVIRIO
         {
             if (Panel.GetZIndex(ContinuTrans) == 1)
                 return;
-            if (LayoutOperation.CurLayout.IsTrendOpen)
+            if (LayoutOperation.CurLayout.IsTrendOpen == LayoutOperation.TrendState.TrendOpen)
             {
                 return;
             }
@@ -273,7 +270,7 @@ namespace PRIVIRIO
         {
             if (Panel.GetZIndex(ContinuTrans) == 1)
                 return;
-            if (LayoutOperation.CurLayout.IsTrendOpen)
+            if (LayoutOperation.CurLayout.IsTrendOpen == LayoutOperation.TrendState.TrendOpen)
             {
                 return;
             }
@@ -283,7 +280,7 @@ namespace PRIVIRIO
         {
             if (Panel.GetZIndex(ContinuTrans) == 1)
                 return;
-            if (LayoutOperation.CurLayout.IsTrendOpen)
+            if (LayoutOperation.CurLayout.IsTrendOpen == LayoutOperation.TrendState.TrendOpen)
             {
                 return;
             }
@@ -601,6 +598,10 @@ namespace PRIVIRIO
         /// Status-bar marquee whose text, colour and font size come from the marquee broadcast.
         /// </summary>
         internal HsMarquee mq_prompt;
+        /// <summary>
+        /// 状态栏通知文字（协议通知），有通知时显示
+        /// </summary>
+        internal TextBlock loopCanvas1;
         internal StackPanel sp_TradeStatus;
         internal TextBlock lbTradeStatus;
         internal HsButton btnEMail;
@@ -632,7 +633,7 @@ namespace PRIVIRIO
             Closed += OnWindowClosed;
             StateChanged += OnWindowStateChanged;
             PreviewKeyDown += HandleGlobalKey;
-            Closing += OnWindowClosing;
+            Closing += OnExit;
 
             CommandBindings.Add(new CommandBinding(ToggleQuoteListCommand, OnToggleBroadcastExecuted));
 
@@ -679,6 +680,10 @@ namespace PRIVIRIO
             toolPanel.Children.Add(bt_fenping);
             bt_ZHPing = CreateButton("综合屏", OnPluginIdButtonClick);
             toolPanel.Children.Add(bt_ZHPing);
+
+            //快捷入口中的当前用户
+            TextBlock quickLogin = new TextBlock { Name = "QuickLogin", HorizontalAlignment = HorizontalAlignment.Right, VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(4, 0, 8, 0) };
+            titleGrid.Children.Add(quickLogin);
 
             ContinuTrans.Children.Add(titleGrid);
 
@@ -730,6 +735,8 @@ namespace PRIVIRIO
 
             mq_prompt = new HsMarquee();
             gridStatusBar.Children.Add(mq_prompt);
+            loopCanvas1 = new TextBlock { VerticalAlignment = VerticalAlignment.Center, Visibility = Visibility.Collapsed };
+            gridStatusBar.Children.Add(loopCanvas1);
 
             sp_TradeStatus = new StackPanel { Orientation = Orientation.Horizontal, VerticalAlignment = VerticalAlignment.Center };
             lbTradeStatus = new TextBlock();

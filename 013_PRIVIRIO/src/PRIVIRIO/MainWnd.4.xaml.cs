@@ -8,7 +8,6 @@
  */
 using System;
 using System.Collections.Generic;
-using H5SDK.Connection.Interface;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -17,7 +16,6 @@ using COM.Layout;
 using Privirio.MeldaLia.Main;
 using Privirio.MeldaLia.Common;
 
-using H5SDK.TradeModule.Bean;
 
 using COM.XmlOperate;
 
@@ -34,25 +32,19 @@ using PRIVIRIO.Login.Window;
 
 using COM.T2;
 
-using Hundsun.Framework.H5Common.TplClient.Model;
 
 using COM.Interface;
 
 using HSUCF.Communication;
 
 using Privirio.MeldaLia.AssetMain;
-using H5SDK.ChangePassword.Model;
 
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition;
 using PRIVIRIO.Mkt.AnalyseStock;
 using Hundsun.Framework.H5Service;
 
-using H5SDK.Service;
 
-using COM.Model.Trade;
-using PRIVIRIO.Org.Pay;
-using PRIVIRIO.Controls.MsgBoxPathPlay;
 using HSUCF.WPF.Controls;
 using COM.Layout;
 using DB.Database;
@@ -61,12 +53,7 @@ using COM.Model;
 using H5SDK.Connection;
 using COM;
 using System.Net.Sockets;
-using H5SDK.QuotaModule.Service;
-using H5SDK.QuotaModule.Bean;
 using System.Windows.Markup;
-using H5SDK.QuotaModule.Controls;
-using PRIVIRIO.Controls.CustomContorl;
-using H5SDK.QuotaModule.Base;
 using HSUCF.WPF.Core;
 using System.Windows.Threading;
 

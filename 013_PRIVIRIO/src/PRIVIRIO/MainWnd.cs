@@ -29,7 +29,6 @@ using Privirio.MeldaLia.Main;
 using Privirio.MeldaLia.Common;
 using PRIVIRIO.Mkt.AnalyseStock;
 using EControl;
-using EControl.Info.Data;
 using EControl.Util;
 using H5SDK.QuotaModule;
 using HSUCF.Communication;
@@ -122,52 +121,52 @@ namespace PRIVIRIO
 
                     // First use places the wizard 400 right of the left edge minus its width
                     // offset, e.g. Left 100, Width 1200 gives 100 + 1200 - 400 = 900.
-                    if (G3R1BubsLU == null)
+                    if (keyboardWizard == null)
                     {
-                        G3R1BubsLU = new KeyboardWizard(0, null);
-                        G3R1BubsLU.WindowStartupLocation = WindowStartupLocation.Manual;
+                        keyboardWizard = new KeyboardWizard(0, null);
+                        keyboardWizard.WindowStartupLocation = WindowStartupLocation.Manual;
 
                         // The wizard's vertical anchor is taken from gsp_marketTrend's top edge
                         // within the main window, converted from panel coordinates.
                         Point p = this.gsp_marketTrend.TransformToAncestor(mainWindow).Transform(new Point(0, 0));
-                        G3R1BubsLU.Left = mainWindow.Width + left - 400;
+                        keyboardWizard.Left = mainWindow.Width + left - 400;
 
                         // With gsp_marketTrend visible the wizard sits 300 above it, otherwise 300
                         // above the main window's bottom edge.
                         if (this.gsp_marketTrend.Visibility == Visibility.Visible)
                         {
-                            G3R1BubsLU.Top = p.Y + top - 300;
+                            keyboardWizard.Top = p.Y + top - 300;
                         }
                         else
                         {
-                            G3R1BubsLU.Top = mainWindow.Height + top - 300;
+                            keyboardWizard.Top = mainWindow.Height + top - 300;
                         }
                     }
                     else
                     {
                         // Clamps a wizard that has drifted past the bottom-right limit, e.g.
                         // Height 800 and Top 50 give a limit of 550, so a Top of 600 becomes 550.
-                        if (G3R1BubsLU.Left >= mainWindow.Width + left - 400)
+                        if (keyboardWizard.Left >= mainWindow.Width + left - 400)
                         {
-                            G3R1BubsLU.Left = mainWindow.Width + left - 400;
+                            keyboardWizard.Left = mainWindow.Width + left - 400;
                         }
 
-                        if (G3R1BubsLU.Top >= mainWindow.Height + top - 300)
+                        if (keyboardWizard.Top >= mainWindow.Height + top - 300)
                         {
-                            G3R1BubsLU.Top = mainWindow.Height + top - 300;
+                            keyboardWizard.Top = mainWindow.Height + top - 300;
                         }
 
-                        double posRecordx = G3R1BubsLU.Left;
-                        double posRecordy = G3R1BubsLU.Top;
+                        double posRecordx = keyboardWizard.Left;
+                        double posRecordy = keyboardWizard.Top;
                         // A new KeyboardWizard replaces the reference each time, placed where the
                         // previous one was after clamping.
-                        G3R1BubsLU = new KeyboardWizard(0, null);
-                        G3R1BubsLU.WindowStartupLocation = WindowStartupLocation.Manual;
-                        G3R1BubsLU.Left = posRecordx;
-                        G3R1BubsLU.Top = posRecordy;
+                        keyboardWizard = new KeyboardWizard(0, null);
+                        keyboardWizard.WindowStartupLocation = WindowStartupLocation.Manual;
+                        keyboardWizard.Left = posRecordx;
+                        keyboardWizard.Top = posRecordy;
                     }
 
-                    G3R1BubsLU.Show();
+                    keyboardWizard.Show();
                     break;
                 case Key.Prior:
                 case Key.Next:
@@ -500,6 +499,20 @@ namespace PRIVIRIO
             this.Dispatcher.BeginInvoke(new Action(UpdateTopAndLeft));
         }
         
+        /// <summary>
+        /// 主页面不在工作区内时移回工作区
+        /// </summary>
+        private void UpdateTopAndLeft()
+        {
+            if (WindowState != WindowState.Normal)
+            {
+                return;
+            }
+            Rect area = SystemParameters.WorkArea;
+            Left = Math.Max(area.Left, Math.Min(Left, area.Right - ActualWidth));
+            Top = Math.Max(area.Top, Math.Min(Top, area.Bottom - ActualHeight));
+        }
+
         #region 登录事件处理
         /// <summary>
         /// 重新登录

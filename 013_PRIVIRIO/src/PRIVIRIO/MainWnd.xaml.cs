@@ -120,6 +120,11 @@ namespace PRIVIRIO
         /// </summary>
         private static Privirio.MeldaLia.Main.MeldaLiaMain meldaLia;
 
+        /// <summary>
+        /// 插件加载的交易主控件，重新登录时与 meldaLia 一同重新登录；本版本不加载插件，始终为空
+        /// </summary>
+        private Privirio.MeldaLia.Main.MeldaLiaMain MainCtrl;
+
         private System.Windows.Shapes.Rectangle statusRectangle;
         private TextBlock tb_clientName;
         private TextBlock accountNameBlock;
@@ -341,7 +346,7 @@ namespace PRIVIRIO
                 {
                     if (SnapShotCaches.Instance.AllsnapshotList.ContainsKey(stockxml.HqTypeCode))
                     {
-                        COM.Model.Stock s = SnapShotCaches.Instance.AllsnapshotList[stockxml.HqTypeCode].Where(t1 => t1.Code == stockxml.Code).FirstOrDefault();
+                        COM.Model.Stock s = SnapShotCaches.Instance.AllsnapshotList[stockxml.HqTypeCode].Where(t1 => t1.ProdCode == stockxml.ProdCode).FirstOrDefault();
                         if (s != null)
                         {
                             stocks.Add(s);
@@ -489,7 +494,7 @@ namespace PRIVIRIO
             // in the visual tree and set to the current user's account.
             if (this.accountNameBlock != null)
             {
-                accountNameBlock = TreeHelper.FindChild<TextBlock>(this, "account");
+                accountNameBlock = TreeHelper.FindChild<TextBlock>(this, "QuickLogin");
                 accountNameBlock.Text = COM.Model.GlobalData.CurrentUser.Account;
             }
             this.SubscribeMessages();
@@ -692,6 +697,81 @@ namespace PRIVIRIO
                 }
             }
             UpdateTradeStatus();
+        }
+
+        #endregion
+
+        #region 回调上下文
+
+        /// <summary>
+        /// 交易状态查询应答的上下文
+        /// </summary>
+        private class TradeStatusContext
+        {
+            public MainWnd Host;
+            public string status;
+        }
+
+        /// <summary>
+        /// 交易状态应答的一行
+        /// </summary>
+        private class TradeStatusRow
+        {
+            public TradeStatusContext State;
+            public DataRow Row;
+
+            /// <summary>
+            /// 在界面线程上显示交易状态
+            /// </summary>
+            public void UpdateStatusLabel()
+            {
+                State.Host.lbTradeStatus.Text = Row[StringTable.Get(4138)].ToString();
+            }
+        }
+
+        /// <summary>
+        /// 系统公告应答的上下文
+        /// </summary>
+        private class NoticeContext
+        {
+            public MainWnd Host;
+            public DataTable dtNotice;
+
+            /// <summary>
+            /// 在界面线程上用公告生成资讯列表，状态栏从第一条开始轮流显示
+            /// </summary>
+            public void BuildNoticeList()
+            {
+                List<COM.Model.NewsList> news = new List<COM.Model.NewsList>();
+                if (dtNotice != null)
+                {
+                    foreach (DataRow row in dtNotice.Rows)
+                    {
+                        news.Add(new COM.Model.NewsList
+                        {
+                            NoticeCode = row["code"].ToString(),
+                            NoticeTitle = row["title"].ToString(),
+                            NoticeType = row["type"].ToString(),
+                            GmtModify = row["gmtcreate"].ToString()
+                        });
+                    }
+                }
+                Host.NewsItems = news;
+                Host.newsIndex = 0;
+            }
+        }
+
+        /// <summary>
+        /// 缓存的回调
+        /// </summary>
+        private class CachedCallbacks
+        {
+            public static readonly CachedCallbacks Instance = new CachedCallbacks();
+
+            /// <summary>
+            /// 锁定全部交易面板
+            /// </summary>
+            public readonly Action LockAllTradeAction = () => LoadingHelper.LockAllTrade(string.Empty);
         }
 
         #endregion

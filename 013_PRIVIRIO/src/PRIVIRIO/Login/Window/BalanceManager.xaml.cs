@@ -25,16 +25,16 @@ namespace PRIVIRIO.Login.Window
             InitializeComponent();
             cmbMarket.ItemsSource = SnapShotCaches.Instance.T2MarketIdList;
             _T2CA = new BalanceViewModel(this);
-            _T2CA.BalanceUsage.SetVale(GlobalData.CurrentUser);
+            _T2CA.BalanceUsage.LoadAccount(GlobalData.CurrentUser);
             // Needs trade accounts and at least one market; otherwise UserSelection is never given
             // a market.
-            if (GlobalData.LstTradeAccouts != null && SnapShotCaches.Instance.T2MarketIdList != null && SnapShotCaches.Instance.T2MarketIdList.Count > 0)
+            if (GlobalData.LstTradeAccout != null && SnapShotCaches.Instance.T2MarketIdList != null && SnapShotCaches.Instance.T2MarketIdList.Count > 0)
             {
-                _T2CA.UserSelection.SetVale(SnapShotCaches.Instance.T2MarketIdList[0]);
+                _T2CA.UserSelection.LoadUsers(SnapShotCaches.Instance.T2MarketIdList[0]);
             }
             spuser.DataContext = _T2CA.BalanceUsage;
             spSubuser.DataContext = _T2CA.UserSelection;
-            _T2CA.AccountBalance.SetBalance();
+            _T2CA.AccountBalance.LoadAccountBalances();
             gbData.DataContext = _T2CA.AccountBalance;
             this.DataContext = _T2CA;
         }

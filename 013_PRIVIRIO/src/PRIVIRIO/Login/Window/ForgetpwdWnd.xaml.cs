@@ -7,7 +7,6 @@
  * so the button text and enabled states follow the bound properties through PropertyChanged.
  */
 using EControl.Util;
-using PRIVIRIO.Controls.H5Tools;
 using System;
 using System.ComponentModel;
 using System.Data;
