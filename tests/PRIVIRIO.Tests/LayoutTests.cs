@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using System.Linq;
 using COM.Layout;
+using HSUCF.WPF.Core;
 using Xunit;
 using static COM.Layout.LayoutOperation;
 
@@ -42,6 +45,17 @@ namespace PRIVIRIO.Tests
 
             Assert.Equal(9, layout.fallbacks.Count);
             Assert.Equal(new[] { 1, 5, 6, 7, 8, 9, 10, 11, 12 }, layout.fallbacks.Select(f => f.PluginId));
+        }
+    
+        [Fact]
+        public void NamedLayoutIsSavedAndListed()
+        {
+            PluginOperator.LayoutFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            LayoutOperation layout = new LayoutOperation();
+            layout.SaveCurrentLayout("盯盘");
+            layout.SaveCurrentLayout("");
+
+            Assert.Equal(new[] { "盯盘" }, UcfContext.PluginOper.GetLayoutInfos().Select(l => l.Name));
         }
     }
 }

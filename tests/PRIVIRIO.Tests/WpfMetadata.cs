@@ -20,6 +20,10 @@ namespace PRIVIRIO.Tests
         {
             AssemblyLoadContext.Default.Resolving += (context, name) =>
             {
+                if (name.Name == "PresentationFramework")
+                {
+                    return PresentationFramework(context);
+                }
                 if (name.Name != "PresentationCore")
                 {
                     return null;
@@ -49,6 +53,33 @@ namespace PRIVIRIO.Tests
                 image.Position = 0;
                 return context.LoadFromStream(image);
             };
+        }
+
+        /// <summary>
+        /// The layout saver names the message box's button and result enums in its body, where it
+        /// asks before replacing a layout: a PresentationFramework with just those.
+        /// </summary>
+        private static Assembly PresentationFramework(AssemblyLoadContext context)
+        {
+            PersistedAssemblyBuilder assembly = new PersistedAssemblyBuilder(new AssemblyName("PresentationFramework"), typeof(object).Assembly);
+            ModuleBuilder module = assembly.DefineDynamicModule("PresentationFramework");
+            EnumBuilder button = module.DefineEnum("System.Windows.MessageBoxButton", TypeAttributes.Public, typeof(int));
+            button.DefineLiteral("OK", 0);
+            button.DefineLiteral("OKCancel", 1);
+            button.DefineLiteral("YesNoCancel", 3);
+            button.DefineLiteral("YesNo", 4);
+            button.CreateType();
+            EnumBuilder result = module.DefineEnum("System.Windows.MessageBoxResult", TypeAttributes.Public, typeof(int));
+            result.DefineLiteral("None", 0);
+            result.DefineLiteral("OK", 1);
+            result.DefineLiteral("Cancel", 2);
+            result.DefineLiteral("Yes", 6);
+            result.DefineLiteral("No", 7);
+            result.CreateType();
+            MemoryStream image = new MemoryStream();
+            assembly.Save(image);
+            image.Position = 0;
+            return context.LoadFromStream(image);
         }
     }
 }

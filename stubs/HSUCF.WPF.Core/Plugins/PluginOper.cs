@@ -25,9 +25,19 @@ namespace HSUCF.WPF.Core
         public static string LayoutFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Utility", "Settings", "Layouts");
 
         /// <summary>
-        /// The panel whose plugins the layouts hold: the one created last.
+        /// The panel whose plugins the layouts hold (the one created last): its plugin IDs, and how
+        /// to empty it and add a plugin to it.
         /// </summary>
-        public PluginPanel Panel { get; set; }
+        private Func<IEnumerable<int>> pluginIds;
+        private Action clearPlugins;
+        private Action<int, object> addPlugin;
+
+        public void Attach(Func<IEnumerable<int>> ids, Action clear, Action<int, object> add)
+        {
+            pluginIds = ids;
+            clearPlugins = clear;
+            addPlugin = add;
+        }
 
         public List<LayoutInfo> GetLayoutInfos()
         {
@@ -43,25 +53,25 @@ namespace HSUCF.WPF.Core
         {
             string file = FileOf(nameOrPath);
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
-            IEnumerable<int> ids = Panel == null ? Enumerable.Empty<int>() : Panel.PluginIds;
+            IEnumerable<int> ids = pluginIds == null ? Enumerable.Empty<int>() : pluginIds();
             new XElement("Layout", ids.Select(id => new XElement("Plugin", new XAttribute("ID", id)))).Save(file);
         }
 
         public void OpenLayouts(string nameOrPath, Func<int, object> resolver)
         {
             string file = FileOf(nameOrPath);
-            if (!File.Exists(file) || Panel == null)
+            if (!File.Exists(file) || pluginIds == null)
             {
                 return;
             }
-            Panel.ClearPlugins();
+            clearPlugins();
             foreach (XElement plugin in XElement.Load(file).Elements("Plugin"))
             {
                 int id = (int)plugin.Attribute("ID");
                 object content = resolver == null ? null : resolver(id);
                 if (content != null)
                 {
-                    Panel.AddPlugin(id, content);
+                    addPlugin(id, content);
                 }
             }
         }

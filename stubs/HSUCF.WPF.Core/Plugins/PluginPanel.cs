@@ -10,7 +10,7 @@ namespace HSUCF.WPF.Core
     {
         public PluginPanel()
         {
-            UcfContext.PluginOper.Panel = this;
+            UcfContext.PluginOper.Attach(() => PluginIds, ClearPlugins, AddPlugin);
         }
 
         public double TabPanelHeight { get; set; } = 24;
