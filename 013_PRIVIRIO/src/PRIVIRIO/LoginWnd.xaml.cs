@@ -399,7 +399,6 @@ namespace PRIVIRIO
 
             Task[] tasks = new Task[2];
             tasks[0] = Task.Factory.StartNew(() => XmlGrobal.InitialXml());
-            tasks[1] = Task.Factory.StartNew(() => ConnectMarketMQ());
 
             if (PrivirioConfig.licenseFlag == 0)
             {
@@ -412,11 +411,11 @@ namespace PRIVIRIO
         }
 
         /// <summary>
-        /// 后台获取本机MAC和IP
+        /// 后台获取本机MAC和IP，取得后登录行情
         /// </summary>
         private void StartMacAndIpQuery()
         {
-            new Thread(() => MembershipBiz.getMacAndIP()) { IsBackground = true }.Start();
+            new Thread(() => { MembershipBiz.getMacAndIP(); ConnectMarketMQ(); }) { IsBackground = true }.Start();
         }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)
@@ -560,8 +559,9 @@ namespace PRIVIRIO
                 this.Hide();
                 return;
             }
-            mm = new AssetMain();
-            mm.Show();
+            browshMarketWindow = new MainWnd(true);
+            GlobalData.IsOpenOptional = true;
+            browshMarketWindow.Show();
             IsLogin(false);
             this.Hide();
             UcfContext.LogInfo(StringTable.hmbAs1beRv(3956) + DateTime.Now, null);
