@@ -1,8 +1,9 @@
 /*
  * Client-wide quote state shared by the windows: the stock the quote views follow, the K-line
- * period and split-screen window count, the users' saved stock lists, and the name of the local
- * quote database. Setting QuoteStock tells every OnQuoteStockChangeEvent subscriber. The quote
- * area's controls that follow pushes register in ObjectListData, so a switch of area cancels them.
+ * period and split-screen window count, the users' saved stock lists, every product of the loaded
+ * catalogue and the name of the local quote database. Setting QuoteStock tells every
+ * OnQuoteStockChangeEvent subscriber. The quote area's controls that follow pushes register in
+ * ObjectListData, so a switch of area cancels them.
  */
 using System;
 using System.Collections.Generic;
@@ -34,6 +35,11 @@ namespace DB.Database
         /// 行情品种切换
         /// </summary>
         public static event QuoteStockChangeHandler OnQuoteStockChangeEvent;
+
+        /// <summary>
+        /// 已载入的全部品种
+        /// </summary>
+        public static List<Stock> AllStockList = new List<Stock>();
 
         /// <summary>
         /// K线周期（分钟），1440为日线

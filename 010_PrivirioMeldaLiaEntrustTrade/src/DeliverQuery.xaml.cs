@@ -29,7 +29,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         {
             this.InitializeComponent();
             InitUIDisplay();
-            Common.Helper.FormatterHelper.DisplayDatagrid(dgHisDeliver.Columns, FunctionIds.FunctionIdHeader.HisDeliveryQuery, T2FunctionID.HisDeliveryQuery);
+            FormatterHelper.DisplayDatagrid(dgHisDeliver.Columns, FunctionIds.FunctionIdHeader.HisDeliveryQuery, T2FunctionID.HisDeliveryQuery);
             m_viewModel = DeliverQueryViewModel.Current();
             this.DataContext = m_viewModel;
         }

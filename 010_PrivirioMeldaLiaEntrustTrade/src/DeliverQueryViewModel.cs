@@ -24,6 +24,11 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// </summary>
     public class DeliverQueryViewModel : QueryBase, ITradeFunc, IFilter, IEPage, IExport2FileWithName, IExport2File
     {
+        public DeliverQueryViewModel()
+            : base(T2FunctionID.HisDeliveryQuery, Privirio.MeldaLia.T2.FunctionIds.FunctionIdHeader.HisDeliveryQuery)
+        {
+        }
+
         #region 交割查询返回结果数据
 
         /// <summary>
@@ -303,6 +308,28 @@ namespace Privirio.MeldaLia.EntrustTrade
         public bool CanFilter()
         {
             return false;
+        }
+
+        public object GetAdapter()
+        {
+            return null;
+        }
+
+        public Dictionary<string, string> GetFilters()
+        {
+            return null;
+        }
+
+        public void SetFilterValue(Dictionary<string, string> dic)
+        {
+        }
+
+        public void ButtonClick(int buttonID)
+        {
+        }
+
+        public void ExButtonClick(string key)
+        {
         }
 
         public Dictionary<string, string> GetExButtons()

@@ -26,6 +26,11 @@ namespace Privirio.MeldaLia.EntrustTrade
 {
     public class DeliverRevokeViewModel : QueryBase, ITradeFunc, IFilter, IEPage, IExport2FileWithName, IExport2File
     {
+        public DeliverRevokeViewModel()
+            : base(T2FunctionID.TodayDeliveryQuery, COM.Common.ConstDefined.TodayDelivery)
+        {
+        }
+
         private ObservableCollection<DatagridViewModel> _ListDeliverRevoke;
         public ObservableCollection<DatagridViewModel> ListDeliverRevoke
         {

@@ -23,6 +23,23 @@ namespace Privirio.MeldaLia.EntrustTrade
 {
     public class DeliveryViewModel:QueryBase,ITradeFunc,IFilter,IEPage,IExport2FileWithName,IExport2File
     {
+        public DeliveryViewModel()
+            : base(T2FunctionID.HoldQuery, "DataGrid")
+        {
+        }
+
+        /// <summary>
+        /// 买卖方向（字典 SellBuy）和申请状态（字典 ApplyStatus）的键
+        /// </summary>
+        private const string Buy = "0";
+        private const string Sell = "1";
+        private const string Applying = "0";
+        private const string Pass = "1";
+        private const string Failed = "2";
+        private const string Cancel = "3";
+        private const string Finish = "4";
+        private const string Other = "5";
+
         /// <summary>
         /// Backing field for Current: null until the first call, then the same instance for every
         /// later call.

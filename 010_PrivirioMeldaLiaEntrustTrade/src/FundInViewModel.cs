@@ -32,6 +32,11 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// </summary>
     public class FundInViewModel : QueryBase, ITradeFunc
     {
+        public FundInViewModel()
+            : base(T2FunctionID.FundRecordQuery, "EntrustTrade")
+        {
+        }
+
         #region 全局变量
         private string bankName;
         private string subsidiaryAccount;

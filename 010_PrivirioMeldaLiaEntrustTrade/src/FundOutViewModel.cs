@@ -17,7 +17,6 @@ namespace Privirio.MeldaLia.EntrustTrade
     using Privirio.MeldaLia.Query;
     using Privirio.MeldaLia.T2;
     using HSUCF.Communication;
-    using HSUCF.WPF.Core.Command;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -29,6 +28,11 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// </summary>
     public partial class FundOutViewModel : QueryBase<DatagridViewModel>, ITradeFunc, IFilter, IEPage, IExport2FileWithName, IExport2File
     {
+        public FundOutViewModel()
+            : base(T2FunctionID.FundRecordQuery, GlobalString.T2_4)
+        {
+        }
+
         /// <summary>
         /// 市场列表
         /// </summary>
@@ -513,6 +517,28 @@ namespace Privirio.MeldaLia.EntrustTrade
         {
             // Filtering is never offered for this screen.
             return false;
+        }
+
+        public object GetAdapter()
+        {
+            return null;
+        }
+
+        public Dictionary<string, string> GetFilters()
+        {
+            return null;
+        }
+
+        public void SetFilterValue(Dictionary<string, string> dic)
+        {
+        }
+
+        public void ButtonClick(int buttonID)
+        {
+        }
+
+        public void ExButtonClick(string key)
+        {
         }
         /// <summary>
         /// 能否导出

@@ -27,6 +27,11 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// </summary>
     public class FundRecordViewModel : QueryBase, ITradeFunc
     {
+        public FundRecordViewModel()
+            : base(T2FunctionID.BankFlowQuery, SpliteConst.C473BindTransTypeList_keyvalue_2)
+        {
+        }
+
         #region 变量
         /// <summary>
         /// Stays null until LoadPage finds at least one logged-in market; it is the market code

@@ -27,6 +27,11 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// </summary>
     public class HoldDetailedViewModel : QueryBase, ITradeFunc, IFilter, IEPage
     {
+        public HoldDetailedViewModel()
+            : base(T2FunctionID.HoldDetailQuery, IniOperate.Main.SystemCode)
+        {
+        }
+
         #region 交割申请办理参数
 
         /// <summary>
@@ -286,6 +291,28 @@ namespace Privirio.MeldaLia.EntrustTrade
         public bool CanFilter()
         {
             return false;
+        }
+
+        public object GetAdapter()
+        {
+            return null;
+        }
+
+        public Dictionary<string, string> GetFilters()
+        {
+            return null;
+        }
+
+        public void SetFilterValue(Dictionary<string, string> dic)
+        {
+        }
+
+        public void ButtonClick(int buttonID)
+        {
+        }
+
+        public void ExButtonClick(string key)
+        {
         }
 
         public Dictionary<string, string> GetExButtons()

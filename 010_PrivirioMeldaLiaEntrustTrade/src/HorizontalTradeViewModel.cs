@@ -18,10 +18,8 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 
-using COM.Base;
 using COM.Interface;
 using COM.Model;
-using COM.ViewModelBase;
 using COM.XmlOperate;
 
 using DB.Database;
@@ -2165,15 +2163,15 @@ namespace Privirio.MeldaLia.EntrustTrade
                     // The numeric argument and view name are passed unchanged to
                     // ExcelHelper.GetExprotLst together with the grid rows; its bool and message
                     // become this method's result.
-                    return ExcelHelper.GetExprotLst(305633, "Privirio.MeldaLia.Query.OrderQueryView", EntrustQueryViewModel.LstData, file, null, ref result);
+                    return ExcelHelper.GetExprotLst(305633, "Privirio.MeldaLia.Query.OrderQueryView", EntrustQueryViewModel.LstData, file, null, out result);
                 }
                 if (curFocusGrid == curGrid.deal)
                 {
-                    return ExcelHelper.GetExprotLst(305634, "Privirio.MeldaLia.Query.DealQueryView", DealQueryViewModel.LstData, file, null, ref result);
+                    return ExcelHelper.GetExprotLst(305634, "Privirio.MeldaLia.Query.DealQueryView", DealQueryViewModel.LstData, file, null, out result);
                 }
                 if (curFocusGrid == curGrid.hold)
                 {
-                    return ExcelHelper.GetExprotLst(305635, "Privirio.MeldaLia.Query.HoldQueryView", HoldQueryViewMode.LstData, file, null, ref result);
+                    return ExcelHelper.GetExprotLst(305635, "Privirio.MeldaLia.Query.HoldQueryView", HoldQueryViewMode.LstData, file, null, out result);
                 }
                 if (curFocusGrid == curGrid.None)
                 {

@@ -19,7 +19,6 @@ using System.Linq;
 using System.Data;
 using System.Collections.ObjectModel;
 using COM.T2;
-using COM.UCFExtend;
 
 namespace Privirio.MeldaLia.EntrustTrade
 {/// <summary>
@@ -27,6 +26,11 @@ namespace Privirio.MeldaLia.EntrustTrade
  /// </summary>
     public class LockDetailViewModel : QueryBase, ITradeFunc, IFilter, IEPage
     {
+        public LockDetailViewModel()
+            : base(T2FunctionID.LockQuery, "LockQuery")
+        {
+        }
+
         #region 查询条件
         /// <summary>
         /// Market passed to both detail queries; it is read at query time, so changing it takes

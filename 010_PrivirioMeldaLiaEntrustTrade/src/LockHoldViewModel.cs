@@ -13,7 +13,6 @@ using COM.Interface;
 using COM.Model;
 using COM.T2;
 using COM.XmlOperate;
-using COM.UCFExtend;
 using HSUCF.Communication;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -25,6 +24,11 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// </summary>
     public class LockHoldViewModel : QueryBase, ITradeFunc, IFilter, IEPage, IExport2FileWithName, IExport2File
     {
+        public LockHoldViewModel()
+            : base(T2FunctionID.HoldQuery, COM.LockHoldModel.GetFieldColumn())
+        {
+        }
+
         #region 查询条件
 
         /// <summary>

@@ -23,6 +23,11 @@ namespace Privirio.MeldaLia.EntrustTrade
 {
 	public partial class LockRecordViewModel : QueryBase, ITradeFunc, IFilter, IEPage, IExport2FileWithName, IExport2File
 	{
+		public LockRecordViewModel()
+			: base(T2FunctionID.LockQuery, T2ID.T22316)
+		{
+		}
+
 		/// <summary>
 		/// Stored in a backing field, and the setter always raises the change notification, even
 		/// when the value is unchanged; RefreshPanel and Refresh blank it with "".
@@ -379,6 +384,28 @@ namespace Privirio.MeldaLia.EntrustTrade
 		public bool CanFilter()
 		{
 			return false;
+		}
+
+		public object GetAdapter()
+		{
+			return null;
+		}
+
+		public Dictionary<string, string> GetFilters()
+		{
+			return null;
+		}
+
+		public void SetFilterValue(Dictionary<string, string> dic)
+		{
+		}
+
+		public void ButtonClick(int buttonID)
+		{
+		}
+
+		public void ExButtonClick(string key)
+		{
 		}
 
 		/// <summary>

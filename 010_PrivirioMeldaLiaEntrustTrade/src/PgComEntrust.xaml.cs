@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Input;
-using Privirio.MeldaLia.T2.TradeQuery;
 using System.Windows.Controls.Primitives;
 using Privirio.MeldaLia.Query;
 using HSUCF.WPF.Core;
@@ -19,7 +18,6 @@ using COM.Model;
 using COM.XmlOperate;
 using Privirio.MeldaLia.T2;
 using HSUCF.WPF.Controls;
-using OrderType = COM.Model.OrderType;
 using Privirio.MeldaLia.VMBase;
 using System.Windows.Threading;
 

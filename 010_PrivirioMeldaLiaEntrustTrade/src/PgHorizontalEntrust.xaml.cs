@@ -24,7 +24,6 @@ using Hundsun.Framework.H5Common;
 
 using HSUCF.WPF.Core;
 using HSUCF.WPF.Controls;
-using HSUCF.WPF.Controls.Converters;
 
 using COM.Model;
 using COM.XmlOperate;
@@ -44,7 +43,6 @@ using Privirio.MeldaLia.Query;
 
 
 using Privirio.MeldaLia.EntrustTrade.Trade;
-using Privirio.MeldaLia.EntrustTrade.Dialog.View;
 
 using H5SDK.Connection;
 

@@ -21,6 +21,11 @@ namespace Privirio.MeldaLia.EntrustTrade
 {
 	public partial class PlanDetailedViewModel : QueryBase, ITradeFunc, IFilter, IEPage
 	{
+		public PlanDetailedViewModel()
+			: base(T2FunctionID.HoldDetailQuery, "PurchasePlanGridDisplayID")
+		{
+		}
+
 		/// <summary>
 		/// Sent with both plan queries, so it must be set before Refresh or QueryInfo runs.
 		/// </summary>
@@ -377,6 +382,28 @@ namespace Privirio.MeldaLia.EntrustTrade
 		public bool CanFilter()
 		{
 			return false;
+		}
+
+		public object GetAdapter()
+		{
+			return null;
+		}
+
+		public Dictionary<string, string> GetFilters()
+		{
+			return null;
+		}
+
+		public void SetFilterValue(Dictionary<string, string> dic)
+		{
+		}
+
+		public void ButtonClick(int buttonID)
+		{
+		}
+
+		public void ExButtonClick(string key)
+		{
 		}
 
 		/// <summary>

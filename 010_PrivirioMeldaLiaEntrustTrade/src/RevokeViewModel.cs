@@ -23,6 +23,11 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// </summary>
     public class RevokeViewModel : QueryBase, ITradeFunc, IFilter, IEPage, IExport2FileWithName, IExport2File
     {
+        public RevokeViewModel()
+            : base(T2FunctionID.QueryRevoke, XmlConstant.T2DatagridColConfig_Revoke)
+        {
+        }
+
         private ObservableCollection<DatagridViewModel> _ListRevoke;
         /// <summary>
         /// 可撤委托单查询

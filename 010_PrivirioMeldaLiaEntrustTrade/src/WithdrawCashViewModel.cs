@@ -15,7 +15,6 @@ using System.Windows;
 using COM.T2;
 using System.Data;
 using COM.XmlOperate;
-using PrivirioTrade.Resources.Controls;
 using EControl.Util;
 using Privirio.MeldaLia.Common;
 using COM.Model;
@@ -35,6 +34,11 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// </summary>
     public class WithdrawCashViewModel:QueryBase,ITradeFunc,IFilter,IEPage,IExport2FileWithName,IExport2File
     {
+        public WithdrawCashViewModel()
+            : base(T2FunctionID.BankFlowQuery, "银行流水查询")
+        {
+        }
+
         #region 市场列表
         /// <summary>
         /// 市场列表
@@ -488,7 +492,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                     DataTable BankFlow = T2Service.DealTransFlowListDt(dt);
                     if (BankFlow != null && BankFlow.Rows.Count > 0)
                     {
-                        ListBankFlow = base.Adapter.GetObserveCollection<DatagridViewModel>(BankFlow)  ;
+                        ListBankFlow = base.Adapter.GetObserveCollection(BankFlow)  ;
                     }
                     else
                     {

@@ -2,10 +2,7 @@
  * Defines a quantity-setting user control whose constructor only loads its markup, and an internal
  * ValidationRule subclass that bindings can attach for number checks.
  */
-using DB.Communication;
 using Privirio.MeldaLia.Common;
-using Privirio.MeldaLia.CommonControl;
-using Privirio.MeldaLia.Common.Configs;
 using Privirio.MeldaLia.VMBase;
 using System.Globalization;
 using System.Windows;

@@ -394,6 +394,7 @@ namespace H5SDK.Connection
                             // market whose group list is not null therefore gets an entry,
                             // possibly an empty collection.
                             SnapShotCaches.Instance.AllmarketStockList.GetOrAdd(strspotmark, ocStockGroup);
+                            DB.Database.Database.AllStockList.AddRange(ocStockGroup);
                             // Maps the market MIC to a dictionary of its non-empty group keys and
                             // their display names.
                             SnapShotCaches.Instance.AllplateDic.Add(strspotmark, tempSpotDic);
@@ -861,6 +862,7 @@ namespace H5SDK.Connection
                             }
                         }
                         SnapShotCaches.Instance.AllmarketStockList.GetOrAdd(strspotmark, ocStockGroup);
+                        DB.Database.Database.AllStockList.AddRange(ocStockGroup);
                         SnapShotCaches.Instance.AllplateDic.Add(strspotmark, tempSpotDic);
                     }
                 }

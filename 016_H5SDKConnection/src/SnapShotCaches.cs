@@ -187,6 +187,7 @@ namespace H5SDK.Connection
             AllsnapshotList.Clear();
             AllmarketStockList.Clear();
             AllmarketList.Clear();
+            DB.Database.Database.AllStockList.Clear();
         }
 
 

@@ -25,7 +25,7 @@ namespace COM.XmlOperate
     /// 用于表格显示参数化样式和UI工具
     /// 提供参数化生成DataGrid
     /// </summary>
-    public class FormatterHelper
+    public static class FormatterHelper
     {
         //常规对齐样式
         private static Style RightStyle;
@@ -172,7 +172,7 @@ namespace COM.XmlOperate
         }
 
         //funcID 是功能id 如果只有一个功能就填写-1 主要用来避免多个功能风格不一致问题
-        public static void DisplayDatagrid(System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn> columns, string datagridName, int funcID)
+        public static void DisplayDatagrid(this System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn> columns, string datagridName, int funcID)
         {
             // The layout group is found by the decimal text of funcID, for example -1 becomes
             // "-1". A missing group or grid returns without touching columns.

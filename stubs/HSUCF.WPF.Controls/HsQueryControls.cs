@@ -8,11 +8,22 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
+using System.Windows.Media;
 
 namespace HSUCF.WPF.Controls
 {
     public class HsDataGrid : DataGrid
     {
+        /// <summary>
+        /// 右键菜单名
+        /// </summary>
+        public string HsContextMenuStrip { get; set; }
+
+        /// <summary>
+        /// 选中行的背景
+        /// </summary>
+        public SolidColorBrush DataGridRowBackgroundSelectedBrush { get; set; } = SystemColors.HighlightBrush;
+
         /// <summary>
         /// 提示文字
         /// </summary>
@@ -27,10 +38,36 @@ namespace HSUCF.WPF.Controls
     {
         public static readonly DependencyProperty LabelContentProperty = DependencyProperty.Register("LabelContent", typeof(object), typeof(HsComboBox));
 
+        /// <summary>
+        /// 点击标签
+        /// </summary>
+        public static readonly RoutedEvent LabelContentMouseLeftButtonDownEvent = EventManager.RegisterRoutedEvent("LabelContentMouseLeftButtonDown", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(HsComboBox));
+
         public HsComboBox()
         {
             AddHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler((s, e) => TextChanged?.Invoke(s, e)));
         }
+
+        public event RoutedEventHandler LabelContentMouseLeftButtonDown
+        {
+            add { AddHandler(LabelContentMouseLeftButtonDownEvent, value); }
+            remove { RemoveHandler(LabelContentMouseLeftButtonDownEvent, value); }
+        }
+
+        /// <summary>
+        /// 输入框中的文字
+        /// </summary>
+        public string InnerText
+        {
+            get { return Text; }
+        }
+
+        public double LabelContainerWidth { get; set; }
+        public HorizontalAlignment LabelHorizontalContentAlignment { get; set; }
+        public object WatermarkContent { get; set; }
+        public bool IsMandatory { get; set; }
+        public bool IsShowTip { get; set; }
+        public bool HidePopupWhenLostFocus { get; set; }
 
         public object LabelContent
         {
@@ -50,19 +87,107 @@ namespace HSUCF.WPF.Controls
 
     public class HsDatePicker : DatePicker
     {
+        public object LabelContent { get; set; }
+
+        /// <summary>
+        /// 选中的日期
+        /// </summary>
+        public DateTime? Value
+        {
+            get { return SelectedDate; }
+            set { SelectedDate = value; }
+        }
     }
 
     public class HsProgressBar : ProgressBar
     {
     }
 
+    public enum HideUpDownButtons
+    {
+        None,
+        Up,
+        Down,
+        Both
+    }
+
+    public enum ButtonsAlignment
+    {
+        Right,
+        Left,
+        Opposite
+    }
+
+    public enum NumericInputMode
+    {
+        Integer,
+        Decimal
+    }
+
+    public class NumericUpDownChangedRoutedEventArgs : RoutedEventArgs
+    {
+        public NumericUpDownChangedRoutedEventArgs(decimal? value)
+        {
+            Value = value;
+        }
+
+        public decimal? Value { get; private set; }
+    }
+
     /// <summary>
-    /// 数字输入框
+    /// 数字输入框：上下键按 IncreaseValue 增减（增减事件标记已处理则不变）
     /// </summary>
     public class HsNumericUpDown : TextBox
     {
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(decimal?), typeof(HsNumericUpDown),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((HsNumericUpDown)d).Text = Convert.ToString(e.NewValue)));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((HsNumericUpDown)d).OnValueChanged((decimal?)e.OldValue, (decimal?)e.NewValue)));
+
+        public static readonly DependencyProperty RightButtonImageProperty = DependencyProperty.Register("RightButtonImage", typeof(object), typeof(HsNumericUpDown));
+
+        public event RoutedPropertyChangedEventHandler<decimal?> ValueChanged;
+        public event System.EventHandler<NumericUpDownChangedRoutedEventArgs> ValueIncremented;
+        public event System.EventHandler<NumericUpDownChangedRoutedEventArgs> ValueDecremented;
+
+        public HideUpDownButtons HideUpDownButtons { get; set; }
+        public ButtonsAlignment ButtonsAlignment { get; set; }
+        public NumericInputMode NumericInputMode { get; set; }
+        public decimal IncreaseValue { get; set; } = 1;
+        public double TextBoxWidth { get; set; }
+        public object LabelContent { get; set; }
+        public double LabelContainerWidth { get; set; }
+        public HorizontalAlignment LabelHorizontalContentAlignment { get; set; }
+        public object WatermarkContent { get; set; }
+        public bool IsMandatory { get; set; }
+        public bool IsShowTip { get; set; }
+
+        public object RightButtonImage
+        {
+            get { return GetValue(RightButtonImageProperty); }
+            set { SetValue(RightButtonImageProperty, value); }
+        }
+
+        private void OnValueChanged(decimal? oldValue, decimal? newValue)
+        {
+            Text = Convert.ToString(newValue);
+            ValueChanged?.Invoke(this, new RoutedPropertyChangedEventArgs<decimal?>(oldValue, newValue));
+        }
+
+        protected override void OnPreviewKeyDown(System.Windows.Input.KeyEventArgs e)
+        {
+            base.OnPreviewKeyDown(e);
+            if (e.Handled || (e.Key != System.Windows.Input.Key.Up && e.Key != System.Windows.Input.Key.Down))
+            {
+                return;
+            }
+            bool up = e.Key == System.Windows.Input.Key.Up;
+            NumericUpDownChangedRoutedEventArgs args = new NumericUpDownChangedRoutedEventArgs(Value);
+            (up ? ValueIncremented : ValueDecremented)?.Invoke(this, args);
+            if (!args.Handled)
+            {
+                Value = Math.Max((Value ?? 0) + (up ? IncreaseValue : -IncreaseValue), Minimum);
+            }
+            e.Handled = true;
+        }
 
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(decimal), typeof(HsNumericUpDown), new PropertyMetadata(decimal.MinValue));
 

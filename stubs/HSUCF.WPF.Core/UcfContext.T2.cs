@@ -35,7 +35,7 @@ namespace HSUCF.WPF.Core
             return new MC2Subscriber(t2.Server);
         }
 
-        public static void LogException(Exception exception)
+        public static void LogException(Exception exception, object messageType = null)
         {
             Trace.WriteLine("EXCEPTION " + exception);
         }

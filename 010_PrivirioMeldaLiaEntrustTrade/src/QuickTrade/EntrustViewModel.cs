@@ -16,6 +16,7 @@ using System;
 using DB.Database;
 using Privirio.MeldaLia.T2;
 using HSUCF.WPF.Core;
+using COM.XmlOperate;
 namespace Privirio.MeldaLia.EntrustTrade.QuickTrade
 {
     class EntrustViewModel : ViewModelBase
@@ -423,7 +424,7 @@ namespace Privirio.MeldaLia.EntrustTrade.QuickTrade
 
 
             //检查价格是否超过涨跌停
-            DatagridViewModel stock = Database.QuoteStock;
+            Stock stock = Database.QuoteStock;
             if (stock != null)
             {
                 // Both limits are inclusive: with limits 3000 and 3300, a price of 3300 passes and

@@ -41,13 +41,13 @@ namespace EControl.Util
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static MessageBoxResult ShowWarning(string msg)
+        public static MessageBoxResult ShowWarning(this string msg)
         {
             return EMessageBox.Show(msg, ResourceStrings.WarningTitle(), MessageBoxButton.OK, Application.Current.MainWindow);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static MessageBoxResult ShowWarning(string msg, MessageBoxButton buttons)
+        public static MessageBoxResult ShowWarning(this string msg, MessageBoxButton buttons)
         {
             return EMessageBox.Show(msg, ResourceStrings.WarningTitle(), buttons, Application.Current.MainWindow);
         }
