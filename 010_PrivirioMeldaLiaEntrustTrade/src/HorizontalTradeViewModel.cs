@@ -1624,10 +1624,13 @@ namespace Privirio.MeldaLia.EntrustTrade
                     EntrustQueryViewModel.CurLightNo = entrustNo;
                     entrustInfo.EntrustNo = entrustNo;
                     
-                    // The notice and the post-order resets run after every submit call.
-                    ShowEntrustNotice(entrustNo);
+                    // The notice and the post-order resets follow an accepted order only.
+                    if (value)
+                    {
+                        ShowEntrustNotice(entrustNo);
 
-                    entrustOkDoOperater();
+                        entrustOkDoOperater();
+                    }
                 }
                 entrustNO = entrustNo;
                 return value;
@@ -3148,11 +3151,11 @@ namespace Privirio.MeldaLia.EntrustTrade
                 temp2.EntrustTS = EntrustTS;
                 if (PriceType == EnumPriceType.LasterPrice)
                 {
-                    entrustInfo.EntrustStyle = "0";
+                    temp2.EntrustStyle = "0";
                 }
                 else
                 {
-                    entrustInfo.EntrustStyle = "1";
+                    temp2.EntrustStyle = "1";
                 }
                 /*****************批量预委托下单填入字段、增加属性*******************/
 

@@ -247,7 +247,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 // The boolean result picks the success or failure message, and on failure the text
                 // in erMsg follows the failure prefix. Either way, the order query then runs again
                 // so the grid shows the new state.
-                if (VM.RevokeOrder(ecKey, stkcode, ConstStr.Buy, out erMsg))
+                if (VM.RevokeOrder(ecKey, Convert.ToString(((Normal)VM.EntrustQueryViewModel).Adapter.GetField("EntrustNo", datagridModel)), ConstStr.Buy, out erMsg))
                 {
                     HsMessageBox.Show(Application.Current.MainWindow, "撤销申报成功。", "温馨提示", MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK);
                 }

@@ -635,20 +635,20 @@ namespace COM.T2
                 }
                 else if (ex != null)
                 {
-                    result = entrustNo + ":" + ex.ErrorInfo;
+                    result = entrustNo + "|" + ex.ErrorInfo;
                 }
                 else
                 {
-                    result = entrustNo + ":" + sInfo;
+                    result = entrustNo + "|" + sInfo;
                 }
             }
             else if (ex != null)
             {
-                result = entrustNo + ":" + ex.ErrorInfo;
+                result = entrustNo + "|" + ex.ErrorInfo;
             }
             else
             {
-                result = entrustNo + ":" + sInfo;
+                result = entrustNo + "|" + sInfo;
             }
             return success;
         }

@@ -64,7 +64,7 @@ namespace PRIVIRIO.Tests
             Assert.True(MyColumnLayout.CreateInstance().LoadLayout());
             MyGrid grid = MyColumnLayout.CreateInstance().FindGroupByName("305640").FindGridByName("ent_batchord_req");
 
-            Assert.Equal(8, grid.ColumnList.Count);
+            Assert.Equal(9, grid.ColumnList.Count);
             MyGrid.Column price = grid.ColumnList.Single(c => c.ColValue == "entrust_price");
             Assert.Equal(DataType.Decimal, price.DataType);
             Assert.Equal(0.01m, price.Rate);

@@ -9,9 +9,11 @@ namespace PRIVIRIO.Tests
 {
     /// <summary>
     /// The test host has no WPF runtime, yet XmlGrobal, on the quote paths, holds menus whose
-    /// layout has a WPF enum (MenuInfo.IsVisible), and the grid-row adapter of the query screens
-    /// names a row Brush. Laying out such a type or binding such a signature needs only the
-    /// definitions, so the test host gets a PresentationCore that holds just those.
+    /// layout has a WPF enum (MenuInfo.IsVisible), the grid-row adapter of the query screens
+    /// names a row Brush, the order form's helper class constrains methods to WPF elements and the
+    /// batch cancel keeps a message box answer.
+    /// Laying out such a type or binding such a signature needs only the definitions, so the test
+    /// host gets a PresentationCore, a WindowsBase and a PresentationFramework that hold just those.
     /// </summary>
     internal static class WpfMetadata
     {
@@ -20,6 +22,10 @@ namespace PRIVIRIO.Tests
         {
             AssemblyLoadContext.Default.Resolving += (context, name) =>
             {
+                if (name.Name == "WindowsBase" || name.Name == "PresentationFramework")
+                {
+                    return ElementBase(context, name.Name);
+                }
                 if (name.Name != "PresentationCore")
                 {
                     return null;
@@ -49,6 +55,55 @@ namespace PRIVIRIO.Tests
                 image.Position = 0;
                 return context.LoadFromStream(image);
             };
+        }
+
+        /// <summary>
+        /// The order form's helpers (ComHelper) constrain their tree walks to these element
+        /// classes, which loading the helper class names, and the batch cancel's confirmation
+        /// step holds a message box answer: the classes, empty, and the two message box enums.
+        /// </summary>
+        private static readonly System.Collections.Generic.Dictionary<string, Assembly> loaded = new System.Collections.Generic.Dictionary<string, Assembly>();
+
+        private static Assembly ElementBase(AssemblyLoadContext context, string assemblyName)
+        {
+            lock (loaded)
+            {
+                Assembly done;
+                if (!loaded.TryGetValue(assemblyName, out done))
+                {
+                    done = Define(assemblyName);
+                    loaded.Add(assemblyName, done);
+                }
+                return done;
+            }
+        }
+
+        private static Assembly Define(string assemblyName)
+        {
+            PersistedAssemblyBuilder assembly = new PersistedAssemblyBuilder(new AssemblyName(assemblyName), typeof(object).Assembly);
+            ModuleBuilder module = assembly.DefineDynamicModule(assemblyName);
+            module.DefineType(assemblyName == "WindowsBase" ? "System.Windows.DependencyObject" : "System.Windows.FrameworkElement", TypeAttributes.Public).CreateType();
+            if (assemblyName == "PresentationFramework")
+            {
+                EnumBuilder button = module.DefineEnum("System.Windows.MessageBoxButton", TypeAttributes.Public, typeof(int));
+                button.DefineLiteral("OK", 0);
+                button.DefineLiteral("OKCancel", 1);
+                button.DefineLiteral("YesNoCancel", 3);
+                button.DefineLiteral("YesNo", 4);
+                button.CreateType();
+                EnumBuilder result = module.DefineEnum("System.Windows.MessageBoxResult", TypeAttributes.Public, typeof(int));
+                result.DefineLiteral("None", 0);
+                result.DefineLiteral("OK", 1);
+                result.DefineLiteral("Cancel", 2);
+                result.DefineLiteral("Yes", 6);
+                result.DefineLiteral("No", 7);
+                result.CreateType();
+            }
+            MemoryStream image = new MemoryStream();
+            assembly.Save(image);
+            image.Position = 0;
+            // The runtime's own WindowsBase facade holds the default context's name.
+            return new AssemblyLoadContext(assemblyName).LoadFromStream(image);
         }
     }
 }

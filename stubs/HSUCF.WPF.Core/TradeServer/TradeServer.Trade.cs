@@ -17,9 +17,9 @@ namespace TradeServerStandIn
         /// </summary>
         public const string TradeTopic = "TRADE_INFO_PUBLISH_TANSACTOR";
 
-        private static readonly string[] OrderColumns = { "entrust_no", "position_str", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "entrust_prop", "close_order", "entrust_price", "entrust_amount", "business_amount", "entrust_status", "entrust_time", "entrust_way", "Dynamic_VarietyCode", "Dynamic_Contract_Code", "stockcodestr", "pricestr" };
+        private static readonly string[] OrderColumns = { "entrust_no", "position_str", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "entrust_prop", "close_order", "entrust_price", "entrust_amount", "business_amount", "entrust_status", "entrust_time", "entrust_way", "Dynamic_VarietyCode", "Dynamic_Contract_Code", "stockcodestr", "pricestr", "entrust_flag" };
         private static readonly string[] DealColumns = { "business_no", "entrust_no", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "business_price", "price", "price_1", "business_amount", "business_balance", "business_time", "pricestr", "stockcodestr" };
-        private static readonly string[] HoldColumns = { "hold_no", "HoldDetailNo", "fund_account", "market_id", "stock_code", "stock_name", "hold_bs", "hold_amount", "enable_amount", "locked_amount", "delivery_amount", "hold_price", "hold_time", "num", "out_num", "HoldAmount", "RestAmount", "price_init", "price_init1", "buy_amount", "sell_amount" };
+        private static readonly string[] HoldColumns = { "hold_no", "HoldDetailNo", "fund_account", "market_id", "stock_code", "stock_name", "hold_bs", "hold_amount", "enable_amount", "locked_amount", "delivery_amount", "hold_price", "hold_time", "num", "out_num", "HoldAmount", "RestAmount", "price_init", "price_init1", "buy_amount", "sell_amount", "frozen_amount" };
 
         private void RegisterTradeFunctions()
         {
@@ -99,7 +99,8 @@ namespace TradeServerStandIn
             {
                 o.No, o.No, o.Account, o.Market, o.StockCode, o.StockCodeFar, ProductOf(o.StockCode).Name, o.Bs, o.Ts, o.Prop, o.CloseOrder,
                 o.Price, o.Amount, o.DealAmount, o.Status, o.Time, o.Way, ProductOf(o.StockCode).Type, o.StockCode,
-                o.StockCodeFar.Length > 0 ? o.StockCode + "|" + o.StockCodeFar : o.StockCode, (o.Price / 100m).ToString("0.00", CultureInfo.InvariantCulture)
+                o.StockCodeFar.Length > 0 ? o.StockCode + "|" + o.StockCodeFar : o.StockCode, (o.Price / 100m).ToString("0.00", CultureInfo.InvariantCulture),
+                o.StockCodeFar.Length > 0 ? "2" : "1"
             }).ToArray());
         }
 
@@ -120,8 +121,16 @@ namespace TradeServerStandIn
             {
                 h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, h.Amount, h.Amount - h.Locked - h.Delivering, h.Locked, h.Delivering,
                 h.Price, h.Time, (int)h.Amount, (int)(h.Amount - h.Locked - h.Delivering), h.Amount, h.Amount - h.Locked - h.Delivering, h.Price, ProductOf(h.StockCode).Price,
-                h.Bs == "0" ? h.Amount : 0m, h.Bs == "1" ? h.Amount : 0m
+                h.Bs == "0" ? h.Amount : 0m, h.Bs == "1" ? h.Amount : 0m, Closing(h)
             }).ToArray());
+        }
+
+        /// <summary>
+        /// The amount of the user's resting orders that close holdings of this product and side.
+        /// </summary>
+        private decimal Closing(HoldState h)
+        {
+            return orders.Where(o => o.UserId == h.UserId && o.StockCode == h.StockCode && o.Status == "2" && o.Ts == "1" && o.Bs != h.Bs).Sum(o => o.Amount);
         }
 
         /// <summary>
@@ -136,7 +145,7 @@ namespace TradeServerStandIn
                 decimal free = g.Sum(x => x.Amount - x.Locked - x.Delivering);
                 decimal price = Math.Round(g.Sum(x => x.Amount * x.Price) / amount, 2);
                 return new object[] { h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, amount, free, g.Sum(x => x.Locked), g.Sum(x => x.Delivering), price, h.Time, (int)amount, (int)free, amount, free, price, ProductOf(h.StockCode).Price,
-                    h.Bs == "0" ? amount : 0m, h.Bs == "1" ? amount : 0m };
+                    h.Bs == "0" ? amount : 0m, h.Bs == "1" ? amount : 0m, Closing(h) };
             }).ToArray());
         }
 
