@@ -135,7 +135,7 @@ namespace HSUCF.WPF.Controls
     }
 
     /// <summary>
-    /// 数字输入框：上下键按 IncreaseValue 增减（增减事件标记已处理则不变）
+    /// 数字输入框（上下调节按钮不绘出，增减事件不触发）
     /// </summary>
     public class HsNumericUpDown : TextBox
     {
@@ -168,25 +168,13 @@ namespace HSUCF.WPF.Controls
 
         private void OnValueChanged(decimal? oldValue, decimal? newValue)
         {
-            Text = Convert.ToString(newValue);
+            // Text being typed that already reads as the value (such as "12.") is left as it is.
+            decimal typed;
+            if (!(decimal.TryParse(Text, out typed) && typed == newValue))
+            {
+                Text = Convert.ToString(newValue);
+            }
             ValueChanged?.Invoke(this, new RoutedPropertyChangedEventArgs<decimal?>(oldValue, newValue));
-        }
-
-        protected override void OnPreviewKeyDown(System.Windows.Input.KeyEventArgs e)
-        {
-            base.OnPreviewKeyDown(e);
-            if (e.Handled || (e.Key != System.Windows.Input.Key.Up && e.Key != System.Windows.Input.Key.Down))
-            {
-                return;
-            }
-            bool up = e.Key == System.Windows.Input.Key.Up;
-            NumericUpDownChangedRoutedEventArgs args = new NumericUpDownChangedRoutedEventArgs(Value);
-            (up ? ValueIncremented : ValueDecremented)?.Invoke(this, args);
-            if (!args.Handled)
-            {
-                Value = Math.Max((Value ?? 0) + (up ? IncreaseValue : -IncreaseValue), Minimum);
-            }
-            e.Handled = true;
         }
 
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(decimal), typeof(HsNumericUpDown), new PropertyMetadata(decimal.MinValue));
