@@ -87,22 +87,34 @@ namespace PRIVIRIO.Tests
             return entrustNo;
         }
 
+        /// <summary>
+        /// Waits until the property is ready and has stopped changing: replies to requests the form
+        /// sent earlier may still arrive after the one asked for.
+        /// </summary>
         private static void Loaded(INotifyPropertyChanged vm, string property, Func<bool> ready, Action load)
         {
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            int changes = 0, seen = -1;
+            PropertyChangedEventHandler handler = (s, e) =>
             {
-                PropertyChangedEventHandler handler = (s, e) =>
+                if (e.PropertyName == property)
                 {
-                    if (e.PropertyName == property && ready())
-                    {
-                        done.Set();
-                    }
-                };
-                vm.PropertyChanged += handler;
-                load();
-                Assert.True(done.Wait(10000));
-                vm.PropertyChanged -= handler;
-            }
+                    Interlocked.Increment(ref changes);
+                }
+            };
+            vm.PropertyChanged += handler;
+            load();
+            Assert.True(SpinWait.SpinUntil(() =>
+            {
+                int now = Volatile.Read(ref changes);
+                bool settled = now > 0 && now == seen && ready();
+                seen = now;
+                if (!settled)
+                {
+                    Thread.Sleep(200);
+                }
+                return settled;
+            }, 10000));
+            vm.PropertyChanged -= handler;
         }
 
         /// <summary>
