@@ -18,10 +18,8 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 
-using COM.Base;
 using COM.Interface;
 using COM.Model;
-using COM.ViewModelBase;
 using COM.XmlOperate;
 
 using DB.Database;
@@ -1626,10 +1624,13 @@ namespace Privirio.MeldaLia.EntrustTrade
                     EntrustQueryViewModel.CurLightNo = entrustNo;
                     entrustInfo.EntrustNo = entrustNo;
                     
-                    // The notice and the post-order resets run after every submit call.
-                    ShowEntrustNotice(entrustNo);
+                    // The notice and the post-order resets follow an accepted order only.
+                    if (value)
+                    {
+                        ShowEntrustNotice(entrustNo);
 
-                    entrustOkDoOperater();
+                        entrustOkDoOperater();
+                    }
                 }
                 entrustNO = entrustNo;
                 return value;
@@ -2165,15 +2166,15 @@ namespace Privirio.MeldaLia.EntrustTrade
                     // The numeric argument and view name are passed unchanged to
                     // ExcelHelper.GetExprotLst together with the grid rows; its bool and message
                     // become this method's result.
-                    return ExcelHelper.GetExprotLst(305633, "Privirio.MeldaLia.Query.OrderQueryView", EntrustQueryViewModel.LstData, file, null, ref result);
+                    return ExcelHelper.GetExprotLst(305633, "Privirio.MeldaLia.Query.OrderQueryView", EntrustQueryViewModel.LstData, file, null, out result);
                 }
                 if (curFocusGrid == curGrid.deal)
                 {
-                    return ExcelHelper.GetExprotLst(305634, "Privirio.MeldaLia.Query.DealQueryView", DealQueryViewModel.LstData, file, null, ref result);
+                    return ExcelHelper.GetExprotLst(305634, "Privirio.MeldaLia.Query.DealQueryView", DealQueryViewModel.LstData, file, null, out result);
                 }
                 if (curFocusGrid == curGrid.hold)
                 {
-                    return ExcelHelper.GetExprotLst(305635, "Privirio.MeldaLia.Query.HoldQueryView", HoldQueryViewMode.LstData, file, null, ref result);
+                    return ExcelHelper.GetExprotLst(305635, "Privirio.MeldaLia.Query.HoldQueryView", HoldQueryViewMode.LstData, file, null, out result);
                 }
                 if (curFocusGrid == curGrid.None)
                 {
@@ -3150,11 +3151,11 @@ namespace Privirio.MeldaLia.EntrustTrade
                 temp2.EntrustTS = EntrustTS;
                 if (PriceType == EnumPriceType.LasterPrice)
                 {
-                    entrustInfo.EntrustStyle = "0";
+                    temp2.EntrustStyle = "0";
                 }
                 else
                 {
-                    entrustInfo.EntrustStyle = "1";
+                    temp2.EntrustStyle = "1";
                 }
                 /*****************批量预委托下单填入字段、增加属性*******************/
 

@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Input;
-using Privirio.MeldaLia.T2.TradeQuery;
 using System.Windows.Controls.Primitives;
 using Privirio.MeldaLia.Query;
 using HSUCF.WPF.Core;
@@ -19,7 +18,6 @@ using COM.Model;
 using COM.XmlOperate;
 using Privirio.MeldaLia.T2;
 using HSUCF.WPF.Controls;
-using OrderType = COM.Model.OrderType;
 using Privirio.MeldaLia.VMBase;
 using System.Windows.Threading;
 
@@ -249,7 +247,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 // The boolean result picks the success or failure message, and on failure the text
                 // in erMsg follows the failure prefix. Either way, the order query then runs again
                 // so the grid shows the new state.
-                if (VM.RevokeOrder(ecKey, stkcode, ConstStr.Buy, out erMsg))
+                if (VM.RevokeOrder(ecKey, Convert.ToString(((Normal)VM.EntrustQueryViewModel).Adapter.GetField("EntrustNo", datagridModel)), ConstStr.Buy, out erMsg))
                 {
                     HsMessageBox.Show(Application.Current.MainWindow, "撤销申报成功。", "温馨提示", MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK);
                 }

@@ -1,7 +1,8 @@
 // Stand-in for the outside UI framework's styled controls (HSUCF.WPF.Controls) that the main and
 // login windows and their dialogs use: radio button, context menu with a bottom offset, busy ring,
-// status-bar marquee; the text box's watermark and validation, the combo box's key, the progress
-// bar's corner radius and the message box's exception form, on the plain WPF controls.
+// status-bar marquee; the text and password boxes' watermark, the text box's validation, the combo
+// box's key, the progress bar's corner radius and the message box's exception form, on the plain
+// WPF controls.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -78,6 +79,14 @@ namespace HSUCF.WPF.Controls
                 binding.UpdateSource();
             }
         }
+    }
+
+    public partial class HsSecureTextBox
+    {
+        /// <summary>
+        /// 空白时的提示文字
+        /// </summary>
+        public string Watermark { get; set; }
     }
 
     public partial class HsComboBox

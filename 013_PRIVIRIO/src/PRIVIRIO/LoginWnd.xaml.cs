@@ -1398,7 +1398,7 @@ namespace PRIVIRIO
 
         private void ToCoveredOption_Click(object sender, RoutedEventArgs e)
         {
-            ((HsTextBox)txtPasswd).LabelContent = COM.XmlOperate.IniOperate.GetDisplaySetting("Account", "OptionalPassword", default(enumBizType));
+            txtPasswd.LabelContent = COM.XmlOperate.IniOperate.GetDisplaySetting("Account", "OptionalPassword", default(enumBizType));
             cmbHq.Visibility = Visibility.Hidden;
             btnAsset.Background = Brushes.White;
             btnTrade.Background = accentBrush;
@@ -1410,7 +1410,7 @@ namespace PRIVIRIO
 
         private void ToVerticalSpread_Click(object sender, RoutedEventArgs e)
         {
-            ((HsTextBox)txtPasswd).LabelContent = COM.XmlOperate.IniOperate.GetDisplaySetting("Account", "SpotPassword", default(enumBizType));
+            txtPasswd.LabelContent = COM.XmlOperate.IniOperate.GetDisplaySetting("Account", "SpotPassword", default(enumBizType));
             cmbHq.Visibility = Visibility.Visible;
             btnTrade.Background = Brushes.White;
             btnAsset.Background = accentBrush;
