@@ -1,5 +1,6 @@
 /*
- * The quote area's market list: one row per stock of the shown market, updated by the quote pushes.
+ * The quote area's market list: one row per stock of the shown market, updated by the quote pushes;
+ * it loads the current main menu's market when first shown, unless its owner loaded one before.
  * Selecting a row makes it the quote stock every quote view follows; a double click on the bid
  * price sells and on the ask price buys at that price through the callbacks the main window gives.
  */
@@ -34,6 +35,7 @@ namespace H5SDK.QuotaModule.View
         public QuotationMainCtrl()
         {
             Content = grid;
+            Loaded += OnLoaded;
         }
 
         public QuotationViewModel ViewModel { get; } = new QuotationViewModel();
@@ -103,6 +105,17 @@ namespace H5SDK.QuotaModule.View
         public List<ConfigGroup> GetAllConfigGroups()
         {
             return XmlGrobal.HqDatagridHelper.LstGroup;
+        }
+
+        /// <summary>
+        /// 首次显示时尚未加载则按当前主菜单加载
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            if (ViewModel.Stocks == null)
+            {
+                InitialQuotaGrid();
+            }
         }
 
         private void AddColumn(string header, string path)
