@@ -817,6 +817,14 @@ namespace Privirio.MeldaLia.Main
             }
         }
         /// <summary>
+        /// 连接断开或账户在别处登录时锁住交易区，重新登录后主窗口解锁
+        /// </summary>
+        public void Relogin()
+        {
+            Lock("");
+        }
+
+        /// <summary>
         /// 锁屏后解锁
         /// </summary>
         public void UnLockTrade()
@@ -1192,6 +1200,26 @@ namespace Privirio.MeldaLia.Main
             pageLoader.LoadContentAsync(curMenuUc);
             // curMenu is set last; ChangeFrame compares against it.
             curMenu = ucID;
+        }
+
+        /// <summary>
+        /// 取功能页面：按功能菜单编号第一次创建后缓存，没有该编号的页面时为 null
+        /// </summary>
+        /// <param name="ucID">功能菜单编号</param>
+        private UserControl GetFuncMenu(string ucID)
+        {
+            UserControl page;
+            if (!pages.TryGetValue(ucID, out page))
+            {
+                Func<FuncMenuPages.Host, object> create;
+                if (!FuncMenuPages.Pages.TryGetValue(ucID, out create))
+                {
+                    return null;
+                }
+                page = (UserControl)create(new FuncMenuPages.Host { Show = ShowPage, Totals = FilterContent, ViewTotals = FilterContent });
+                pages.Add(ucID, page);
+            }
+            return page;
         }
 
         /// <summary>

@@ -34,6 +34,11 @@ namespace HSUCF.WPF.Controls
         public bool HidePopupWhenLostFocus { get; set; }
 
         /// <summary>
+        /// 输入区宽度
+        /// </summary>
+        public double HostWidth { get; set; }
+
+        /// <summary>
         /// 标签内容
         /// </summary>
         public object LabelContent
@@ -49,6 +54,13 @@ namespace HSUCF.WPF.Controls
         /// 鼠标悬停时的背景
         /// </summary>
         public Brush BackgroundMouseOverBrush { get; set; } = SystemColors.HighlightBrush;
+
+        /// <summary>
+        /// 图标资源键
+        /// </summary>
+        public string IconResourceKey { get; set; }
+
+        public CornerRadius CornerRadius { get; set; }
     }
 
     public class HsIconButton : Button
