@@ -1,5 +1,6 @@
 /*
- * The notice column: the user's newest messages (title, time, text), read again on each refresh.
+ * The notice column: the user's newest messages (title, time, text), read when it is shown and
+ * again on each refresh.
  */
 using System;
 using System.Data;
@@ -14,6 +15,7 @@ namespace PRIVIRIO.Controls
         public ucNotice()
         {
             InitializeComponent();
+            Loaded += (s, e) => RefreshNoticInfo();
         }
 
         /// <summary>
