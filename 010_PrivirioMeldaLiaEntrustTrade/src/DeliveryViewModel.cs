@@ -29,16 +29,17 @@ namespace Privirio.MeldaLia.EntrustTrade
         }
 
         /// <summary>
-        /// 买卖方向（字典 SellBuy）和申请状态（字典 ApplyStatus）的键
+        /// 买卖方向（字典 SellBuy）和申请状态（字典 ApplyStatus）的键；申请状态与交割查询的
+        /// 状态码相同（0 申请，5 确认，1 回盘，9 作废，7 完成，6 处理中）
         /// </summary>
         private const string Buy = "0";
         private const string Sell = "1";
         private const string Applying = "0";
-        private const string Pass = "1";
-        private const string Failed = "2";
-        private const string Cancel = "3";
-        private const string Finish = "4";
-        private const string Other = "5";
+        private const string Pass = "5";
+        private const string Failed = "1";
+        private const string Cancel = "9";
+        private const string Finish = "7";
+        private const string Other = "6";
 
         /// <summary>
         /// Backing field for Current: null until the first call, then the same instance for every

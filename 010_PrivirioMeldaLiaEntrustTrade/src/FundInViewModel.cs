@@ -30,7 +30,7 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// <summary>
     /// 资金转入视图模型
     /// </summary>
-    public class FundInViewModel : QueryBase, ITradeFunc
+    public class FundInViewModel : QueryBase, ITradeFunc, IExport2FileWithName, IExport2File
     {
         public FundInViewModel()
             : base(T2FunctionID.FundRecordQuery, "EntrustTrade")

@@ -25,7 +25,7 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// <summary>
     /// 资金流水
     /// </summary>
-    public class FundRecordViewModel : QueryBase, ITradeFunc
+    public class FundRecordViewModel : QueryBase, ITradeFunc, IExport2FileWithName, IExport2File
     {
         public FundRecordViewModel()
             : base(T2FunctionID.BankFlowQuery, SpliteConst.C473BindTransTypeList_keyvalue_2)

@@ -207,10 +207,10 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         protected override void QueryInfo()
         {
-            // HoldBs holds display text, so GetDictionKey maps it back to its key before sending.
-            // Direction goes first and goods code second, matching HoldDetailQuery's parameter
-            // order.
-            HoldDetailQuery(TradeKeyValues.GetDictionKey("TradeBsFlag", HoldBs), GoodsCode);
+            // HoldBs holds display text, so GetDictionKey maps it back to its key before sending,
+            // through the same dictionary the window's query uses. Direction goes first and goods
+            // code second, matching HoldDetailQuery's parameter order.
+            HoldDetailQuery(TradeKeyValues.GetDictionKey(IniOperate.Main.HoldBs, HoldBs), GoodsCode);
         }
 
 

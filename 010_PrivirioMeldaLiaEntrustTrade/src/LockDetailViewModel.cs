@@ -26,8 +26,12 @@ namespace Privirio.MeldaLia.EntrustTrade
  /// </summary>
     public class LockDetailViewModel : QueryBase, ITradeFunc, IFilter, IEPage
     {
+        /// <summary>
+        /// The rows are built with the layout the window's two grids display (named by its field
+        /// list), so that a field's position in a row matches its column.
+        /// </summary>
         public LockDetailViewModel()
-            : base(T2FunctionID.LockQuery, "LockQuery")
+            : base(T2FunctionID.LockQuery, "IsChecked,HoldNo,HoldNoDetailNo,ProductCode,ProductName,OwnerCode,OwnerName,ComeFrom,HoldWeight,AvailWeight,AvailableDate,BranchCode,BranchName,PlaceCode,PlaceName,TransChoose,PlantachyChoose,GoDock,Remark,PackingNo")
         {
         }
 

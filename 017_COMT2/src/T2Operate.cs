@@ -971,29 +971,29 @@ namespace COM.T2
                     }
                     else if (ex != null)
                     {
-                        result = deliveryNo + ":" + ex.ErrorInfo;
+                        result = deliveryNo + "|" + ex.ErrorInfo;
                     }
                     else
                     {
-                        result = deliveryNo + ":" + sInfo;
+                        result = deliveryNo + "|" + sInfo;
                     }
                 }
                 else if (ex != null)
                 {
-                    result = deliveryNo + ":" + ex.ErrorInfo;
+                    result = deliveryNo + "|" + ex.ErrorInfo;
                 }
                 else
                 {
-                    result = deliveryNo + ":" + sInfo;
+                    result = deliveryNo + "|" + sInfo;
                 }
             }
             else if (ex != null)
             {
-                result = deliveryNo + ":" + ex.ErrorInfo;
+                result = deliveryNo + "|" + ex.ErrorInfo;
             }
             else
             {
-                result = deliveryNo + ":" + sInfo;
+                result = deliveryNo + "|" + sInfo;
             }
             return success;
         }

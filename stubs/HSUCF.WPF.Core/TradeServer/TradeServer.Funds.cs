@@ -81,7 +81,8 @@ namespace TradeServerStandIn
                 return Table(columns, new object[] { "4", "可用资金不足", string.Empty });
             }
             fund.Balance += kind == FundInCode ? amount : -amount;
-            FlowState flow = new FlowState { No = NextNo(), UserId = user.UserId, Market = fund.Market, Kind = kind, Status = "10", Time = Now(), Amount = amount, BalanceAfter = fund.Balance, Remark = kind == FundInCode ? "入金" : kind == FundOutCode ? "出金" : "提现" };
+            // A withdrawal is booked as a payment out to the bank.
+            FlowState flow = new FlowState { No = NextNo(), UserId = user.UserId, Market = fund.Market, Kind = kind == WithdrawCode ? FundOutCode : kind, Status = "10", Time = Now(), Amount = amount, BalanceAfter = fund.Balance, Remark = kind == FundInCode ? "入金" : kind == FundOutCode ? "出金" : "提现" };
             flows.Add(flow);
             return Table(columns, new object[] { "10", string.Empty, flow.No });
         }
@@ -108,13 +109,19 @@ namespace TradeServerStandIn
                 }).ToArray());
         }
 
+        /// <summary>
+        /// The bank flows of the user in the market, of one kind: a business code, a transfer type
+        /// (期入银 in from the bank, 期取银 out to it) or a record code ("0" in, "1" out); empty for all.
+        /// </summary>
         private DataTable FlowRows(ServerSession s, Request r, string kind)
         {
             UserState user = FindUser(s, r.Str("user_id"));
             string market = r.Str("market_id");
+            Func<FlowState, string> transType = f => f.Kind == FundInCode ? "期入银" : "期取银";
+            Func<FlowState, string> recordCode = f => f.Kind == FundInCode ? "0" : "1";
             return Table(new[] { "serial_no", "market_id", "business_car_no", "trans_type", "occur_balance", "post_balance", "trans_status", "remark", "init_date", "occur_time" },
-                flows.Where(f => f.UserId == user.UserId && (market.Length == 0 || f.Market == market) && (kind.Length == 0 || f.Kind == kind))
-                    .Select(f => new object[] { f.No, f.Market, f.Kind, f.Kind, f.Amount, f.BalanceAfter, f.Status, f.Remark, f.Time.Substring(0, 8), f.Time.Substring(8) }).ToArray());
+                flows.Where(f => f.UserId == user.UserId && (market.Length == 0 || f.Market == market) && (kind.Length == 0 || f.Kind == kind || transType(f) == kind || recordCode(f) == kind))
+                    .Select(f => new object[] { f.No, f.Market, f.Kind, transType(f), f.Amount, f.BalanceAfter, f.Status, f.Remark, f.Time.Substring(0, 8), f.Time.Substring(8) }).ToArray());
         }
 
         private DataTable ManageFund(ServerSession s, Request r)
@@ -311,11 +318,11 @@ namespace TradeServerStandIn
             string day = DateTime.Now.ToString("yyyyMMdd");
             string begin = r.Str("begin_date");
             string end = r.Str("end_date");
-            return Table(new[] { "delivery_no", "market_id", "fund_account", "stock_code", "stock_name", "entrust_bs", "delivery_amount", "delivery_price", "delivery_status", "is_cancel", "apply_date", "apply_time" },
+            return Table(new[] { "delivery_no", "market_id", "fund_account", "stock_code", "stock_name", "entrust_bs", "delivery_amount", "delivery_price", "delivery_status", "is_cancel", "apply_date", "apply_time", "bs_name" },
                 deliveries.Where(d => d.UserId == user.UserId && (code.Length == 0 || d.StockCode == code) && (status.Length == 0 || d.Status == status)
                         && (cancel.Length == 0 || (cancel == "1") == d.Cancelled)
                         && (today ? d.Time.StartsWith(day, StringComparison.Ordinal) : (begin.Length == 0 || begin == "0" || string.CompareOrdinal(d.Time.Substring(0, 8), begin) >= 0) && (end.Length == 0 || end == "0" || string.CompareOrdinal(d.Time.Substring(0, 8), end) <= 0)))
-                    .Select(d => new object[] { d.No, d.Market, d.Account, d.StockCode, ProductOf(d.StockCode).Name, d.Bs, d.Amount, d.Price, d.Status, d.Cancelled ? "1" : "0", d.Time.Substring(0, 8), d.Time.Substring(8) }).ToArray());
+                    .Select(d => new object[] { d.No, d.Market, d.Account, d.StockCode, ProductOf(d.StockCode).Name, d.Bs, d.Amount, d.Price, d.Status, d.Cancelled ? "1" : "0", d.Time.Substring(0, 8), d.Time.Substring(8), d.Bs == "0" ? "买" : "卖" }).ToArray());
         }
     }
 }

@@ -19,7 +19,7 @@ namespace TradeServerStandIn
 
         private static readonly string[] OrderColumns = { "entrust_no", "position_str", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "entrust_prop", "close_order", "entrust_price", "entrust_amount", "business_amount", "entrust_status", "entrust_time", "entrust_way", "Dynamic_VarietyCode", "Dynamic_Contract_Code", "stockcodestr", "pricestr" };
         private static readonly string[] DealColumns = { "business_no", "entrust_no", "fund_account", "market_id", "stock_code", "stock_code_1", "stock_name", "entrust_bs", "entrust_ts", "business_price", "price", "price_1", "business_amount", "business_balance", "business_time", "pricestr", "stockcodestr" };
-        private static readonly string[] HoldColumns = { "hold_no", "HoldDetailNo", "fund_account", "market_id", "stock_code", "stock_name", "hold_bs", "hold_amount", "enable_amount", "locked_amount", "delivery_amount", "hold_price", "hold_time", "num", "out_num", "HoldAmount", "RestAmount", "price_init", "price_init1", "buy_amount", "sell_amount" };
+        private static readonly string[] HoldColumns = { "hold_no", "HoldDetailNo", "fund_account", "market_id", "stock_code", "stock_name", "hold_bs", "hold_amount", "enable_amount", "locked_amount", "delivery_amount", "hold_price", "hold_time", "num", "out_num", "HoldAmount", "RestAmount", "price_init", "price_init1", "buy_amount", "sell_amount", "min_amount" };
 
         private void RegisterTradeFunctions()
         {
@@ -120,7 +120,7 @@ namespace TradeServerStandIn
             {
                 h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, h.Amount, h.Amount - h.Locked - h.Delivering, h.Locked, h.Delivering,
                 h.Price, h.Time, (int)h.Amount, (int)(h.Amount - h.Locked - h.Delivering), h.Amount, h.Amount - h.Locked - h.Delivering, h.Price, ProductOf(h.StockCode).Price,
-                h.Bs == "0" ? h.Amount : 0m, h.Bs == "1" ? h.Amount : 0m
+                h.Bs == "0" ? h.Amount : 0m, h.Bs == "1" ? h.Amount : 0m, ProductOf(h.StockCode).MinAmount
             }).ToArray());
         }
 
@@ -136,7 +136,7 @@ namespace TradeServerStandIn
                 decimal free = g.Sum(x => x.Amount - x.Locked - x.Delivering);
                 decimal price = Math.Round(g.Sum(x => x.Amount * x.Price) / amount, 2);
                 return new object[] { h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, amount, free, g.Sum(x => x.Locked), g.Sum(x => x.Delivering), price, h.Time, (int)amount, (int)free, amount, free, price, ProductOf(h.StockCode).Price,
-                    h.Bs == "0" ? amount : 0m, h.Bs == "1" ? amount : 0m };
+                    h.Bs == "0" ? amount : 0m, h.Bs == "1" ? amount : 0m, ProductOf(h.StockCode).MinAmount };
             }).ToArray());
         }
 

@@ -114,11 +114,11 @@ namespace COM
     public static class LockHoldModel
     {
         /// <summary>
-        /// 锁仓持仓表格
+        /// 锁仓持仓表格（与持仓导出同一表格设置 TradeKeyValues.Key_Hold_Template）
         /// </summary>
         public static string GetFieldColumn()
         {
-            return "LockHold";
+            return "HoldGrid";
         }
     }
 }
