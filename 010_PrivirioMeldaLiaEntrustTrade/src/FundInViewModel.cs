@@ -388,9 +388,11 @@ namespace Privirio.MeldaLia.EntrustTrade
                     LoadingHelper.IsBusy = false;
                     UIElementHelper.ShowWarning((isOk
                         ? IniOperate.GetDisplaySetting(
-                            DisplayType.C_BankTransfer, "C_ZZCG", enumBizType.Trade).ToString() + "C_BTS"
+                            DisplayType.C_BankTransfer, "C_ZZCG", enumBizType.Trade).ToString() + IniOperate.GetDisplaySetting(
+                            DisplayType.C_BankTransfer, "C_BTS", enumBizType.Trade)
                         : IniOperate.GetDisplaySetting(
-                            DisplayType.C_BankTransfer, "C_ZZSB", enumBizType.Trade).ToString() + "C_BTS") + result);
+                            DisplayType.C_BankTransfer, "C_ZZSB", enumBizType.Trade).ToString() + IniOperate.GetDisplaySetting(
+                            DisplayType.C_BankTransfer, "C_BTS", enumBizType.Trade)) + result);
                     if (isOk)
                     {
                         // SubmitFailed is false from the start of the method and becomes true only
