@@ -144,6 +144,7 @@ namespace PRIVIRIO.Tests
             string transType = TradeKeyValues.GetDictionKey(COM.C14.SpliteConst.C473BindTransTypeList_keyvalue_0, vm.ListTransType[1]);
             Loaded(vm, "ListTransFlow", () => listed().Contains(202.02m) && !listed().Contains(303.03m), () => vm.FundRecord(vm.MarketId, transType));
         }
+
         /// <summary>
         /// Applies for delivery of one lot of the newest buy holding of AU01 as the delivery screen
         /// does from the holding picked in its grid, and returns the application's number.
@@ -204,7 +205,7 @@ namespace PRIVIRIO.Tests
 
         /// <summary>
         /// Locks one lot of an AU01 buy holding against a sell holding as the lock screen does from
-        /// the rows picked in its grid; returns the screen and the free amounts before the lock.
+        /// the rows picked in its grid; returns the free buy and sell amounts before the lock.
         /// </summary>
         private static decimal[] Lock(LockHoldViewModel vm)
         {
