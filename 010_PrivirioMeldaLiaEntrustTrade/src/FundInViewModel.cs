@@ -30,7 +30,7 @@ namespace Privirio.MeldaLia.EntrustTrade
     /// <summary>
     /// 资金转入视图模型
     /// </summary>
-    public class FundInViewModel : QueryBase, ITradeFunc
+    public class FundInViewModel : QueryBase, ITradeFunc, IExport2FileWithName, IExport2File
     {
         public FundInViewModel()
             : base(T2FunctionID.FundRecordQuery, "EntrustTrade")
@@ -388,9 +388,11 @@ namespace Privirio.MeldaLia.EntrustTrade
                     LoadingHelper.IsBusy = false;
                     UIElementHelper.ShowWarning((isOk
                         ? IniOperate.GetDisplaySetting(
-                            DisplayType.C_BankTransfer, "C_ZZCG", enumBizType.Trade).ToString() + "C_BTS"
+                            DisplayType.C_BankTransfer, "C_ZZCG", enumBizType.Trade).ToString() + IniOperate.GetDisplaySetting(
+                            DisplayType.C_BankTransfer, "C_BTS", enumBizType.Trade)
                         : IniOperate.GetDisplaySetting(
-                            DisplayType.C_BankTransfer, "C_ZZSB", enumBizType.Trade).ToString() + "C_BTS") + result);
+                            DisplayType.C_BankTransfer, "C_ZZSB", enumBizType.Trade).ToString() + IniOperate.GetDisplaySetting(
+                            DisplayType.C_BankTransfer, "C_BTS", enumBizType.Trade)) + result);
                     if (isOk)
                     {
                         // SubmitFailed is false from the start of the method and becomes true only
