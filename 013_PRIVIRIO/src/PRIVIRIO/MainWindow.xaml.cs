@@ -699,6 +699,7 @@ namespace PRIVIRIO
                 {
                     new Thread(delegate()
                     {
+                        Dispatcher.BeginInvoke(new Action(() => new Login.Window.ModPassword { tipinfo = strTipInfo, Owner = this }.ShowDialog()));
                     })
                     { IsBackground = true }.Start();
                 }
@@ -715,7 +716,8 @@ namespace PRIVIRIO
         private void OnMenuDataReceived(List<AgreementItem> model, string show)
         {
             // Nothing changes on null or empty agreement data. Otherwise the text is rebuilt on
-            // the UI thread through the dispatcher.
+            // the UI thread through the dispatcher and the agreement window opens with the list
+            // (one still open from an earlier query is closed first).
             if (model == null || model.Count == 0)
             {
                 return;
@@ -734,6 +736,12 @@ namespace PRIVIRIO
                         ru.Foreground = System.Windows.Media.Brushes.White;
                         loopCanvas1.Inlines.Add(ru);
                         loopCanvas1.Visibility = Visibility.Visible;
+                        if (stockAgreementWnd != null)
+                        {
+                            stockAgreementWnd.Close();
+                        }
+                        stockAgreementWnd = new Login.Window.WndStockAgreement(model, show) { Owner = this };
+                        stockAgreementWnd.Show();
                     }));
             }
 

@@ -32,10 +32,10 @@ namespace TradeServerStandIn
             functions[306295] = (s, r) => Packed("byte_buffer", FlowRows(s, r, r.Str("trans_type")));
             functions[306297] = (s, r) => Packed("byte_buffer", FlowRows(s, r, string.Empty));
             functions[306296] = ManageFund;
-            functions[301464] = (s, r) => Table(new[] { "max_amount" }, new object[] { FreeBalance(s, r.Str("user_id"), r.Str("market_no")) });
-            functions[305637] = (s, r) => Table(new[] { "hold_amount", "column0007" }, new object[] { UsedBalance(s, r.Str("pas_id")), r.Str("market_no") });
+            functions[301464] = (s, r) => Table(new[] { "max_amount" }, new object[] { DearestLot(r.Str("market_no")) });
+            functions[305637] = (s, r) => Table(new[] { "hold_amount", "column0007" }, new object[] { HeldLots(s, r.Str("pas_id")), FreeBalance(s, r.Str("pas_id"), r.Str("market_no")) });
             functions[305645] = SubAccounts;
-            functions[305623] = (s, r) => Table(new[] { "error_no", "error_info" }, new object[] { string.Empty, string.Empty });
+            functions[305623] = AssignLots;
             functions[305624] = (s, r) => Table(new[] { "result" }, new object[] { "0" });
             functions[307101] = LockPosition;
             functions[307103] = UnlockPosition;
@@ -141,12 +141,28 @@ namespace TradeServerStandIn
             return fund.Balance - fund.Frozen;
         }
 
-        private decimal UsedBalance(ServerSession s, string account)
+        /// <summary>
+        /// Lots held by the account (by the whole user for its login name).
+        /// </summary>
+        private decimal HeldLots(ServerSession s, string account)
         {
             UserState user = FindUser(s, account);
-            return holds.Where(h => h.UserId == user.UserId && (h.Account == account || account == user.Login)).Sum(h => h.Amount * h.Price * ProductOf(h.StockCode).Unit);
+            return holds.Where(h => h.UserId == user.UserId && (h.Account == account || account == user.Login)).Sum(h => h.Amount);
         }
 
+        /// <summary>
+        /// The value of one lot of the market's dearest product: the free balance divided by it
+        /// gives the lots an account can surely open.
+        /// </summary>
+        private decimal DearestLot(string market)
+        {
+            return products.Where(p => p.Market == market).Select(p => p.Price * p.Unit).DefaultIfEmpty(0m).Max();
+        }
+
+        /// <summary>
+        /// The user's trade accounts: lots held, lots assigned (max_amount, 0: no limit) and lots in
+        /// resting orders.
+        /// </summary>
         private DataTable SubAccounts(ServerSession s, Request r)
         {
             UserState user = FindUser(s, r.Str("pas_id"));
@@ -154,8 +170,29 @@ namespace TradeServerStandIn
             return Table(new[] { "user_account", "user_id", "hold_amount", "market_no", "max_amount", "unbusi_amount" },
                 user.TradeAccounts.Where(t => market.Length == 0 || t.Market == market).Select(t => new object[]
                 {
-                    t.Login, t.UserId, UsedBalance(s, t.Login), t.Market, "0", FreeBalance(s, user.UserId, t.Market)
+                    t.Login, t.UserId, HeldLots(s, t.Login), t.Market, t.Quota,
+                    orders.Where(o => o.UserId == user.UserId && o.Account == t.Login && o.Status == "2").Sum(o => o.Amount - o.DealAmount)
                 }).ToArray());
+        }
+
+        /// <summary>
+        /// The member (user_id) assigns lots (UserBalance) to one of its trade accounts (pas_id).
+        /// </summary>
+        private DataTable AssignLots(ServerSession s, Request r)
+        {
+            UserState user = FindUser(s, r.Str("user_id"));
+            TradeAccountState account = user.TradeAccounts.FirstOrDefault(t => t.Login == r.Str("pas_id") && t.Market == r.Str("market_no"));
+            decimal lots = r.Dec("UserBalance");
+            if (account == null)
+            {
+                throw new ServerError(-81, "交易账户不存在");
+            }
+            if (lots <= 0)
+            {
+                throw new ServerError(-82, "划转数量无效");
+            }
+            account.Quota += lots;
+            return Table(new[] { "error_no", "error_info" }, new object[] { string.Empty, string.Empty });
         }
 
         /// <summary>

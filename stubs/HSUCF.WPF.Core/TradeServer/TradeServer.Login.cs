@@ -22,7 +22,7 @@ namespace TradeServerStandIn
             functions[314398] = (s, r) => Login(s, r, true);
             functions[314323] = ChildAccounts;
             functions[314307] = AssetAccount;
-            functions[314399] = (s, r) => Table(new[] { "ErrorInfo", "Validity", "PasswordMessage" }, new object[] { string.Empty, "true", string.Empty });
+            functions[314399] = PasswordTip;
             functions[314400] = PasswordDelay;
             functions[314310] = ChangePassword;
             functions[314308] = CheckCode;
@@ -31,12 +31,12 @@ namespace TradeServerStandIn
             functions[314365] = (s, r) => Table(new[] { "Park_Code", "Park_Name" }, markets.Select(m => new object[] { m.Id, m.Name }).ToArray());
             functions[305835] = Register;
             functions[306156] = (s, r) => Packed("agreement", Table(new[] { "agreeno", "title", "templete" }, agreements.Select(a => new object[] { a.No, a.Title, a.Template }).ToArray()));
-            functions[305646] = (s, r) => UnsignedAgreements(s, r.Str("custom"), string.Empty);
-            functions[307092] = (s, r) => Packed("recordset", UnsignedAgreements(s, r.Str("account"), r.Str("marketno")));
+            functions[305646] = (s, r) => OpenAgreements(s, r.Str("custom"), string.Empty, false);
+            functions[307092] = (s, r) => Packed("recordset", OpenAgreements(s, r.Str("account"), r.Str("marketno"), true));
             functions[307093] = (s, r) => AgreementText(r.Str("agreeno"));
             functions[301445] = (s, r) => AgreementText(r.Str("agreeno"));
-            functions[305625] = SignAgreements;
-            functions[307094] = SignAgreements;
+            functions[305625] = (s, r) => SignAgreements(s, r, false);
+            functions[307094] = (s, r) => SignAgreements(s, r, true);
             functions[306150] = NoticeList;
             functions[306151] = NoticePage;
             functions[306152] = (s, r) => NoticeRows(notices.Where(n => n.Code == r.Str("notice_code")));
@@ -88,14 +88,46 @@ namespace TradeServerStandIn
                 user.TradeAccounts.Where(t => t.Market == market).Select(t => new object[] { t.AssetUserId, t.Market }).ToArray());
         }
 
+        /// <summary>
+        /// Days before its expiry from which the login password is due for a change.
+        /// </summary>
+        private const int PasswordWarnDays = 7;
+
+        /// <summary>
+        /// A tip (PasswordMessage) when the login password expires within PasswordWarnDays or has
+        /// expired, else none.
+        /// </summary>
+        private DataTable PasswordTip(ServerSession s, Request r)
+        {
+            UserState user = users.FirstOrDefault(u => u.Login == r.Str("LoginName"));
+            string[] columns = { "ErrorInfo", "Validity", "PasswordMessage" };
+            if (user == null)
+            {
+                return Table(columns, new object[] { "用户不存在", "false", string.Empty });
+            }
+            bool due = user.PasswordExpiry.HasValue && user.PasswordExpiry.Value <= DateTime.Today.AddDays(PasswordWarnDays);
+            string tip = due ? "登录密码有效期至" + user.PasswordExpiry.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "，请及时修改密码" : string.Empty;
+            return Table(columns, new object[] { string.Empty, "true", tip });
+        }
+
+        /// <summary>
+        /// Puts the login password's change off: it expires the given number of days from today.
+        /// </summary>
         private DataTable PasswordDelay(ServerSession s, Request r)
         {
             UserState user = users.FirstOrDefault(u => u.Login == r.Str("LoginName"));
+            string[] columns = { "ErrorInfo", "PasswordMessage" };
+            int days;
             if (user == null)
             {
-                return Table(new[] { "ErrorInfo", "PasswordMessage" }, new object[] { "用户不存在", string.Empty });
+                return Table(columns, new object[] { "用户不存在", string.Empty });
             }
-            return Table(new[] { "ErrorInfo", "PasswordMessage" }, new object[] { string.Empty, "密码有效期已延长" + r.Str("Days") + "天" });
+            if (!int.TryParse(r.Str("Days"), NumberStyles.None, CultureInfo.InvariantCulture, out days) || days <= 0)
+            {
+                return Table(columns, new object[] { "延期天数无效", string.Empty });
+            }
+            user.PasswordExpiry = DateTime.Today.AddDays(days);
+            return Table(columns, new object[] { string.Empty, "密码有效期已延长" + days + "天" });
         }
 
         /// <summary>
@@ -157,12 +189,13 @@ namespace TradeServerStandIn
         }
 
         /// <summary>
-        /// Personal (LoginName...) or company (loginId...) registration with the phone's check code.
+        /// Personal (LoginName...) or company (loginId..., the account in clientName) registration
+        /// with the phone's check code.
         /// </summary>
         private DataTable Register(ServerSession s, Request r)
         {
             bool company = r.Has("loginId");
-            string login = company ? r.Str("loginId") : r.Str("LoginName");
+            string login = company ? r.Str("clientName") : r.Str("LoginName");
             string phone = company ? r.Str("mobilePhone") : r.Str("CellPhone");
             string code = company ? r.Str("checkCode") : r.Str("RegCheckCode");
             string[] columns = { "approveResultFlag", "approveResultMessage" };
@@ -192,12 +225,16 @@ namespace TradeServerStandIn
             return Table(columns, new object[] { "1", "注册成功" });
         }
 
-        private DataTable UnsignedAgreements(ServerSession s, string account, string market)
+        /// <summary>
+        /// The agreements of the user still to sign, or sent and still to accept (with the time
+        /// they were sent).
+        /// </summary>
+        private DataTable OpenAgreements(ServerSession s, string account, string market, bool toAccept)
         {
             UserState user = FindUser(s, account);
             return Table(new[] { "marketno", "account", "signorsendtime", "agreeno", "agreevercode" },
-                agreements.Where(a => (market.Length == 0 || a.Market == market) && !user.SignedAgreements.Contains(a.No))
-                    .Select(a => new object[] { a.Market, user.Login, string.Empty, a.No, a.Version }).ToArray());
+                agreements.Where(a => a.ToAccept == toAccept && (market.Length == 0 || a.Market == market) && !user.SignedAgreements.Contains(a.No))
+                    .Select(a => new object[] { a.Market, user.Login, a.Sent, a.No, a.Version }).ToArray());
         }
 
         private DataTable AgreementText(string no)
@@ -211,13 +248,15 @@ namespace TradeServerStandIn
         }
 
         /// <summary>
-        /// Signs one agreement, or every agreement of the account when none is named.
+        /// Signs one agreement, or every agreement of the account when none is named; or accepts
+        /// every sent agreement of the market.
         /// </summary>
-        private DataTable SignAgreements(ServerSession s, Request r)
+        private DataTable SignAgreements(ServerSession s, Request r, bool toAccept)
         {
             UserState user = FindUser(s, r.Str("account"));
             string no = r.Str("agreeno");
-            List<AgreementState> signed = agreements.Where(a => no.Length == 0 || a.No == no).ToList();
+            string market = toAccept ? r.Str("marketno") : string.Empty;
+            List<AgreementState> signed = agreements.Where(a => a.ToAccept == toAccept && (no.Length == 0 || a.No == no) && (market.Length == 0 || a.Market == market)).ToList();
             if (signed.Count == 0)
             {
                 throw new ServerError(-50, "协议不存在");

@@ -22,6 +22,11 @@ namespace TradeServerStandIn
     internal class TradeAccountState
     {
         public string Login, UserId, Market, AssetUserId, Status;
+
+        /// <summary>
+        /// Lots the member has assigned to the account (0: no limit).
+        /// </summary>
+        public decimal Quota;
     }
 
     internal class FundState
@@ -33,8 +38,17 @@ namespace TradeServerStandIn
     internal class UserState
     {
         public string Login, Password, PayPassword, UserId, RootUserId, RootAccount, Phone;
+
+        /// <summary>
+        /// Day the login password expires (none: it never does).
+        /// </summary>
+        public DateTime? PasswordExpiry;
         public List<TradeAccountState> TradeAccounts = new List<TradeAccountState>();
         public List<FundState> Funds = new List<FundState>();
+
+        /// <summary>
+        /// Agreements the user has signed or accepted.
+        /// </summary>
         public List<string> SignedAgreements = new List<string>();
     }
 
@@ -84,7 +98,12 @@ namespace TradeServerStandIn
 
     internal class AgreementState
     {
-        public string No, Market, Version, Title, Template;
+        public string No, Market, Version, Title, Template, Sent;
+
+        /// <summary>
+        /// True for an agreement the market sends the user to accept, false for one the user signs.
+        /// </summary>
+        public bool ToAccept;
     }
 
     internal class HqUserState
@@ -133,6 +152,11 @@ namespace TradeServerStandIn
                     Login = A(e, "login"), Password = A(e, "password"), PayPassword = A(e, "payPassword"), UserId = A(e, "userId"),
                     RootUserId = A(e, "rootUserId"), RootAccount = A(e, "rootAccount"), Phone = A(e, "phone")
                 };
+                DateTime expiry;
+                if (DateTime.TryParseExact(A(e, "passwordExpiry"), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out expiry))
+                {
+                    user.PasswordExpiry = expiry;
+                }
                 foreach (XElement t in e.Elements("TradeAccount"))
                 {
                     user.TradeAccounts.Add(new TradeAccountState { Login = A(t, "login"), UserId = A(t, "userId"), Market = A(t, "market"), AssetUserId = A(t, "assetUserId"), Status = A(t, "status") });
@@ -149,7 +173,7 @@ namespace TradeServerStandIn
             }
             foreach (XElement e in seed.Elements("Agreement"))
             {
-                agreements.Add(new AgreementState { No = A(e, "no"), Market = A(e, "market"), Version = A(e, "version"), Title = A(e, "title"), Template = A(e, "template") });
+                agreements.Add(new AgreementState { No = A(e, "no"), Market = A(e, "market"), Version = A(e, "version"), Title = A(e, "title"), Template = A(e, "template"), Sent = A(e, "sent"), ToAccept = A(e, "kind") == "accept" });
             }
             foreach (XElement e in seed.Elements("HqUser"))
             {
