@@ -88,36 +88,6 @@ namespace PRIVIRIO.Tests
         }
 
         /// <summary>
-        /// Waits until the property is ready and has stopped changing: replies to requests the form
-        /// sent earlier may still arrive after the one asked for.
-        /// </summary>
-        private static void Loaded(INotifyPropertyChanged vm, string property, Func<bool> ready, Action load)
-        {
-            int changes = 0, seen = -1;
-            PropertyChangedEventHandler handler = (s, e) =>
-            {
-                if (e.PropertyName == property)
-                {
-                    Interlocked.Increment(ref changes);
-                }
-            };
-            vm.PropertyChanged += handler;
-            load();
-            Assert.True(SpinWait.SpinUntil(() =>
-            {
-                int now = Volatile.Read(ref changes);
-                bool settled = now > 0 && now == seen && ready();
-                seen = now;
-                if (!settled)
-                {
-                    Thread.Sleep(200);
-                }
-                return settled;
-            }, 10000));
-            vm.PropertyChanged -= handler;
-        }
-
-        /// <summary>
         /// An accepted order is announced in a notice window, whose type the test host lacks: the
         /// order is checked on the server.
         /// </summary>
@@ -174,11 +144,11 @@ namespace PRIVIRIO.Tests
         public void EnabledAmountFallsByARestingBuy()
         {
             HorizontalTradeViewModel vm = Form("AG01", "0", 5003m, 1);
-            Loaded(vm, "EnMarkerAmount", () => vm.EnMarkerAmount > 0, vm.GetEnableAmount);
+            TestEnvironment.Loaded(vm, "EnMarkerAmount", () => vm.EnMarkerAmount > 0, vm.GetEnableAmount);
             decimal before = vm.EnMarkerAmount;
             RestingOrder("AG01", 5003m);
 
-            Loaded(vm, "EnMarkerAmount", () => vm.EnMarkerAmount > 0, vm.GetEnableAmount);
+            TestEnvironment.Loaded(vm, "EnMarkerAmount", () => vm.EnMarkerAmount > 0, vm.GetEnableAmount);
             Assert.Equal(before - 1, vm.EnMarkerAmount);
             Assert.Equal(5830m, vm.UpperLimitPrice);
         }
@@ -192,7 +162,7 @@ namespace PRIVIRIO.Tests
         {
             string entrustNo = RestingOrder("AG01", 5004m);
             RevokeViewModel vm = RevokeViewModel.Current();
-            Loaded(vm, "ListRevoke", () => vm.ListRevoke != null, vm.LoadPage);
+            TestEnvironment.Loaded(vm, "ListRevoke", () => vm.ListRevoke != null, vm.LoadPage);
             DatagridViewModel row = vm.ListRevoke.Single(r => Convert.ToString(vm.Adapter.GetField(CommonConstant.ContractNo, r)) == entrustNo);
             string seat = Convert.ToString(vm.Adapter.GetField(CommonConstant.SeatNo, row));
             string way = Convert.ToString(vm.Adapter.GetField(CommonConstant.BourseCode, row));
@@ -215,7 +185,7 @@ namespace PRIVIRIO.Tests
             string single = RestingOrder("AG01", 5005m), pair = RestingOrder("AU01", 4002m, "AG01");
             object page = Activator.CreateInstance(typeof(HorizontalTradeViewModel).Assembly.GetType("PRIVIRIO.MeldaLia.EntrustTrade._01_EntrustPlace.PageBatCancelOrd", true), true);
             Func<List<DatagridViewModel>> rows = () => (List<DatagridViewModel>)page.GetType().GetProperty("LstData").GetValue(page);
-            Loaded((INotifyPropertyChanged)page, "LstData", () => rows() != null, ((IEPage)page).LoadPage);
+            TestEnvironment.Loaded((INotifyPropertyChanged)page, "LstData", () => rows() != null, ((IEPage)page).LoadPage);
             ItemsSourceAdapter adapter = (ItemsSourceAdapter)page.GetType().GetMethod("GetItemsSourceAdapter").Invoke(page, null);
             Func<string, DatagridViewModel> row = no => rows().Single(r => Convert.ToString(adapter.GetField("EntrustNo", r)) == no);
             System.Windows.Input.ICommand select = (System.Windows.Input.ICommand)page.GetType().GetProperty("CmdSelect").GetValue(page);

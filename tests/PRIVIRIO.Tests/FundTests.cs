@@ -51,27 +51,6 @@ namespace PRIVIRIO.Tests
             Assert.True(T2Service.SubmitEntrust(order, out result, out entrustNo), result);
         }
 
-        /// <summary>
-        /// Runs the load and waits until the property is set to a value the test accepts.
-        /// </summary>
-        private static void Loaded(INotifyPropertyChanged vm, string property, Func<bool> ready, Action load)
-        {
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
-            {
-                PropertyChangedEventHandler handler = (s, e) =>
-                {
-                    if (e.PropertyName == property && ready())
-                    {
-                        done.Set();
-                    }
-                };
-                vm.PropertyChanged += handler;
-                load();
-                Assert.True(done.Wait(10000), property);
-                vm.PropertyChanged -= handler;
-            }
-        }
-
         private static string Field(DatagridViewModel row, int index)
         {
             return Convert.ToString(row.DatagridColFileds[index].Field, CultureInfo.InvariantCulture);
@@ -86,14 +65,14 @@ namespace PRIVIRIO.Tests
         public void FundInShowsTheSubAccountAndListsTheTransfer()
         {
             FundInViewModel vm = FundInViewModel.Current();
-            Loaded(vm, "BankName", () => true, vm.LoadPage);
+            TestEnvironment.Loaded(vm, "BankName", () => true, vm.LoadPage);
             Assert.Equal("01", vm.MarketId);
             Assert.Equal("F20001", vm.SubsidiaryAccount);
             Assert.Equal("示范银行", vm.BankName);
 
             string result;
             Assert.True(T2Operate.FundIn(vm.MarketId, 12301m, "pay123", "", out result), result);
-            Loaded(vm, "ListFundRecord", () => Amounts(vm.ListFundRecord, vm.Adapter, "OccurBalance").Contains(123.01m), vm.Refresh);
+            TestEnvironment.Loaded(vm, "ListFundRecord", () => Amounts(vm.ListFundRecord, vm.Adapter, "OccurBalance").Contains(123.01m), vm.Refresh);
         }
 
         [Fact]
@@ -102,15 +81,15 @@ namespace PRIVIRIO.Tests
             string result;
             Assert.True(T2Operate.FundIn("01", 40404m, "pay123", "", out result), result);
             FundOutViewModel vm = FundOutViewModel.Current();
-            Loaded(vm, "Balance", () => true, vm.LoadPage);
+            TestEnvironment.Loaded(vm, "Balance", () => true, vm.LoadPage);
             decimal before = decimal.Parse(vm.Balance, NumberStyles.Any, CultureInfo.CurrentCulture);
-            Loaded(vm, "BankName", () => true, () => vm.SubsidiaryAccountQuery(vm.MarketId));
+            TestEnvironment.Loaded(vm, "BankName", () => true, () => vm.SubsidiaryAccountQuery(vm.MarketId));
             Assert.Equal("F20001", vm.SubsidiaryAccount);
 
             Assert.Equal(FunctionIDEnum.Result_Successful, T2Operate.FundOut(vm.MarketId, 5005m, "pay123", "", out result));
-            Loaded(vm, "Balance", () => true, () => vm.BalanceQuery(vm.MarketId));
+            TestEnvironment.Loaded(vm, "Balance", () => true, () => vm.BalanceQuery(vm.MarketId));
             Assert.Equal(before - 50.05m, decimal.Parse(vm.Balance, NumberStyles.Any, CultureInfo.CurrentCulture));
-            Loaded(vm, "ListFundRecord", () => Amounts(vm.ListFundRecord, vm.Adapter, "OccurBalance").Contains(50.05m), vm.Refresh);
+            TestEnvironment.Loaded(vm, "ListFundRecord", () => Amounts(vm.ListFundRecord, vm.Adapter, "OccurBalance").Contains(50.05m), vm.Refresh);
             Assert.DoesNotContain(404.04m, Amounts(vm.ListFundRecord, vm.Adapter, "OccurBalance"));
         }
 
@@ -118,13 +97,13 @@ namespace PRIVIRIO.Tests
         public void WithdrawalIsListedAndAnEmptyAmountRefused()
         {
             WithdrawCashViewModel vm = new WithdrawCashViewModel();
-            Loaded(vm, "BankNO", () => true, vm.LoadPage);
+            TestEnvironment.Loaded(vm, "BankNO", () => true, vm.LoadPage);
             Assert.Equal("01", vm.BankCode);
             Assert.Equal("6222000000000001", vm.BankNO);
 
             string error = string.Empty;
             Assert.True(T2Operate.WithdrawCash(vm.MarketId, vm.BankCode, 2002m, "pay123", "", ref error), error);
-            Loaded(vm, "ListBankFlow", () => Amounts(vm.ListBankFlow, vm.Adapter, "OccurBalance").Contains(20.02m), vm.Refresh);
+            TestEnvironment.Loaded(vm, "ListBankFlow", () => Amounts(vm.ListBankFlow, vm.Adapter, "OccurBalance").Contains(20.02m), vm.Refresh);
 
             Assert.False(T2Operate.WithdrawCash(vm.MarketId, vm.BankCode, 0m, "pay123", "", ref error));
             Assert.Contains("金额无效", error);
@@ -138,11 +117,11 @@ namespace PRIVIRIO.Tests
             Assert.Equal(FunctionIDEnum.Result_Successful, T2Operate.FundOut("01", 20202m, "pay123", "", out result));
             FundRecordViewModel vm = FundRecordViewModel.Current();
             Func<List<decimal>> listed = () => Amounts(vm.ListTransFlow, vm.Adapter, "OccurBalance");
-            Loaded(vm, "ListTransFlow", () => listed().Contains(303.03m) && listed().Contains(202.02m), vm.LoadPage);
+            TestEnvironment.Loaded(vm, "ListTransFlow", () => listed().Contains(303.03m) && listed().Contains(202.02m), vm.LoadPage);
 
             // The second type offered is the transfer out to the bank: the list keeps only those.
             string transType = TradeKeyValues.GetDictionKey(COM.C14.SpliteConst.C473BindTransTypeList_keyvalue_0, vm.ListTransType[1]);
-            Loaded(vm, "ListTransFlow", () => listed().Contains(202.02m) && !listed().Contains(303.03m), () => vm.FundRecord(vm.MarketId, transType));
+            TestEnvironment.Loaded(vm, "ListTransFlow", () => listed().Contains(202.02m) && !listed().Contains(303.03m), () => vm.FundRecord(vm.MarketId, transType));
         }
 
         /// <summary>
@@ -154,14 +133,14 @@ namespace PRIVIRIO.Tests
             Order("AU01", 460m, "0");
             DeliveryViewModel vm = DeliveryViewModel.Current();
             Func<IEnumerable<DatagridViewModel>> holds = () => (vm.ListHold ?? Enumerable.Empty<DatagridViewModel>()).Where(r => Field(r, 1) == "AU01" && Field(r, 2) == "0");
-            Loaded(vm, "ListHold", () => holds().Any(), vm.LoadPage);
+            TestEnvironment.Loaded(vm, "ListHold", () => holds().Any(), vm.LoadPage);
             DatagridViewModel row = holds().Last();
             decimal available = holds().Sum(r => Convert.ToDecimal(r.DatagridColFileds[3].Field));
 
             string message;
             Assert.True(vm.DeliveryApply(Field(row, 8), Field(row, 6), Field(row, 7), Field(row, 1), Field(row, 2), 1, out message), message);
-            Loaded(vm, "ListHold", () => holds().Sum(r => Convert.ToDecimal(r.DatagridColFileds[3].Field)) == available - 1, () => vm.HoldQuery("0", "AU01"));
-            Loaded(vm, "ListDeliver", () => vm.ListDeliver != null, () => vm.TodayDeliveryQuery("AU01", TradeKeyValues.GetDictionKey("StkAPPLResStat", vm.ListDeliverStatus[0])));
+            TestEnvironment.Loaded(vm, "ListHold", () => holds().Sum(r => Convert.ToDecimal(r.DatagridColFileds[3].Field)) == available - 1, () => vm.HoldQuery("0", "AU01"));
+            TestEnvironment.Loaded(vm, "ListDeliver", () => vm.ListDeliver != null, () => vm.TodayDeliveryQuery("AU01", TradeKeyValues.GetDictionKey("StkAPPLResStat", vm.ListDeliverStatus[0])));
             return vm.ListDeliver.Select(r => Convert.ToString(new ItemsSourceAdapter(T2FunctionID.TodayDeliveryQuery, "DataGrid").GetField("DeliveryNo", r))).Max();
         }
 
@@ -179,7 +158,7 @@ namespace PRIVIRIO.Tests
             string deliveryNo = ApplyDelivery();
             DeliverRevokeViewModel vm = DeliverRevokeViewModel.Current();
             Func<DatagridViewModel> row = () => (vm.ListDeliverRevoke ?? Enumerable.Empty<DatagridViewModel>()).FirstOrDefault(r => Field(r, 3) == deliveryNo);
-            Loaded(vm, "ListDeliverRevoke", () => row() != null, vm.LoadPage);
+            TestEnvironment.Loaded(vm, "ListDeliverRevoke", () => row() != null, vm.LoadPage);
             DatagridViewModel found = row();
             Assert.Equal("买", Field(found, 13));
 
@@ -188,7 +167,7 @@ namespace PRIVIRIO.Tests
             Assert.False(vm.DeliveryRevoke(Field(found, 2), Field(found, 4), Field(found, 5), Field(found, 8), Field(found, 6), Field(found, 3), out message));
             Assert.Equal(deliveryNo, message.Split('|')[0]);
             Assert.Contains("已撤销", message.Split('|')[1]);
-            Loaded(vm, "ListDeliverRevoke", () => row() == null, vm.Refresh);
+            TestEnvironment.Loaded(vm, "ListDeliverRevoke", () => row() == null, vm.Refresh);
         }
 
         [Fact]
@@ -197,10 +176,10 @@ namespace PRIVIRIO.Tests
             string deliveryNo = ApplyDelivery();
             DeliverQueryViewModel vm = DeliverQueryViewModel.Current();
 
-            Loaded(vm, "ListHisDeliver", () => vm.ListHisDeliver != null && vm.ListHisDeliver.Any(r => Convert.ToString(vm.Adapter.GetField("DeliveryNo", r)) == deliveryNo), vm.LoadPage);
+            TestEnvironment.Loaded(vm, "ListHisDeliver", () => vm.ListHisDeliver != null && vm.ListHisDeliver.Any(r => Convert.ToString(vm.Adapter.GetField("DeliveryNo", r)) == deliveryNo), vm.LoadPage);
             Assert.Equal(6, vm.ListDeliverStatus.Count);
             string cancelled = TradeKeyValues.GetDictionKey("DeliverStatus", vm.ListDeliverStatus[5]);
-            Loaded(vm, "ListHisDeliver", () => vm.ListHisDeliver == null || vm.ListHisDeliver.All(r => Convert.ToString(vm.Adapter.GetField("DeliveryNo", r)) != deliveryNo), () => vm.DeliveryQuery("AU01", cancelled));
+            TestEnvironment.Loaded(vm, "ListHisDeliver", () => vm.ListHisDeliver == null || vm.ListHisDeliver.All(r => Convert.ToString(vm.Adapter.GetField("DeliveryNo", r)) != deliveryNo), () => vm.DeliveryQuery("AU01", cancelled));
         }
 
         /// <summary>
@@ -213,14 +192,14 @@ namespace PRIVIRIO.Tests
             Order("AU01", 440m, "1");
             Func<string, DatagridViewModel> pick = bs => (vm.ListHold ?? Enumerable.Empty<DatagridViewModel>()).LastOrDefault(r => Convert.ToString(vm.Adapter.GetField(BusinessField.MASTER_BUYORSALE, r)) == bs);
             Func<string, decimal> free = bs => vm.ListHold.Where(r => Convert.ToString(vm.Adapter.GetField(BusinessField.MASTER_BUYORSALE, r)) == bs && Convert.ToString(vm.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, r)) == "AU01").Sum(r => Convert.ToDecimal(vm.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, r)));
-            Loaded(vm, "ListHold", () => pick(DisplayConst.LETTER_B) != null && pick(DisplayConst.LETTER_S) != null, vm.LoadPage);
+            TestEnvironment.Loaded(vm, "ListHold", () => pick(DisplayConst.LETTER_B) != null && pick(DisplayConst.LETTER_S) != null, vm.LoadPage);
             decimal[] before = { free(DisplayConst.LETTER_B), free(DisplayConst.LETTER_S) };
             DatagridViewModel buy = pick(DisplayConst.LETTER_B);
 
             string message;
             Assert.True(vm.LockHold(Convert.ToString(vm.Adapter.GetField(BusinessField.MASTER_CONDECLARENO, buy)), Convert.ToString(vm.Adapter.GetField(BusinessField.MASTER_BUSINESSCHARACTER, buy)),
                 Convert.ToString(vm.Adapter.GetField(BusinessField.MASTER_CATEGORYCODE, buy)), "AU01", "AU01", 1, out message), message);
-            Loaded(vm, "ListHold", () => free(DisplayConst.LETTER_B) == before[0] - 1 && free(DisplayConst.LETTER_S) == before[1] - 1, () => vm.HoldQuery("", "AU01"));
+            TestEnvironment.Loaded(vm, "ListHold", () => free(DisplayConst.LETTER_B) == before[0] - 1 && free(DisplayConst.LETTER_S) == before[1] - 1, () => vm.HoldQuery("", "AU01"));
             return before;
         }
 
@@ -244,7 +223,7 @@ namespace PRIVIRIO.Tests
             decimal[] before = Lock(locks);
             LockRecordViewModel vm = LockRecordViewModel.Current();
             Func<DatagridViewModel> newest = () => (vm.ListLock ?? Enumerable.Empty<DatagridViewModel>()).Where(r => Convert.ToDecimal(vm.Adapter.GetField("H03404", r)) > 0).OrderBy(r => Convert.ToInt64(vm.Adapter.GetField("H75508", r))).LastOrDefault();
-            Loaded(vm, string.Empty, () => newest() != null, vm.LoadPage);
+            TestEnvironment.Loaded(vm, string.Empty, () => newest() != null, vm.LoadPage);
             DatagridViewModel row = newest();
 
             string message;
@@ -252,7 +231,7 @@ namespace PRIVIRIO.Tests
                 Convert.ToDecimal(vm.Adapter.GetField("H03404", row)), Convert.ToString(vm.Adapter.GetField("H75508", row)), out message), message);
             Assert.False(vm.UnLockHold("", "", "", 1, Convert.ToString(vm.Adapter.GetField("H75508", row)), out message));
             Func<string, decimal> free = bs => locks.ListHold.Where(r => Convert.ToString(locks.Adapter.GetField(BusinessField.MASTER_BUYORSALE, r)) == bs && Convert.ToString(locks.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, r)) == "AU01").Sum(r => Convert.ToDecimal(locks.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, r)));
-            Loaded(locks, "ListHold", () => free(DisplayConst.LETTER_B) == before[0] && free(DisplayConst.LETTER_S) == before[1], () => locks.HoldQuery("", "AU01"));
+            TestEnvironment.Loaded(locks, "ListHold", () => free(DisplayConst.LETTER_B) == before[0] && free(DisplayConst.LETTER_S) == before[1], () => locks.HoldQuery("", "AU01"));
         }
 
         /// <summary>

@@ -76,27 +76,6 @@ namespace PRIVIRIO.Tests
             return totals;
         }
 
-        /// <summary>
-        /// Loads the screen and waits until the property is set to a value the test accepts.
-        /// </summary>
-        private static void Loaded(INotifyPropertyChanged vm, string property, Func<bool> ready, Action load)
-        {
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
-            {
-                PropertyChangedEventHandler handler = (s, e) =>
-                {
-                    if (e.PropertyName == property && ready())
-                    {
-                        done.Set();
-                    }
-                };
-                vm.PropertyChanged += handler;
-                load();
-                Assert.True(done.Wait(10000));
-                vm.PropertyChanged -= handler;
-            }
-        }
-
         private static List<string> Column(IEnumerable<DatagridViewModel> rows, ItemsSourceAdapter adapter, string name)
         {
             return (rows ?? Enumerable.Empty<DatagridViewModel>()).Select(r => Convert.ToString(adapter.GetField(name, r))).ToList();
@@ -112,7 +91,7 @@ namespace PRIVIRIO.Tests
             decimal[] after = Totals(h => strategy.ActRefreshSummary += h, h => strategy.ActRefreshSummary -= h, strategy.LoadPage);
             Assert.Equal(new[] { before[0] + 1, before[1] }, after.Take(2));
             AccountSummaryViewModel perContract = AccountSummaryViewModel.Current();
-            Loaded(perContract, "ListHoldSummary", () => true, perContract.LoadPage);
+            TestEnvironment.Loaded(perContract, "ListHoldSummary", () => true, perContract.LoadPage);
             Assert.Contains("AG01", Column(perContract.ListHoldSummary, perContract.Adapter, "StockCode"));
         }
 
@@ -183,13 +162,13 @@ namespace PRIVIRIO.Tests
             Order("AU01", 4850m, "1", far: "AG01");
             ArbitrageDealDetailViewModel deals = new ArbitrageDealDetailViewModel();
             ArbitragePlanDetailViewModel plans = new ArbitragePlanDetailViewModel();
-            Loaded(deals, "SellRecordCount", () => deals.SellRecordCount > 0, deals.LoadPage);
-            Loaded(plans, "RecordCount", () => plans.RecordCount > 0, plans.LoadPage);
+            TestEnvironment.Loaded(deals, "SellRecordCount", () => deals.SellRecordCount > 0, deals.LoadPage);
+            TestEnvironment.Loaded(plans, "RecordCount", () => plans.RecordCount > 0, plans.LoadPage);
             int sells = deals.SellRecordCount, orders = plans.RecordCount;
             Order("AU01", 4800m, "1", far: "AG01");
 
-            Loaded(deals, "SellRecordCount", () => deals.SellRecordCount > 0, deals.LoadPage);
-            Loaded(plans, "RecordCount", () => plans.RecordCount > 0, plans.LoadPage);
+            TestEnvironment.Loaded(deals, "SellRecordCount", () => deals.SellRecordCount > 0, deals.LoadPage);
+            TestEnvironment.Loaded(plans, "RecordCount", () => plans.RecordCount > 0, plans.LoadPage);
             Assert.Equal(sells + 1, deals.SellRecordCount);
             Assert.Equal(orders + 1, plans.RecordCount);
         }
@@ -200,7 +179,7 @@ namespace PRIVIRIO.Tests
             string result;
             Assert.True(T2Operate.FundIn("01", 32109m, "pay123", "", out result), result);
             QueryBillViewModel vm = QueryBillViewModel.Current();
-            Loaded(vm, "ListBill", () => true, vm.LoadPage);
+            TestEnvironment.Loaded(vm, "ListBill", () => true, vm.LoadPage);
 
             Assert.Contains(321.09m, vm.ListBill.Select(r => Convert.ToDecimal(vm.Adapter.GetField("OccurBalance", r))));
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
@@ -217,7 +196,7 @@ namespace PRIVIRIO.Tests
             Assert.True(T2Operate.RevokeOrder("R20000001", entrustNo, "web", out result), result);
             QueryRevokeViewModel vm = QueryRevokeViewModel.Current();
 
-            Loaded(vm, "ListRevoke", () => true, vm.LoadPage);
+            TestEnvironment.Loaded(vm, "ListRevoke", () => true, vm.LoadPage);
             Assert.Contains(entrustNo, Column(vm.ListRevoke, vm.Adapter, "EntrustNo"));
         }
 
@@ -228,7 +207,7 @@ namespace PRIVIRIO.Tests
             foreach (string page in new[] { "QueryPage.QueryPageViewModel", "App.Trade.Query.TradeQueryViewModel", "TransactionQueryPage", "EntrustQueryPage" })
             {
                 QueryBase vm = Create<QueryBase>(page);
-                Loaded(vm, "LstBuyData", () => true, ((IEPage)vm).LoadPage);
+                TestEnvironment.Loaded(vm, "LstBuyData", () => true, ((IEPage)vm).LoadPage);
                 Assert.Contains(entrustNo, Column(vm.LstBuyData, vm.Adapter, "EntrustNo"));
             }
         }
@@ -242,7 +221,7 @@ namespace PRIVIRIO.Tests
         {
             BalanceQueryViewModel vm = new BalanceQueryViewModel();
 
-            Loaded(vm, "BankName", () => true, () => vm.SubsidiaryAccountQuery("01"));
+            TestEnvironment.Loaded(vm, "BankName", () => true, () => vm.SubsidiaryAccountQuery("01"));
             Assert.Equal("示范银行", vm.BankName);
             Assert.Equal("6222000000000001", vm.SubsidiaryAccount);
         }

@@ -1,5 +1,8 @@
 using System;
+using System.ComponentModel;
 using System.IO;
+using System.Threading;
+using Xunit;
 using COM.Model;
 
 namespace PRIVIRIO.Tests
@@ -29,6 +32,36 @@ namespace PRIVIRIO.Tests
             string copy = Path.Combine(Path.GetDirectoryName(relativePath), Guid.NewGuid().ToString("N") + Path.GetExtension(relativePath));
             File.Copy(Path.Combine(AppContext.BaseDirectory, relativePath), Path.Combine(AppContext.BaseDirectory, copy));
             return copy;
+        }
+
+        /// <summary>
+        /// Waits until the property is ready and has stopped changing: replies to requests the form
+        /// sent earlier may still arrive after the one asked for.
+        /// </summary>
+        public static void Loaded(INotifyPropertyChanged vm, string property, Func<bool> ready, Action load)
+        {
+            int changes = 0, seen = -1;
+            PropertyChangedEventHandler handler = (s, e) =>
+            {
+                if (e.PropertyName == property)
+                {
+                    Interlocked.Increment(ref changes);
+                }
+            };
+            vm.PropertyChanged += handler;
+            load();
+            Assert.True(SpinWait.SpinUntil(() =>
+            {
+                int now = Volatile.Read(ref changes);
+                bool settled = now > 0 && now == seen && ready();
+                seen = now;
+                if (!settled)
+                {
+                    Thread.Sleep(200);
+                }
+                return settled;
+            }, 10000));
+            vm.PropertyChanged -= handler;
         }
     }
 }
