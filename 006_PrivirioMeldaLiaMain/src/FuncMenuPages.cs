@@ -35,6 +35,7 @@ namespace Privirio.MeldaLia.Main
             { "SellEntrust", h => new PgComEntrust(ConstStr.Sell) },
             { PrivirioMenuConfig.PreEntrustUserControl, h => new PgPreEntrust(ConstStr.Buy) },
             { "Revoke", h => new Revoke() },
+            { "BatCancelOrd", h => new PRIVIRIO.MeldaLia.EntrustTrade._01_EntrustPlace.PageBatCancelOrdView() },
             { "ArbCancelOrder", h => new ArbCancelOrder() },
             // 查询
             { PrivirioMenuConfig.EntrustDeailQueryUserControl, h => new QueryOrder() },

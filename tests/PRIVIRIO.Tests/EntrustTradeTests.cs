@@ -154,11 +154,11 @@ namespace PRIVIRIO.Tests
         }
 
         /// <summary>
-        /// The cancel list sends a row's account, number and way; a second cancel fails with the
-        /// number and the reason, which the list shows apart.
+        /// The cancel list, also exported, sends a row's account, number and way; a second cancel
+        /// fails with the number and the reason, which the list shows apart.
         /// </summary>
         [Fact]
-        public void OrderIsCancelledFromTheCancelList()
+        public void OrderIsCancelledFromTheExportedCancelList()
         {
             string entrustNo = RestingOrder("AG01", 5004m);
             RevokeViewModel vm = RevokeViewModel.Current();
@@ -167,11 +167,35 @@ namespace PRIVIRIO.Tests
             string seat = Convert.ToString(vm.Adapter.GetField(CommonConstant.SeatNo, row));
             string way = Convert.ToString(vm.Adapter.GetField(CommonConstant.BourseCode, row));
             string msg;
+            List<string[]> sheet = TestEnvironment.Exported(f => vm.Export2Excel(f, out msg));
+            Assert.Contains(entrustNo, sheet.Skip(1).Select(r => r[Array.IndexOf(sheet[0], "委托号")]));
 
             Assert.True(vm.RevokeOrder(seat, entrustNo, way, out msg), msg);
             Assert.Null(OpenOrder(entrustNo));
             Assert.False(vm.RevokeOrder(seat, entrustNo, way, out msg));
-            Assert.Equal(new[] { entrustNo, "" }, msg.Split('|'));
+            Assert.Equal(entrustNo, msg.Split('|')[0]);
+            Assert.Contains("委托已成交或已撤单", msg.Split('|')[1]);
+        }
+
+        /// <summary>
+        /// The quick order form (the main window's buy price button) sends side B with the chosen
+        /// way as B/N; the order is placed and handed to the host by its number.
+        /// </summary>
+        [Fact]
+        public void QuickBuyIsPlaced()
+        {
+            Userdata.DefaultUser = string.Empty;
+            Userdata.DefaultAmount = 1;
+            Userdata.DefaultWay = 0;
+            string placed = null;
+            TradeContext.Current.framer = (id, data) => placed = Convert.ToString(data);
+            object vm = Activator.CreateInstance(typeof(HorizontalTradeViewModel).Assembly.GetType("Privirio.MeldaLia.EntrustTrade.QuickTrade.EntrustViewModel", true), null, Privirio.MeldaLia.EntrustTrade.Trade.EntrustType.Buy, 440m);
+            vm.GetType().GetProperty("StockCode").SetValue(vm, "AU01");
+
+            vm.GetType().GetMethod("_Submit").Invoke(vm, null);
+            DataRow order = OpenOrder(placed);
+            Assert.Equal("0", order["entrust_bs"]);
+            Assert.Equal("N", order["close_order"]);
         }
 
         /// <summary>

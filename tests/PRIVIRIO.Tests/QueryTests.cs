@@ -182,14 +182,13 @@ namespace PRIVIRIO.Tests
             TestEnvironment.Loaded(vm, "ListBill", () => true, vm.LoadPage);
 
             Assert.Contains(321.09m, vm.ListBill.Select(r => Convert.ToDecimal(vm.Adapter.GetField("OccurBalance", r))));
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
-            Assert.True(vm.Export2Excel(file, out result), result);
-            Assert.True(new FileInfo(file).Length > 0);
-            File.Delete(file);
+            List<string[]> sheet = TestEnvironment.Exported(f => vm.Export2Excel(f, out result));
+            int column = Array.IndexOf(sheet[0], "发生金额");
+            Assert.Contains("321.09", sheet.Skip(1).Select(r => r[column]));
         }
 
         [Fact]
-        public void RevokedOrdersListACancelledOrder()
+        public void RevokedOrdersListACancelledOrderAndAreExported()
         {
             string entrustNo = Order("AG01", 5000m, "0");
             string result;
@@ -198,6 +197,8 @@ namespace PRIVIRIO.Tests
 
             TestEnvironment.Loaded(vm, "ListRevoke", () => true, vm.LoadPage);
             Assert.Contains(entrustNo, Column(vm.ListRevoke, vm.Adapter, "EntrustNo"));
+            List<string[]> sheet = TestEnvironment.Exported(f => vm.Export2Excel(f, out result));
+            Assert.Contains(entrustNo, sheet.Skip(1).Select(r => r[Array.IndexOf(sheet[0], "委托号")]));
         }
 
         [Fact]

@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 using COM.Model;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 
 namespace PRIVIRIO.Tests
 {
@@ -32,6 +36,27 @@ namespace PRIVIRIO.Tests
             string copy = Path.Combine(Path.GetDirectoryName(relativePath), Guid.NewGuid().ToString("N") + Path.GetExtension(relativePath));
             File.Copy(Path.Combine(AppContext.BaseDirectory, relativePath), Path.Combine(AppContext.BaseDirectory, copy));
             return copy;
+        }
+
+        /// <summary>
+        /// Runs a screen's Excel export into a new file and reads its sheet back, cell by cell.
+        /// </summary>
+        public static List<string[]> Exported(Func<string, bool> export)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
+            try
+            {
+                Assert.True(export(file));
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    ISheet sheet = new HSSFWorkbook(stream).GetSheetAt(0);
+                    return Enumerable.Range(0, sheet.LastRowNum + 1).Select(i => sheet.GetRow(i).Cells.Select(c => c.StringCellValue).ToArray()).ToList();
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         /// <summary>

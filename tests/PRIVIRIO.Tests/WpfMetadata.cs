@@ -60,7 +60,8 @@ namespace PRIVIRIO.Tests
         /// <summary>
         /// The order form's helpers (ComHelper) constrain their tree walks to these element
         /// classes, which loading the helper class names, and the batch cancel's confirmation
-        /// step holds a message box answer: the classes, empty, and the two message box enums.
+        /// step holds a message box answer, the quick order form takes its window: the classes,
+        /// empty, and the two message box enums.
         /// </summary>
         private static readonly System.Collections.Generic.Dictionary<string, Assembly> loaded = new System.Collections.Generic.Dictionary<string, Assembly>();
 
@@ -85,6 +86,7 @@ namespace PRIVIRIO.Tests
             module.DefineType(assemblyName == "WindowsBase" ? "System.Windows.DependencyObject" : "System.Windows.FrameworkElement", TypeAttributes.Public).CreateType();
             if (assemblyName == "PresentationFramework")
             {
+                module.DefineType("System.Windows.Window", TypeAttributes.Public).CreateType();
                 EnumBuilder button = module.DefineEnum("System.Windows.MessageBoxButton", TypeAttributes.Public, typeof(int));
                 button.DefineLiteral("OK", 0);
                 button.DefineLiteral("OKCancel", 1);

@@ -229,8 +229,9 @@ namespace TradeServerStandIn
             }
             decimal price = r.Dec("entrust_price");
             decimal amount = r.Dec("entrust_amount");
-            string bs = r.Str("entrust_bs");
-            string ts = r.Str("entrust_ts");
+            // The quick order form sends side B/S (buy/sell) and entrust_ts B (open) or S (close).
+            string bs = r.Str("entrust_bs").Replace("B", "0").Replace("S", "1");
+            string ts = r.Str("entrust_ts").Replace("B", "0").Replace("S", "1");
             if (amount <= 0 || amount % Math.Max(1m, product.MinAmount) != 0)
             {
                 throw new ServerError(-31, "委托数量无效");
@@ -342,6 +343,11 @@ namespace TradeServerStandIn
             }
             if (order.Status != "2")
             {
+                // 305601 refuses with an error reply; 305644 answers the error in its row.
+                if (statusColumn == "status")
+                {
+                    throw new ServerError(-37, "委托已成交或已撤单");
+                }
                 return Table(new[] { statusColumn, "error_info", "message", "position_str" }, new object[] { "-37", "委托已成交或已撤单", "委托已成交或已撤单", no });
             }
             order.Status = "6";
