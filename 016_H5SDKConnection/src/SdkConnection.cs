@@ -383,10 +383,10 @@ namespace H5SDK.Connection
                                         }
                                     }
 
-                                    // CloseTime comes from the last trade section of the group.
-                                    // Every non-empty group writes it again, so the last market
-                                    // processed sets the final value.
-                                    GlobalData.CloseTime = tempType.TradeSectionGroup[tempType.TradeSectionGroup.Count - 1].CloseTime;
+                                    // CloseTime comes from the second trade section of the
+                                    // market's first group. Every non-empty group writes it again,
+                                    // so the last market processed sets the final value.
+                                    GlobalData.CloseTime = tempMarket.HQTypeGroup[0].TradeSectionGroup[1].CloseTime;
                                 }
 
                             }

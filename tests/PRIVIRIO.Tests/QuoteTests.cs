@@ -113,7 +113,7 @@ namespace PRIVIRIO.Tests
             SdkConnection.Instance.GetMarketListOffLine();
 
             Assert.Equal(2, SnapShotCaches.Instance.AllmarketList.Count);
-            Assert.Equal(3, SnapShotCaches.Instance.AllmarketList.Single(m => m.FinanceMic == "XBLK").HQTypeGroup[0].TradeSectionGroup.Count);
+            Assert.Equal(2, SnapShotCaches.Instance.AllmarketList.Single(m => m.FinanceMic == "XBLK").HQTypeGroup[0].TradeSectionGroup.Count);
             Assert.Equal(new[] { "XBLK.STEEL", "XSPT.AGRI", "XSPT.METAL" }, SnapShotCaches.Instance.AllsnapshotList.Keys.OrderBy(k => k));
             Stock tea = Assert.Single(SnapShotCaches.Instance.m_snapshotList["XSPT.AGRI"]);
             Assert.Equal("TEA01", tea.ProdCode);

@@ -254,18 +254,16 @@ namespace DataCache
             // The drop runs in a transaction of its own.
             using (var _DB = new LiteDatabase(path))
             {
+                try
                 {
-                    try
+                    if (_DB.CollectionExists(_tableName))
                     {
-                        if (_DB.CollectionExists(_tableName))
-                        {
-                            _DB.DropCollection(_tableName);
-                        }
+                        _DB.DropCollection(_tableName);
                     }
-                    catch (Exception ex)
-                    {
-                        UcfContext.LogError(ex.ToString());
-                    }
+                }
+                catch (Exception ex)
+                {
+                    UcfContext.LogError(ex.ToString());
                 }
             }
         }
@@ -442,8 +440,7 @@ namespace DataCache
         {
             try
             {
-                // Unlike ReloadTable, a null list returns before the drop, leaving an existing
-                // table as it was.
+                // A null list returns before the drop, leaving an existing table as it was.
                 if (_List == null)
                 {
                     return;

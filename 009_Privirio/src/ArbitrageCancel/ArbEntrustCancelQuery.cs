@@ -80,7 +80,7 @@ namespace ArbitrageCancel
                 // is off, cancelling starts without asking.
                 if (XmlGrobal.OrdRansact["transaction"]["IsVerifyFlow"])
                 {
-                    if (UIElementHelper.ShowWarning(errors, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                    if (errors.ShowWarning(MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
                         AsyncRun();
                     }
@@ -92,7 +92,7 @@ namespace ArbitrageCancel
             }
             else
             {
-                UIElementHelper.ShowWarning(errors);
+                errors.ShowWarning();
             }
         }
 

@@ -1117,9 +1117,9 @@ namespace PRIVIRIO
 
                 if (Userdata.DefaultUserIndex > 0)
                 {
-                    if (GlobalData.LstTradeAccout != null && GlobalData.LstTradeAccout.Count > Userdata.DefaultUserIndex) //默认用户
+                    if (GlobalData.LstTradeAccouts != null && GlobalData.LstTradeAccouts.Count > Userdata.DefaultUserIndex) //默认用户
                     {
-                        Userdata.DefaultUser = GlobalData.LstTradeAccout[Userdata.DefaultUserIndex].Account;
+                        Userdata.DefaultUser = GlobalData.LstTradeAccouts[Userdata.DefaultUserIndex].Account;
 
                     }
                     else

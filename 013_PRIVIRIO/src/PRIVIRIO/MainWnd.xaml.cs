@@ -490,7 +490,7 @@ namespace PRIVIRIO
                 DB.Database.Database.CurMainMenuID = 11116;
                 quotaMain.SetZindexMaxQuotaGrid(11116, ShowQuickBuy, ShowQuickSell);
             }
-            // Only when a text block was found before is it looked up again by the name "account"
+            // Only when a text block was found before is it looked up again by the name "QuickLogin"
             // in the visual tree and set to the current user's account.
             if (this.accountNameBlock != null)
             {

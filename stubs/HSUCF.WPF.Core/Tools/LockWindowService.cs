@@ -1,12 +1,10 @@
 // Stand-in for the outside tools library's idle lock (HSUCF.Tools.LockWindowService): counts the
 // seconds since the last keyboard or mouse input of the application and, once AutoLockTimeout is
-// reached with AutoLock on, locks: it raises AutoLockEvent and, when ActiveLockWindow is set,
-// shows its lock window over the main window. Closing that window raises LockWindowCloseEvent;
-// unless a handler cancels, the application shuts down. Unlock ends the lock.
+// reached with AutoLock on, locks: it raises AutoLockEvent. The program keeps ActiveLockWindow
+// off, so the stand-in shows no lock window and LockWindowCloseEvent is never raised. Unlock ends
+// the lock.
 using System;
 using System.ComponentModel;
-using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 
@@ -29,8 +27,6 @@ namespace HSUCF.Tools
     {
         private static DispatcherTimer timer;
         private static DateTime lastInput = DateTime.Now;
-        private static Window lockWindow;
-        private static bool closingByUnlock;
 
         /// <summary>
         /// 空闲多少秒后自动锁定
@@ -86,13 +82,6 @@ namespace HSUCF.Tools
         {
             IsLocked = false;
             lastInput = DateTime.Now;
-            if (lockWindow != null)
-            {
-                closingByUnlock = true;
-                lockWindow.Close();
-                closingByUnlock = false;
-                lockWindow = null;
-            }
         }
 
         private static void OnTick(object sender, EventArgs e)
@@ -104,45 +93,6 @@ namespace HSUCF.Tools
             }
             IsLocked = true;
             AutoLockEvent?.Invoke(null, new AutoLockEventArgs(idle));
-            if (ActiveLockWindow)
-            {
-                ShowLockWindow();
-            }
-        }
-
-        private static void ShowLockWindow()
-        {
-            Window owner = Application.Current.MainWindow;
-            lockWindow = new Window
-            {
-                Title = "已锁定",
-                Content = new TextBlock { Text = "程序已锁定", HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center },
-                Topmost = true,
-                ShowInTaskbar = false
-            };
-            if (owner != null && owner.IsVisible)
-            {
-                lockWindow.Owner = owner;
-                lockWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                lockWindow.Width = owner.ActualWidth;
-                lockWindow.Height = owner.ActualHeight;
-            }
-            lockWindow.Closing += OnLockWindowClosing;
-            lockWindow.Show();
-        }
-
-        private static void OnLockWindowClosing(object sender, CancelEventArgs e)
-        {
-            if (closingByUnlock)
-            {
-                return;
-            }
-            LockWindowCloseEvent?.Invoke(sender, e);
-            if (!e.Cancel)
-            {
-                lockWindow = null;
-                Application.Current.Shutdown();
-            }
         }
     }
 }

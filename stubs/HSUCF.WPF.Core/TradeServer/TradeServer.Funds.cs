@@ -31,7 +31,6 @@ namespace TradeServerStandIn
             functions[306294] = (s, r) => Packed("byte_buffer", FlowRows(s, r, r.Str("trade_code")));
             functions[306295] = (s, r) => Packed("byte_buffer", FlowRows(s, r, r.Str("trans_type")));
             functions[306297] = (s, r) => Packed("byte_buffer", FlowRows(s, r, string.Empty));
-            functions[306296] = ManageFund;
             functions[301464] = (s, r) => Table(new[] { "max_amount" }, new object[] { DearestLot(r.Str("market_no")) });
             functions[305637] = (s, r) => Table(new[] { "hold_amount", "column0007" }, new object[] { HeldLots(s, r.Str("pas_id")), FreeBalance(s, r.Str("pas_id"), r.Str("market_no")) });
             functions[305645] = SubAccounts;
@@ -44,14 +43,6 @@ namespace TradeServerStandIn
             functions[307082] = DeliveryRevoke;
             functions[307083] = (s, r) => PackedAll(DeliveryRows(s, r, true), "result", "CursorData");
             functions[307084] = (s, r) => PackedAll(DeliveryRows(s, r, false), "WEI_TUO_LIE_BIAO");
-        }
-
-        private static void CheckPayPassword(UserState user, Request r)
-        {
-            if (Hash(user.PayPassword) != r.Str("pay_password"))
-            {
-                throw new ServerError(-42, "资金密码错误");
-            }
         }
 
         /// <summary>
@@ -122,17 +113,6 @@ namespace TradeServerStandIn
             return Table(new[] { "serial_no", "market_id", "business_car_no", "trans_type", "occur_balance", "post_balance", "trans_status", "remark", "init_date", "occur_time" },
                 flows.Where(f => f.UserId == user.UserId && (market.Length == 0 || f.Market == market) && (kind.Length == 0 || f.Kind == kind || transType(f) == kind || recordCode(f) == kind))
                     .Select(f => new object[] { f.No, f.Market, f.Kind, transType(f), f.Amount, f.BalanceAfter, f.Status, f.Remark, f.Time.Substring(0, 8), f.Time.Substring(8) }).ToArray());
-        }
-
-        private DataTable ManageFund(ServerSession s, Request r)
-        {
-            UserState user = FindUser(s, r.Str("OQueryUserBalanceHoldback"), r.Str("OQueryUserBalanceByUserID"));
-            FundState fund = FundOf(user, r.Str("FirstJSCD"));
-            decimal fundIn = flows.Where(f => f.UserId == user.UserId && f.Kind == FundInCode).Sum(f => f.Amount);
-            decimal fundOut = flows.Where(f => f.UserId == user.UserId && f.Kind != FundInCode).Sum(f => f.Amount);
-            DataTable data = Table(new[] { "Balance", "MaxWithdraw", "FundInSum", "CurrentBalance", "FundOutSum", "Freeze", "MarginsProfitOrLossTotal", "ConExDepositBanlance", "ChargeSum", "ConPreDepositBanlance", "GConPreDepositBanlance", "AdvancedBalance", "ConExDepositProfitOrLossTotal", "DeliveryProfitDelist", "GMarginsProfitOrLossTotal", "DeliveryCollectAndPayMoney" },
-                new object[] { fund.Balance, fund.Balance - fund.Frozen, fundIn, fund.Balance - fund.Frozen, fundOut, fund.Frozen, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m });
-            return Table(new[] { "ReturnResult", "ResultDataSet" }, new object[] { "Y", T2PackerOf(data) });
         }
 
         private decimal FreeBalance(ServerSession s, string user, string market)

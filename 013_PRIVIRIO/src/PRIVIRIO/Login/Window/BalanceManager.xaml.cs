@@ -28,7 +28,7 @@ namespace PRIVIRIO.Login.Window
             _T2CA.BalanceUsage.LoadAccount(GlobalData.CurrentUser);
             // Needs trade accounts and at least one market; otherwise UserSelection is never given
             // a market.
-            if (GlobalData.LstTradeAccout != null && SnapShotCaches.Instance.T2MarketIdList != null && SnapShotCaches.Instance.T2MarketIdList.Count > 0)
+            if (GlobalData.LstTradeAccouts != null && SnapShotCaches.Instance.T2MarketIdList != null && SnapShotCaches.Instance.T2MarketIdList.Count > 0)
             {
                 _T2CA.UserSelection.LoadUsers(SnapShotCaches.Instance.T2MarketIdList[0]);
             }
