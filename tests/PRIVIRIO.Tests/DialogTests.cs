@@ -40,11 +40,7 @@ namespace PRIVIRIO.Tests
         public DialogTests()
         {
             QuoteTests.Prepare();
-            if (!UcfContext.T2.Connected)
-            {
-                UcfContext.T2.Init("THSSettleCrypt||Privirio002", true);
-                UcfContext.T2.Connect(10000);
-            }
+            TestEnvironment.Connect();
         }
 
         /// <summary>

@@ -30,18 +30,10 @@ namespace PRIVIRIO.Tests
         public FundTests()
         {
             TestEnvironment.Init();
-            File.Copy(Path.Combine("Config", "sys", "DataConfig", "Function.xml"), Directory.GetCurrentDirectory() + "\\Function.xml", true);
-            T2FuncPara.ReadT2Para("Function.xml");
-            XMLForTxtHelper.SaveMainTxt();
+            TestEnvironment.LoadFunctionMap();
             MyColumnLayout.CreateInstance().LoadLayout();
             TradeKeyValues.LoadTradeKeyValuesFromXml(Path.Combine("Config", "sys", "DataConfig", "TradeKeyValues.xml"));
-            if (!UcfContext.T2.Connected)
-            {
-                UcfContext.T2.Init("THSSettleCrypt||Privirio002", true);
-                UcfContext.T2.Connect(10000);
-            }
-            string result;
-            Assert.True(MembershipBiz.CheckLogin("demo", "demo123", "", "", out result), result);
+            TestEnvironment.LogIn();
         }
 
         private static void Order(string code, decimal price, string bs)

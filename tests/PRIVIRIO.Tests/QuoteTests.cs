@@ -34,9 +34,7 @@ namespace PRIVIRIO.Tests
         internal static void Prepare()
         {
             TestEnvironment.Init();
-            File.Copy(Path.Combine("Config", "sys", "DataConfig", "Function.xml"), Directory.GetCurrentDirectory() + "\\Function.xml", true);
-            T2FuncPara.ReadT2Para("Function.xml");
-            XMLForTxtHelper.SaveMainTxt();
+            TestEnvironment.LoadFunctionMap();
             // The MIC map is read from the program folder joined with backslashes: on this system
             // that names a file beside the folder.
             ToolCustomize.AssemblyLocationPath = Path.Combine(AppContext.BaseDirectory, "h5");
@@ -47,13 +45,7 @@ namespace PRIVIRIO.Tests
         internal static void LoadOnline()
         {
             Assert.True(H5ServiceCaller.H5LoginIn("127.0.0.1", "00-00-00-00-00-00"));
-            if (!UcfContext.T2.Connected)
-            {
-                UcfContext.T2.Init("THSSettleCrypt||Privirio002", true);
-                UcfContext.T2.Connect(10000);
-            }
-            string result;
-            Assert.True(MembershipBiz.CheckLogin("demo", "demo123", "", "", out result), result);
+            TestEnvironment.LogIn();
             XMLOperate.Instance.ReadSystemSetting();
             Assert.Equal("", SdkConnection.Instance.GetMarketList(true));
         }

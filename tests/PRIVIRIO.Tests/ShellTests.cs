@@ -29,11 +29,7 @@ namespace PRIVIRIO.Tests
         {
             QuoteTests.Prepare();
             Assert.True(H5ServiceCaller.H5LoginIn("127.0.0.1", "00-00-00-00-00-00"));
-            if (!UcfContext.T2.Connected)
-            {
-                UcfContext.T2.Init("THSSettleCrypt||Privirio002", true);
-                UcfContext.T2.Connect(10000);
-            }
+            TestEnvironment.Connect();
         }
 
         /// <summary>

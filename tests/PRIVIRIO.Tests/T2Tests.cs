@@ -26,20 +26,13 @@ namespace PRIVIRIO.Tests
         public T2Tests()
         {
             TestEnvironment.Init();
-            File.Copy(Path.Combine("Config", "sys", "DataConfig", "Function.xml"), Directory.GetCurrentDirectory() + "\\Function.xml", true);
-            T2FuncPara.ReadT2Para("Function.xml");
-            XMLForTxtHelper.SaveMainTxt();
-            if (!UcfContext.T2.Connected)
-            {
-                UcfContext.T2.Init("THSSettleCrypt||Privirio002", true);
-                UcfContext.T2.Connect(10000);
-            }
+            TestEnvironment.LoadFunctionMap();
+            TestEnvironment.Connect();
         }
 
         private static void Login()
         {
-            string result;
-            Assert.True(MembershipBiz.CheckLogin("demo", "demo123", "", "", out result), result);
+            TestEnvironment.LogIn();
         }
 
         /// <summary>

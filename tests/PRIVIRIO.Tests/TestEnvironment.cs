@@ -6,6 +6,9 @@ using System.Linq;
 using System.Threading;
 using Xunit;
 using COM.Model;
+using COM.T2;
+using COM.XmlOperate;
+using HSUCF.WPF.Core;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 
@@ -26,6 +29,38 @@ namespace PRIVIRIO.Tests
                 Directory.SetCurrentDirectory(AppContext.BaseDirectory);
                 GlobalData.IsEncrypt = false;
             }
+        }
+
+        /// <summary>
+        /// The login window's first steps: the T2 function map and the display texts.
+        /// </summary>
+        public static void LoadFunctionMap()
+        {
+            File.Copy(Path.Combine("Config", "sys", "DataConfig", "Function.xml"), Directory.GetCurrentDirectory() + "\\Function.xml", true);
+            T2FuncPara.ReadT2Para("Function.xml");
+            XMLForTxtHelper.SaveMainTxt();
+        }
+
+        /// <summary>
+        /// Connects the T2 client to the trading server stand-in, once for the test run.
+        /// </summary>
+        public static void Connect()
+        {
+            if (!UcfContext.T2.Connected)
+            {
+                UcfContext.T2.Init("THSSettleCrypt||Privirio002", true);
+                UcfContext.T2.Connect(10000);
+            }
+        }
+
+        /// <summary>
+        /// Logs the seed's demo member in as the login window does.
+        /// </summary>
+        public static void LogIn()
+        {
+            Connect();
+            string result;
+            Assert.True(MembershipBiz.CheckLogin("demo", "demo123", "", "", out result), result);
         }
 
         /// <summary>

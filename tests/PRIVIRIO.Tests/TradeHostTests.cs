@@ -28,16 +28,8 @@ namespace PRIVIRIO.Tests
 
         private static void Login()
         {
-            File.Copy(Path.Combine("Config", "sys", "DataConfig", "Function.xml"), Directory.GetCurrentDirectory() + "\\Function.xml", true);
-            T2FuncPara.ReadT2Para("Function.xml");
-            XMLForTxtHelper.SaveMainTxt();
-            if (!UcfContext.T2.Connected)
-            {
-                UcfContext.T2.Init("THSSettleCrypt||Privirio002", true);
-                UcfContext.T2.Connect(10000);
-            }
-            string result;
-            Assert.True(MembershipBiz.CheckLogin("demo", "demo123", "", "", out result), result);
+            TestEnvironment.LoadFunctionMap();
+            TestEnvironment.LogIn();
         }
 
         private static string PlaceOrder()
