@@ -193,13 +193,17 @@ namespace TradeServerStandIn
                     {
                         throw new ServerError(-70, "持仓明细[" + row["pHoldDetailNo"] + "]无效");
                     }
+                    if (hold.Free < take)
+                    {
+                        throw new ServerError(-71, "可用持仓不足");
+                    }
                     picked.Add(new KeyValuePair<HoldState, decimal>(hold, take));
                 }
                 return picked;
             }
             foreach (HoldState hold in holds.Where(h => h.UserId == user.UserId && h.StockCode == code && h.Bs == bs).OrderBy(h => h.Time))
             {
-                decimal take = Math.Min(amount, hold.Amount - hold.Locked - hold.Delivering);
+                decimal take = Math.Min(amount, hold.Free);
                 if (take > 0)
                 {
                     picked.Add(new KeyValuePair<HoldState, decimal>(hold, take));
@@ -222,10 +226,6 @@ namespace TradeServerStandIn
             decimal amount = r.Dec("locked_amount");
             List<KeyValuePair<HoldState, decimal>> picked = PickHolds(user, r.Raw("long_detail"), "pLockedAmount", r.Str("long_stock_code"), "0", amount);
             picked.AddRange(PickHolds(user, r.Raw("short_detail"), "pLockedAmount", r.Str("short_stock_code"), "1", amount));
-            if (picked.Any(p => p.Key.Amount - p.Key.Locked - p.Key.Delivering < p.Value))
-            {
-                throw new ServerError(-71, "可用持仓不足");
-            }
             LockState lockState = new LockState { No = NextNo(), UserId = user.UserId, Account = r.Str("trade_account"), Market = r.Str("market_id"), LongCode = r.Str("long_stock_code"), ShortCode = r.Str("short_stock_code"), Status = "0", Time = Now(), Amount = amount };
             foreach (KeyValuePair<HoldState, decimal> p in picked)
             {
@@ -295,10 +295,6 @@ namespace TradeServerStandIn
                 throw new ServerError(-73, "交割数量无效");
             }
             List<KeyValuePair<HoldState, decimal>> picked = PickHolds(user, r.Raw("shift_detail"), "pShiftAmount", product.Code, bs, amount);
-            if (picked.Any(p => p.Key.Amount - p.Key.Locked - p.Key.Delivering < p.Value))
-            {
-                throw new ServerError(-71, "可用持仓不足");
-            }
             DeliveryState delivery = new DeliveryState { No = NextNo(), UserId = user.UserId, Account = r.Str("trade_account"), Market = product.Market, StockCode = product.Code, Bs = bs, Status = "0", Time = Now(), Amount = picked.Sum(p => p.Value), Price = product.Price };
             foreach (KeyValuePair<HoldState, decimal> p in picked)
             {

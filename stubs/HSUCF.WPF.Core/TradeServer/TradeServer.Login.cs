@@ -6,6 +6,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
+using HSUCF.Communication;
 
 namespace TradeServerStandIn
 {
@@ -65,12 +66,7 @@ namespace TradeServerStandIn
                 markets.Where(m => user.Funds.Any(f => f.Market == m.Id)).Select(m => new object[] { m.Id, m.Name, m.Currency }).ToArray());
             string token = Guid.NewGuid().ToString("N");
             Publish(LoginTopic, Table(new[] { "IP", "Account" }, new object[] { r.Str("client_ip"), user.Login }));
-            return Table(columns, new object[] { string.Empty, "0", "ucf", user.UserId, user.RootUserId, user.RootAccount, user.Login, Hash(user.PayPassword), token, T2PackerOf(open) });
-        }
-
-        private static byte[] T2PackerOf(DataTable table)
-        {
-            return HSUCF.Communication.T2Packer.Pack(table);
+            return Table(columns, new object[] { string.Empty, "0", "ucf", user.UserId, user.RootUserId, user.RootAccount, user.Login, Hash(user.PayPassword), token, T2Packer.Pack(open) });
         }
 
         private DataTable ChildAccounts(ServerSession s, Request r)
@@ -278,7 +274,7 @@ namespace TradeServerStandIn
             int size = Math.Max(1, (int)r.Dec("page_size"));
             int page = Math.Max(1, (int)r.Dec("page_no"));
             List<NoticeState> all = notices.OrderByDescending(n => n.Time).ToList();
-            return Table(new[] { "total_count", "notice_list" }, new object[] { all.Count, T2PackerOf(NoticeRows(all.Skip((page - 1) * size).Take(size))) });
+            return Table(new[] { "total_count", "notice_list" }, new object[] { all.Count, T2Packer.Pack(NoticeRows(all.Skip((page - 1) * size).Take(size))) });
         }
 
         /// <summary>
@@ -292,7 +288,7 @@ namespace TradeServerStandIn
             List<NoticeState> all = notices.OrderByDescending(n => n.Time).ToList();
             DataTable rows = Table(new[] { "SENDERNAME", "RECIVER", "RECIVERNAME", "READSTATUS", "TITLE", "MESSAGE", "CLIENT", "GMTCREATE", "MSGTYPE", "EXCHANGEID", "CONTENT", "MAP" },
                 all.Skip((page - 1) * size).Take(size).Select(n => new object[] { n.Sender, user.UserId, user.Login, "0", n.Title, n.Title, "pc", n.Time, n.Type, markets[0].Id, n.Content, string.Empty }).ToArray());
-            return Table(new[] { "totalAmount", "trimmedNoticePackage" }, new object[] { all.Count, T2PackerOf(rows) });
+            return Table(new[] { "totalAmount", "trimmedNoticePackage" }, new object[] { all.Count, T2Packer.Pack(rows) });
         }
 
         private HqUserState HqUser(string phone)

@@ -68,6 +68,14 @@ namespace TradeServerStandIn
     {
         public string No, UserId, Account, Market, StockCode, Bs, Time;
         public decimal Amount, Locked, Delivering, Price;
+
+        /// <summary>
+        /// Neither locked nor set aside for delivery.
+        /// </summary>
+        public decimal Free
+        {
+            get { return Amount - Locked - Delivering; }
+        }
     }
 
     internal class LockState

@@ -119,18 +119,26 @@ namespace TradeServerStandIn
         {
             return Table(HoldColumns, list.Select(h => new object[]
             {
-                h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, h.Amount, h.Amount - h.Locked - h.Delivering, h.Locked, h.Delivering,
-                h.Price, h.Time, (int)h.Amount, (int)(h.Amount - h.Locked - h.Delivering), h.Amount, h.Amount - h.Locked - h.Delivering, h.Price, ProductOf(h.StockCode).Price,
-                h.Bs == "0" ? h.Amount : 0m, h.Bs == "1" ? h.Amount : 0m, Closing(h), ProductOf(h.StockCode).MinAmount
+                h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, h.Amount, h.Free, h.Locked, h.Delivering,
+                h.Price, h.Time, (int)h.Amount, (int)h.Free, h.Amount, h.Free, h.Price, ProductOf(h.StockCode).Price,
+                h.Bs == "0" ? h.Amount : 0m, h.Bs == "1" ? h.Amount : 0m, Closing(h.UserId, h.StockCode, h.Bs), ProductOf(h.StockCode).MinAmount
             }).ToArray());
         }
 
         /// <summary>
         /// The amount of the user's resting orders that close holdings of this product and side.
         /// </summary>
-        private decimal Closing(HoldState h)
+        private decimal Closing(string userId, string code, string holdBs)
         {
-            return orders.Where(o => o.UserId == h.UserId && o.StockCode == h.StockCode && o.Status == "2" && o.Ts == "1" && o.Bs != h.Bs).Sum(o => o.Amount);
+            return orders.Where(o => o.UserId == userId && o.StockCode == code && o.Status == "2" && o.Ts == "1" && o.Bs != holdBs).Sum(o => o.Amount);
+        }
+
+        /// <summary>
+        /// The user's free holdings of this product and side less what resting orders already close.
+        /// </summary>
+        private decimal FreeToClose(string userId, string code, string holdBs)
+        {
+            return holds.Where(h => h.UserId == userId && h.StockCode == code && h.Bs == holdBs).Sum(h => h.Free) - Closing(userId, code, holdBs);
         }
 
         /// <summary>
@@ -142,10 +150,10 @@ namespace TradeServerStandIn
             {
                 HoldState h = g.First();
                 decimal amount = g.Sum(x => x.Amount);
-                decimal free = g.Sum(x => x.Amount - x.Locked - x.Delivering);
+                decimal free = g.Sum(x => x.Free);
                 decimal price = Math.Round(g.Sum(x => x.Amount * x.Price) / amount, 2);
                 return new object[] { h.No, h.No, h.Account, h.Market, h.StockCode, ProductOf(h.StockCode).Name, h.Bs, amount, free, g.Sum(x => x.Locked), g.Sum(x => x.Delivering), price, h.Time, (int)amount, (int)free, amount, free, price, ProductOf(h.StockCode).Price,
-                    h.Bs == "0" ? amount : 0m, h.Bs == "1" ? amount : 0m, Closing(h), ProductOf(h.StockCode).MinAmount };
+                    h.Bs == "0" ? amount : 0m, h.Bs == "1" ? amount : 0m, Closing(h.UserId, h.StockCode, h.Bs), ProductOf(h.StockCode).MinAmount };
             }).ToArray());
         }
 
@@ -200,11 +208,9 @@ namespace TradeServerStandIn
             decimal price = r.Has("entrust_price") && r.Dec("entrust_price") > 0 ? r.Dec("entrust_price") : product.Price;
             FundState fund = FundOf(user, product.Market);
             decimal open = Math.Floor((fund.Balance - fund.Frozen) / (price * product.Unit));
-            Func<string, decimal> free = bs => holds.Where(h => h.UserId == user.UserId && h.StockCode == product.Code && h.Bs == bs).Sum(h => h.Amount - h.Locked - h.Delivering)
-                - orders.Where(o => o.UserId == user.UserId && o.StockCode == product.Code && o.Status == "2" && o.Ts == "1" && o.Bs != bs).Sum(o => o.Amount);
             DataTable prices = ArbitragePrice(product.Code, r.Str("stock_code_1"));
             return Table(new[] { "CTransBuyFreeQty", "CTransSelFreeQty", "CBuyOpenQty", "CSelOpenQty", "CUpperLimitPrice", "CDownLimitPrice", "CBuyPrice", "CSelPrice", "CPriceDiff", "CCApplySelPrice", "CCApplyBuyPrice" },
-                new object[] { free("1"), free("0"), open, open, product.UpLimit, product.DownLimit, prices.Rows[0]["CBuyPrice"], prices.Rows[0]["CSelPrice"], prices.Rows[0]["CPriceDiff"], prices.Rows[0]["CSelPrice"], prices.Rows[0]["CBuyPrice"] });
+                new object[] { FreeToClose(user.UserId, product.Code, "1"), FreeToClose(user.UserId, product.Code, "0"), open, open, product.UpLimit, product.DownLimit, prices.Rows[0]["CBuyPrice"], prices.Rows[0]["CSelPrice"], prices.Rows[0]["CPriceDiff"], prices.Rows[0]["CSelPrice"], prices.Rows[0]["CBuyPrice"] });
         }
 
         private DataTable ArbitragePrice(string code, string far)
@@ -248,10 +254,7 @@ namespace TradeServerStandIn
             decimal value = price * amount * product.Unit;
             if (ts == "1")
             {
-                string holdBs = bs == "0" ? "1" : "0";
-                decimal free = holds.Where(h => h.UserId == user.UserId && h.StockCode == product.Code && h.Bs == holdBs).Sum(h => h.Amount - h.Locked - h.Delivering)
-                    - orders.Where(o => o.UserId == user.UserId && o.StockCode == product.Code && o.Status == "2" && o.Ts == "1" && o.Bs == bs).Sum(o => o.Amount);
-                if (free < amount)
+                if (FreeToClose(user.UserId, product.Code, bs == "0" ? "1" : "0") < amount)
                 {
                     throw new ServerError(-34, "可平仓数量不足");
                 }
@@ -301,9 +304,9 @@ namespace TradeServerStandIn
             {
                 decimal left = order.Amount;
                 string holdBs = order.Bs == "0" ? "1" : "0";
-                foreach (HoldState hold in holds.Where(h => h.UserId == user.UserId && h.StockCode == order.StockCode && h.Bs == holdBs && h.Amount - h.Locked - h.Delivering > 0).OrderBy(h => h.Time).ToList())
+                foreach (HoldState hold in holds.Where(h => h.UserId == user.UserId && h.StockCode == order.StockCode && h.Bs == holdBs && h.Free > 0).OrderBy(h => h.Time).ToList())
                 {
-                    decimal take = Math.Min(left, hold.Amount - hold.Locked - hold.Delivering);
+                    decimal take = Math.Min(left, hold.Free);
                     hold.Amount -= take;
                     left -= take;
                     decimal profit = (holdBs == "0" ? price - hold.Price : hold.Price - price) * take * product.Unit;
@@ -441,7 +444,7 @@ namespace TradeServerStandIn
             }
             string bs = r.Str("entrust_bs");
             List<HoldState> page = Page(all.Where(h => bs.Length == 0 || h.Bs == bs), r).ToList();
-            return Table(new[] { "error_no", "error_info", "total", "byte_buffer" }, new object[] { "0", string.Empty, all.Count, T2PackerOf(HoldRows(page)) });
+            return Table(new[] { "error_no", "error_info", "total", "byte_buffer" }, new object[] { "0", string.Empty, all.Count, HSUCF.Communication.T2Packer.Pack(HoldRows(page)) });
         }
     }
 }
