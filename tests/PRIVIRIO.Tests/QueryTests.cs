@@ -52,18 +52,20 @@ namespace PRIVIRIO.Tests
         }
 
         /// <summary>
-        /// Loads the screen and returns the totals it reports (buy, sell, transfer buy, transfer sell).
+        /// Loads the screen and returns the totals it reports through its ActRefreshSummary event
+        /// (buy, sell, transfer buy, transfer sell).
         /// </summary>
-        private static decimal[] Totals(Action<Action<decimal, decimal, decimal, decimal>> hook, Action<Action<decimal, decimal, decimal, decimal>> unhook, Action load)
+        private static decimal[] Totals(IEPage vm)
         {
             decimal[] totals = null;
+            EventInfo refreshed = vm.GetType().GetEvent("ActRefreshSummary");
             using (ManualResetEventSlim done = new ManualResetEventSlim())
             {
                 Action<decimal, decimal, decimal, decimal> handler = (b, s, tb, ts) => { totals = new[] { b, s, tb, ts }; done.Set(); };
-                hook(handler);
-                load();
+                refreshed.AddEventHandler(vm, handler);
+                vm.LoadPage();
                 Assert.True(done.Wait(10000));
-                unhook(handler);
+                refreshed.RemoveEventHandler(vm, handler);
             }
             return totals;
         }
@@ -77,10 +79,10 @@ namespace PRIVIRIO.Tests
         public void HoldSummariesCountANewHolding()
         {
             HoldSummaryViewModel strategy = HoldSummaryViewModel.Current();
-            decimal[] before = Totals(h => strategy.ActRefreshSummary += h, h => strategy.ActRefreshSummary -= h, strategy.LoadPage);
+            decimal[] before = Totals(strategy);
             Order("AG01", 5400m, "0");
 
-            decimal[] after = Totals(h => strategy.ActRefreshSummary += h, h => strategy.ActRefreshSummary -= h, strategy.LoadPage);
+            decimal[] after = Totals(strategy);
             Assert.Equal(new[] { before[0] + 1, before[1] }, after.Take(2));
             AccountSummaryViewModel perContract = AccountSummaryViewModel.Current();
             TestEnvironment.Loaded(perContract, "ListHoldSummary", () => true, perContract.LoadPage);
@@ -91,10 +93,10 @@ namespace PRIVIRIO.Tests
         public void PlanSummaryCountsANewSellHolding()
         {
             PlanSummaryViewModel vm = PlanSummaryViewModel.Current();
-            decimal[] before = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] before = Totals(vm);
             Order("AG01", 5200m, "1");
 
-            decimal[] after = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] after = Totals(vm);
             Assert.Equal(new[] { before[0], before[1] + 1 }, after.Take(2));
         }
 
@@ -102,10 +104,10 @@ namespace PRIVIRIO.Tests
         public void DealSummaryTotalsAnOpeningBuy()
         {
             DealSummaryViewModel vm = DealSummaryViewModel.Current();
-            decimal[] before = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] before = Totals(vm);
             Order("AU01", 460m, "0");
 
-            decimal[] after = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] after = Totals(vm);
             Assert.Equal(new[] { before[0] + 1, before[1], before[2], before[3] }, after);
         }
 
@@ -114,10 +116,10 @@ namespace PRIVIRIO.Tests
         {
             Order("AU01", 460m, "0");
             TransSummaryViewModel vm = TransSummaryViewModel.Current();
-            decimal[] before = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] before = Totals(vm);
             Order("AU01", 440m, "1", "1");
 
-            decimal[] after = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] after = Totals(vm);
             Assert.Equal(new[] { before[0], before[1], before[2], before[3] + 1 }, after);
         }
 
@@ -125,11 +127,11 @@ namespace PRIVIRIO.Tests
         public void DealDetailSummaryCountsTheBuyPages()
         {
             QueryTwoViewModel vm = Create<QueryTwoViewModel>("App.Query.Views.ExButtonHandlerViewModel");
-            decimal[] before = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] before = Totals(vm);
             int buys = vm.RecordCount;
             Order("AU01", 460m, "0");
 
-            decimal[] after = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] after = Totals(vm);
             Assert.Equal(before[0] + 1, after[0]);
             Assert.Equal(buys + 1, vm.RecordCount);
             Assert.Equal(20u, vm.PageSize);
@@ -139,11 +141,11 @@ namespace PRIVIRIO.Tests
         public void HoldDetailSummaryCountsTheHoldings()
         {
             PlanDetailViewModel vm = new PlanDetailViewModel();
-            decimal[] before = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] before = Totals(vm);
             int holdings = vm.RecordCount;
             Order("AU01", 460m, "0");
 
-            decimal[] after = Totals(h => vm.ActRefreshSummary += h, h => vm.ActRefreshSummary -= h, vm.LoadPage);
+            decimal[] after = Totals(vm);
             Assert.Equal(before[0] + 1, after[0]);
             Assert.Equal(holdings + 1, vm.RecordCount);
         }
