@@ -193,14 +193,14 @@ namespace Hundsun.Framework.H5Service
             };
             if (n > 0)
             {
-                IEnumerable<int> steps = Enumerable.Range(0, n);
-                spot.open = path.Price[0];
-                spot.high = steps.Max(i => path.Price[i]);
-                spot.low = steps.Min(i => path.Price[i]);
-                spot.vol = steps.Sum(i => path.Volume[i]);
-                spot.outvol = steps.Where(i => path.Price[i] > (i == 0 ? path.PreClose : path.Price[i - 1])).Sum(i => path.Volume[i]);
+                KLine day = Bar(path, product, Enumerable.Range(0, n), 0);
+                spot.open = day.open;
+                spot.high = day.high;
+                spot.low = day.low;
+                spot.vol = day.vol;
+                spot.outvol = Enumerable.Range(0, n).Where(i => path.Price[i] > (i == 0 ? path.PreClose : path.Price[i - 1])).Sum(i => path.Volume[i]);
                 spot.invol = spot.vol - spot.outvol;
-                spot.turnover = steps.Sum(i => path.Price[i] * path.Volume[i] * product.Unit);
+                spot.turnover = day.turnover;
                 spot.lastVol = path.Volume[n - 1];
                 spot.SettleMent = Math.Round(spot.turnover / spot.vol / product.Unit, 4);
                 spot.chg = spot.last - spot.preClose;
