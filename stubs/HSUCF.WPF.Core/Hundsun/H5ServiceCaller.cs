@@ -103,7 +103,7 @@ namespace Hundsun.Framework.H5Service
         public static SpotData GetSpotQuoteOne(string prodCode, int marketNo)
         {
             string mic;
-            return server != null && H5CommonData.MarketNoMicDic.TryGetValue(marketNo, out mic) ? server.GetSnapshot(mic, prodCode) : null;
+            return MicOf(marketNo, out mic) ? server.GetSnapshot(mic, prodCode) : null;
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Hundsun.Framework.H5Service
         public static void AddSpotSubOne(int marketNo, string prodCode, Action<SpotData> onPush)
         {
             string mic;
-            if (server != null && H5CommonData.MarketNoMicDic.TryGetValue(marketNo, out mic))
+            if (MicOf(marketNo, out mic))
             {
                 server.Subscribe(mic, prodCode, onPush);
             }
@@ -121,7 +121,7 @@ namespace Hundsun.Framework.H5Service
         public static void CancelSpotSubOne(int marketNo, string prodCode, Action<SpotData> onPush)
         {
             string mic;
-            if (server != null && H5CommonData.MarketNoMicDic.TryGetValue(marketNo, out mic))
+            if (MicOf(marketNo, out mic))
             {
                 server.Unsubscribe(mic, prodCode, onPush);
             }
@@ -133,7 +133,7 @@ namespace Hundsun.Framework.H5Service
         public static List<Trend> GetTrend(string prodCode, int marketNo)
         {
             string mic;
-            return server != null && H5CommonData.MarketNoMicDic.TryGetValue(marketNo, out mic) ? server.GetTrend(mic, prodCode) : new List<Trend>();
+            return MicOf(marketNo, out mic) ? server.GetTrend(mic, prodCode) : new List<Trend>();
         }
 
         /// <summary>
@@ -142,7 +142,16 @@ namespace Hundsun.Framework.H5Service
         public static List<KLine> GetKLine(string prodCode, int marketNo, int period, int count)
         {
             string mic;
-            return server != null && H5CommonData.MarketNoMicDic.TryGetValue(marketNo, out mic) ? server.GetKLine(mic, prodCode, period, count) : new List<KLine>();
+            return MicOf(marketNo, out mic) ? server.GetKLine(mic, prodCode, period, count) : new List<KLine>();
+        }
+
+        /// <summary>
+        /// The MIC of a market number, when connected.
+        /// </summary>
+        private static bool MicOf(int marketNo, out string mic)
+        {
+            mic = null;
+            return server != null && H5CommonData.MarketNoMicDic.TryGetValue(marketNo, out mic);
         }
 
         /// <summary>
