@@ -304,6 +304,10 @@ namespace COM.Model
                 status = false;
                 errorCount = urls.Length;
             }
+            finally
+            {
+                pingSender.Dispose();
+            }
 
 
 
