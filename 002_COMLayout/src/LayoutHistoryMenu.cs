@@ -75,9 +75,8 @@ namespace COM.Layout
             LinkedListNode<HistoryMenu> l = historyMenus.First;
             if (l != null)
             {
-                // Only the head is compared, so re-adding the newest MenuID is ignored even when
-                // the cursor sits on an older page.
-                if (l.Value.MenuID == h.MenuID)
+                // Re-adding the newest MenuID is ignored only while the cursor sits on the head.
+                if (l == current && l.Value.MenuID == h.MenuID)
                 {
                     return;
                 }
