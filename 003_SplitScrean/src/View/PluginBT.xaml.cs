@@ -89,10 +89,9 @@ namespace SplitScrean.View
                             if (Database.QuoteStock != null && !string.IsNullOrEmpty(Database.QuoteStock.ProdCode))
                             {
                                 // Takes the first market list that contains the current stock and
-                                // copies it. If no list contains it, FirstOrDefault yields a
-                                // default entry, the chained access throws, and the catch below
-                                // logs it without opening a window.
-                                stockList = H5SDK.Connection.SnapShotCaches.Instance.m_marketStockList.Where(item => item.Value.Contains(Database.QuoteStock)).FirstOrDefault().Value.ToList();
+                                // copies it. If no list contains it, the list is empty and the
+                                // size check below tells the user why nothing opens.
+                                stockList = H5SDK.Connection.SnapShotCaches.Instance.m_marketStockList.Where(item => item.Value.Contains(Database.QuoteStock)).Select(item => item.Value.ToList()).FirstOrDefault() ?? new List<Stock>();
                                 // The threshold is the square of the enum's integer value: a value
                                 // of 4 would require 16 stocks, the count the message names.
                                 var glStockCount = Convert.ToInt32(Math.Pow(Convert.ToInt32(COM.Model.AnalyseMultePic.Four), 2));
