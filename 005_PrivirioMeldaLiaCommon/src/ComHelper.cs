@@ -67,7 +67,7 @@ namespace Privirio.MeldaLia.Common
                    // matches solely through the recursion below.
                    if (child is StackPanel && ((StackPanel)child).Name == "panelExp")
                    {
-                       for (int j = 0; j < VisualTreeHelper.GetChildrenCount(child) - 1; j++)
+                       for (int j = 0; j < VisualTreeHelper.GetChildrenCount(child); j++)
                        {
                            childChild = VisualTreeHelper.GetChild(child, j);
                            if (childChild is T)
@@ -239,7 +239,7 @@ namespace Privirio.MeldaLia.Common
             // method does not throw for any decimal input.
             try
             {
-                val = Convert.ToDecimal(String.Format(str, number));
+                val = Convert.ToDecimal(number.ToString(str));
             }
             catch
             {
