@@ -377,12 +377,10 @@ namespace Privirio.MeldaLia.Main
                     {
                         UcfContext.LogInfo("------响应消息org----- ------秒数------" + ts.Milliseconds);
                     }
-                    // Throttle: a refresh starts if the seconds part of the gap is above zero, or
-                    // if it is zero and the milliseconds part exceeds 800. For example, a gap of
-                    // 1.2 s has Seconds 1 and refreshes; 0.5 s has Seconds 0 and Milliseconds 500
-                    // and is skipped. bt still moves forward on a skip, so messages that keep
-                    // arriving under 800 ms apart start no refresh.
-                    if (ts.Seconds > 0 || ts.Seconds == 0 && ts.Milliseconds > 800)
+                    // Throttle: a refresh starts if the whole gap exceeds 800 ms. For example, a
+                    // gap of 1.2 s refreshes; 0.5 s is skipped. bt still moves forward on a skip,
+                    // so messages that keep arriving under 800 ms apart start no refresh.
+                    if (ts.TotalMilliseconds > 800)
                     {
                         // The background thread only posts the work to the dispatcher, so the
                         // refresh itself runs on the UI thread after this handler returns.
@@ -692,14 +690,14 @@ namespace Privirio.MeldaLia.Main
                     pgHEntrust.Close();
                 }
             }
-            else if (pgHArbiEntrust != null)
+            if (pgHArbiEntrust != null)
             {
                 if (pgHArbiEntrust.IsActive || pgHArbiEntrust.Visibility == Visibility.Visible)
                 {
                     pgHArbiEntrust.Close();
                 }
             }
-            else if (f3Entrust != null)
+            if (f3Entrust != null)
             {
                 if (f3Entrust.IsActive || f3Entrust.Visibility == Visibility.Visible)
                 {
@@ -1240,7 +1238,7 @@ namespace Privirio.MeldaLia.Main
             if (curUcID != PrivirioMenuConfig.ExchangedClearingUserControl)
                 ChangeContinousFrmeContent(PrivirioMenuConfig.ExchangedClearingUserControl);
             PreVisible(PrivirioMenuConfig.ExchangedClearingUserControl);
-            ChangeContinousFrmeContent(PrivirioMenuConfig.ExchangedClearingUserControl);
+            SelectedBtn(PrivirioMenuConfig.ExchangedClearingUserControl);
         }
 
         /// <summary>
@@ -1248,7 +1246,8 @@ namespace Privirio.MeldaLia.Main
         /// </summary>
         private void btnExport_Click(object sender, RoutedEventArgs e)
         {
-            object dataContext = GetFuncMenu(curUcID).DataContext;
+            var page = GetFuncMenu(curUcID);
+            object dataContext = page == null ? null : page.DataContext;
             // The pre-order page cannot be exported and gets a warning instead.
             if (curUcID == PrivirioMenuConfig.PreEntrustUserControl)
             {
@@ -1891,8 +1890,8 @@ namespace Privirio.MeldaLia.Main
         protected override void OnKeyDown(KeyEventArgs e)
         {
             // While locked, Enter moves focus to the next element and is marked handled, so it
-            // steps through the lock view's fields; Ctrl+Q focuses the filter bar. The base
-            // handler runs in every case.
+            // steps through the lock view's fields; while unlocked, Ctrl+Q focuses the filter bar.
+            // The base handler runs in every case.
             if (IsLock)
             {
                 if (e.Key == Key.Return)
@@ -1905,10 +1904,10 @@ namespace Privirio.MeldaLia.Main
                     e.Handled = true;
                 } 
                 
-                if (e.Key == Key.Q && e.KeyboardDevice.Modifiers == ModifierKeys.Control)
-                {
-                    SetFilterFocus();
-                }
+            }
+            else if (e.Key == Key.Q && e.KeyboardDevice.Modifiers == ModifierKeys.Control)
+            {
+                SetFilterFocus();
             }
             base.OnKeyDown(e);
         }
@@ -2076,8 +2075,6 @@ namespace Privirio.MeldaLia.Main
             // shown only if no page is set yet.
             if (GlobalData.MenuName != null && GlobalData.MenuName != "")
             {
-                curMenuUc = GetFuncMenu(GlobalData.MenuName);
-
                 ShowPage(GlobalData.MenuName);
 
             }
