@@ -353,7 +353,7 @@ namespace Privirio.MeldaLia.VMBase
                 // than the previous one.
                 SnapShotCaches.Instance.copy(newStock, t);
                 updateTransactionAndFiveQuotation(t);
-                if (IsPriceFollow == 1)
+                if (IsPriceFollow == 1 && newStock.ProdCode == StockCode)
                 {
                     setPrice(newStock);
                 }
