@@ -151,6 +151,8 @@ namespace ArbCancel
              System.Threading.Tasks.Task.Factory.StartNew(() =>
              {
                  string errors = string.Empty;
+                 // errors also takes the success text, so the summary keeps the last failure's.
+                 string lastError = string.Empty;
                  
                
                  //方法类
@@ -186,7 +188,7 @@ namespace ArbCancel
                              // errors is passed by ref, so the text of this call's failure is
                              // available for the prompt below.
                              var rtn =T2Service.CancelArbEntrust(clsField, ref errors);
-                             ishas = rtn;
+                             ishas = rtn && errorcnt == 0;
                              if (rtn)
                              {
                                  successcnt++;
@@ -194,6 +196,7 @@ namespace ArbCancel
                              else
                              {
                                  errorcnt += 1;
+                                 lastError = errors;
                                  // Dispatcher.Invoke blocks the worker until the user answers on
                                  // the UI thread. Any answer other than Yes sets isCancel and
                                  // breaks out of the inner loop.
@@ -217,7 +220,7 @@ namespace ArbCancel
                  if (errorcnt > 0 || successcnt > 0)
                  {
                      if (!ishas) { 
-                     UIElementHelper.AsyncShowWaring(string.Format("{0}{1}{2}", Chinese.CANCEL_HEDGE_FAILD, Chinese.DU_HAO, errors));
+                     UIElementHelper.AsyncShowWaring(string.Format("{0}{1}{2}", Chinese.CANCEL_HEDGE_FAILD, Chinese.DU_HAO, lastError));
                      }
                      else
                      {
