@@ -100,8 +100,8 @@ namespace ArbitrageCancel
         {
             // Works on copies of the row lists, so the background loop keeps a fixed set of rows
             // even if the bound lists change while it runs.
-            var buydatas = new ObservableCollection<DatagridViewModel>(LstBuyData);
-            var selldatas = new ObservableCollection<DatagridViewModel>(LstSellData);
+            var buydatas = LstBuyData == null ? null : new ObservableCollection<DatagridViewModel>(LstBuyData);
+            var selldatas = LstSellData == null ? null : new ObservableCollection<DatagridViewModel>(LstSellData);
 
             if ((buydatas == null || buydatas.Count < 1) &&
                 (selldatas == null || selldatas.Count < 1))
@@ -242,7 +242,7 @@ namespace ArbitrageCancel
 
             if (s > 0)
             {
-                errors = "进行{0}操作并不可恢复,是否确认";
+                errors = string.Format("进行{0}操作并不可恢复,是否确认", "撤单");
                 return true;
             }
 
