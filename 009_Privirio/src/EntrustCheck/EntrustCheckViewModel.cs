@@ -76,7 +76,7 @@ namespace EntrustCheck
             T2Exception error = null;
             // Blocks the calling thread until the reply arrives. Failures come back through error,
             // and its ErrorInfo becomes the message.
-            DataTable result = SendT2Msg.SyncSendT2(305624, names, values, StringTable.U9TnGCJNPw(8618), ref error, true, null, 300);
+            DataTable result = SendT2Msg.SyncSendT2(305624, names, values, StringTable.U9TnGCJNPw(8618), ref error, true, null, 10000);
             if (error != null)
             {
                 message = error.ErrorInfo;
@@ -130,7 +130,7 @@ namespace EntrustCheck
                 };
 
                 T2Exception error = null;
-                // Sends the same request as CheckEntrustRow, differing only in the final argument.
+                // Sends the same request as CheckEntrustRow.
                 DataTable result = SendT2Msg.SyncSendT2(305624, names, values, StringTable.U9TnGCJNPw(8618), ref error, true, null, 10000);
                 string msg = string.Empty;
                 if (error == null)
