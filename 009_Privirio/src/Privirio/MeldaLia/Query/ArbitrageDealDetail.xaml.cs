@@ -3,7 +3,7 @@
  * Every page change or refresh click first has the view model reload the deal summary, then
  * refreshes only the side whose pager fired. On load, both page sizes are set to 20 and each
  * pager's size selector is moved to its second entry. A view model request to open the summary
- * goes to the host as the arbitrage deal type.
+ * goes to the host as the arbitrage deal summary page.
  */
 using System;
 using System.Windows;
@@ -48,11 +48,10 @@ namespace Privirio.MeldaLia.Query
         /// <param name="obj"></param>
         void Current_ActOpenSummary(string obj)
         {
-            // Nothing happens unless a host has set showSummary and the argument is an empty
-            // string.
-            if (showSummary != null && obj == "")
+            // Nothing happens unless a host has set showSummary.
+            if (showSummary != null)
             {
-                showSummary(ShowSummaryType.ArbitrageDeal);
+                showSummary("ArbitrageDealSummary");
             }
         }
         //点击事件
