@@ -45,9 +45,8 @@ namespace Privirio.MeldaLia.Query
         /// <param name="obj"></param>
         void Current_ActOpenSummary(string obj)
         {
-            // The host is called only for an empty-string argument, and only when a callback has
-            // been set.
-            if (showSummary != null && obj == "")
+            // The host is called only when a callback has been set.
+            if (showSummary != null)
             {
                 showSummary(ShowSummaryType.ArbitrageDeal);
             }
