@@ -3,7 +3,7 @@
  * backed by a view model this control creates. A page change or a refresh click on either pager
  * first reloads the plan summary, then requeries only that pager's side. Loading sets both page
  * sizes to 20 and moves each pager's size selector to its second entry. Requests from the view
- * model to open the summary reach the host as the arbitrage plan type.
+ * model to open the summary reach the host as the arbitrage plan summary page.
  */
 using System;
 using System.Windows;
@@ -47,10 +47,10 @@ namespace Privirio.MeldaLia.Query
         /// <param name="obj"></param>
         void Current_ActOpenSummary(string obj)
         {
-            // Any other argument, or a missing host callback, makes this a no-op.
-            if (showSummary != null && obj == "")
+            // A missing host callback makes this a no-op.
+            if (showSummary != null)
             {
-                showSummary(ShowSummaryType.ArbitragePlan);
+                showSummary("ArbitragePlanSummary");
             }
         }
 
