@@ -43,8 +43,8 @@ namespace Privirio.MeldaLia.Query
         /// <param name="obj"></param>
         void Current_ActOpenSummary(string obj)
         {
-            // The host is called only when a callback is set and the argument is an empty string.
-            if (showSummary != null && obj == "")
+            // The host is called only when a callback is set.
+            if (showSummary != null)
             {
                 showSummary(ShowSummaryType.ArbitragePlan);
             }
