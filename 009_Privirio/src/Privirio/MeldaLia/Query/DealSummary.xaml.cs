@@ -34,6 +34,12 @@ namespace Privirio.MeldaLia.Query
             dealSummaryViewModel.ActOpenSummary += new Action<string>(dealSummaryViewModel_ActOpenSummary);
             dealSummaryViewModel.ActRefreshSummary -= dealSummaryViewModel_ActRefreshSummary;
             dealSummaryViewModel.ActRefreshSummary += dealSummaryViewModel_ActRefreshSummary;
+            this.Loaded += (s, e) =>
+            {
+                dealSummaryViewModel.ActOpenSummary -= dealSummaryViewModel_ActOpenSummary;
+                dealSummaryViewModel.ActOpenSummary += dealSummaryViewModel_ActOpenSummary;
+            };
+            this.Unloaded += (s, e) => dealSummaryViewModel.ActOpenSummary -= dealSummaryViewModel_ActOpenSummary;
         }
         void dealSummaryViewModel_ActRefreshSummary(decimal buyAmount, decimal sellAmount, decimal transBuyAmount, decimal transSellAmount)
         {
