@@ -29,6 +29,12 @@ namespace Privirio.MeldaLia.Query
             // Detaching first stops this control's handler from being added a second time.
             goodsSummaryViewModel.ActOpenSummary -= goodsSummaryViewModel_ActOpenSummary;
             goodsSummaryViewModel.ActOpenSummary += new Action<string>(goodsSummaryViewModel_ActOpenSummary);
+            this.Loaded += (s, e) =>
+            {
+                goodsSummaryViewModel.ActOpenSummary -= goodsSummaryViewModel_ActOpenSummary;
+                goodsSummaryViewModel.ActOpenSummary += goodsSummaryViewModel_ActOpenSummary;
+            };
+            this.Unloaded += (s, e) => goodsSummaryViewModel.ActOpenSummary -= goodsSummaryViewModel_ActOpenSummary;
         }
 
         void goodsSummaryViewModel_ActOpenSummary(string args)
