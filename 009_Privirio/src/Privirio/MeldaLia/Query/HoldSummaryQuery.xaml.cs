@@ -34,6 +34,12 @@ namespace Privirio.MeldaLia.Query
             // subscription per control.
             holdSummaryViewModel.ActRefreshSummary -= holdSummaryViewModel_ActRefreshSummary;
             holdSummaryViewModel.ActRefreshSummary += new Action<decimal, decimal, decimal, decimal>(holdSummaryViewModel_ActRefreshSummary);
+            this.Loaded += (s, e) =>
+            {
+                holdSummaryViewModel.ActOpenSummary -= holdSummaryViewModel_ActOpenSummary;
+                holdSummaryViewModel.ActOpenSummary += new Action<string>(holdSummaryViewModel_ActOpenSummary);
+            };
+            this.Unloaded += (s, e) => holdSummaryViewModel.ActOpenSummary -= holdSummaryViewModel_ActOpenSummary;
         }
 
         void holdSummaryViewModel_ActRefreshSummary(decimal buyAmount, decimal sellAmount, decimal transBuyAmount, decimal transSellAmount)
