@@ -135,9 +135,12 @@ namespace Privirio.MeldaLia.Query
                                 }
                     }, true))
             {
-                // Runs when the request could not be sent. Only the list is cleared here; the
-                // totals and the last reported summary keep their earlier values.
+                // Runs when the request could not be sent. The list is cleared and zero totals
+                // are reported, so the summary does not keep figures from an earlier reply.
                 ListHoldSummary = null;
+                buyAmount = 0;
+                sellAmount = 0;
+                refreshSummary();
             }
         }
         
