@@ -37,6 +37,13 @@ namespace Privirio.MeldaLia.Query
 
             viewModel.ActRefreshSummary -= RefreshSummary;
             viewModel.ActRefreshSummary += RefreshSummary;
+
+            this.Loaded += (s, e) =>
+            {
+                viewModel.ActOpenSummary -= OpenSubSummary;
+                viewModel.ActOpenSummary += OpenSubSummary;
+            };
+            this.Unloaded += (s, e) => viewModel.ActOpenSummary -= OpenSubSummary;
         }
 
         void RefreshSummary(decimal buyAmount, decimal sellAmount, decimal transBuyAmount, decimal transSellAmount)
