@@ -36,8 +36,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         private DeliveryViewModel _viewModel;
 
         /// <summary>
-        /// Identifiers of the holding last picked in dgHold; only dataGrid_SelectionChanged sets
-        /// them, and btnSubmit_Click passes them to DeliveryApply and the confirmation text.
+        /// Identifiers of the holding last picked in dgHold or matched by a typed plan code;
+        /// dataGrid_SelectionChanged and tbPlanCode_TextChanged set them, and btnSubmit_Click
+        /// passes them to DeliveryApply and the confirmation text.
         /// </summary>
         private string _holdDate = "";
         private string _entrustId = "";
@@ -116,7 +117,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting("EcMessage", "Error04", enumBizType.entrustTrade));
                 return;
             }
-            // The direction in the prompt comes from _entrustId, the last selected row, not from
+            // The direction in the prompt comes from _entrustId, the last selected or matched holding, not from
             // the combo box; choosing Cancel ends the submit without sending anything.
             if (UIElementHelper.ShowWarning(
                             IniOperate.GetDisplaySetting("EcMessage", "Confirm01", enumBizType.entrustTrade) + "\r\n" +
@@ -127,8 +128,8 @@ namespace Privirio.MeldaLia.EntrustTrade
                 return;
 
             string message = string.Empty;
-            // Hold date, hold id and goods code come only from the last grid selection; typing a
-            // plan code refreshes the amounts but not these identifiers.
+            // Hold date, hold id and goods code come from the last grid selection or from the
+            // held row matched by the typed plan code.
             if (_viewModel.DeliveryApply(_holdDate, _holdId, _goodsCode, tbPlanCode.Text, _entrustId, Convert.ToDecimal(numAmount.Value), out message))
             {
                 UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting("EcMessage", "Confirm05", enumBizType.entrustTrade));
@@ -233,6 +234,8 @@ namespace Privirio.MeldaLia.EntrustTrade
                 // _minDeliveryAmount instead of warning and clearing.
                 cmbEntrustBs.Text = TradeKeyValues.GetDictionValue("Drct", _entrustId);
                 tbPlanCode.Text = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[1].Field.ToString();
+                // The plan code's handler took the first row with that code; the picked row wins.
+                _entrustId = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[2].Field.ToString();
                 txbAvailableAmount.Text = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[3].Field.ToString();
                 txbMinDeliveryAmount.Text = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[4].Field.ToString();
                 _holdId = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[6].Field.ToString();
@@ -367,6 +370,10 @@ namespace Privirio.MeldaLia.EntrustTrade
                                 txbAvailableAmount.Text = _availableAmount.ToString();
                                 _minDeliveryAmount = Convert.ToDecimal(item.DatagridColFileds[4].Field.ToString());
                                 txbMinDeliveryAmount.Text = _minDeliveryAmount.ToString();
+                                _entrustId = item.DatagridColFileds[2].Field.ToString();
+                                _holdId = item.DatagridColFileds[6].Field.ToString();
+                                _goodsCode = item.DatagridColFileds[7].Field.ToString();
+                                _holdDate = item.DatagridColFileds[8].Field.ToString();
                                 return;
                             }
                             else
