@@ -45,6 +45,10 @@ namespace Privirio.MeldaLia.EntrustTrade
             // same event.
             m_viewModel.EveClearPwd -= OnClearPassWord;
             m_viewModel.EveClearPwd += OnClearPassWord;
+            // The view model outlives the page: the page holds the handler only while loaded, and
+            // clears on Loaded the clear that the refresh raised before it.
+            this.Loaded += (s, e) => { m_viewModel.EveClearPwd -= OnClearPassWord; m_viewModel.EveClearPwd += OnClearPassWord; OnClearPassWord(); };
+            this.Unloaded += (s, e) => { m_viewModel.EveClearPwd -= OnClearPassWord; };
 
             // board serves the pay password box and keyboard serves the bank password box. Each
             // one closes its own popup when it raises EveInputCharClick.
@@ -203,11 +207,13 @@ namespace Privirio.MeldaLia.EntrustTrade
                     this.tbBankPwd.Clear();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 this.btnSubmit.IsEnabled = true;
                 this.tbPayPwd.Clear();
                 this.tbBankPwd.Clear();
+                EControl.Util.UIElementHelper.ShowWarning(ex.Message);
+                m_viewModel.Refresh();
             }
             finally
             {
