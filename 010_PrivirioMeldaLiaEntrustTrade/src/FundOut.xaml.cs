@@ -52,6 +52,10 @@ namespace Privirio.MeldaLia.EntrustTrade
             // if the same view model object already carries it.
             this.viewModel.EveClearPwd -= Sec_EveClearPwd;
             this.viewModel.EveClearPwd += Sec_EveClearPwd;
+            // A page shown again missed the clear that the view model's refresh raised before its
+            // Loaded, so it clears on Loaded.
+            this.Loaded += (s, e) => { this.viewModel.EveClearPwd -= Sec_EveClearPwd; this.viewModel.EveClearPwd += Sec_EveClearPwd; Sec_EveClearPwd(); };
+            this.Unloaded += (s, e) => { this.viewModel.EveClearPwd -= Sec_EveClearPwd; };
             this.board.EveInputCharClick -= board_EveInputCharClick;
             this.board.EveInputCharClick += board_EveInputCharClick;
             // The keypad in the keyBoard popup is paired with the payment password box, and the
@@ -295,10 +299,11 @@ namespace Privirio.MeldaLia.EntrustTrade
                     this.tbBankPwd.Clear();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // An exception from the submit is caught here and goes no further than this
                 // handler, and the page stays usable.
+                UIElementHelper.ShowWarning(ex.Message);
                 this.btnSubmit.IsEnabled = true;
                 this.tbPayPwd.Clear();
                 this.tbBankPwd.Clear();
