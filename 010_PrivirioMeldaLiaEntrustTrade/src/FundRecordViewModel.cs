@@ -162,7 +162,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             StartDate = EndDate.AddDays(-7);
             // The query is always sent with an empty transfer type, so the TransType selection is
             // not applied here.
-            if (MarketId != "")
+            if (!string.IsNullOrEmpty(MarketId))
             {
                 FundRecord(MarketId, "");
             }
@@ -176,7 +176,7 @@ namespace Privirio.MeldaLia.EntrustTrade
 
         protected override void QueryInfo()
         {
-            if (MarketId != "")
+            if (!string.IsNullOrEmpty(MarketId))
             {
                 FundRecord(MarketId, "");
             }
