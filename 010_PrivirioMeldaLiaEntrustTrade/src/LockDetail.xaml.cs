@@ -228,16 +228,16 @@ namespace Privirio.MeldaLia.EntrustTrade
             // the totals were required to be equal above.
             if (viewModel.UnLockHold(viewModel.MarketId, h_strMarketType, h_strWHFlag, iPurchaseLockAmount, this.tbLockedNo.Text, ldList_Purchase, ldList_Sale, out strErrMsg))
             {
-                IniOperate.GetDisplaySetting(DispCode.SYS_SETTING_FUNCTION_GROUP, DispCode.SYS_SETTING_TRADE_FUNCTION_ITEM_UNLOCKING_STR, enumBizType.Sale);
-                // On success the message is built from the DispCode constant plus "成功", and the
+                string successMsg = IniOperate.GetDisplaySetting(DispCode.SYS_SETTING_FUNCTION_GROUP, DispCode.SYS_SETTING_TRADE_FUNCTION_ITEM_UNLOCKING_STR, enumBizType.Sale);
+                // On success the message is built from the configured display text plus "成功", and the
                 // window closes.
-                UIElementHelper.ShowWarning(DispCode.SYS_SETTING_TRADE_FUNCTION_ITEM_UNLOCKING_STR + "成功");
+                UIElementHelper.ShowWarning(successMsg + "成功");
                 this.Close();
             }
             else
             {
                 string infoMsg = IniOperate.GetDisplaySetting(DispCode.SYS_SETTING_FUNCTION_GROUP, DispCode.SYS_SETTING_TRADE_FUNCTION_ITEM_UNLOCKING, enumBizType.Sale) + "\r\n";
-                infoMsg = DispCode.SYS_SETTING_TRADE_FUNCTION_ITEM_UNLOCKING_STR + "失败\n";
+                infoMsg = IniOperate.GetDisplaySetting(DispCode.SYS_SETTING_FUNCTION_GROUP, DispCode.SYS_SETTING_TRADE_FUNCTION_ITEM_UNLOCKING_STR, enumBizType.Sale) + "失败\n";
                 // On failure the error text from UnLockHold is appended only when it is non-empty,
                 // and the window stays open so the user can adjust and retry.
                 if (strErrMsg != "")
