@@ -163,9 +163,9 @@ namespace Privirio.MeldaLia.EntrustTrade
                         UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting(DisplaySettingType.LockHoldFlag, InputControl.LockHoldInputNoEqual, enumBizType.Trade));
                     }
                     else if ((!numAmount.Value.HasValue) ||
-                    (numAmount.Value.Value < (decimal)0))
+                    (numAmount.Value.Value <= (decimal)0))
                     {
-                        // Reached when the amount box is empty or holds a value below zero.
+                        // Reached when the amount box is empty or holds a value of zero or below.
                         UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting(DisplaySettingType.LockHoldFlag, InputControl.lockAmountZero, enumBizType.Trade));
                     }
                     else
@@ -523,6 +523,10 @@ namespace Privirio.MeldaLia.EntrustTrade
                                         txbCanLockAmount.Text = MinimumDecimal.ToString();
                                     }
                                 }
+                                // A typed plan code takes its row's member code and trade
+                                // date, as a grid pick does.
+                                lockMemberCode = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUSINESSCHARACTER, (DatagridViewModel)dataGridViewModel));
+                                lockTradeDate = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CATEGORYCODE, (DatagridViewModel)dataGridViewModel));
                                 // The scan stops at the first B row whose plan code matches.
                                 break;
                             }
@@ -587,6 +591,10 @@ namespace Privirio.MeldaLia.EntrustTrade
                                         txbCanLockAmount.Text = MinimumDecimal.ToString();
                                     }
                                 }
+                                // A typed plan code takes its row's member code and trade
+                                // date, as a grid pick does.
+                                lockMemberCode = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUSINESSCHARACTER, (DatagridViewModel)dataGridViewModel));
+                                lockTradeDate = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CATEGORYCODE, (DatagridViewModel)dataGridViewModel));
                                 // The first matching S row wins and the rest of the list is not
                                 // checked.
                                 break;
