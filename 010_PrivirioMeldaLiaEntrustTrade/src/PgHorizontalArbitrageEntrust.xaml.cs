@@ -288,11 +288,16 @@ namespace Privirio.MeldaLia.EntrustTrade
             {
                 // Row 1 locks the quantity box and copies that row's AutoAmout into both
                 // AutoAmount and EntrustAmount. For example, a row showing 10 makes the order
-                // quantity 10. Row 0 leaves the amount and lock as they were.
+                // quantity 10. Row 0 unlocks the quantity box and leaves the amount as it was.
                 tradeVM.AmountSetLock.IsLock = true;
                 tradeVM.AmountSetLock.IsEnabled = false;
                 tradeVM.AutoAmount = (lstAmountType.SelectedItem as AmountSetModel).AutoAmout;
                 this.tradeVM.EntrustAmount = tradeVM.AutoAmount;
+            }
+            else if (lstAmountType.SelectedIndex == 0)
+            {
+                tradeVM.AmountSetLock.IsLock = false;
+                tradeVM.AmountSetLock.IsEnabled = true;
             }
 
             (lstAmountType.SelectedItem as AmountSetModel).IsSelected = true;
@@ -691,7 +696,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             else if (e.Key == Key.Left)
             {
                 //交割日期-->委托价格
-                if ((currentElement is HSUCF.WPF.Controls.HsDatePicker))
+                if ((e.Source is HSUCF.WPF.Controls.HsDatePicker))
                 {
                     this.txtPrice.Focus();
                     this.txtPrice.SelectAll();
@@ -720,9 +725,6 @@ namespace Privirio.MeldaLia.EntrustTrade
                 // Checks run in a fixed order and each failure stops the click: account, contract
                 // code, price, quantity, available amount for the open or close type, limit
                 // prices, then the confirmation dialog.
-                HsMessageBox.Show(Application.Current.MainWindow, "账号输入无效，请重新输入。", "提示信息",
-                                                  MessageBoxButton.OK, MessageBoxImage.Asterisk,
-                                                  MessageBoxResult.OK, false);
                 return;
             }
 
@@ -1356,9 +1358,8 @@ namespace Privirio.MeldaLia.EntrustTrade
             {
                 // Applies the same quantity rules as btnEntrust_Click, but only shows a message
                 // and returns false, leaving focus in place. True lets Enter or Right move on to
-                // the order button. Conversion uses Int16, so 40000 fails and becomes 0, which
-                // gives the enter-quantity prompt.
-                tradeVM.EntrustAmount = Convert.ToInt16(nmbAmount.Value);
+                // the order button. Conversion uses Int32, as nmbAmount_LostFocus does.
+                tradeVM.EntrustAmount = Convert.ToInt32(nmbAmount.Value);
             }
             catch
             {
