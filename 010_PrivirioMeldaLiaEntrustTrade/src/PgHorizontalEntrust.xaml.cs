@@ -2367,9 +2367,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <param name="e"></param>
         private void LblHelp_MouseDown(Object a, MouseButtonEventArgs e)
         {
-            // Created once and reused by later label clicks; BtnHelp_Click may replace it with a
-            // new one.
-            if (helpWindow == null)
+            // Created when missing or when the previous dialog has been closed, since a closed
+            // window cannot be shown again; BtnHelp_Click may replace it with a new one.
+            if (helpWindow == null || !helpWindow.IsLoaded)
                 helpWindow = new tradeHelp();
             helpWindow.ShowDialog();
        }
@@ -2407,9 +2407,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         {
             try
             {
-                // Through Int16 a cleared box (null) gives 0, and a value above 32767 throws and
-                // is also taken as 0, so both end at the zero-amount message.
-                tradeVM.EntrustAmount = Convert.ToInt16(nmbAmount.Value);
+                // A cleared box (null) gives 0 and ends at the zero-amount message; Int32, as the
+                // amount box's LostFocus uses, keeps amounts above 32767.
+                tradeVM.EntrustAmount = Convert.ToInt32(nmbAmount.Value);
             }
             catch
             {
