@@ -372,13 +372,9 @@ namespace Privirio.MeldaLia.EntrustTrade.QuickTrade
         /// </summary>
         private bool checkValue(ref string s)
         {
-            if (string.IsNullOrWhiteSpace(Account))
-            {
-                return true;
-            }
-
             // Same account rule as checkStr, but here an unknown non-numeric account produces an
-            // error message instead of being silently ignored.
+            // error message instead of being silently ignored; a blank account skips only this
+            // format check.
             Regex r = new Regex(@"^\d+$");
 
             bool flag = false;
@@ -397,7 +393,7 @@ namespace Privirio.MeldaLia.EntrustTrade.QuickTrade
                     }
                 }
             }
-            if (!flag && !r.IsMatch(Account))
+            if (!flag && !string.IsNullOrWhiteSpace(Account) && !r.IsMatch(Account))
             {
                 s = "交易账户格式错误(不是账户值或数字)";
                 return false;
