@@ -69,18 +69,21 @@ namespace Privirio.MeldaLia.EntrustTrade.Trade
 
             GetFieldAdapter model = null;
             string errorInfo = "";
+            bool cancelled = true;
             model = new GetFieldAdapter((DatagridViewModel)dgData.SelectedItem, VM.GetPageCode());
 
             if (XmlGrobal.OrdRansact["arb_order_order_n"]["rather_first_withdraw_n"] == true)
             {
                 if (UIElementHelper.ShowWarning("是否确认撤单", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
-                    T2Service.CancelArbEntrust(model, ref errorInfo);
+                    cancelled = T2Service.CancelArbEntrust(model, ref errorInfo);
             }
             else
-                T2Service.CancelArbEntrust(model, ref errorInfo);
+                cancelled = T2Service.CancelArbEntrust(model, ref errorInfo);
 
-            // Refresh runs even when the user answers No or the cancel fails, and errorInfo is not
-            // shown.
+            // Refresh runs even when the user answers No or the cancel fails; a failed cancel
+            // shows errorInfo (a successful one also fills it, with the success text).
+            if (!cancelled)
+                UIElementHelper.ShowWarning(errorInfo, MessageBoxButton.OK);
             VM.Refresh();
         }
     }
