@@ -73,7 +73,10 @@ namespace Privirio.MeldaLia.EntrustTrade.Trade
             }
             finally
             {
-                App.Documents.Close(Type.Missing, Type.Missing, Type.Missing);
+                if (App.Documents.Count > 0)
+                {
+                    App.Documents.Close(Type.Missing, Type.Missing, Type.Missing);
+                }
                 ((_Application)App).Quit(WdSaveOptions.wdDoNotSaveChanges, Type.Missing, Type.Missing);
             }
         }
@@ -97,8 +100,30 @@ namespace Privirio.MeldaLia.EntrustTrade.Trade
             // The viewer displays the pages through the fixed document sequence of the opened
             // package.
             documentviewWord.Document = doc.GetFixedDocumentSequence();
+            openedXpsDoc = doc;
+            openedXpsPath = xpsName;
         }
         #endregion
+
+        private XpsDocument openedXpsDoc;
+        private string openedXpsPath;
+
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            if (openedXpsDoc != null)
+            {
+                openedXpsDoc.Close();
+                openedXpsDoc = null;
+                try
+                {
+                    File.Delete(openedXpsPath);
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
 
         private void window_reser_Loaded(object sender, RoutedEventArgs e)
         {

@@ -46,6 +46,8 @@ namespace Microsoft.Office.Interop.Word
 
     public class Documents
     {
+        public int Count { get; private set; }
+
         public Document Open(object fileName)
         {
             throw new NotSupportedException("Word is not available");
