@@ -46,6 +46,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         private HorizontalTradeViewModel horizontalTradeViewModel;
         private bool isFirst;
+        private string amountNumberText;
 
         public UcComEntrust()
         {
@@ -549,13 +550,13 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <param name="e"></param>
         private void TxtMaxSuperPrice_LostFocus(object sender, RoutedEventArgs e)
         {
-            // Starts from the current UpPrice so a failed conversion of this.Content keeps it; the
+            // Starts from the current UpPrice so a failed conversion of the box text keeps it; the
             // finally block writes back whichever value survived, so UpPrice is reassigned on
             // every exit.
             decimal maxSP = this.horizontalTradeViewModel.UpPrice;
             try
             {
-                maxSP = Convert.ToDecimal(this.Content);
+                maxSP = Convert.ToDecimal(((TextBox)sender).Text);
             }
             catch
             {
@@ -579,7 +580,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             decimal minSp = this.horizontalTradeViewModel.DownPrice;
             try
             {
-                minSp = Convert.ToDecimal(this.Content);
+                minSp = Convert.ToDecimal(((TextBox)sender).Text);
             }
             catch
             {
@@ -636,12 +637,13 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <param name="a">委托数值列中的第a个值</param>
         private void SetAmountNumber(int a)
         {
-            // Converts this.Content to a 16-bit integer and stores it in preset slot a, 1 to 4;
+            // Converts the text of the preset box that lost focus to a 16-bit integer and stores
+            // it in preset slot a, 1 to 4;
             // any other slot is ignored. A value that cannot be converted or lies outside the
             // Int16 range throws, the exception is swallowed and the preset keeps its old value.
             try
             {
-                int keycode = Convert.ToInt16(this.Content);
+                int keycode = Convert.ToInt16(this.amountNumberText);
                 switch (a)
                 {
                     case 1:
@@ -665,21 +667,25 @@ namespace Privirio.MeldaLia.EntrustTrade
 
         private void TxtNum1_LostFocus(object sender, RoutedEventArgs e)
         {
+            this.amountNumberText = ((TextBox)sender).Text;
             this.SetAmountNumber(1);
         }
 
         private void TxtNum2_LostFocus(object sender, RoutedEventArgs e)
         {
+            this.amountNumberText = ((TextBox)sender).Text;
             this.SetAmountNumber(2);
         }
 
         private void TxtNum3_LostFocus(object sender, RoutedEventArgs e)
         {
+            this.amountNumberText = ((TextBox)sender).Text;
             this.SetAmountNumber(3);
         }
 
         private void TxtNum4_LostFocus(object sender, RoutedEventArgs e)
         {
+            this.amountNumberText = ((TextBox)sender).Text;
             this.SetAmountNumber(4);
         }
 
@@ -938,9 +944,8 @@ namespace Privirio.MeldaLia.EntrustTrade
 
         private void FocusFristCanInput()
         {
-            // Picks the first enabled input in entry order. Whenever the customer box or the stock
-            // code is enabled the cursor lands on the stock code; otherwise the price, then the
-            // amount, then FocusOnButton.
+            // Picks the first enabled input in entry order: the customer box, then the stock
+            // code, then the price, then the amount, then FocusOnButton.
             if (!this.cmbCustomer.IsEnabled)
             {
                 if (!this.cmbStockCode.IsEnabled)
@@ -970,7 +975,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
             else
             {
-                this.FocusStockCode();
+                this.FocusCustomerCode();
             }
         }
 
@@ -1393,10 +1398,9 @@ namespace Privirio.MeldaLia.EntrustTrade
                 return;
             }
 
-            // These amount checks run for every order, opening or closing: EnMarkerAmount must be
-            // nonzero, the amount must be nonzero, at least MinLimitAmount_h and not above
-            // EnMarkerAmount.
-            if (horizontalTradeViewModel.EnMarkerAmount == 0)
+            // The amount must be nonzero and at least MinLimitAmount_h for every order; except
+            // when closing, EnMarkerAmount must also be nonzero and not below the amount.
+            if (horizontalTradeViewModel.EntrustTS != "1" && horizontalTradeViewModel.EnMarkerAmount == 0)
             {
                 HsMessageBox.Show(Application.Current.MainWindow, "委托数量不能为空且大于0!", "委托消息", MessageBoxButton.OK,
                                   MessageBoxImage.Asterisk, MessageBoxResult.OK, false);
@@ -1424,7 +1428,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 return;
             }
 
-            if (horizontalTradeViewModel.EntrustAmount > horizontalTradeViewModel.EnMarkerAmount)
+            if (horizontalTradeViewModel.EntrustTS != "1" && horizontalTradeViewModel.EntrustAmount > horizontalTradeViewModel.EnMarkerAmount)
             {
                 HsMessageBox.Show(Application.Current.MainWindow,
                                   "委托数量大于开仓总数量" + horizontalTradeViewModel.EnMarkerAmount, "委托消息",
