@@ -45,6 +45,10 @@ namespace Privirio.MeldaLia.EntrustTrade
             // handler that was never attached does nothing.
             _viewModel.EveClearPwd -= new System.Action(clearPwd);
             _viewModel.EveClearPwd += new System.Action(clearPwd);
+            // The view model outlives the page: the page holds the handler only while loaded, and
+            // clears on Loaded the clear that the refresh raised before it.
+            this.Loaded += (s, e) => { _viewModel.EveClearPwd -= clearPwd; _viewModel.EveClearPwd += clearPwd; clearPwd(); };
+            this.Unloaded += (s, e) => { _viewModel.EveClearPwd -= clearPwd; };
             board.EveInputCharClick -= new System.Action(Board_EveInputCharClick);
             board.EveInputCharClick += new System.Action(Board_EveInputCharClick);
             // board sits in the keyBoard popup next to tbPayPwd, and keyboard sits in the keyPad
@@ -198,8 +202,9 @@ namespace Privirio.MeldaLia.EntrustTrade
                     tbPayPwd.Clear();
                 } 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                UIElementHelper.ShowWarning(ex.Message);
                 btnSubmit.IsEnabled = true;
                 tbPayPwd.Clear();
                 return;
