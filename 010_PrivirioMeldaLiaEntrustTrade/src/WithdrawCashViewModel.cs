@@ -353,7 +353,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                     }
                 }
                 // Each load resets the selection to the first logged-in market.
-                MarketId = ListMarketId[0];
+                MarketId = ListMarketId.Count > 0 ? ListMarketId[0] : "";
             }
             else
             {
@@ -365,7 +365,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                         ListMarketId.Add(mk.MarketID);
                     }
                 }
-                MarketId = ListMarketId[0];
+                MarketId = ListMarketId.Count > 0 ? ListMarketId[0] : "";
             }
         }
         #endregion
