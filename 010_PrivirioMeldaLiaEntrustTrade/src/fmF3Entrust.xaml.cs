@@ -1880,8 +1880,9 @@ namespace Privirio.MeldaLia.EntrustTrade
             catch (Exception ex)
             {
                 // Any failure, such as a missing field or the Substring above, is logged and
-                // leaves the inputs partly updated.
+                // reported to the trader; the inputs may be left partly updated.
                 UcfContext.LogError("双击持仓对象获取交易账号出错，" + ex.ToString());
+                HsMessageBox.Show(Application.Current.MainWindow, "选择持仓出错，请检查交易信息！", "交易下单", MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }
 
@@ -2216,9 +2217,9 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
             try
             {
-                // The conversion goes through Int16, so a value such as 40000 overflows and the
-                // amount becomes 0.
-                tradeVM.EntrustAmount = Convert.ToInt16(txtAmount.Value);
+                // The conversion goes through Int32; a value that cannot be converted makes the
+                // amount 0.
+                tradeVM.EntrustAmount = Convert.ToInt32(txtAmount.Value);
             }
             catch
             {
@@ -2734,8 +2735,8 @@ namespace Privirio.MeldaLia.EntrustTrade
                     return false;
                 }
             }
-            // With PriceStep 0.05, 10.25 passes and 10.27 fails.
-            if (tradeVM.EntrustPrice % tradeVM.PriceStep != 0)
+            // With PriceStep 0.05, 10.25 passes and 10.27 fails. A zero step is left to ValidatePirce.
+            if (tradeVM.PriceStep != 0 && tradeVM.EntrustPrice % tradeVM.PriceStep != 0)
             {
                 Dispatcher.BeginInvoke(DispatcherPriority.Render, (Action)delegate
                 {
