@@ -481,7 +481,6 @@ namespace Privirio.MeldaLia.T2
                     msgIn = UcfContext.T2.GetT2Esbmsg(functionid, -1, -1, -1, -1);
                     msgIn.SystemNo = 2;
                     SendT2Msg.AsyncSendT2(functionid, fields, values, callback, "QUERYSTOCKINFO");
-                    UcfContext.T2.AsyncGetDataTable(msgIn, callback, fields, values);
                 }
                 catch (T2Exception ex)
                 {
