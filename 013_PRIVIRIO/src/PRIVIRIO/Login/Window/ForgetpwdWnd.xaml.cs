@@ -200,7 +200,13 @@ namespace PRIVIRIO.Login.Window
                FormMessageBox(_sendNotify);
                 // Fires TimerTick at once as a one-shot; each tick re-arms itself, so the send
                 // button stays off for the whole countdown.
-                _timer.Change(0, -1);
+                try
+                {
+                    _timer.Change(0, -1);
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
             else
             {
@@ -239,7 +245,13 @@ namespace PRIVIRIO.Login.Window
             }
             // A period of -1 keeps each schedule one-shot, so the next tick is only queued after
             // this one has finished.
-            _timer.Change(1000, -1);
+            try
+            {
+                _timer.Change(1000, -1);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
         }
         #region 数据绑定
 
@@ -317,6 +329,10 @@ namespace PRIVIRIO.Login.Window
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             base.OnClosing(e);
+            if (!e.Cancel)
+            {
+                _timer.Dispose();
+            }
         }
         protected override void OnKeyDown(KeyEventArgs e)
         {
