@@ -242,7 +242,14 @@ namespace PRIVIRIO.Login.Window
             {
                 //成功发送验证码
                 showMsgContent(strSendOk);
-                currentTimer.Change(0, -1);
+                // The window may have closed, and disposed the timer, before the reply came.
+                try
+                {
+                    currentTimer.Change(0, -1);
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
             else
             {
@@ -395,7 +402,13 @@ namespace PRIVIRIO.Login.Window
             }
             else
             {
-                currentTimer.Change(1000, -1);
+                try
+                {
+                    currentTimer.Change(1000, -1);
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
         }
         #region 密码限制格式
@@ -441,6 +454,7 @@ namespace PRIVIRIO.Login.Window
         protected override void OnClosed(EventArgs e)
         {
             this.SelectedImage = null;
+            currentTimer.Dispose();
             base.OnClosed(e);
         }
         #endregion
@@ -598,12 +612,12 @@ namespace PRIVIRIO.Login.Window
             {
                 string filename = dlg.FileName;
                 FileInfo fileinfo = new FileInfo(filename);
-                this.SelectedImage = filename;
                 if (fileinfo.Length > 1024 * 1024 * 2)
                 {
                     showMsgContent("文件大小不能大于2M");
                     return;
                 }
+                this.SelectedImage = filename;
                 this.img1.Visibility = Visibility.Visible;
             }
 
