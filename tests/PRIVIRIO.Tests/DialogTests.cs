@@ -217,7 +217,7 @@ namespace PRIVIRIO.Tests
                 new List<object> { GlobalData.CurrentUser.UserID, GlobalData.CurrentUser.Account, item.getAgreeNo(), item.getMarketID() }, cb, "SeeDetailAgree"));
             Assert.Equal("<p>交易协议正文</p>", detail.Rows[0]["templete"]);
             DataTable signed = Reply(cb => SendT2Msg.AsyncSendT2(305625, new List<string> { "account", "marketno", "agreeno", "ip", "mac" },
-                new List<object> { GlobalData.CurrentUser.RootUserAccount, item.TradeAccount, item.getAgreeNo(), "127.0.0.1", "00-00-00-00-00-00" }, cb, "sendAgreeMsg"));
+                new List<object> { GlobalData.CurrentUser.RootUserAccount, item.getMarketID(), item.getAgreeNo(), "127.0.0.1", "00-00-00-00-00-00" }, cb, "sendAgreeMsg"));
             Assert.Equal("AG-1", signed.Rows[0]["agreeno"]);
 
             loader.RefreshPactStatus();

@@ -168,7 +168,7 @@ namespace PRIVIRIO.Login.Window
                 List<object> FieldValues = new List<object>()
                 {
                 GlobalData.CurrentUser.RootUserAccount,
-                AgreeItem.TradeAccount,
+                AgreeItem.getMarketID(),
                 AgreeItem.getAgreeNo(),
                 GlobalData.IpAddress,
                 GlobalData.MacAddress
