@@ -340,7 +340,8 @@ namespace PRIVIRIO
                 // XML, then clear the account so SubscribeMessages skips until a new login.
                 GlobalData.isExistPact = true;
                 quotaMain.HideCurQuot();
-                meldaLia.OpenOrCloseCurEntrust(false);
+                if (meldaLia != null)
+                    meldaLia.OpenOrCloseCurEntrust(false);
                 MCHelper.CancelAllTopic();
                 SpotSaleXmlHelper.SavePreXml();
                 GlobalData.Account = string.Empty;
@@ -509,9 +510,12 @@ namespace PRIVIRIO
         /// </summary>
         private void OnPluginPanelSizeChanged(object sender, SizeChangedEventArgs e)
         {
-            // Convert.ToInt16 rounds the row's Height.Value to the nearest integer and throws
-            // OverflowException for values outside the range of a short.
-            GlobalData.QuotePanelHeight = Convert.ToInt16(optianlGrid.Height.Value);
+            // Only a fixed row height is the panel's height (a star row's value is its weight, 1,
+            // and the trend state's is 0). Convert.ToInt16 rounds it to the nearest integer.
+            if (optianlGrid.Height.IsAbsolute && optianlGrid.Height.Value > 0)
+            {
+                GlobalData.QuotePanelHeight = Convert.ToInt16(optianlGrid.Height.Value);
+            }
         }
 
         /// <summary>
