@@ -126,7 +126,11 @@ namespace PRIVIRIO
                 // The lookup runs over the direct children of the localized menu node. It matches
                 // the child whose "ID" attribute converts to this menu's ID, and its name
                 // attribute replaces the default name.
-                menu.Name = XmlEx.XmlValueToString(cultureNode.ChildNodes.Cast<XmlNode>().FirstOrDefault(i=>Convert.ToInt32(i.Attributes["ID"].Value)==menu.ID).Attributes[XmlGrobal.GB_MainMenu_FunctionPageName]);   
+                XmlNode culMenuNode = cultureNode.ChildNodes.Cast<XmlNode>().FirstOrDefault(i=>Convert.ToInt32(i.Attributes["ID"].Value)==menu.ID);
+                if (culMenuNode != null)
+                {
+                    menu.Name = XmlEx.XmlValueToString(culMenuNode.Attributes[XmlGrobal.GB_MainMenu_FunctionPageName]);
+                }
             }
 
             //当前菜单有子节点时递归添加子菜单
