@@ -81,7 +81,7 @@ namespace PRIVIRIO
             // tell the two apart.
             if (!GetLastInputInfo(ref vInfo)) return 0;
             long II = vInfo.dwTime;
-            return GetTickCount() - II;
+            return unchecked((uint)GetTickCount() - (uint)II);
         }
         #endregion
         public void MsgHandle(int value, string srcHandleID= null)
@@ -113,10 +113,10 @@ namespace PRIVIRIO
                 
                 HSXmlReader reader = new HSXmlReader();
                 XmlDocument doc = DESCryptoService.GetDocument(AppDomain.CurrentDomain.BaseDirectory + @"Config\\MessageDetail.xml");                
-                // A missing or unreadable MessageDetail.xml returns here. Nothing after it is
-                // saved: the currency settings, quick-trade lists, window geometry and filters are
-                // all skipped.
-                if (doc == null) return;
+                // A missing or unreadable MessageDetail.xml skips only this file. The currency
+                // settings, quick-trade lists, window geometry and filters are still saved.
+                if (doc != null)
+                {
                 reader.Document = doc;
                 // A blank latestNotifyId leaves the stored value untouched instead of clearing it.
                 if (!string.IsNullOrWhiteSpace(latestNotifyId))
@@ -124,6 +124,7 @@ namespace PRIVIRIO
                     LatestNotifyIdSetter.Set(reader, "Config/Path", latestNotifyId);
                 }
                 XMLOperate.SaveFile(doc, @"Config\\MessageDetail.xml");
+                }
 
                 XmlDocument fileDoc = DESCryptoService.GetDocument(@"Config//Currency.xml");
                 if(fileDoc != null)
@@ -160,9 +161,13 @@ namespace PRIVIRIO
                 XmlGrobal.OperateSystem["IsShowToolBar"] = GlobalData.IsShowToolBar ? true.ToString() : false.ToString();
                 XmlGrobal.OperateSystem["NoticeWidth"] = GlobalData.NoticeWidth.ToString();
                 XmlGrobal.OperateSystem["ResponsHeight"] = GlobalData.ResponsHeight.ToString();
-                // The panel height is read from the live grid and cast to int, which drops the
-                // fraction. For example, 312.7 is stored as 312.
-                GlobalData.QuotePanelHeight = (int)optianlGrid.Height.Value;
+                // The panel height is read from the live grid, when the row has a fixed height (a
+                // star row's value is its weight), and cast to int, which drops the fraction. For
+                // example, 312.7 is stored as 312.
+                if (optianlGrid.Height.IsAbsolute && optianlGrid.Height.Value > 0)
+                {
+                    GlobalData.QuotePanelHeight = (int)optianlGrid.Height.Value;
+                }
                 XmlGrobal.OperateSystem["QuotePanelHeight"] = GlobalData.QuotePanelHeight.ToString();
                 XmlGrobal.OperateSystem["RspHeight"] = GlobalData.RspHeight.ToString();
                 XmlGrobal.OperateSystem["RspFontSize"] = GlobalData.RspFontSize.ToString();
@@ -273,8 +278,8 @@ namespace PRIVIRIO
             {
                 return;
             }
-            // Unlike the buy side, any depth above one bid level is accepted.
-            if (bidGroup.Count > 1)
+            // Unlike the buy side, any depth of one bid level or more is accepted.
+            if (bidGroup.Count > 0)
             {
                 decimal price = Convert.ToDecimal(bidGroup[0].EntrustPx.ToString("0.#####"));
                 if (price == 0)
