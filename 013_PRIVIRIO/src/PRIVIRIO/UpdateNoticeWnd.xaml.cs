@@ -92,6 +92,7 @@ namespace PRIVIRIO
 
                 TimeoutText.Text = second.ToString();
             };
+            this.Closed += (cs, ce) => updateTimeoutTextTimer.Stop();
             updateTimeoutTextTimer.Start();
         }
 
@@ -112,8 +113,8 @@ namespace PRIVIRIO
             var screen = Screen.FromHandle(windowInteropHelper.Handle);
             // Places the window flush against the right and bottom edges of the working area. For
             // example, a 1920x1040 area puts the 300x180 window at Left 1620, Top 860.
-            this.Left = screen.WorkingArea.Width - this.Width;
-            this.Top = screen.WorkingArea.Height - this.Height;
+            this.Left = screen.WorkingArea.Right - this.Width;
+            this.Top = screen.WorkingArea.Bottom - this.Height;
 
             // Animates the grid's Y offset to 0, its resting position, which the timeout animation
             // later moves away from.
