@@ -134,8 +134,12 @@ namespace AutoStockChartCtrl
         {
             // The template's StackPanel has no name, so this handler is where it gets captured,
             // and the first rows are built here.
+            if (this.sp_info != null)
+            {
+                this.sp_info.Children.Clear();
+            }
             this.sp_info = (i as System.Windows.Controls.StackPanel);
-            this.AddInfoItems();
+            this.InitialCtrl();
         }
 
         private void bd_Infopanel_Loaded(object i, System.Windows.RoutedEventArgs o)
