@@ -687,6 +687,12 @@ namespace AutoStockChartCtrl
             // The subscription is on StockChartGlobalData, so one skin change refreshes the
             // sub-panels of every canvas that subscribed.
             StockChartGlobalData.SkinChanged += new Action(StockChartGlobalData_SkinChanged);
+            this.Unloaded += new RoutedEventHandler(MainCanvas_Unloaded);
+        }
+
+        private void MainCanvas_Unloaded(object sender, RoutedEventArgs e)
+        {
+            StockChartGlobalData.SkinChanged -= new Action(StockChartGlobalData_SkinChanged);
         }
 
         /// <summary>
@@ -707,16 +713,15 @@ namespace AutoStockChartCtrl
 
         /// <summary>
         /// Every resize reruns the full layout, and the first call also creates the overlay
-        /// elements. Once the crosshair exists, the Left-key path is replayed to redraw it at
-        /// ChartPoints[hairCrossCursorID]. That also moves the cursor one point left unless it is
-        /// already at 0.
+        /// elements. Once the crosshair exists, the key path is replayed with a non-moving key to
+        /// redraw it at ChartPoints[hairCrossCursorID], leaving the cursor where it is.
         /// </summary>
         void MainCanvas_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             InitialCtrl();
             if (verticalHairLine != null)
             {
-                MainCanvas_PreviewKeyDown(Key.Left);
+                MainCanvas_PreviewKeyDown(Key.None);
             }
         }
 
@@ -880,6 +885,8 @@ namespace AutoStockChartCtrl
 
         private void MainCanvas_Loaded(object sender, RoutedEventArgs e)
         {
+            StockChartGlobalData.SkinChanged -= new Action(StockChartGlobalData_SkinChanged);
+            StockChartGlobalData.SkinChanged += new Action(StockChartGlobalData_SkinChanged);
         }
         /// <summary>
         /// Can be called repeatedly. Each overlay element is created and added to Children only
