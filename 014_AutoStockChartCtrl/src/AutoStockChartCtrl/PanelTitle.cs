@@ -104,7 +104,7 @@ namespace AutoStockChartCtrl
                 var temp = OwnerChart.GetSharedCanvas().GroupSeries.FirstOrDefault(q => q.Key == item.Title);
                 if (temp.Key != null)
                 {
-                    item.Value = temp.Value.FirstOrDefault(q => q.TimeStamp == dt).InfoPanelValue.ToString();
+                    item.Value = temp.Value.FirstOrDefault(q => q.TimeStamp == dt)?.InfoPanelValue.ToString() ?? "";
                     item.RefreshValue();
                 }
                 else
