@@ -28,6 +28,11 @@ namespace Charting.Host
         /// VisualTarget to it, so whatever the image draws shows up as this element's content.
         /// </summary>
         private HostVisual visualHost;
+        //工作线程及其入口
+        private Thread panelThread;
+        private ThreadStart panelThreadStart;
+        //卸载时已请求停止工作线程
+        private bool panelStopped;
         //定义一个图表容器成员
         private StockChartImage m_chartCtrl;
         /// <summary>
@@ -66,7 +71,11 @@ namespace Charting.Host
             // is already in the tree when the VisualTarget binds to it.
             this.AddVisualChild(this.visualHost);
 
-            Thread thread = new Thread(new ThreadStart(parameter1.RunPanelThread));
+            this.panelThreadStart = new ThreadStart(parameter1.RunPanelThread);
+            Thread thread = new Thread(this.panelThreadStart);
+            this.panelThread = thread;
+            this.Loaded += ChartHostControl_Loaded;
+            this.Unloaded += ChartHostControl_Unloaded;
 
             // WPF visuals need an STA thread, and the background flag keeps this thread from
             // holding the process open after the UI exits.
@@ -86,7 +95,11 @@ namespace Charting.Host
 
             this.AddVisualChild(this.visualHost);
 
-            Thread thread = new Thread(new ThreadStart(this.WorkMethod));
+            this.panelThreadStart = new ThreadStart(this.WorkMethod);
+            Thread thread = new Thread(this.panelThreadStart);
+            this.panelThread = thread;
+            this.Loaded += ChartHostControl_Loaded;
+            this.Unloaded += ChartHostControl_Unloaded;
 
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
@@ -94,6 +107,34 @@ namespace Charting.Host
         }
         void ChartControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
+        }
+
+        private void ChartHostControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            StockChartImage chart = this.m_chartCtrl;
+            if (chart == null || this.panelStopped)
+                return;
+            this.panelStopped = true;
+            chart.Dispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.Normal);
+        }
+
+        private void ChartHostControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // The shutdown is only queued behind the worker's drawing, so the flag, not the
+            // dispatcher, tells whether the worker was stopped.
+            if (!this.panelStopped)
+                return;
+            this.panelStopped = false;
+            Thread previous = this.panelThread;
+            Thread thread = new Thread(delegate()
+            {
+                previous.Join();
+                this.panelThreadStart();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            this.panelThread = thread;
+            thread.Start();
         }
         #endregion
 
@@ -451,6 +492,7 @@ namespace Charting.Host
             // Blocks here pumping messages; queued BeginInvoke drawing calls run inside this loop
             // until the dispatcher shuts down.
             System.Windows.Threading.Dispatcher.Run();
+            visualTarget.Dispose();
         }
         #endregion
 
@@ -475,6 +517,7 @@ namespace Charting.Host
 
                 // From here on, the thread only serves the image's dispatcher, as in WorkMethod.
                 System.Windows.Threading.Dispatcher.Run();
+                visualTarget.Dispose();
             }
         }
     }
