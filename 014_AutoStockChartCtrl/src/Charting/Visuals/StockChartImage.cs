@@ -176,6 +176,7 @@ namespace Charting.Visuals
             // DrawingVisual, so only visuals added through AddChild can come back; any other hit
             // yields null.
             HitTestResult result = VisualTreeHelper.HitTest(this, p);
+            if (result == null) { return null; }
             DrawingVisual drawingVisual = result.VisualHit as DrawingVisual;
             return drawingVisual;
         }
