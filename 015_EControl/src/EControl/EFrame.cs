@@ -15,7 +15,7 @@ namespace EControl
         CancellationTokenSource cts;
         static EFrame()
         {
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(EFrame), new FrameworkPropertyMetadata(typeof(EMessageBox)));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(EFrame), new FrameworkPropertyMetadata(typeof(EFrame)));
         }
 
         public EFrame()
