@@ -59,6 +59,7 @@ namespace EControl
                 DrawingContext dc = dv.RenderOpen();// 得到能够在DrawingVisual上绘图的绘图上下文
                 this.OnRender(dc);  // 使用DrawingVisual的绘图上下文绘图
                 dc.Close();     // 绘图完毕
+                this.InvalidateVisual();
             }
         }
     }
