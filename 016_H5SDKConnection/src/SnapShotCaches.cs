@@ -67,7 +67,7 @@ namespace H5SDK.Connection
         /// Built once and then cached, so it keeps whatever first entries the basic data lists held
         /// when it was first requested.
         /// </summary>
-        private Dictionary<string,object> _oneRow;
+        private volatile Dictionary<string,object> _oneRow;
 
         private object _oneRowSync;
 
@@ -121,26 +121,27 @@ namespace H5SDK.Connection
                     {
                         // Each key is added only when its list has at least one item, so the row
                         // may hold anywhere from zero to four entries.
-                        _oneRow = new Dictionary<string, object>(4);
+                        var row = new Dictionary<string, object>(4);
                         if (_t2BasicData.BrandList != null && _t2BasicData.BrandList.Count > 0)
                         {
-                            _oneRow.Add(T2Basic.Brand, _t2BasicData.BrandList[0]);
+                            row.Add(T2Basic.Brand, _t2BasicData.BrandList[0]);
                         }
 
                         if (_t2BasicData.DeliveryPlaceList != null && _t2BasicData.DeliveryPlaceList.Count > 0)
                         {
-                            _oneRow.Add(T2Basic.DeliveryPlace, _t2BasicData.DeliveryPlaceList[0]);
+                            row.Add(T2Basic.DeliveryPlace, _t2BasicData.DeliveryPlaceList[0]);
                         }
 
                         if (_t2BasicData.GradeList != null && _t2BasicData.GradeList.Count > 0)
                         {
-                            _oneRow.Add(T2Basic.Grade, _t2BasicData.GradeList[0]);
+                            row.Add(T2Basic.Grade, _t2BasicData.GradeList[0]);
                         }
 
                         if (_t2BasicData.WarehouseList != null && _t2BasicData.WarehouseList.Count > 0)
                         {
-                            _oneRow.Add(T2Basic.Warehouse, _t2BasicData.WarehouseList[0]);
+                            row.Add(T2Basic.Warehouse, _t2BasicData.WarehouseList[0]);
                         }
+                        _oneRow = row;
                     }
                 }
             }
@@ -561,10 +562,10 @@ namespace H5SDK.Connection
                 }
             }
 
-            for (int i = 0; i < bs.Count; i++)
+            for (int i = 0; i < bs.Count && i < PreFiveInfos.Count; i++)
             {
-                // Writes the new values into the caller's previous collection. It must have at
-                // least as many entries as bs, or the indexing throws.
+                // Writes the new values into the caller's previous collection, for the levels both
+                // collections have.
                 PreFiveInfos[i].EntrustStr = bs[i].EntrustStr;
                 PreFiveInfos[i].AmountDiff = bs[i].AmountDiff;
                 PreFiveInfos[i].EntrustAmount = bs[i].EntrustAmount;
@@ -614,10 +615,9 @@ namespace H5SDK.Connection
                 PreFiveInfos = bs;
             }
 
-            for (int i = 0; i < bs.Count; i++)
+            for (int i = 0; i < bs.Count && i < PreFiveInfos.Count; i++)
             {
-                // Only price and amount are copied back. The previous collection must have at
-                // least as many entries as bs, or the indexing throws.
+                // Only price and amount are copied back, for the levels both collections have.
                 PreFiveInfos[i].EntrustAmount = bs[i].EntrustAmount;
                 PreFiveInfos[i].EntrustPx = bs[i].EntrustPx;
             }
