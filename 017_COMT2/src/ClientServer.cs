@@ -84,7 +84,7 @@ namespace COM.T2
         /// </summary>
         public static bool RegistorClient(string phoneNo, string password, OnReceivedDataTableDelegate callback)
         {
-            bool result = true;
+            bool result = UcfContext.T2.Connected;
             if (UcfContext.T2.Connected)
             {
                 int funNo = 11000002;
