@@ -143,7 +143,7 @@ namespace COM.T2
                         {
                             // A single name is converted like a plain cell, with no arithmetic
                             // applied.
-                            tableModel.DatagridColFileds.Add(new FiledValue(GetNewObjValue(row[column.ColValue], column.DataType, column.Rate)));
+                            tableModel.DatagridColFileds.Add(new FiledValue(dt.Columns.Contains(column.ColValue) ? GetNewObjValue(row[column.ColValue], column.DataType, column.Rate) : null));
                             continue;
                         }
 
@@ -278,7 +278,7 @@ namespace COM.T2
                         }
                         else if (length == 1)
                         {
-                            tableModel.DatagridColFileds.Add(new FiledValue(GetNewObjValue(row[column.ColValue], column.DataType, column.Rate)));
+                            tableModel.DatagridColFileds.Add(new FiledValue(dt.Columns.Contains(column.ColValue) ? GetNewObjValue(row[column.ColValue], column.DataType, column.Rate) : null));
                             continue;
                         }
 
@@ -577,7 +577,7 @@ namespace COM.T2
                         }
                         foreach (int t2 in sums)
                         {
-                            newTab.DatagridColFileds.Add(tableModel.DatagridColFileds[t2]);
+                            newTab.DatagridColFileds.Add(new FiledValue(tableModel.DatagridColFileds[t2].Field));
                         }
 
                         table.Add(newTab);
