@@ -58,9 +58,9 @@ namespace COM.T2
             // attached.
             if (!subscribers.ContainsKey(topic))
             {
-                // Subscribe logs its own MC2Exception and returns normally. A subscriber is
-                // therefore cached even when its subscription failed, and later calls for the
-                // topic return it without retrying.
+                // Subscribe logs its own MC2Exception and rethrows it. A subscriber whose
+                // subscription failed is therefore disposed and not cached, and a later call for
+                // the topic tries again.
                 try
                 {
                     //// create new;
@@ -76,10 +76,15 @@ namespace COM.T2
                 }
                 catch (MC2Exception ex)
                 {
-                    // Only MC2Exception is caught. If GetSubscriber throws it, nothing is cached
-                    // and null is returned, so the next call for the topic tries again; other
-                    // exception types propagate.
+                    // Only MC2Exception is caught. If GetSubscriber or Subscribe throws it, nothing
+                    // is cached and null is returned, so the next call for the topic tries again;
+                    // other exception types propagate.
                     HSUCF.WPF.Core.UcfContext.LogError(ex.ToString());
+                    if (sub != null)
+                    {
+                        ((IDisposable)sub).Dispose();
+                        sub = null;
+                    }
                 }
             }
             else
@@ -204,7 +209,7 @@ namespace COM.T2
                 netWorkQuery.SetFilter("userId", GlobalData.UserId);
             }
 
-            // A failure is logged and swallowed; the parameter object is disposed in every case,
+            // A failure is logged and rethrown; the parameter object is disposed in every case,
             // after Subscribe has used it.
             try
             {
@@ -213,6 +218,7 @@ namespace COM.T2
             catch (MC2Exception ex)
             {
                 HSUCF.WPF.Core.UcfContext.LogError(ex.ToString());
+                throw;
             }
             finally
             {
@@ -229,10 +235,16 @@ namespace COM.T2
             {
                 try
                 {
-                    // If CancelSubscribe throws, Dispose is skipped for that subscriber, but the
+                    // If CancelSubscribe throws, the subscriber is still disposed, and the
                     // loop continues with the next topic.
-                    itm.Value.CancelSubscribe(itm.Key);
-                    ((IDisposable)itm.Value).Dispose();
+                    try
+                    {
+                        itm.Value.CancelSubscribe(itm.Key);
+                    }
+                    finally
+                    {
+                        ((IDisposable)itm.Value).Dispose();
+                    }
                 }
                 catch (MC2Exception ex)
                 {
@@ -256,8 +268,8 @@ namespace COM.T2
             {
                 subscriber = MCHelper.subscribers[topicName];
                 // The entry is removed before cancelling, so even a failed cancel leaves the topic
-                // free for a fresh InitMCSubscriber. Unlike CancelAllTopic, this method does not
-                // dispose the subscriber.
+                // free for a fresh InitMCSubscriber. Like CancelAllTopic, this method disposes the
+                // subscriber after cancelling.
                 MCHelper.subscribers.Remove(topicName);
             }
             else
@@ -272,6 +284,10 @@ namespace COM.T2
             catch (MC2Exception ex)
             {
                 HSUCF.WPF.Core.UcfContext.LogError(ex.ToString());
+            }
+            finally
+            {
+                ((IDisposable)subscriber).Dispose();
             }
         }
     }
