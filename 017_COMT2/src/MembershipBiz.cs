@@ -35,7 +35,6 @@ namespace COM.T2
             paramObjlist.Add(token);
             T2Exception exception = null;
             var errorInfo = string.Empty;            
-            T2Operate.SyncSendT2(314322, "305418", requestkeys, paramObjlist, ref exception, ref errorInfo);
             T2Operate.AsyncSendT2(314322, "305418", requestkeys, paramObjlist, callback, ref exception);
             if (exception == null) return true;
             return false;
@@ -301,8 +300,10 @@ namespace COM.T2
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.ContentLength = 0;
                 request.CookieContainer = new CookieContainer();
-                Stream outstream = request.GetRequestStream();
-                outstream.Write(new byte[] { }, 0, 0);
+                using (Stream outstream = request.GetRequestStream())
+                {
+                    outstream.Write(new byte[] { }, 0, 0);
+                }
                 request.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.2; WOW64";
                 response = (HttpWebResponse)request.GetResponse();
                 System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
@@ -311,11 +312,15 @@ namespace COM.T2
                 responseReader.Close();
                 request.Abort();
                 response.Close();
-                return Regex.Match(responseText, @"[\d.\d.\d.\d]{3,12}").ToString();
+                return Regex.Match(responseText, @"\d{1,3}(\.\d{1,3}){3}").ToString();
             }
             catch (Exception)
             {
                 return "";
+            }
+            finally
+            {
+                if (response != null) response.Close();
             }
         }
         /// <summary>
