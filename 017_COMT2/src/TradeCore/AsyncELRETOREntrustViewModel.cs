@@ -121,6 +121,7 @@ namespace COM.T2.TradeCore
             {
                 if (_stepAmount != value) {
                     _stepAmount = value;
+                    OnPropertyChanged("StepAmount");
                 }
             }
         }
