@@ -94,7 +94,7 @@ namespace COM.T2
 
                 // The digit count comes from the decimal's text, and decimal keeps trailing zeros.
                 // So 12.50m gives "50", two digits, and F2, while 12.500m gives F3.
-                string strPrice = price.ToString().Trim();
+                string strPrice = price.ToString(System.Globalization.CultureInfo.InvariantCulture).Trim();
                 string smallPrice = "";
                 if (strPrice.Contains("."))
                 {
@@ -229,7 +229,6 @@ namespace COM.T2
                                 if (entrustInfo[0].EntrustPreNo == "")
                                 {
                                     returnValue = returnValue + entrustInfo[0].EntrustNo;
-                                    returnValue = "web";
                                 }
                                 else
                                 {
