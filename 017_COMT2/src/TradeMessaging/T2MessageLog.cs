@@ -51,14 +51,17 @@ namespace TradeMessaging
                 Date = DateTime.Now
             };
 
-            if (sentMessages == null)
+            lock (syncRoot)
             {
-                sentMessages = new LinkedList<WinT2MessageModel>();
-            }
+                if (sentMessages == null)
+                {
+                    sentMessages = new LinkedList<WinT2MessageModel>();
+                }
 
-            // Adding at the head puts the newest request first, which CompleteMessage relies on:
-            // after two Login sends, A then B, a Login reply goes to B.
-            sentMessages.AddFirst(model);
+                // Adding at the head puts the newest request first, which CompleteMessage relies on:
+                // after two Login sends, A then B, a Login reply goes to B.
+                sentMessages.AddFirst(model);
+            }
 
             //添加到显示界面
             COM.T2.WinT2MessageViewModel.GetInstance(null).AddModel(model);
