@@ -70,18 +70,23 @@ namespace COM.XmlOperate
         {
             byte[] key = System.Text.ASCIIEncoding.ASCII.GetBytes(Key);
             byte[] iv = System.Text.ASCIIEncoding.ASCII.GetBytes(IV);
-            DESCryptoServiceProvider des = new DESCryptoServiceProvider();
-            int i = des.KeySize;
+            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
+            using (ICryptoTransform transform = des.CreateEncryptor(key, iv))
+            {
+                int i = des.KeySize;
 
-            MemoryStream ms = new MemoryStream();
-            CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(key, iv), CryptoStreamMode.Write);
-            StreamWriter sw = new StreamWriter(cs);
-            sw.Write(data);
-            sw.Flush();
-            cs.FlushFinalBlock();
-            sw.Flush();
+                using (MemoryStream ms = new MemoryStream())
+                using (CryptoStream cs = new CryptoStream(ms, transform, CryptoStreamMode.Write))
+                using (StreamWriter sw = new StreamWriter(cs))
+                {
+                    sw.Write(data);
+                    sw.Flush();
+                    cs.FlushFinalBlock();
+                    sw.Flush();
 
-            return Convert.ToBase64String(ms.GetBuffer(), 0, (int)ms.Length);
+                    return Convert.ToBase64String(ms.GetBuffer(), 0, (int)ms.Length);
+                }
+            }
         }
 
         /// <summary>        
@@ -99,10 +104,13 @@ namespace COM.XmlOperate
 
             byte[] dataBytes = Convert.FromBase64String(data);
 
-            DESCryptoServiceProvider des = new DESCryptoServiceProvider();
-            CryptoStream cs = new CryptoStream(new MemoryStream(dataBytes),des.CreateDecryptor(key, iv), CryptoStreamMode.Read);
-            StreamReader sr = new StreamReader(cs);
-            return sr.ReadToEnd();
+            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
+            using (ICryptoTransform transform = des.CreateDecryptor(key, iv))
+            using (CryptoStream cs = new CryptoStream(new MemoryStream(dataBytes), transform, CryptoStreamMode.Read))
+            using (StreamReader sr = new StreamReader(cs))
+            {
+                return sr.ReadToEnd();
+            }
         }
     }
 }
