@@ -100,8 +100,10 @@ namespace COM.XmlOperate
                 }
                 else
                 {
-                    XmlReader reader = XmlReader.Create(m_layoutFileName, settings);
-                    doc.Load(reader);
+                    using (XmlReader reader = XmlReader.Create(m_layoutFileName, settings))
+                    {
+                        doc.Load(reader);
+                    }
                 }
 
             }
