@@ -48,7 +48,7 @@ namespace COM.XmlOperate
                 }
                 // Each top-level entry's Children list is searched before moving on, so a
                 // top-level match is checked first, then its whole subtree.
-                if (FindInChildren(menudata.Children, id, out mi))
+                if (menudata.Children != null && FindInChildren(menudata.Children, id, out mi))
                 {
                     return index;
                 }
@@ -173,10 +173,9 @@ namespace COM.XmlOperate
                                     entrust.UserTradeAccount = Convert.ToString(item2.Attributes["UserTradeAccount"].Value);
                                     entrust.StockCode = item2.Attributes["StockCode"].Value;
                                     entrust.StockName = item2.Attributes["StockName"].Value;
-                                    // The stored amount text must parse as a whole Int32 before
-                                    // becoming a decimal; text with a decimal point throws and
-                                    // stops the load.
-                                    entrust.EntrustAmount = Convert.ToDecimal(Convert.ToInt32(item2.Attributes["EntrustAmount"].Value));
+                                    // The stored amount text is parsed directly as a decimal, so
+                                    // a fractional part or trailing decimal places are kept.
+                                    entrust.EntrustAmount = Convert.ToDecimal(item2.Attributes["EntrustAmount"].Value);
                                     entrust.EntrustPrice = Convert.ToDecimal(item2.Attributes["EntrustPrice"].Value);
                                     entrust.EntrustBS = Convert.ToString(item2.Attributes["EntrustBS"].Value);
                                     entrust.EntrustTS = Convert.ToString(item2.Attributes["EntrustTS"].Value);
@@ -403,9 +402,11 @@ namespace COM.XmlOperate
                 {
                     foreach (XmlNode item in children)
                     {
-                        // Every child of Table is cast to an element and read for User and Time,
-                        // so each one must be an element with both attributes.
+                        // Every child of Table is cast to an element; emptied entries with no User
+                        // attribute are skipped, and the rest must carry both User and Time.
                         XmlElement cld = (XmlElement)item;
+                        if (item.Attributes["User"] == null)
+                            continue;
                         string user = (item.Attributes["User"]).Value;
                         string time = item.Attributes["Time"].Value;
                         string day = DateTime.Today.ToString("yyyyMMdd");
