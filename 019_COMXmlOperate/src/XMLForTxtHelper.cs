@@ -82,11 +82,11 @@ namespace COM.XmlOperate
             // "B" is searched; an unknown xpath gives -1 and the result is the empty string.
             int applyIndex = GetApplyIndex(loadPath, xpath);
             string tarStr = string.Empty;
-            if (applyIndex > -1)
+            if (applyIndex > -1 && dispArray != null && dispArray[applyIndex] != null)
             {
                 // The first entry whose Key equals apply wins, so later duplicates are never
-                // returned, and no match leaves the empty string; dispArray must already be
-                // filled, as SaveMainTxt does for the main window.
+                // returned, and no match leaves the empty string; a dispArray not yet filled
+                // by SaveMainTxt, or a missing list, also leaves the empty string.
                 DisplayModel model = dispArray[applyIndex].FirstOrDefault(p => p.Apply == apply);
                 if (model != null)
                 {
@@ -102,7 +102,7 @@ namespace COM.XmlOperate
             // the cache.
             Dictionary<string, string> tarDic = new Dictionary<string, string>();
             int applyIndex = GetApplyIndex(loadPath, xpath);
-            if (applyIndex > -1)
+            if (applyIndex > -1 && dispArray != null && dispArray[applyIndex] != null)
             {
                 foreach (DisplayModel q in dispArray[applyIndex])
                 {
