@@ -134,11 +134,16 @@ namespace Privirio.MeldaLia.Query
         /// </summary>
         protected override void QueryInfo()
         {
-            // If the request can't be sent, the list is cleared and the totals are left unchanged;
+            // If the request can't be sent, the list is cleared and zero totals are reported;
             // otherwise the reply arrives later in receiveDealNavigate.
             if (!SendT2Msg.AsyncSendT2Adapter(T2FunctionID.DealSummaryQuery, BizType.BIZ_DealRecord, this, receiveDealNavigate, true))
             {
                 ListDealSummary = null;
+                buyAmount = 0;
+                sellAmount = 0;
+                transBuyAmount = 0;
+                transSellAmount = 0;
+                refreshSummary();
             }
         }
 

@@ -173,9 +173,12 @@ namespace Privirio.MeldaLia.Query
                                 }
                     }, true))
             {
-                // Reached when the request was not sent. Only the list is cleared; the totals keep
-                // their previous values.
+                // Reached when the request was not sent. The list is cleared and zero totals are
+                // reported, as for an empty reply.
                 ListPlanSummary = null;
+                buyAmount = 0;
+                sellAmount = 0;
+                refreshSummary();
             }
         }
         #endregion 查询策略持仓子类覆盖的方法

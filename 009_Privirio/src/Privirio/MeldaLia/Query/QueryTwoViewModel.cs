@@ -353,8 +353,13 @@ namespace Privirio.MeldaLia.Query
             else if (!SendT2Msg.AsyncSendT2Adapter(funcID, m_funcName, this, CallbackBuy))
             {
                 // If the generic request cannot be sent, both grids are cleared so old rows are
-                // not shown; the totals keep their values.
+                // not shown, and zero totals are reported.
                 LstBuyData = LstSellData = null;
+                buyAmount = 0;
+                sellAmount = 0;
+                transBuyAmount = 0;
+                transSellAmount = 0;
+                refreshSummary();
             }
         }
 

@@ -121,13 +121,17 @@ namespace Privirio.MeldaLia.Query
 
         protected override void QueryInfo()
         {
-            // If the send fails, only the list is cleared; the totals keep their old values and no
-            // refresh event is raised.
+            // If the send fails, the list is cleared and zero totals are reported.
             if (
                 !SendT2Msg.AsyncSendT2Adapter(T2FunctionID.TransSummaryQuery, T2OpType.TransSummaryQueryText, this,
                     OnReceivedDataTableDelegate, true))
             {
                 ListTransSummary = null;
+                buyAmount = 0;
+                sellAmount = 0;
+                transBuyAmount = 0;
+                transSellAmount = 0;
+                refreshSummary();
             }
         }
         private void OnReceivedDataTableDelegate(IT2ESBMessage message, DataTable dataTable)
