@@ -37,6 +37,12 @@ namespace Privirio.MeldaLia.Query
             // Removing the handler before adding it leaves at most one subscription of this
             // control's handler.
             Vm.ActOpenSummary += new Action<string>(Current_ActOpenSummary);
+            this.Loaded += (s, e) =>
+            {
+                Vm.ActOpenSummary -= Current_ActOpenSummary;
+                Vm.ActOpenSummary += Current_ActOpenSummary;
+            };
+            this.Unloaded += (s, e) => Vm.ActOpenSummary -= Current_ActOpenSummary;
         }
 
         /// <summary>
@@ -45,9 +51,8 @@ namespace Privirio.MeldaLia.Query
         /// <param name="obj"></param>
         void Current_ActOpenSummary(string obj)
         {
-            // The host is called only when the argument is an empty string and a callback has been
-            // set.
-            if (showSummary != null && obj == "")
+            // The host is called only when a callback has been set.
+            if (showSummary != null)
             {
                 showSummary(ShowSummaryType.Hold);
             }
