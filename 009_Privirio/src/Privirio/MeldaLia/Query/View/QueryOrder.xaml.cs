@@ -108,15 +108,21 @@ namespace Privirio.MeldaLia.Query.View
             {
                 if (UIElementHelper.ShowWarning(ResourceStrings.StringTable.GetString(0x1898), MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
-                    Privirio.MeldaLia.T2.T2Service.CancelArbEntrust(getFieldInterface, ref errorMessage);
+                    if (!Privirio.MeldaLia.T2.T2Service.CancelArbEntrust(getFieldInterface, ref errorMessage))
+                    {
+                        UIElementHelper.ShowWarning(errorMessage, MessageBoxButton.OK);
+                    }
                 }
             }
             else
             {
-                Privirio.MeldaLia.T2.T2Service.CancelArbEntrust(getFieldInterface, ref errorMessage);
+                if (!Privirio.MeldaLia.T2.T2Service.CancelArbEntrust(getFieldInterface, ref errorMessage))
+                {
+                    UIElementHelper.ShowWarning(errorMessage, MessageBoxButton.OK);
+                }
             }
-            // Reloads in every case that reaches this point, including No and a failed cancel, so
-            // the grid is queried again whatever the outcome.
+            // Reloads in every case that reaches this point, including No and a failed cancel (whose
+            // reason is shown), so the grid is queried again whatever the outcome.
             this.viewModel.Refresh();
         }
 
@@ -158,12 +164,18 @@ namespace Privirio.MeldaLia.Query.View
             {
                 if (UIElementHelper.ShowWarning(ResourceStrings.StringTable.GetString(0x1898), MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
-                    Privirio.MeldaLia.T2.T2Service.CancelArbEntrust(getFieldInterface, ref errorMessage);
+                    if (!Privirio.MeldaLia.T2.T2Service.CancelArbEntrust(getFieldInterface, ref errorMessage))
+                    {
+                        UIElementHelper.ShowWarning(errorMessage, MessageBoxButton.OK);
+                    }
                 }
             }
             else
             {
-                Privirio.MeldaLia.T2.T2Service.CancelArbEntrust(getFieldInterface, ref errorMessage);
+                if (!Privirio.MeldaLia.T2.T2Service.CancelArbEntrust(getFieldInterface, ref errorMessage))
+                {
+                    UIElementHelper.ShowWarning(errorMessage, MessageBoxButton.OK);
+                }
             }
             this.viewModel.Refresh();
         }
