@@ -1329,7 +1329,7 @@ namespace Privirio.MeldaLia.EntrustTrade
 
                 // Tick check by decimal remainder: with a PriceStep of 0.5, 3512.5 leaves 0 and
                 // passes, while 3512.3 leaves 0.3 and is rejected.
-                if (tradeVM.EntrustPrice % tradeVM.PriceStep != 0)
+                if (tradeVM.PriceStep != 0 && tradeVM.EntrustPrice % tradeVM.PriceStep != 0)
                 {
                     UIElementHelper.ShowInfo("委托价格应为最小波动价【" + tradeVM.PriceStep + "】的整数倍!", "下单提示", MessageBoxButton.OK, Application.Current.MainWindow);
                     this.txtPrice.Focus();
@@ -2226,7 +2226,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 }
             }
 
-                if (tradeVM.EntrustPrice % tradeVM.PriceStep != 0)
+                if (tradeVM.PriceStep != 0 && tradeVM.EntrustPrice % tradeVM.PriceStep != 0)
                 {
                     HsMessageBox.Show(Application.Current.MainWindow,
                     "委托价格应为最小波动价【" + tradeVM.PriceStep + "】的整数倍!",
@@ -2293,7 +2293,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 }
             }
 
-                if (tradeVM.EntrustPrice % tradeVM.PriceStep != 0)
+                if (tradeVM.PriceStep != 0 && tradeVM.EntrustPrice % tradeVM.PriceStep != 0)
                 {
                     this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Render, (Action)(() =>
                         {

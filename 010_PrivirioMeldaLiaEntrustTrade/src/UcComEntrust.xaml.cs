@@ -1363,8 +1363,8 @@ namespace Privirio.MeldaLia.EntrustTrade
 
             // Tick-size rule: the decimal remainder of price by PriceStep must be zero. With
             // PriceStep 0.2, 3452.4 leaves 0 and passes, while 3452.5 leaves 0.1 and is refused. A
-            // PriceStep of zero makes the remainder throw DivideByZeroException.
-            if (horizontalTradeViewModel.EntrustPrice%horizontalTradeViewModel.PriceStep != 0)
+            // PriceStep of zero skips the rule (a remainder by zero would throw).
+            if (horizontalTradeViewModel.PriceStep != 0 && horizontalTradeViewModel.EntrustPrice%horizontalTradeViewModel.PriceStep != 0)
             {
                 HsMessageBox.Show(Application.Current.MainWindow,
                                   "委托价格不符合最小变动价位!最小变动价位" + horizontalTradeViewModel.PriceStep + "!",
@@ -1847,7 +1847,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 }
             }
 
-            if (this.horizontalTradeViewModel.EntrustPrice%this.horizontalTradeViewModel.PriceStep != 0)
+            if (this.horizontalTradeViewModel.PriceStep != 0 && this.horizontalTradeViewModel.EntrustPrice%this.horizontalTradeViewModel.PriceStep != 0)
             {
                 this.Dispatcher.BeginInvoke(
                     DispatcherPriority.Render, new Action(delegate
@@ -1914,7 +1914,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 }
             }
 
-            if (this.horizontalTradeViewModel.EntrustPrice%this.horizontalTradeViewModel.PriceStep != 0)
+            if (this.horizontalTradeViewModel.PriceStep != 0 && this.horizontalTradeViewModel.EntrustPrice%this.horizontalTradeViewModel.PriceStep != 0)
             {
                 HsMessageBox.Show(Application.Current.MainWindow,
                                   "委托价格不符合最小变动价位!最小变动价位" + this.horizontalTradeViewModel.PriceStep + "!",
