@@ -155,7 +155,8 @@ namespace PRIVIRIO
                 SpotSaleXmlHelper.SetPreLst(CombineSpotSaleTreeNode.Name_Preordersell, LocalData.lstPreSell);
                 SpotSaleXmlHelper.SavePreXml();
 
-                meldaLia.SaveUserSet();
+                if (meldaLia != null)
+                    meldaLia.SaveUserSet();
 
                 #region 存储到temparam
                 XmlGrobal.OperateSystem["IsShowToolBar"] = GlobalData.IsShowToolBar ? true.ToString() : false.ToString();

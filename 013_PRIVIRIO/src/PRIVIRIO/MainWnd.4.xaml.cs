@@ -149,7 +149,8 @@ namespace PRIVIRIO
 
             HqStatusText = GetServerAddress();
             UpdateConnectionImages(IsServerOnline, IsH5Online);
-            meldaLia.PushHQInfo(HqStatusText, IsH5Online);
+            if (meldaLia != null)
+                meldaLia.PushHQInfo(HqStatusText, IsH5Online);
         }
 
         private void GoOffline()
@@ -159,7 +160,8 @@ namespace PRIVIRIO
             IsH5Online = false;
             HqStatusText = "行情离线";
             UpdateConnectionImages(IsServerOnline, IsH5Online);
-            meldaLia.PushHQInfo(HqStatusText, IsH5Online);
+            if (meldaLia != null)
+                meldaLia.PushHQInfo(HqStatusText, IsH5Online);
         }
 
         private void SwitchToServerMode()
@@ -169,7 +171,8 @@ namespace PRIVIRIO
             // market-data texts never overwrite each other.
             HqInfoAddress = "交易在线" + UcfContext.T2.ServerAddress + "";
             UpdateConnectionImages(IsServerOnline, IsH5Online);
-            meldaLia.PushHQInfo(HqInfoAddress, IsServerOnline);
+            if (meldaLia != null)
+                meldaLia.PushHQInfo(HqInfoAddress, IsServerOnline);
         }
 
         private void SwitchToBackupServer()
@@ -179,7 +182,8 @@ namespace PRIVIRIO
             IsServerOnline = false;
             HqInfoAddress = "交易离线";
             UpdateConnectionImages(IsServerOnline, IsH5Online);
-            meldaLia.PushHQInfo(HqInfoAddress, IsServerOnline);
+            if (meldaLia != null)
+                meldaLia.PushHQInfo(HqInfoAddress, IsServerOnline);
         }
 
         private class PanelState : IPartImportsSatisfiedNotification

@@ -305,7 +305,8 @@ namespace PRIVIRIO
             // case in OnMainKeyDown is reached if that handler runs later.
             if (e.Key == Key.Escape)
             {
-                meldaLia.OpenOrCloseCurEntrust(false);
+                if (meldaLia != null)
+                    meldaLia.OpenOrCloseCurEntrust(false);
                 e.Handled = true;
             }
             else if (Keyboard.Modifiers == ModifierKeys.Control && e.Key == Key.Enter)
