@@ -269,7 +269,7 @@ namespace COM.T2
             bool result = true;
             if (false == UcfContext.T2.Connected)
             {
-                return result;
+                return false;
             }
 
             int funcID = T2FunctionID.GetNoticeInfoList;
@@ -378,7 +378,7 @@ namespace COM.T2
             bool result = true;
             if (false == UcfContext.T2.Connected)
             {
-                return result;
+                return false;
             }
 
             try
