@@ -214,7 +214,10 @@ namespace COM.T2
         public static string MD5Encrypt32(string password)
         {
             byte[] t = Encoding.Default.GetBytes(password);
-            t = new MD5CryptoServiceProvider().ComputeHash(t);
+            using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
+            {
+                t = md5.ComputeHash(t);
+            }
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < t.Length; i++)
             {
