@@ -126,7 +126,7 @@ namespace Privirio.MeldaLia.Common
             String str1 = "";
             // decimal keeps its scale when converted, so a step of 0.10 becomes the text 0.10 and
             // counts as two places, not one.
-            str1 = Convert.ToString(priceStep);
+            str1 = Convert.ToString(priceStep, System.Globalization.CultureInfo.InvariantCulture);
             // Steps of 1 or more get ### with no fractional part; zero and negative steps keep the
             // two-place default.
             if (priceStep >= 1)

@@ -2015,7 +2015,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 }
                 // Recomputed even when CCommPrice is missing, from the current PriceStep text, so
                 // later price rounding follows whatever step is in force.
-                DecimalCount = ComHelper.getDecimalCount(PriceStep.ToString());
+                DecimalCount = ComHelper.getDecimalCount(PriceStep.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 if (b.Columns.Contains("CTransBuyFreeQty"))
                 {
                     TodayEnTransfBuyAmount = Convert.ToDecimal(b.Rows[0]["CTransBuyFreeQty"]);
@@ -2044,7 +2044,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 GoodType = CurStockInfo.GoodType;
                 MarketID = CurStockInfo.MarketId;
                 NumberFormat = ComHelper.setNumberFormat(PriceStep);
-                DecimalCount = ComHelper.getDecimalCount(PriceStep.ToString());
+                DecimalCount = ComHelper.getDecimalCount(PriceStep.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 // Label text shown to the user with the step, e.g. a step of 5 shows it as the
                 // fixed price change of 5.
                 PriceStepStr = "固定变动价位：" + PriceStep;

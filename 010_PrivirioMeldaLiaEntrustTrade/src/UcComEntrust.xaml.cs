@@ -1377,7 +1377,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
             // The count ComHelper.getDecimalCount reports for the price's string form must not
             // exceed DecimalCount.
-            if (ComHelper.getDecimalCount(horizontalTradeViewModel.EntrustPrice.ToString()) >
+            if (ComHelper.getDecimalCount(horizontalTradeViewModel.EntrustPrice.ToString(System.Globalization.CultureInfo.InvariantCulture)) >
                 horizontalTradeViewModel.DecimalCount)
             {
                 HsMessageBox.Show(Application.Current.MainWindow,
