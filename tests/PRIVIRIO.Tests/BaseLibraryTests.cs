@@ -121,9 +121,13 @@ namespace PRIVIRIO.Tests
                 Assert.Empty(SpotSaleXmlHelper.GetPreLst("prebuy"));
                 EntrustModel order = new EntrustModel { StockCode = "AG01", StockName = "白银", UserTradeAccount = "T1", EntrustAmount = 3, EntrustPrice = 5.5m, EntrustBS = "0", EntrustTS = "0", CloseOrder = "0", PreEntrustNO = "", Brand = "", Level = "", DliveryPlace = "", Warehouse = "", DeliveryDate = "", Company = "" };
                 SpotSaleXmlHelper.SetPreLst("prebuy", new ObservableCollection<EntrustModel> { order });
+                // An amount that carries decimal places (2.00) is written as such.
+                EntrustModel sell = new EntrustModel { StockCode = "AG01", StockName = "白银", UserTradeAccount = "T1", EntrustAmount = 2.00m, EntrustPrice = 5.6m, EntrustBS = "1", EntrustTS = "0", CloseOrder = "0", PreEntrustNO = "", Brand = "", Level = "", DliveryPlace = "", Warehouse = "", DeliveryDate = "", Company = "" };
+                SpotSaleXmlHelper.SetPreLst("presell", new ObservableCollection<EntrustModel> { sell });
                 SpotSaleXmlHelper.SavePreXml();
 
                 SpotSaleXmlHelper.LoadPreXml();
+                Assert.Equal(2m, Assert.Single(SpotSaleXmlHelper.GetPreLst("presell")).EntrustAmount);
                 EntrustModel reloaded = Assert.Single(SpotSaleXmlHelper.GetPreLst("prebuy"));
                 Assert.Equal("AG01", reloaded.StockCode);
                 Assert.Equal(3, reloaded.EntrustAmount);

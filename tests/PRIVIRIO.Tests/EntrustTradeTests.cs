@@ -97,6 +97,11 @@ namespace PRIVIRIO.Tests
             Assert.Equal(2m, Convert.ToDecimal(order["entrust_amount"]));
             Assert.Equal("0", order["close_order"]);
             Assert.Equal(vm.entrustInfo.EntrustNo, vm.EntrustQueryViewModel.CurLightNo);
+
+            // A price pushed into the form is rounded to the product's decimal places.
+            vm.DecimalCount = 2;
+            vm.BuyPrice = 5001.456m;
+            Assert.Equal(5001.46m, vm.BuyPrice);
         }
 
         [Fact]
@@ -183,6 +188,13 @@ namespace PRIVIRIO.Tests
             TradeContext.Current.framer = (id, data) => placed = Convert.ToString(data);
             object vm = Activator.CreateInstance(typeof(HorizontalTradeViewModel).Assembly.GetType("Privirio.MeldaLia.EntrustTrade.QuickTrade.EntrustViewModel", true), null, Privirio.MeldaLia.EntrustTrade.Trade.EntrustType.Buy, 440m);
             vm.GetType().GetProperty("StockCode").SetValue(vm, "AU01");
+            // With no account typed, the form still checks its amount (the refusal's message box is
+            // WPF, so the check is called as _Submit calls it).
+            vm.GetType().GetProperty("EntrustAmount").SetValue(vm, 0m);
+            object[] refusal = { null };
+            Assert.False((bool)vm.GetType().GetMethod("checkValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(vm, refusal));
+            Assert.Equal("委托数量必须大于0", refusal[0]);
+            vm.GetType().GetProperty("EntrustAmount").SetValue(vm, 1m);
 
             vm.GetType().GetMethod("_Submit").Invoke(vm, null);
             DataRow order = OpenOrder(placed);

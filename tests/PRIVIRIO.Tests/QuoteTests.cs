@@ -122,6 +122,8 @@ namespace PRIVIRIO.Tests
             int marketNo = H5CommonData.MicMarketNoDic[gold.HqTypeCode.Split('.').First()];
 
             SpotData spot = H5ServiceCaller.GetSpotQuoteOne(gold.ProdCode, marketNo);
+            // An earlier snapshot held a two-level bid book.
+            gold.BidGroup = new System.Collections.ObjectModel.ObservableCollection<EntrustInfo> { new EntrustInfo(), new EntrustInfo() };
             SnapShotCaches.Instance.copy(gold, spot);
 
             Assert.Equal(5, gold.BidGroup.Count);
