@@ -19,8 +19,9 @@ using Xunit;
 namespace PRIVIRIO.Tests
 {
     /// <summary>
-    /// The order-entry and cancel view models of 010 against the trading server stand-in, logged in
-    /// as the login window does, with the user settings, layouts and dictionaries the program loads.
+    /// The order-entry and cancel view models of Privirio.MeldaLia.EntrustTrade against the trading
+    /// server stand-in, logged in as the login window does, with the user settings, layouts and
+    /// dictionaries the program loads.
     /// </summary>
     [Collection("config files")]
     public class EntrustTradeTests

@@ -17,8 +17,9 @@ using Xunit;
 namespace PRIVIRIO.Tests
 {
     /// <summary>
-    /// The quote jobs of 016 against the quote and trading server stand-ins, in the login window's
-    /// order: config files, quote login, T2 login, the user's settings, the market catalogue.
+    /// The quote jobs of H5SDK.Connection against the quote and trading server stand-ins, in the
+    /// login window's order: config files, quote login, T2 login, the user's settings, the market
+    /// catalogue.
     /// </summary>
     [Collection("config files")]
     public class QuoteTests

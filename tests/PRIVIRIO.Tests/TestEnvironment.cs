@@ -16,7 +16,7 @@ namespace PRIVIRIO.Tests
 {
     /// <summary>
     /// The program reads its config files relative to its folder, with plain XML: the tests run
-    /// from their output folder, which holds copies of 013_PRIVIRIO's files.
+    /// from their output folder, which holds copies of PRIVIRIO's files.
     /// </summary>
     internal static class TestEnvironment
     {

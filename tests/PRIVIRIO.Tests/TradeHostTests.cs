@@ -15,8 +15,8 @@ using Xunit;
 namespace PRIVIRIO.Tests
 {
     /// <summary>
-    /// The trade host page (006) through its parts that touch no WPF type: its function menu and
-    /// page table, and the messages it takes from the trading server stand-in.
+    /// The trade host page (Privirio.MeldaLia.Main) through its parts that touch no WPF type: its
+    /// function menu and page table, and the messages it takes from the trading server stand-in.
     /// </summary>
     [Collection("config files")]
     public class TradeHostTests

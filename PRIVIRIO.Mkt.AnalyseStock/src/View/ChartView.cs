@@ -1,6 +1,6 @@
 /*
- * Base of the analysis charts: 014's chart engine (MainCanvas) with a price panel over a volume
- * panel. Draw puts the points on the time slots, which the engine spreads evenly across the width,
+ * Base of the analysis charts: AutoStockChartCtrl's chart engine (MainCanvas) with a price panel
+ * over a volume panel. Draw puts the points on the time slots, which the engine spreads evenly across the width,
  * labels the X axis at the given times and lays the canvas out again. A chart draws again, on the
  * UI thread, each time its view model has loaded.
  */
