@@ -327,23 +327,23 @@ namespace H5SDK.Connection
                     newStock.SellAmount = newStock.OfferGroup[0].EntrustAmount;//卖出量
 
 
-                    newStock.SellOnePic = Math.Round(newStock.OfferGroup[0].EntrustPx, numlenth); ;//卖一价
+                    newStock.SellOnePic = Math.Round(newStock.OfferGroup[0].EntrustPx, numlenth);//卖一价
                     newStock.SellOneAmount = newStock.OfferGroup[0].EntrustAmount;
 
                     newStock.SellTwoPic =
-                        Math.Round(newStock.OfferGroup[1].EntrustPx, numlenth); ;
+                        Math.Round(newStock.OfferGroup[1].EntrustPx, numlenth);
                     newStock.SellTwoAmount = newStock.OfferGroup[1].EntrustAmount;
 
                     newStock.SellThreePic =
-                        Math.Round(newStock.OfferGroup[2].EntrustPx, numlenth); ;
+                        Math.Round(newStock.OfferGroup[2].EntrustPx, numlenth);
                     newStock.SellThreeAmount = newStock.OfferGroup[2].EntrustAmount;
 
                     newStock.SellFourPic =
-                        Math.Round(newStock.OfferGroup[3].EntrustPx, numlenth); ;
+                        Math.Round(newStock.OfferGroup[3].EntrustPx, numlenth);
                     newStock.SellFourAmount = newStock.OfferGroup[3].EntrustAmount;
 
                     newStock.SellFivePic =
-                        Math.Round(newStock.OfferGroup[4].EntrustPx, numlenth); ;
+                        Math.Round(newStock.OfferGroup[4].EntrustPx, numlenth);
                     newStock.SellFiveAmount = newStock.OfferGroup[4].EntrustAmount;
                 }
             }

@@ -111,7 +111,7 @@ namespace Privirio.MeldaLia.Common
             {
                 decimalcount = number.Substring(number.IndexOf(".")).Length - 1;
             }
-            return decimalcount; ;
+            return decimalcount;
         }
         /// <summary>
         /// 根据合约PriceStep值设置显示格式

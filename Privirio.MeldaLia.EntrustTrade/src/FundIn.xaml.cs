@@ -141,7 +141,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             this.m_viewModel.Amount = "";
             this.tbPayPwd.Clear();
             this.tbBankPwd.Clear();
-            this.btnSubmit.IsEnabled = true; ;
+            this.btnSubmit.IsEnabled = true;
             m_viewModel.Refresh();
         }
 

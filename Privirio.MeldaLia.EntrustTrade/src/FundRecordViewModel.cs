@@ -286,7 +286,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         public Dictionary<string, string> GetExButtons()
         {
             // Returns null rather than an empty dictionary.
-            return null; ;
+            return null;
         }
 
         public void ExButtonClick(string key)

@@ -568,13 +568,13 @@ namespace Privirio.MeldaLia.EntrustTrade
             {
                 tradeVM.CustomerLock.IsLock = false;
                 tradeVM.CustomerLock.IsEnabled = true;
-                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"]; ;
+                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"];
             }
             else
             {
                 tradeVM.CustomerLock.IsLock = true;
                 tradeVM.CustomerLock.IsEnabled = false;
-                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"]; ;
+                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"];
             }
         }
 
@@ -588,12 +588,12 @@ namespace Privirio.MeldaLia.EntrustTrade
             if (tradeVM.CustomerLock.IsLock == true)
             {
                 tradeVM.CustomerLock.IsEnabled = false;
-                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"]; ;
+                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"];
             }
             else
             {
                 tradeVM.CustomerLock.IsEnabled = true;
-                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"]; ;
+                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"];
             }
         }
 
@@ -605,13 +605,13 @@ namespace Privirio.MeldaLia.EntrustTrade
             {
                 tradeVM.StockCodeLock.IsLock = false;
                 tradeVM.StockCodeLock.IsEnabled = true;
-                this.btnStockCodeLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"]; ;
+                this.btnStockCodeLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"];
             }
             else
             {
                 tradeVM.StockCodeLock.IsLock = true;
                 tradeVM.StockCodeLock.IsEnabled = false;
-                this.btnStockCodeLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"]; ;
+                this.btnStockCodeLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"];
             }
         }
 
@@ -629,13 +629,13 @@ namespace Privirio.MeldaLia.EntrustTrade
             {
                 tradeVM.PriceTypeLock.IsLock = false;
                 tradeVM.PriceTypeLock.IsEnabled = true;
-                this.btnPriceTypeLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"]; ;
+                this.btnPriceTypeLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"];
             }
             else
             {
                 tradeVM.PriceTypeLock.IsLock = true;
                 tradeVM.PriceTypeLock.IsEnabled = false;
-                this.btnPriceTypeLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"]; ;
+                this.btnPriceTypeLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"];
             }
         }
 
@@ -675,7 +675,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             // AmountSetLock.IsEnabled through its binding.
             if (tradeVM.CustomerLock.IsLock == false)
             {
-                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"]; ;
+                this.btnCustomerLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"];
             }
             else
             {
@@ -693,20 +693,20 @@ namespace Privirio.MeldaLia.EntrustTrade
 
             if (tradeVM.PriceTypeLock.IsLock == false)
             {
-                this.btnPriceTypeLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"]; ;
+                this.btnPriceTypeLock.Background = (ImageBrush)Application.Current.Resources["InputSetLock"];
             }
             else
             {
-                this.btnPriceTypeLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"]; ;
+                this.btnPriceTypeLock.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"];
             }
 
             if (tradeVM.AmountSetLock.IsLock == false)
             {
-                this.btnAmountSet.Background = (ImageBrush)Application.Current.Resources["InputSetLock"]; ;
+                this.btnAmountSet.Background = (ImageBrush)Application.Current.Resources["InputSetLock"];
             }
             else
             {
-                this.btnAmountSet.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"]; ;
+                this.btnAmountSet.Background = (ImageBrush)Application.Current.Resources["InputSetNoLock"];
             }
         }
 

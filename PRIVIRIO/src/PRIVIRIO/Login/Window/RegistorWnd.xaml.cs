@@ -57,7 +57,7 @@ namespace PRIVIRIO.Login.Window
                 certTypes = new SortedList<int, string>() { 
                     { 0, "居民身份证" },
                     { 1, "社会保障证" },
-                    { 2, "其他证件" }}; ;
+                    { 2, "其他证件" }};
             }
 
             lstTxtBoxs = new HsTextBox[] { txtAccount, txtName, txtEmail, txtZipCode, txtPhoneNo, txtCheckCode };
@@ -605,7 +605,7 @@ namespace PRIVIRIO.Login.Window
             e.Handled = true;
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.Title = "选择文件";
-            dlg.Filter = "JPG图像|*.jpg|PNG图像|*.png|BMP图像|*.bmp|GIF图像|*.gif"; ;
+            dlg.Filter = "JPG图像|*.jpg|PNG图像|*.png|BMP图像|*.bmp|GIF图像|*.gif";
             dlg.Multiselect = false;
             bool? result = dlg.ShowDialog();
             if (result.HasValue && result.Value)

@@ -189,7 +189,7 @@ namespace Privirio.MeldaLia.Query
                         i++;
                         StockInfoModel model = new StockInfoModel();
                         model.StockCode = FormatterHelper.GetColStringValue(dataTable, dr, T2FieldName.StockCode);
-                        model.GoodType = FormatterHelper.GetColStringValue(dataTable, dr, T2FieldName.GoodType); ;
+                        model.GoodType = FormatterHelper.GetColStringValue(dataTable, dr, T2FieldName.GoodType);
                         model.StockName = FormatterHelper.GetColStringValue(dataTable, dr, T2FieldName.StockName);
                         model.MarketId = FormatterHelper.GetColStringValue(dataTable, dr, T2FieldName.MarketId);
                         // Limit, step, unit and price-limit columns are read as decimals, while
