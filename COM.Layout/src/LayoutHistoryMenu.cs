@@ -146,16 +146,16 @@ namespace COM.Layout
         {
             menuName = string.Empty;
         }
-        public HistoryMenu(int w)
+        public HistoryMenu(int id)
         {
             menuName = string.Empty;
-            menuId = w;
+            menuId = id;
         }
-        public HistoryMenu(string t, int w)
+        public HistoryMenu(string name, int id)
         {
             menuName = string.Empty;
-            menuName = t;
-            menuId = w;
+            menuName = name;
+            menuId = id;
         }
     }
 }

@@ -8,9 +8,9 @@ namespace COM.Model
 {
     public class FiledValue : INotifyPropertyChanged
     {
-        public FiledValue(object index)
+        public FiledValue(object value)
         {
-            this.Field = index;
+            this.Field = value;
         }
         private object field;
         public object Field

@@ -157,10 +157,10 @@ namespace COM.XmlOperate
 
             // Keeps list order among columns with Vis set; the same duplicate-key rule as
             // GetAllColumns applies.
-            List<ConfigCol> dic = _lstCols.Where(q => q.Vis == true).ToList();
+            List<ConfigCol> visibleCols = _lstCols.Where(q => q.Vis == true).ToList();
             Dictionary<string, string> newdic = new Dictionary<string, string>();
-            for (int i = 0; i < dic.Count; i++) {
-                newdic.Add(dic[i].Name, dic[i].Header);
+            for (int i = 0; i < visibleCols.Count; i++) {
+                newdic.Add(visibleCols[i].Name, visibleCols[i].Header);
 
             }
          

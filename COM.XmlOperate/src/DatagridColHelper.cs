@@ -143,11 +143,11 @@ namespace COM.XmlOperate
 
 
             }
-            catch (Exception tr)
+            catch (Exception ex)
             {
                 // A failure partway through leaves root already emptied and holding only the
                 // groups appended before it.
-                HSUCF.WPF.Core.UcfContext.LogError(tr.ToString());
+                HSUCF.WPF.Core.UcfContext.LogError(ex.ToString());
             }
         }
         #endregion
@@ -219,9 +219,9 @@ namespace COM.XmlOperate
                     _lstGroup.Add(config);
                 }
             }
-            catch (Exception uy)
+            catch (Exception ex)
             {
-                HSUCF.WPF.Core.UcfContext.LogError(uy.ToString());
+                HSUCF.WPF.Core.UcfContext.LogError(ex.ToString());
             }
 
         }

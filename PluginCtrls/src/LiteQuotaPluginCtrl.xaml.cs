@@ -33,14 +33,14 @@ namespace PluginCtrls
             // attached.
             Database.OnQuoteStockChangeEvent -= LiteQuotaStockEvent;
             Database.OnQuoteStockChangeEvent += LiteQuotaStockEvent;
-            this.Closed -= ChangeStockEvent;
-            this.Closed += ChangeStockEvent;
+            this.Closed -= OnCancelEvent;
+            this.Closed += OnCancelEvent;
         }
 
         /// <summary>
-        /// Despite its name, this is the Closed handler, not a stock change handler.
+        /// Closed handler: activates the main window and detaches the stock handler.
         /// </summary>
-        private void ChangeStockEvent(object sender, EventArgs e)
+        private void OnCancelEvent(object sender, EventArgs e)
         {
             Application.Current.MainWindow.Activate();
             Database.OnQuoteStockChangeEvent -= LiteQuotaStockEvent;

@@ -136,17 +136,17 @@ namespace Privirio.MeldaLia.VMBase
             Company = curStock == null ? string.Empty : curStock.Company;
             if (curStock != null)
             {
-                string date = ""; string month = ""; string day = ""; string result = "";
+                string year = ""; string month = ""; string day = ""; string result = "";
                 // The date is expected to start with eight digits in year, month, day order. For
                 // example, ABCDEFGH becomes ABCD, then the separator, then EF, then the separator,
                 // then GH. Any characters after the eighth are dropped. A null or shorter value
                 // leaves DeliveryDate empty.
-                if (curStock.DeliveryDate != null && curStock.DeliveryDate.ToString().Length >= 8)
+                if (curStock.DeliveryDate != null && curStock.DeliveryDate.Length >= 8)
                 {
-                    date = curStock.DeliveryDate.Substring(0, 4);
+                    year = curStock.DeliveryDate.Substring(0, 4);
                     month = curStock.DeliveryDate.Substring(4, 2);
                     day = curStock.DeliveryDate.Substring(6, 2);
-                    result = date + DataConstant.PUBLIC_SEPARATOR_ONE + month + DataConstant.PUBLIC_SEPARATOR_ONE + day;
+                    result = year + DataConstant.PUBLIC_SEPARATOR_ONE + month + DataConstant.PUBLIC_SEPARATOR_ONE + day;
                 }
                 DeliveryDate = curStock == null ? string.Empty : result;
             }
@@ -329,30 +329,30 @@ namespace Privirio.MeldaLia.VMBase
             H5ServiceCaller.AddSpotSubOne(H5CommonData.MicMarketNoDic[hqCode], stock.ProdCode, SpotOnApushData);
         }
 
-        private void SpotOnApushData(Hundsun.Framework.H5Common.SpotData t)
+        private void SpotOnApushData(Hundsun.Framework.H5Common.SpotData spotData)
         {
             Stock newStock = null;
             // Pushes for a quote type with no cached snapshot list are ignored.
-            if (!SnapShotCaches.Instance.m_snapshotList.ContainsKey(t.HqTypeCode))
+            if (!SnapShotCaches.Instance.m_snapshotList.ContainsKey(spotData.HqTypeCode))
             {
                 return;
             }
             // Linear search of the cached list for the pushed product. The cached Stock object is
             // updated in place, so other holders of that instance see the new values too.
-            foreach (Stock stock in SnapShotCaches.Instance.m_snapshotList[t.HqTypeCode])
+            foreach (Stock stock in SnapShotCaches.Instance.m_snapshotList[spotData.HqTypeCode])
             {
-                if (stock.ProdCode == t.ProdCode)
+                if (stock.ProdCode == spotData.ProdCode)
                 {
                     newStock = stock;
                     break;
                 }
             }
-            if (newStock != null && newStock.ProdCode == t.ProdCode)
+            if (newStock != null && newStock.ProdCode == spotData.ProdCode)
             {
                 // The cache is copied first, so that setPrice below reads the pushed LastPx rather
                 // than the previous one.
-                SnapShotCaches.Instance.copy(newStock, t);
-                updateTransactionAndFiveQuotation(t);
+                SnapShotCaches.Instance.copy(newStock, spotData);
+                updateTransactionAndFiveQuotation(spotData);
                 if (IsPriceFollow == 1 && newStock.ProdCode == StockCode)
                 {
                     setPrice(newStock);

@@ -297,11 +297,11 @@ namespace DataCache
 
                         if (temoList != null && temoList.Count > 0)
                         {
-                            Type _TC = temoList[0].GetType();
-                            PropertyInfo _p = _TC.GetProperty(pkName);
+                            Type _itemType = temoList[0].GetType();
+                            PropertyInfo _keyProperty = _itemType.GetProperty(pkName);
                             // Matches by boxed Equals, so the value's type must equal the
                             // property's type: an int property holding 5 does not match a long 5.
-                            DeleteWhere<TItem>(_DB, _tableName, t => _p.GetValue(t, null).Equals(value));
+                            DeleteWhere<TItem>(_DB, _tableName, t => _keyProperty.GetValue(t, null).Equals(value));
                         }
 
                         _DB.Commit();
@@ -342,13 +342,13 @@ namespace DataCache
 
                     if (temoList != null && temoList.Count > 0)
                     {
-                        Type _TC = temoList[0].GetType();
-                        PropertyInfo _p = _TC.GetProperty(pkName);
+                        Type _itemType = temoList[0].GetType();
+                        PropertyInfo _keyProperty = _itemType.GetProperty(pkName);
                         // A null valueList throws here and is logged by the catch; this is reached
                         // only when the table has records.
                         foreach (var item in valueList)
                         {
-                            DeleteWhere<TItem>(_DB, _tableName, t => _p.GetValue(t, null).Equals(item));
+                            DeleteWhere<TItem>(_DB, _tableName, t => _keyProperty.GetValue(t, null).Equals(item));
                         }
                     }
                 }
@@ -382,14 +382,14 @@ namespace DataCache
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void InsertDataToTable<T>(T _EqpRata, string _dataBaseName,
+        public void InsertDataToTable<T>(T _item, string _dataBaseName,
             string _tableName)
         {
             try
             {
                 // A null item is skipped; otherwise GetDataBasePath may create the file and the
                 // table on first insert.
-                if (_EqpRata == null)
+                if (_item == null)
                 {
                     return;
                 }
@@ -397,7 +397,7 @@ namespace DataCache
                 using (var _DB = new LiteDatabase(GetDataBasePath(_dataBaseName)))
                 {
                     var _Table = _DB.GetCollection<T>(_tableName);
-                    _Table.Insert(_EqpRata);
+                    _Table.Insert(_item);
                 }
             }
             catch (Exception ex)

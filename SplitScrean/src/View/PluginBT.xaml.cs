@@ -140,11 +140,11 @@ namespace SplitScrean.View
                         } 
                 }
             }
-            catch (Exception o)
+            catch (Exception ex)
             {
                 // A failed chart is only logged. Because OpenNewWindow did not finish, the toolbar
                 // is not closed.
-                UcfContext.LogError(o.ToString());
+                UcfContext.LogError(ex.ToString());
             }
         }
         /// <summary>

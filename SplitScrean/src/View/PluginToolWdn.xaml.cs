@@ -47,10 +47,10 @@ namespace SplitScrean.View
         {
             foreach (var item in XmlGrobal.GB_ToolUIList)
             {
-                var o = new PluginBT(item,this);
+                var button = new PluginBT(item,this);
 
-                dp_tool.Children.Add(o);
-                DockPanel.SetDock(o, Dock.Left);
+                dp_tool.Children.Add(button);
+                DockPanel.SetDock(button, Dock.Left);
             }
         }
     }
