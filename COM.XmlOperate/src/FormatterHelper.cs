@@ -127,13 +127,13 @@ namespace COM.XmlOperate
             return date;
         }
 
-        public static Visibility Bool2Visibility(bool str)
+        public static Visibility Bool2Visibility(bool visible)
         {
 
             // True maps to Visible. False maps to Collapsed rather than Hidden, so the element
             // also gives up its layout space.
             Visibility cVisible = Visibility.Visible;
-            if (!str)
+            if (!visible)
             {
                 cVisible = Visibility.Collapsed;
             }
@@ -144,9 +144,9 @@ namespace COM.XmlOperate
         /// Maps the layout's Halignment code to a cell style: "1" left, "2" center, and "3" or any
         /// other value, null included, right.
         /// </summary>
-        private static Style GetStyle(string a)
+        private static Style GetStyle(string alignment)
         {
-            switch (a)
+            switch (alignment)
             {
                 case "1": return LeftStyle;
                 case "2": return CenterStyle;
@@ -254,7 +254,7 @@ namespace COM.XmlOperate
             System.Windows.Controls.DataGridColumn column =
                 new System.Windows.Controls.DataGridTemplateColumn
                 {
-                    Width = (double)colinfo.Width,
+                    Width = colinfo.Width,
                     Header = colinfo.HeaderText,
                     CanUserSort = false,
                     CanUserReorder = false,
@@ -282,7 +282,7 @@ namespace COM.XmlOperate
             System.Windows.Controls.DataGridColumn column =
                 new System.Windows.Controls.DataGridTemplateColumn
                 {
-                    Width = (double)colinfo.Width,
+                    Width = colinfo.Width,
                     Header = colinfo.HeaderText,
                     CanUserSort = false,
                     CellTemplate = dataTemplate
@@ -304,13 +304,13 @@ namespace COM.XmlOperate
             dataBinding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             System.Windows.FrameworkElementFactory displayFraElementFactory2 = new System.Windows.FrameworkElementFactory(typeof(HSUCF.WPF.Controls.HsButton));
             displayFraElementFactory2.SetValue(HSUCF.WPF.Controls.HsButton.ContentProperty, dataBinding);
-            displayFraElementFactory2.SetValue(HSUCF.WPF.Controls.HsButton.WidthProperty, (double)colinfo.Width);
+            displayFraElementFactory2.SetValue(HSUCF.WPF.Controls.HsButton.WidthProperty, colinfo.Width);
             dataTemplate.VisualTree = displayFraElementFactory2;
 
             System.Windows.Controls.DataGridColumn column =
                 new System.Windows.Controls.DataGridTemplateColumn
                 {
-                    Width = (double)colinfo.Width,
+                    Width = colinfo.Width,
                     Header = colinfo.HeaderText,
                     CanUserSort = false,
                     CellTemplate = dataTemplate
@@ -326,7 +326,7 @@ namespace COM.XmlOperate
         private static System.Windows.Controls.DataGridColumn CreateTextColumn(MyGrid.Column colinfo, int index)
         {
             System.Windows.Controls.DataGridTextColumn textColumn = new System.Windows.Controls.DataGridTextColumn();
-            textColumn.Width = (double)colinfo.Width;
+            textColumn.Width = colinfo.Width;
             textColumn.Header = colinfo.HeaderText;
             textColumn.CellStyle = GetStyle(colinfo.Halignment);
             if (false == colinfo.CanSort)
@@ -418,7 +418,7 @@ namespace COM.XmlOperate
             System.Windows.Controls.DataGridColumn column =
                 new System.Windows.Controls.DataGridTemplateColumn
                 {
-                    Width = (double)colinfo.Width,
+                    Width = colinfo.Width,
                     Header = colinfo.HeaderText,
                     CanUserSort = false,
                     CellTemplate = dataTemplate
@@ -434,7 +434,7 @@ namespace COM.XmlOperate
         private static System.Windows.Controls.DataGridColumn CreateBoundTextColumn(MyGrid.Column colinfo)
         {
             System.Windows.Controls.DataGridTextColumn textColumn = new System.Windows.Controls.DataGridTextColumn();
-            textColumn.Width = (double)colinfo.Width;
+            textColumn.Width = colinfo.Width;
             textColumn.Header = colinfo.HeaderText;
             textColumn.CellStyle = GetStyle(colinfo.Halignment);
             if (false == colinfo.CanSort)

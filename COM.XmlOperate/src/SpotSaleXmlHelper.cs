@@ -304,8 +304,7 @@ namespace COM.XmlOperate
                     // stamped with today is appended.
                     XmlElement element = document.CreateElement("Detial");
                     element.SetAttribute("User", GlobalData.UserId);
-                    string time1 = DateTime.Today.ToString("yyyyMMdd");
-                    element.SetAttribute("Time", time1);
+                    element.SetAttribute("Time", DateTime.Today.ToString("yyyyMMdd"));
                     foreach (KeyValuePair<string, ObservableCollection<EntrustModel>> pair in preLst)
                     {
                         XmlElement usage = document.CreateElement("UsageType");
@@ -343,8 +342,7 @@ namespace COM.XmlOperate
                     XmlElement table = document.CreateElement("Table");
                     XmlElement element = document.CreateElement("Detial");
                     element.SetAttribute("User", GlobalData.UserId);
-                    string time = DateTime.Today.ToString("yyyyMMdd");
-                    element.SetAttribute("Time", time);
+                    element.SetAttribute("Time", DateTime.Today.ToString("yyyyMMdd"));
                     foreach (KeyValuePair<string, ObservableCollection<EntrustModel>> pair in preLst)
                     {
                         XmlElement usage = document.CreateElement("UsageType");

@@ -192,9 +192,7 @@ namespace COM.XmlOperate
                             // The cached list itself is returned, not a copy, so a caller's
                             // changes show up in later lookups; the result is null when the type
                             // or grid is not found.
-                            rtnValue = item2.Value;
-
-                            return rtnValue;
+                            return item2.Value;
                         }
                     }
                 }
@@ -238,8 +236,7 @@ namespace COM.XmlOperate
                                 // Each column node needs both Key and Value attributes; a missing
                                 // one makes .Value throw NullReferenceException, which the same
                                 // catch handles.
-                                var tup = new Tuple<string, string>(column.Attributes["Key"].Value, column.Attributes["Value"].Value);
-                                columnList.Add(tup);
+                                columnList.Add(new Tuple<string, string>(column.Attributes["Key"].Value, column.Attributes["Value"].Value));
                             }
                             // A repeated grid Code within one business type, or a repeated
                             // business Code at the Add below, also throws and ends the loading.

@@ -45,9 +45,9 @@ namespace PluginCtrls
             // set.
             multeChart.registerobjectListData();
             multeChart.ChangeAnalysePicType(multeChart.PicCount);
-            // Database.KlinePeroid is read and converted to int on each reload, so a changed
-            // period takes effect at the next load or stock change.
-            multeChart.SetPeroid(Convert.ToInt32(Database.KlinePeroid));
+            // Database.KlinePeroid is read on each reload, so a changed period takes effect at
+            // the next load or stock change.
+            multeChart.SetPeroid(Database.KlinePeroid);
             multeChart.UpdateStocks();
         }
 

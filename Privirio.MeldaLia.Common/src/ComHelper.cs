@@ -32,14 +32,14 @@ namespace Privirio.MeldaLia.Common
             // matches at any depth the result is null.
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(Parent); i++)
             {
-                DependencyObject v = (DependencyObject)VisualTreeHelper.GetChild(Parent, i);
+                DependencyObject v = VisualTreeHelper.GetChild(Parent, i);
                 if (v != null && v is T)
                 {
                     return (T)v;
                 }
                 else
                 {
-                    T c = ChildOfType<T>(v) as T;
+                    T c = ChildOfType<T>(v);
                     if (c != null)
                     { return c; }
                 }
