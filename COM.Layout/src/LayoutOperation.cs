@@ -106,9 +106,9 @@ namespace COM.Layout
                 // previous list stays as it was. Refilling the same collection object lets
                 // anything bound to it see the change.
                 layoutInfos.Clear();
-                foreach(LayoutInfo var in _layouts)
+                foreach(LayoutInfo layout in _layouts)
                 {
-                    layoutInfos.Add(var);
+                    layoutInfos.Add(layout);
                 }
             }
             catch(Exception e)
@@ -200,7 +200,7 @@ namespace COM.Layout
             else if (fallbacks.Last().PluginId != pluginID)
             {
                 // 插件id为菜单，则清除所有历史菜单
-                if (pluginID == 1000)
+                if (pluginID == COM.XmlOperate.Const.QUOTATION_PLUGIN_ID)
                 {
                     // Plugin 1000 resets the history, so back navigation never goes below it.
                     fallbacks.Clear();
@@ -225,7 +225,7 @@ namespace COM.Layout
                 }
             }
             // 历史菜单层里最后一个菜单的插件ID和现在所设置菜单的插件是同一个插件1003（K线首页）
-            else if (fallbacks.Last().PluginId == 1003 && fallbacks.Last().PanelId != panelID)
+            else if (fallbacks.Last().PluginId == COM.XmlOperate.Const.ANALYSE_PLUGIN_ID && fallbacks.Last().PanelId != panelID)
             {
                 // 现在所设置的菜单是K线
                 if (fallbacks.Last().PanelId == Convert.ToInt32(PANELTYPE.KLine)
@@ -300,7 +300,7 @@ namespace COM.Layout
 
                 // Entries of other plugins leave CurPanelId unchanged, so their panel IDs are not
                 // restored.
-                if (CurPluginId == 1003)
+                if (CurPluginId == COM.XmlOperate.Const.ANALYSE_PLUGIN_ID)
                 {
                     CurPanelId = fallbacks.Last().PanelId;
                 }

@@ -17,7 +17,7 @@ namespace Privirio.MeldaLia.VMBase.Query
     /// </summary>
     public class ArbCancelOrderVM : ViewModelBase, IGetClassField
     {
-        private const int FuncID = 305640;
+        private const int FuncID = T2FuncConts.IDArbitrageOrder;
         private const string GridName = "datagrid_common";
 
         private ItemsSourceAdapter adapter;
