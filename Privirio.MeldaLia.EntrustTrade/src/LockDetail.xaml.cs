@@ -291,7 +291,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                         {
                             // The first HsNumericUpDown under the last cell is the quantity input
                             // from the colPurchaseUnLockWeight template.
-                            HsNumericUpDown hnud = GetVisualChild<HsNumericUpDown>(cont as UIElement);
+                            HsNumericUpDown hnud = GetVisualChild<HsNumericUpDown>(cont);
                             hnud.IsEnabled = true;
 
                             int iIsChecked = viewModel.Adapter.IndexOf("IsChecked", false);
@@ -334,7 +334,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                         UIElement cont = cell.Content as UIElement;
                         if (cont != null)
                         {
-                            HsNumericUpDown hnud = GetVisualChild<HsNumericUpDown>(cont as UIElement);
+                            HsNumericUpDown hnud = GetVisualChild<HsNumericUpDown>(cont);
                             hnud.IsEnabled = false;
                             // The value is subtracted before it is cleared. For example, a total
                             // of 50 with this row at 20 becomes 30.
@@ -460,7 +460,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                         UIElement cont = cell.Content as UIElement;
                         if (cont != null)
                         {
-                            HsNumericUpDown hnud = GetVisualChild<HsNumericUpDown>(cont as UIElement);
+                            HsNumericUpDown hnud = GetVisualChild<HsNumericUpDown>(cont);
                             hnud.IsEnabled = true;
 
                             int iIsChecked = viewModel.Adapter.IndexOf("IsChecked", false);
@@ -503,7 +503,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                         UIElement cont = cell.Content as UIElement;
                         if (cont != null)
                         {
-                            HsNumericUpDown hnud = GetVisualChild<HsNumericUpDown>(cont as UIElement);
+                            HsNumericUpDown hnud = GetVisualChild<HsNumericUpDown>(cont);
                             hnud.IsEnabled = false;
                             iSaleLockAmount = iSaleLockAmount - Convert.ToDecimal(hnud.Value);
                             hnud.Value = null;

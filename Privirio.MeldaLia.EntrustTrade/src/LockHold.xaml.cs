@@ -498,15 +498,15 @@ namespace Privirio.MeldaLia.EntrustTrade
                     foreach (DatagridViewModel dataGridViewModel in viewModel.ListHold)
                     {
                         // Rows of the other side are skipped entirely.
-                        if (Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUYORSALE, (DatagridViewModel)dataGridViewModel)) == DisplayConst.LETTER_B)
+                        if (Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUYORSALE, dataGridViewModel)) == DisplayConst.LETTER_B)
                         {
-                            if (tbPurchasePlan.Text.Equals(Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, (DatagridViewModel)dataGridViewModel))))
+                            if (tbPurchasePlan.Text.Equals(Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, dataGridViewModel))))
                             {
                                 //买方持有量
-                                this.ADecimal = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, (DatagridViewModel)dataGridViewModel));
+                                this.ADecimal = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, dataGridViewModel));
                                 // The variety ID is read from the MASTER_CONDECLARENO field, the
                                 // same field the grid selection uses.
-                                this.strPurchaseVarietyID = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CONDECLARENO, (DatagridViewModel)dataGridViewModel));
+                                this.strPurchaseVarietyID = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CONDECLARENO, dataGridViewModel));
                                 // The lockable minimum is recalculated only when the varieties
                                 // match. Otherwise ADecimal is updated but the display keeps its
                                 // previous value.
@@ -525,8 +525,8 @@ namespace Privirio.MeldaLia.EntrustTrade
                                 }
                                 // A typed plan code takes its row's member code and trade
                                 // date, as a grid pick does.
-                                lockMemberCode = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUSINESSCHARACTER, (DatagridViewModel)dataGridViewModel));
-                                lockTradeDate = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CATEGORYCODE, (DatagridViewModel)dataGridViewModel));
+                                lockMemberCode = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUSINESSCHARACTER, dataGridViewModel));
+                                lockTradeDate = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CATEGORYCODE, dataGridViewModel));
                                 // The scan stops at the first B row whose plan code matches.
                                 break;
                             }
@@ -569,13 +569,13 @@ namespace Privirio.MeldaLia.EntrustTrade
                     foreach (DatagridViewModel dataGridViewModel in viewModel.ListHold)
                     {
                         // Only rows whose side field is S take part in the search.
-                        if (Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUYORSALE, (DatagridViewModel)dataGridViewModel)) == DisplayConst.LETTER_S)
+                        if (Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUYORSALE, dataGridViewModel)) == DisplayConst.LETTER_S)
                         {
-                            if (tbSalePlan.Text.Equals(Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, (DatagridViewModel)dataGridViewModel))))
+                            if (tbSalePlan.Text.Equals(Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, dataGridViewModel))))
                             {
                                 //卖方持有量
-                                this.CDecimal = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, (DatagridViewModel)dataGridViewModel));
-                                this.strSaleVarietyID = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CONDECLARENO, (DatagridViewModel)dataGridViewModel));
+                                this.CDecimal = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, dataGridViewModel));
+                                this.strSaleVarietyID = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CONDECLARENO, dataGridViewModel));
                                 // Example: sell 80 and buy 80 give 80 via the else branch, since
                                 // 80 is not less than 80.
                                 if (tbSalePlan.Text != "" && this.strPurchaseVarietyID.Equals(this.strSaleVarietyID))
@@ -593,8 +593,8 @@ namespace Privirio.MeldaLia.EntrustTrade
                                 }
                                 // A typed plan code takes its row's member code and trade
                                 // date, as a grid pick does.
-                                lockMemberCode = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUSINESSCHARACTER, (DatagridViewModel)dataGridViewModel));
-                                lockTradeDate = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CATEGORYCODE, (DatagridViewModel)dataGridViewModel));
+                                lockMemberCode = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BUSINESSCHARACTER, dataGridViewModel));
+                                lockTradeDate = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CATEGORYCODE, dataGridViewModel));
                                 // The first matching S row wins and the rest of the list is not
                                 // checked.
                                 break;

@@ -331,8 +331,7 @@ namespace Privirio.MeldaLia.EntrustTrade
 					// DataRow that belongs to one table cannot be added to another. If nothing
 					// matches, the grid is built from an empty table.
 					DataTable o = e.Clone();
-					DataRow[] array = bf;
-					foreach (DataRow be in array)
+					foreach (DataRow be in bf)
 					{
 						o.ImportRow(be);
 					}

@@ -362,7 +362,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                     int num2 = ((DataGrid) this.dgPurchasePlan).Columns.Count - 1;
                     // GetVisualChild searches the row's visual tree for the cells presenter, whose
                     // generator returns the cell at that column index.
-                    DataGridCell cell = (DataGridCell) ((DataGridCellsPresenter) GetVisualChild<DataGridCellsPresenter>(row)).ItemContainerGenerator.ContainerFromIndex(num2);
+                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(num2);
                     if (cell != null)
                     {
                         UIElement uiElement = cell.Content as UIElement;
@@ -409,7 +409,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 if (row != null)
                 {
                     int num2 = ((DataGrid) this.dgPurchasePlan).Columns.Count - 1;
-                    DataGridCell cell = (DataGridCell) ((DataGridCellsPresenter) GetVisualChild<DataGridCellsPresenter>(row)).ItemContainerGenerator.ContainerFromIndex(num2);
+                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(num2);
                     if (cell != null)
                     {
                         UIElement uiElement = cell.Content as UIElement;
@@ -557,7 +557,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 if (row != null)
                 {
                     int num2 = ((DataGrid) this.dgSalePlan).Columns.Count - 1;
-                    DataGridCell cell = (DataGridCell) ((DataGridCellsPresenter) GetVisualChild<DataGridCellsPresenter>(row)).ItemContainerGenerator.ContainerFromIndex(num2);
+                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(num2);
                     if (cell != null)
                     {
                         UIElement uiElement = cell.Content as UIElement;
@@ -598,7 +598,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 if (row != null)
                 {
                     int num2 = ((DataGrid) this.dgSalePlan).Columns.Count - 1;
-                    DataGridCell cell = (DataGridCell) ((DataGridCellsPresenter) GetVisualChild<DataGridCellsPresenter>(row)).ItemContainerGenerator.ContainerFromIndex(num2);
+                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(num2);
                     if (cell != null)
                     {
                         UIElement uiElement = cell.Content as UIElement;

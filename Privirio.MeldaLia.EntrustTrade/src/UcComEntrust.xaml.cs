@@ -1348,8 +1348,8 @@ namespace Privirio.MeldaLia.EntrustTrade
             // to either limit pass.
             if (XmlGrobal.OrdRansact[ordransactXmlOperate.Layout][ordransactXmlOperate.LimitCheck])
             {
-                if (horizontalTradeViewModel.EntrustPrice > Convert.ToDecimal(horizontalTradeViewModel.UpperLimitPrice) ||
-                    horizontalTradeViewModel.EntrustPrice < Convert.ToDecimal(horizontalTradeViewModel.DownLimitPrice))
+                if (horizontalTradeViewModel.EntrustPrice > horizontalTradeViewModel.UpperLimitPrice ||
+                    horizontalTradeViewModel.EntrustPrice < horizontalTradeViewModel.DownLimitPrice)
                 {
                     HsMessageBox.Show(Application.Current.MainWindow,
                                       "委托价格不在有效价格范围内!" + horizontalTradeViewModel.DownLimitPrice + "-" +
@@ -1826,9 +1826,9 @@ namespace Privirio.MeldaLia.EntrustTrade
             if (XmlGrobal.OrdRansact[ordransactXmlOperate.Layout][ordransactXmlOperate.LimitCheck])
             {
                 if (this.horizontalTradeViewModel.EntrustPrice >
-                    Convert.ToDecimal(this.horizontalTradeViewModel.UpperLimitPrice) ||
+                    this.horizontalTradeViewModel.UpperLimitPrice ||
                     this.horizontalTradeViewModel.EntrustPrice <
-                    Convert.ToDecimal(this.horizontalTradeViewModel.DownLimitPrice))
+                    this.horizontalTradeViewModel.DownLimitPrice)
                 {
                     this.Dispatcher.BeginInvoke(
                         DispatcherPriority.Render, new Action(delegate
@@ -1903,9 +1903,9 @@ namespace Privirio.MeldaLia.EntrustTrade
             if (XmlGrobal.OrdRansact[ordransactXmlOperate.Layout][ordransactXmlOperate.LimitCheck])
             {
                 if (this.horizontalTradeViewModel.EntrustPrice >
-                    Convert.ToDecimal(this.horizontalTradeViewModel.UpperLimitPrice) ||
+                    this.horizontalTradeViewModel.UpperLimitPrice ||
                     this.horizontalTradeViewModel.EntrustPrice <
-                    Convert.ToDecimal(this.horizontalTradeViewModel.DownLimitPrice))
+                    this.horizontalTradeViewModel.DownLimitPrice)
                 {
                     HsMessageBox.Show(Application.Current.MainWindow,
                                       "委托价格不在有效价格范围内!" + this.horizontalTradeViewModel.DownLimitPrice + "-" +

@@ -47,7 +47,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         {
             // MarketIDQuery fills this from the logged-in markets, and its first entry becomes
             // MarketId.
-            get { return (List<string>)GetValue(() => ListMarketId); }
+            get { return GetValue(() => ListMarketId); }
             set { SetValue(() => ListMarketId, value); }
         }
         #endregion
@@ -60,7 +60,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         {
             // The balance, sub-account, bank and record queries all take this value, so it must be
             // set before they run.
-            get { return (string)GetValue(() => MarketId); }
+            get { return GetValue(() => MarketId); }
             set { SetValue(() => MarketId, value); }
         }
         #endregion
@@ -71,7 +71,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         public int Index
         {
             // Refresh sets this to 0; nothing else here assigns it.
-            get { return (int)GetValue(() => Index); }
+            get { return GetValue(() => Index); }
             set { SetValue(() => Index, value); }
         }
         #endregion
@@ -119,7 +119,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         public string PayPwd
         {
-            get { return (string)GetValue(() => PayPwd); }
+            get { return GetValue(() => PayPwd); }
             set { SetValue(() => PayPwd, value); }
         }
         #endregion
@@ -129,7 +129,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         public string BankPwd
         {
-            get { return (string)GetValue(() => BankPwd); }
+            get { return GetValue(() => BankPwd); }
             set { SetValue(() => BankPwd, value); }
         }
         #endregion
@@ -154,7 +154,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         {
             // Holds the bank_id of the sub-account. BankListQuery matches bank rows against it,
             // and Withdrawcash submits nothing while it is empty.
-            get { return (string)GetValue(() => BankCode); }
+            get { return GetValue(() => BankCode); }
             set { SetValue(() => BankCode, value); }
         }
         #endregion
@@ -165,7 +165,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         public string BankNO
         {
             // Filled by BankNoQuery from the bankaccount column of its first result row.
-            get { return (string)GetValue(() => BankNO); }
+            get { return GetValue(() => BankNO); }
             set { SetValue(() => BankNO, value); }
         }
         #endregion
@@ -179,7 +179,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         private DataTable BankDt
         {
-            get { return (DataTable)GetValue(() => BankDt); }
+            get { return GetValue(() => BankDt); }
             set { SetValue(() => BankDt, value); }
         }
 
@@ -232,7 +232,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         public List<string> ListTransStatus
         {
-            get { return (List<string>)GetValue(() => ListTransStatus); }
+            get { return GetValue(() => ListTransStatus); }
             set { SetValue(() => ListTransStatus, value); }
         }
         #endregion
@@ -241,7 +241,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         public string TransStatus
         {
-            get { return (string)GetValue(() => TransStatus); }
+            get { return GetValue(() => TransStatus); }
             set { SetValue(() => TransStatus, value); }
         }
         /// <summary>
@@ -249,7 +249,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         public int SelectIndex
         {
-            get { return (int)GetValue(() => SelectIndex); }
+            get { return GetValue(() => SelectIndex); }
             set { SetValue(() => SelectIndex, value); }
         }
         #region 列表数据源
@@ -284,7 +284,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         public bool SubmitFailed
         {
-            get { return (bool)GetValue(() => SubmitFailed); }
+            get { return GetValue(() => SubmitFailed); }
             set { SetValue(() => SubmitFailed, value); }
         } 
         #endregion

@@ -1106,8 +1106,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             ButtonFoucs();
             this.btnTransf.BorderBrush = Brushes.Blue;
 
-            bool IsOk = ValidatePirce();
-            if (!IsOk)
+            if (!ValidatePirce())
                 return;
             //校验形式委托必填参数
             if (tradeVM.EntrustBS == "" || tradeVM.EntrustBS == null)
@@ -2161,8 +2160,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             Regex regex = new Regex("^[2][0-9]{6}");
 
             // The check runs only while keyboard focus stays inside this window.
-            bool keyboardFocus = this.IsKeyboardFocusWithin;
-            if (keyboardFocus)
+            if (this.IsKeyboardFocusWithin)
             {
                 bool _IsExists = false;
                 foreach (TradeAccountModel _item in tradeVM.ListTradeAccount)
