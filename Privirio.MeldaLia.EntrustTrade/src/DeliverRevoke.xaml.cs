@@ -43,7 +43,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             InitializeComponent();
 
             //按钮名称
-            btnAllChooose();
+            SetButtonContent();
 
             //显示datagride表头名称
             FormatterHelper.DisplayDatagrid(this.dgDeliverRevoke.Columns, COM.Common.ConstDefined.TodayDelivery, T2FunctionID.TodayDeliveryQuery);
@@ -59,7 +59,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// Fills each toolbar button's caption from the DefaultDisplay section of the display
         /// settings. Only the constructor calls it.
         /// </summary>
-        void btnAllChooose()
+        void SetButtonContent()
         {
             btnAll.Content=IniOperate.GetDisplaySetting("DefaultDisplay", "AllChooose");
             btnInverse.Content=IniOperate.GetDisplaySetting("DefaultDisplay", "InverseChoose");

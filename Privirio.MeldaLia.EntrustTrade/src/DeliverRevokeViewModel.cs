@@ -75,10 +75,10 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
         }
 
-        private void OnTodayDeliveryQuery(IT2ESBMessage arg1, DataTable arg2)
+        private void OnTodayDeliveryQuery(IT2ESBMessage message, DataTable table)
         {
             // A missing or empty reply clears the list instead of leaving earlier rows on screen.
-            if (arg2 == null || arg2.Rows.Count <= 0) 
+            if (table == null || table.Rows.Count <= 0) 
             {
                 ListDeliverRevoke = null;
                 return;
@@ -86,7 +86,7 @@ namespace Privirio.MeldaLia.EntrustTrade
 
             // Only the first reply row is read, and its CursorData column holds the result set as
             // bytes that are rebuilt into a table.
-            DataTable dt = T2Operate.GetDtFromByteArray(arg2.Rows[0]["CursorData"]);
+            DataTable dt = T2Operate.GetDtFromByteArray(table.Rows[0]["CursorData"]);
              
             if(dt != null && dt.Rows.Count > 0)
             {

@@ -41,7 +41,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// passes them to DeliveryApply and the confirmation text.
         /// </summary>
         private string _holdDate = "";
-        private string _entrustId = "";
+        private string _entrustBs = "";
         private string _holdId = "";
         private string _goodsCode = "";
         /// <summary>
@@ -117,12 +117,13 @@ namespace Privirio.MeldaLia.EntrustTrade
                 UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting("EcMessage", "Error04", enumBizType.entrustTrade));
                 return;
             }
-            // The direction in the prompt comes from _entrustId, the last selected or matched holding, not from
-            // the combo box; choosing Cancel ends the submit without sending anything.
+            // The direction in the prompt comes from _entrustBs, the last selected or matched
+            // holding, not from the combo box; choosing Cancel ends the submit without sending
+            // anything.
             if (UIElementHelper.ShowWarning(
                             IniOperate.GetDisplaySetting("EcMessage", "Confirm01", enumBizType.entrustTrade) + "\r\n" +
                             IniOperate.GetDisplaySetting("EcMessage", "Confirm02", enumBizType.entrustTrade) + tbPlanCode.Text + "\r\n" +
-                            IniOperate.GetDisplaySetting("EcMessage", "Confirm03", enumBizType.entrustTrade) + TradeKeyValues.GetDictionValue("Drct", _entrustId) + "\r\n" +
+                            IniOperate.GetDisplaySetting("EcMessage", "Confirm03", enumBizType.entrustTrade) + TradeKeyValues.GetDictionValue("Drct", _entrustBs) + "\r\n" +
                             IniOperate.GetDisplaySetting("EcMessage", "Confirm04", enumBizType.entrustTrade) + numAmount.Value, 
                             MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
                 return;
@@ -130,7 +131,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             string message = string.Empty;
             // Hold date, hold id and goods code come from the last grid selection or from the
             // held row matched by the typed plan code.
-            if (_viewModel.DeliveryApply(_holdDate, _holdId, _goodsCode, tbPlanCode.Text, _entrustId, Convert.ToDecimal(numAmount.Value), out message))
+            if (_viewModel.DeliveryApply(_holdDate, _holdId, _goodsCode, tbPlanCode.Text, _entrustBs, Convert.ToDecimal(numAmount.Value), out message))
             {
                 UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting("EcMessage", "Confirm05", enumBizType.entrustTrade));
                 _viewModel.PlanCode = "";
@@ -228,14 +229,14 @@ namespace Privirio.MeldaLia.EntrustTrade
                 // Column positions must follow the field order of the hold rows: 1 plan code, 2
                 // direction key, 3 available, 4 minimum, 6 hold id, 7 goods code, 8 hold date.
                 numAmount.Value = 0;
-                _entrustId = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[2].Field.ToString();
+                _entrustBs = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[2].Field.ToString();
                 // The direction is set before the plan code so that tbPlanCode_TextChanged, fired
                 // by the next line, finds a direction and fills _availableAmount and
                 // _minDeliveryAmount instead of warning and clearing.
-                cmbEntrustBs.Text = TradeKeyValues.GetDictionValue("Drct", _entrustId);
+                cmbEntrustBs.Text = TradeKeyValues.GetDictionValue("Drct", _entrustBs);
                 tbPlanCode.Text = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[1].Field.ToString();
                 // The plan code's handler took the first row with that code; the picked row wins.
-                _entrustId = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[2].Field.ToString();
+                _entrustBs = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[2].Field.ToString();
                 txbAvailableAmount.Text = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[3].Field.ToString();
                 txbMinDeliveryAmount.Text = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[4].Field.ToString();
                 _holdId = ((DatagridViewModel)dgHold.SelectedItem).DatagridColFileds[6].Field.ToString();
@@ -370,7 +371,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                                 txbAvailableAmount.Text = _availableAmount.ToString();
                                 _minDeliveryAmount = Convert.ToDecimal(item.DatagridColFileds[4].Field.ToString());
                                 txbMinDeliveryAmount.Text = _minDeliveryAmount.ToString();
-                                _entrustId = item.DatagridColFileds[2].Field.ToString();
+                                _entrustBs = item.DatagridColFileds[2].Field.ToString();
                                 _holdId = item.DatagridColFileds[6].Field.ToString();
                                 _goodsCode = item.DatagridColFileds[7].Field.ToString();
                                 _holdDate = item.DatagridColFileds[8].Field.ToString();

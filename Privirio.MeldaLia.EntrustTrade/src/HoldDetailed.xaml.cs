@@ -196,7 +196,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             if (Convert.ToBoolean(XmlGrobal.OrdRansact[T2FunctionID.InputMethod]["Enable"]))
             {
                 Point point = new Point(tbGoodsCode.Width / 2, tbGoodsCode.Height);
-                TradeOperate.ShowKeyboardWizardT(this, tbGoodsCode, e.Key, HandIt13, point, 1);
+                TradeOperate.ShowKeyboardWizardT(this, tbGoodsCode, e.Key, OnGoodsCodeKeyboardResult, point, 1);
             }
         }
 
@@ -204,9 +204,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// Wizard callback; on confirmation the text box takes the product code from
         /// Database.QuoteStock.
         /// </summary>
-        private void HandIt13(bool yesOrno)
+        private void OnGoodsCodeKeyboardResult(bool confirmed)
         {
-            if (yesOrno)
+            if (confirmed)
             {
                 this.tbGoodsCode.Text = Database.QuoteStock.ProdCode;
             }

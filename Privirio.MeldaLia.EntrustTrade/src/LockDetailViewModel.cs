@@ -211,10 +211,10 @@ namespace Privirio.MeldaLia.EntrustTrade
                     ListSaleLocked = Adapter.GetObserveCollection(dtNew);
                     if (ListSaleLocked != null && ListSaleLocked.Count > 0)
                     {
-                        foreach (DatagridViewModel obsLockedPurchase in ListSaleLocked)
+                        foreach (DatagridViewModel obsLockedSale in ListSaleLocked)
                         {
                             int htIndes = Adapter.IndexOf("HtId", false);
-                            obsLockedPurchase.DatagridColFileds[htIndes].Field = false;
+                            obsLockedSale.DatagridColFileds[htIndes].Field = false;
                         }
                     }
                 }

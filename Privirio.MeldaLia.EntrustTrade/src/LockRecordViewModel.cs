@@ -295,47 +295,47 @@ namespace Privirio.MeldaLia.EntrustTrade
 		/// Runs when the lock query reply arrives and turns the returned table into the grid rows.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnLockPositionReceived(IT2ESBMessage a, DataTable e)
+		private void OnLockPositionReceived(IT2ESBMessage message, DataTable table)
 		{
-			if (e != null && e.Rows.Count > 0)
+			if (table != null && table.Rows.Count > 0)
 			{
-				string m = "";
+				string filter = "";
 				// Builds a DataTable row-filter expression from fixed fragments around the stored
 				// values. There are three forms: both filters, lock number only, or status only.
 				// An empty string on either side means that filter is not set.
 				if (lockedNoFilter != "" && lockedStatusFilter != "")
 				{
-					m = fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6386) + lockedNoFilter + fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6412) + lockedStatusFilter + fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6458);
+					filter = fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6386) + lockedNoFilter + fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6412) + lockedStatusFilter + fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6458);
 				}
 				else if (lockedNoFilter != "" && lockedStatusFilter == "")
 				{
-					m = fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6386) + lockedNoFilter + fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6458);
+					filter = fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6386) + lockedNoFilter + fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6458);
 				}
 				else if (lockedNoFilter == "" && lockedStatusFilter != "")
 				{
-					m = fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6464) + lockedStatusFilter + fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6458);
+					filter = fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6464) + lockedStatusFilter + fosOeHHptlV2QgNqng.lxfqD4CMM37L8bNFmm.YOBIGCdTaP(6458);
 				}
 				else
 				{
-					m = "";
+					filter = "";
 				}
 				// With no filter the whole reply table is adapted directly.
-				if (m == "")
+				if (filter == "")
 				{
-					ListLock = base.Adapter.GetObserveCollection(e);
+					ListLock = base.Adapter.GetObserveCollection(table);
 				}
 				else
 				{
-					DataRow[] bf = e.Select(m);
+					DataRow[] matchedRows = table.Select(filter);
 					// Clone copies only the column layout. Each matching row is imported because a
 					// DataRow that belongs to one table cannot be added to another. If nothing
 					// matches, the grid is built from an empty table.
-					DataTable o = e.Clone();
-					foreach (DataRow be in bf)
+					DataTable filteredTable = table.Clone();
+					foreach (DataRow row in matchedRows)
 					{
-						o.ImportRow(be);
+						filteredTable.ImportRow(row);
 					}
-					ListLock = base.Adapter.GetObserveCollection(o);
+					ListLock = base.Adapter.GetObserveCollection(filteredTable);
 				}
 			}
 			else
@@ -352,15 +352,15 @@ namespace Privirio.MeldaLia.EntrustTrade
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool UnLockHold(string marketId, string tradeAccount, string userAccount, decimal lockedAmount, string lockedNo, out string strMsg)
 		{
-			string text = string.Empty;
-			bool num = T2Operate.UnLockPosition(marketId, tradeAccount, userAccount, lockedAmount, lockedNo, null, null, ref text);
-			if (num)
+			string errMsg = string.Empty;
+			bool isSuccess = T2Operate.UnLockPosition(marketId, tradeAccount, userAccount, lockedAmount, lockedNo, null, null, ref errMsg);
+			if (isSuccess)
 			{
-				strMsg = text;
-				return num;
+				strMsg = errMsg;
+				return isSuccess;
 			}
-			strMsg = text;
-			return num;
+			strMsg = errMsg;
+			return isSuccess;
 		}
 
 		/// <summary>

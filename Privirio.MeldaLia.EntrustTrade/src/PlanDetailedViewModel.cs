@@ -290,11 +290,11 @@ namespace Privirio.MeldaLia.EntrustTrade
 		/// collection is null or empty, no rows are touched.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnPurchasePlanReceived(IT2ESBMessage a, DataTable e)
+		private void OnPurchasePlanReceived(IT2ESBMessage message, DataTable table)
 		{
-			if (e != null && e.Rows.Count > 0)
+			if (table != null && table.Rows.Count > 0)
 			{
-				ListPurchasePlan = base.Adapter.GetObserveCollection(e);
+				ListPurchasePlan = base.Adapter.GetObserveCollection(table);
 				if (ListPurchasePlan != null && ListPurchasePlan.Count > 0)
 				{
 					{
@@ -333,11 +333,11 @@ namespace Privirio.MeldaLia.EntrustTrade
 		/// row, or empties the grid when the reply is null or has no rows.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnSalePlanReceived(IT2ESBMessage a, DataTable e)
+		private void OnSalePlanReceived(IT2ESBMessage message, DataTable table)
 		{
-			if (e != null && e.Rows.Count > 0)
+			if (table != null && table.Rows.Count > 0)
 			{
-				ListSalePlan = base.Adapter.GetObserveCollection(e);
+				ListSalePlan = base.Adapter.GetObserveCollection(table);
 				if (ListSalePlan != null && ListSalePlan.Count > 0)
 				{
 					{
@@ -364,15 +364,15 @@ namespace Privirio.MeldaLia.EntrustTrade
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool LockHold(string marketId, string tradeAccount, string userAccount, string longGoodsCode, string shortGoodsCode, decimal lockedAmount, List<HoldDetailedModel> longLockPositionDetail, List<HoldDetailedModel> shortLockPositionDetail, out string strMsg)
 		{
-			string text = string.Empty;
-			bool num = T2Operate.LockPosition(marketId, tradeAccount, userAccount, longGoodsCode, shortGoodsCode, lockedAmount, longLockPositionDetail, shortLockPositionDetail, ref text);
-			if (num)
+			string errMsg = string.Empty;
+			bool isSuccess = T2Operate.LockPosition(marketId, tradeAccount, userAccount, longGoodsCode, shortGoodsCode, lockedAmount, longLockPositionDetail, shortLockPositionDetail, ref errMsg);
+			if (isSuccess)
 			{
-				strMsg = text;
-				return num;
+				strMsg = errMsg;
+				return isSuccess;
 			}
-			strMsg = text;
-			return num;
+			strMsg = errMsg;
+			return isSuccess;
 		}
 
 		/// <summary>
