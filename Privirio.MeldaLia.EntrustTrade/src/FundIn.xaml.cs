@@ -101,7 +101,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// from reaching other handlers. Other keys pass through. StaysOpen=False also closes the
         /// popup on an outside click.
         /// </summary>
-        private void PassWordHidden(object sender, KeyEventArgs e)
+        private void keyBoard_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Escape || e.Key == Key.Return)
             {
@@ -110,7 +110,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
         }
 
-        private void Button_Click(object sender, System.Windows.RoutedEventArgs e)
+        private void btnVirtualKeyboard_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             keyPad.IsOpen = true;
         }
@@ -121,9 +121,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         }
 
         /// <summary>
-        /// Works like PassWordHidden, but for the bank password keypad.
+        /// Works like keyBoard_PreviewKeyDown, but for the bank password keypad.
         /// </summary>
-        private void PASS_KeyLostFocus(object sender, KeyEventArgs e)
+        private void keyPad_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Escape || e.Key == Key.Return)
             {

@@ -374,15 +374,15 @@ namespace Privirio.MeldaLia.EntrustTrade
                 // The amount is converted to hundredths and rounded to two decimals through the
                 // format string: "12.345" gives 1234.5, formatted as "1234.50" and parsed back as
                 // 1234.50; text that does not parse becomes 0.
-                decimal temp = decimal.TryParse(Amount, out parsedAmount)
+                decimal cashAmount = decimal.TryParse(Amount, out parsedAmount)
                     ? decimal.Parse((parsedAmount * 100).ToString("0.00"))
                     : 0;
                 // Empty, unparsable, zero or negative amounts are dropped with no message.
-                if (Amount != "" && temp > 0)
+                if (Amount != "" && cashAmount > 0)
                 {
                     // The call is synchronous and returns the outcome text in result, which is
                     // appended to the success or failure message.
-                    bool isOk = T2Operate.FundIn(marketCode, temp,
+                    bool isOk = T2Operate.FundIn(marketCode, cashAmount,
                     payPwd, bankPwd, out result);
                     // Clears the busy indicator before the result message is shown.
                     LoadingHelper.IsBusy = false;

@@ -181,11 +181,11 @@ namespace Privirio.MeldaLia.EntrustTrade
         }
 
         /// <summary>
-        /// keyBoard_PreviewKeyDown
+        /// keyPad_PreviewKeyDown
         /// </summary>
         /// <param name="a"></param>
         /// <param name="e"></param>
-        private void keyBoard_PreviewKeyDown(object a, KeyEventArgs e)
+        private void keyPad_PreviewKeyDown(object a, KeyEventArgs e)
         {
             // Escape or Enter closes the bank keypad popup and stops the key there.
             if (e.Key == Key.Escape || e.Key == Key.Return)
@@ -323,9 +323,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         /// <param name="a"></param>
         /// <param name="e"></param>
-        private void cmbTransType_TextChanged(object a, TextChangedEventArgs e)
+        private void cmbMarketId_TextChanged(object a, TextChangedEventArgs e)
         {
-            // Despite its name, this handler is attached to the market combo box. A non-empty
+            // Attached to the market combo box. A non-empty
             // market triggers the balance query and the linked account query for that market's
             // text.
             if (this.cmbMarketId.Text != "")

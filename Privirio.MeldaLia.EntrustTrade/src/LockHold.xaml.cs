@@ -1,6 +1,6 @@
 /*
- * Runs the hold-locking panel: picking a grid row or typing a plan code fills the buy (ADecimal)
- * or sell (CDecimal) holding and that plan's variety ID. When both plans share a variety, the
+ * Runs the hold-locking panel: picking a grid row or typing a plan code fills the buy
+ * (purchaseHoldAmount) or sell (saleHoldAmount) holding and that plan's variety ID. When both plans share a variety, the
  * smaller holding becomes MinimumDecimal and is shown as the lockable amount. Submitting checks
  * the plan codes, the variety match and the amount against MinimumDecimal, asks for confirmation,
  * then calls viewModel.LockHold with the member code and trade date taken from the last selected
@@ -56,11 +56,11 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 买方持有量
         /// </summary>
-        private decimal ADecimal;
+        private decimal purchaseHoldAmount;
         /// <summary>
         /// 卖方持有量
         /// </summary>
-        private decimal CDecimal;
+        private decimal saleHoldAmount;
         /// <summary>
         /// 最小存储量
         /// </summary>
@@ -142,7 +142,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void btnSubmit_Click(object sender, RoutedEventArgs e)
         {
             // The validation chain extends btnRelation_Click's checks with two amount checks. Each
             // failure shows a configured warning and nothing is submitted.
@@ -280,7 +280,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                     //买方持有量
                     tbPurchasePlan.Text = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, (DatagridViewModel)this.dgHold.SelectedItem));//计划代码
                     // The row's MASTER_PIVOTLINE value is taken as the buy-side holding.
-                    ADecimal = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, (DatagridViewModel)this.dgHold.SelectedItem));//持有量余额
+                    purchaseHoldAmount = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, (DatagridViewModel)this.dgHold.SelectedItem));//持有量余额
                     strPurchaseVarietyID = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CONDECLARENO, (DatagridViewModel)this.dgHold.SelectedItem));//交易品种ID
 
                     // A lockable amount is computed only when a sell plan is already entered and
@@ -288,21 +288,21 @@ namespace Privirio.MeldaLia.EntrustTrade
                     if (tbSalePlan.Text != "" && strPurchaseVarietyID.Equals(strSaleVarietyID))
                     {
                         //持有量余额
-                        if (ADecimal < CDecimal)
+                        if (purchaseHoldAmount < saleHoldAmount)
                         {
-                            MinimumDecimal = ADecimal;
+                            MinimumDecimal = purchaseHoldAmount;
                             txbCanLockAmount.Text = MinimumDecimal.ToString();
                         }
                         else
                         {
-                            MinimumDecimal = CDecimal; txbCanLockAmount.Text = MinimumDecimal.ToString();
+                            MinimumDecimal = saleHoldAmount; txbCanLockAmount.Text = MinimumDecimal.ToString();
                         }
                     }
                     else
                     {
                         // Without a matching sell plan, the sell holding and the lockable amount
                         // drop to zero. A sell row must then be picked again to restore them.
-                        CDecimal = Convert.ToDecimal(0.00000);
+                        saleHoldAmount = Convert.ToDecimal(0.00000);
                         MinimumDecimal = Convert.ToDecimal(0.00000);
                         txbCanLockAmount.Text = DisplayConst.ZERO;
                     }
@@ -313,23 +313,23 @@ namespace Privirio.MeldaLia.EntrustTrade
                 {
                     //卖方 持有量
                     tbSalePlan.Text = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, (DatagridViewModel)this.dgHold.SelectedItem));//计划代码
-                    // The sell row's MASTER_PIVOTLINE value becomes CDecimal.
-                    CDecimal = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, (DatagridViewModel)this.dgHold.SelectedItem));//持有量余额
+                    // The sell row's MASTER_PIVOTLINE value becomes saleHoldAmount.
+                    saleHoldAmount = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, (DatagridViewModel)this.dgHold.SelectedItem));//持有量余额
                     strSaleVarietyID = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CONDECLARENO, (DatagridViewModel)this.dgHold.SelectedItem));//交易品种ID
 
-                    // This needs a buy plan code and a matching variety. Ties go to ADecimal,
-                    // which equals CDecimal anyway.
+                    // This needs a buy plan code and a matching variety. Ties go to purchaseHoldAmount,
+                    // which equals saleHoldAmount anyway.
                     if (tbPurchasePlan.Text != "" && strPurchaseVarietyID.Equals(strSaleVarietyID))
                     {
                         //持有量余额
-                        if (CDecimal < ADecimal)
+                        if (saleHoldAmount < purchaseHoldAmount)
                         {
-                            MinimumDecimal = CDecimal;
+                            MinimumDecimal = saleHoldAmount;
                             txbCanLockAmount.Text = MinimumDecimal.ToString();
                         }
                         else
                         {
-                            MinimumDecimal = ADecimal;
+                            MinimumDecimal = purchaseHoldAmount;
                             txbCanLockAmount.Text = MinimumDecimal.ToString();
                         }
                     }
@@ -337,7 +337,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                     {
                         // With no matching buy plan, the buy holding is zeroed so a stale value
                         // cannot cap a later lock.
-                        ADecimal = Convert.ToDecimal(0.00000);
+                        purchaseHoldAmount = Convert.ToDecimal(0.00000);
                         MinimumDecimal = Convert.ToDecimal(0.00000);
                         txbCanLockAmount.Text = DisplayConst.ZERO;
                     }
@@ -356,14 +356,14 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <param name="e"></param>
         private void Grid_EnterKeyDown(object sender, KeyEventArgs e)
         {
-            var ver = e.OriginalSource as UIElement;
+            var element = e.OriginalSource as UIElement;
 
             // Enter is marked handled so the control does not act on it, and focus moves to the
             // next control in tab order.
             if (e.Key == Key.Return)
             {
                 e.Handled = true;
-                ver.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+                element.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
         }
 
@@ -374,12 +374,12 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <param name="e"></param>
         private void tbPurchasePlan_EnterKeyDown(object sender, KeyEventArgs e)
         {
-            var ver = e.OriginalSource as UIElement;
+            var element = e.OriginalSource as UIElement;
 
             if (e.Key == Key.Return)
             {
                 e.Handled = true;
-                ver.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+                element.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
             // The keyboard wizard runs on every key, not just Enter, when the configured
             // TradeKeyboardKP flag is true. The popup is placed just below the text area, offset
@@ -399,12 +399,12 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <param name="e"></param>
         private void tbGoodsCode_EnterKeyDown(object sender, KeyEventArgs e)
         {
-            var ver = e.OriginalSource as UIElement;
+            var element = e.OriginalSource as UIElement;
 
             if (e.Key == Key.Return)
             {
                 e.Handled = true;
-                ver.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+                element.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
             if (Convert.ToBoolean(XmlGrobal.OrdRansact[OrdStatusInt.TradeKeyboardKP][DisplayConst.OrdernArr]))
             {
@@ -448,12 +448,12 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <param name="e"></param>
         private void tbSalePlan_EnterKeyDown(object sender, KeyEventArgs e)
         {
-            var ver = e.OriginalSource as UIElement;
+            var element = e.OriginalSource as UIElement;
 
             if (e.Key == Key.Return)
             {
                 e.Handled = true;
-                ver.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+                element.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
             // Same wizard behavior as the buy plan box, with KeyBoardSaleFunc as the callback.
             if (Convert.ToBoolean(XmlGrobal.OrdRansact[OrdStatusInt.TradeKeyboardKP][DisplayConst.OrdernArr]))
@@ -503,23 +503,23 @@ namespace Privirio.MeldaLia.EntrustTrade
                             if (tbPurchasePlan.Text.Equals(Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, dataGridViewModel))))
                             {
                                 //买方持有量
-                                this.ADecimal = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, dataGridViewModel));
+                                this.purchaseHoldAmount = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, dataGridViewModel));
                                 // The variety ID is read from the MASTER_CONDECLARENO field, the
                                 // same field the grid selection uses.
                                 this.strPurchaseVarietyID = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CONDECLARENO, dataGridViewModel));
                                 // The lockable minimum is recalculated only when the varieties
-                                // match. Otherwise ADecimal is updated but the display keeps its
+                                // match. Otherwise purchaseHoldAmount is updated but the display keeps its
                                 // previous value.
                                 if (tbPurchasePlan.Text != "" && this.strPurchaseVarietyID.Equals(this.strSaleVarietyID))
                                 {
-                                    if (ADecimal < CDecimal)
+                                    if (purchaseHoldAmount < saleHoldAmount)
                                     {
-                                        MinimumDecimal = ADecimal;
+                                        MinimumDecimal = purchaseHoldAmount;
                                         txbCanLockAmount.Text = MinimumDecimal.ToString();
                                     }
                                     else
                                     {
-                                        MinimumDecimal = CDecimal;
+                                        MinimumDecimal = saleHoldAmount;
                                         txbCanLockAmount.Text = MinimumDecimal.ToString();
                                     }
                                 }
@@ -535,7 +535,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                                 // Every non-matching B row seen before a match zeroes the buy
                                 // holding and the display. A later match overwrites them, so zeros
                                 // remain only when no row matches.
-                                ADecimal = Convert.ToDecimal(0.00000);
+                                purchaseHoldAmount = Convert.ToDecimal(0.00000);
                                 MinimumDecimal = Convert.ToDecimal(0.00000);
                                 txbCanLockAmount.Text = DisplayConst.ZERO;
                             }
@@ -545,7 +545,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
             else
             {
-                // Clearing the buy plan shows zero, but ADecimal and MinimumDecimal keep their
+                // Clearing the buy plan shows zero, but purchaseHoldAmount and MinimumDecimal keep their
                 // values until the next lookup.
                 txbCanLockAmount.Text = DisplayConst.ZERO;
             }
@@ -574,20 +574,20 @@ namespace Privirio.MeldaLia.EntrustTrade
                             if (tbSalePlan.Text.Equals(Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_BGDEFORMAT, dataGridViewModel))))
                             {
                                 //卖方持有量
-                                this.CDecimal = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, dataGridViewModel));
+                                this.saleHoldAmount = Convert.ToDecimal(viewModel.Adapter.GetField(BusinessField.MASTER_PIVOTLINE, dataGridViewModel));
                                 this.strSaleVarietyID = Convert.ToString(viewModel.Adapter.GetField(BusinessField.MASTER_CONDECLARENO, dataGridViewModel));
                                 // Example: sell 80 and buy 80 give 80 via the else branch, since
                                 // 80 is not less than 80.
                                 if (tbSalePlan.Text != "" && this.strPurchaseVarietyID.Equals(this.strSaleVarietyID))
                                 {
-                                    if (CDecimal < ADecimal)
+                                    if (saleHoldAmount < purchaseHoldAmount)
                                     {
-                                        MinimumDecimal = CDecimal;
+                                        MinimumDecimal = saleHoldAmount;
                                         txbCanLockAmount.Text = MinimumDecimal.ToString();
                                     }
                                     else
                                     {
-                                        MinimumDecimal = ADecimal;
+                                        MinimumDecimal = purchaseHoldAmount;
                                         txbCanLockAmount.Text = MinimumDecimal.ToString();
                                     }
                                 }
@@ -603,7 +603,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                             {
                                 // Like the buy side, non-matching S rows reset the values until a
                                 // match is found.
-                                CDecimal = Convert.ToDecimal(0.00000);
+                                saleHoldAmount = Convert.ToDecimal(0.00000);
                                 MinimumDecimal = Convert.ToDecimal(0.00000);
                                 txbCanLockAmount.Text = DisplayConst.ZERO;
                             }
@@ -613,7 +613,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
             else
             {
-                // An empty sell code shows zero, leaving CDecimal and MinimumDecimal as they were.
+                // An empty sell code shows zero, leaving saleHoldAmount and MinimumDecimal as they were.
                 txbCanLockAmount.Text = DisplayConst.ZERO;
             }
         }
