@@ -619,7 +619,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         }
 
         /// <summary>
-        /// [FB2703]盘口调仓界面快捷数量键值
+        /// 盘口调仓界面快捷数量键值
         /// 1
         /// </summary>
         public int Number1
@@ -632,7 +632,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         }
 
         /// <summary>
-        /// [FB2703]盘口调仓界面快捷数量键值
+        /// 盘口调仓界面快捷数量键值
         /// 5
         /// </summary>
         public int Number2
@@ -642,7 +642,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         }
 
         /// <summary>
-        /// [FB2703]盘口调仓界面快捷数量键值
+        /// 盘口调仓界面快捷数量键值
         /// 10
         /// </summary>
         public int Number3
@@ -652,7 +652,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         }
 
         /// <summary>
-        /// [FB2703]盘口调仓界面快捷数量键值
+        /// 盘口调仓界面快捷数量键值
         /// 15
         /// </summary>
         public int Number4
@@ -2369,16 +2369,16 @@ namespace Privirio.MeldaLia.EntrustTrade
             var prodCode = stock.ProdCode;
             // The market key is the part of HqTypeCode before the first dot, looked up in
             // H5CommonData.MicMarketNoDic to get the market for the H5 quote call.
-            var temp = stock.HqTypeCode.Split('.').First();
-            var makDa = H5CommonData.MicMarketNoDic[temp];
+            var marketType = stock.HqTypeCode.Split('.').First();
+            var marketNo = H5CommonData.MicMarketNoDic[marketType];
             /****************** H5库API接口操作****************************/
-            SpotData spotInfo = H5ServiceCaller.GetSpotQuoteOne(prodCode, makDa);
-            //FB2954 行情部分调用H5行情接口取代原行情部分代码
+            SpotData spotInfo = H5ServiceCaller.GetSpotQuoteOne(prodCode, marketNo);
+            //行情部分调用H5行情接口取代原行情部分代码
             if (spotInfo == null)
             {
                 return result;
             }
-            //FB3451  H5行情库的行情的合约相对等同其他行情数据
+            //H5行情库的行情的合约相对等同其他行情数据
             SnapShotCaches.Instance.copy(stock, spotInfo);
 
             if (XmlGrobal.OrdRansact["CSetting"]["CCheckPrice"] == false)
@@ -2440,18 +2440,18 @@ namespace Privirio.MeldaLia.EntrustTrade
                 return;
             }
             var prodCode = stock.ProdCode;
-            var temp = stock.HqTypeCode.Split('.').First();
-            var makDa = H5CommonData.MicMarketNoDic[temp];
+            var marketType = stock.HqTypeCode.Split('.').First();
+            var marketNo = H5CommonData.MicMarketNoDic[marketType];
             /****************** H5库API接口操作****************************/
             UcfContext.LogInfo("请求合约最新行情...");
-            SpotData spotInfo = H5ServiceCaller.GetSpotQuoteOne(prodCode, makDa);
-            //FB2954 行情部分调用H5行情接口取代原行情部分代码
+            SpotData spotInfo = H5ServiceCaller.GetSpotQuoteOne(prodCode, marketNo);
+            //行情部分调用H5行情接口取代原行情部分代码
             if (spotInfo == null)
             {
                 return;
             }
             UcfContext.LogInfo("最新行情返回...");
-            //FB3451  H5行情库的行情的合约相对等同其他行情数据
+            //H5行情库的行情的合约相对等同其他行情数据
             SnapShotCaches.Instance.copy(stock, spotInfo);
 
             // For the limit type the price is left as typed and only the index changes.
@@ -2570,13 +2570,13 @@ namespace Privirio.MeldaLia.EntrustTrade
             bool aLockAt;
             int inputL = 0;//快速输入数量默认值
             int autoA = 0;//自动锁入数量默认值
-            bool bis = true;
+            bool isBuyDirection = true;
             try
             {
                 // An unreadable CPriceType gives None; a readable but unknown index also ends as
                 // None inside SetPriceType.
-                var dictionry = Convert.ToInt16(XmlGrobal.OperateSystem["CPriceType"]);
-                SetPriceType(dictionry);//价格输入方式
+                var priceTypeIndex = Convert.ToInt16(XmlGrobal.OperateSystem["CPriceType"]);
+                SetPriceType(priceTypeIndex);//价格输入方式
             }
             catch
             {
@@ -2645,14 +2645,14 @@ namespace Privirio.MeldaLia.EntrustTrade
             try
             {
                 // true or unreadable means buy; only a readable false selects sell.
-                bis = Convert.ToBoolean(XmlGrobal.OrdRansact["CLockStatus"]["CDirectionChecked"]);  //买入卖出方向
+                isBuyDirection = Convert.ToBoolean(XmlGrobal.OrdRansact["CLockStatus"]["CDirectionChecked"]);  //买入卖出方向
             }
             catch
             {
-                bis = true;
+                isBuyDirection = true;
             }
 
-            //FB3330 交易』大宗交易』普通用户界面为账户锁定为『false』时，客户账户都可以录入或选择；若账户锁定设置为『true』时，客户账户不允许录入或选择
+            //交易』大宗交易』普通用户界面为账户锁定为『false』时，客户账户都可以录入或选择；若账户锁定设置为『true』时，客户账户不允许录入或选择
             if (IsMainAccount)
             {
                 CustomerLock.IsLock = aLockA;
@@ -2673,7 +2673,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             AmountSetLock.IsEnabled = !aLockAt;
             // Setting EntrustBS here is what later allows GetEnableAmount and GetArbEnableAmount
             // to run.
-            if (bis)
+            if (isBuyDirection)
             {
                 this.curFocusButton = ButtonType.buy;
                 EntrustBS = "0";
@@ -2730,10 +2730,10 @@ namespace Privirio.MeldaLia.EntrustTrade
             AutoLockAmount = autoA;
             try
             {
-                var dictionry = Convert.ToInt16(XmlGrobal.OperateSystem["CModAmountIndex"]);
+                var amountTypeIndex = Convert.ToInt16(XmlGrobal.OperateSystem["CModAmountIndex"]);
                 // The stored index is taken directly, without the 0/1 limit that SetAmountType
                 // applies.
-                AmountTypeIndex = dictionry;
+                AmountTypeIndex = amountTypeIndex;
             }
             catch
             {
@@ -3121,16 +3121,16 @@ namespace Privirio.MeldaLia.EntrustTrade
             bool ret = false;
             try
             {
-                EntrustModel temp2 = new EntrustModel();
-                temp2.IsChecked = false;
-                temp2.EntrustPrice = EntrustPrice;
-                temp2.EntrustAmount = EntrustAmount;
-                temp2.StockCode = base.StockCode;
-                temp2.StockName = base.StockName;
+                EntrustModel preEntrust = new EntrustModel();
+                preEntrust.IsChecked = false;
+                preEntrust.EntrustPrice = EntrustPrice;
+                preEntrust.EntrustAmount = EntrustAmount;
+                preEntrust.StockCode = base.StockCode;
+                preEntrust.StockName = base.StockName;
 
                 //fbfb 账户记录
-                temp2.UserAccount = UserTradeAccount;
-                temp2.UserChildAccount = UserTradeAccount;
+                preEntrust.UserAccount = UserTradeAccount;
+                preEntrust.UserChildAccount = UserTradeAccount;
                 // Same account rule as ShowConfirmInfo: the logged-in account when none is chosen,
                 // prefixed with the root account unless already contained.
                 string accountStr = UserTradeAccount;
@@ -3145,56 +3145,56 @@ namespace Privirio.MeldaLia.EntrustTrade
                 {
                     accountStr = GlobalData.CurrentUser.RootUserAccount + accountStr;
                 }
-                temp2.UserTradeAccount = accountStr;
+                preEntrust.UserTradeAccount = accountStr;
 
-                temp2.EntrustBS = EntrustBS;
-                temp2.EntrustTS = EntrustTS;
+                preEntrust.EntrustBS = EntrustBS;
+                preEntrust.EntrustTS = EntrustTS;
                 if (PriceType == EnumPriceType.LasterPrice)
                 {
-                    temp2.EntrustStyle = "0";
+                    preEntrust.EntrustStyle = "0";
                 }
                 else
                 {
-                    temp2.EntrustStyle = "1";
+                    preEntrust.EntrustStyle = "1";
                 }
                 /*****************批量预委托下单填入字段、增加属性*******************/
 
-                temp2.Brand = Brand;
+                preEntrust.Brand = Brand;
                 // Delivery details come from the base class properties, so the pre-order keeps the
                 // brand, level, warehouse and delivery data shown when it was added.
-                temp2.Level = Level;
-                temp2.Warehouse = Warehouse;
-                temp2.Company = Company;
-                temp2.DliveryPlace = DliveryPlace;
-                temp2.DeliveryDate = DeliveryDate;
-                temp2.CloseOrder = CloseOrder;
+                preEntrust.Level = Level;
+                preEntrust.Warehouse = Warehouse;
+                preEntrust.Company = Company;
+                preEntrust.DliveryPlace = DliveryPlace;
+                preEntrust.DeliveryDate = DeliveryDate;
+                preEntrust.CloseOrder = CloseOrder;
                 // Stores the readable close-order text from TradeKeyValues next to the code for
                 // display in the pre-order grid.
-                temp2.CloseOrderDes = TradeKeyValues.GetDictionryValue("CloseOrder", CloseOrder);
-                temp2.EntrustPro = "1"; //1预委托 和委托精确对应
+                preEntrust.CloseOrderDes = TradeKeyValues.GetDictionryValue("CloseOrder", CloseOrder);
+                preEntrust.EntrustPro = "1"; //1预委托 和委托精确对应
 
                 if (EntrustBS == "0")
                 {
                     // The pre-order number is the contract code, a side tag and the list count
                     // plus one, e.g. code "AB" with two buy pre-orders gives "ABpreb3".
-                    temp2.PreEntrustNO = StockCode + "preb" + Convert.ToString(LocalData.lstPreBuy.Count + 1);
+                    preEntrust.PreEntrustNO = StockCode + "preb" + Convert.ToString(LocalData.lstPreBuy.Count + 1);
                     if (LocalData.lstPreBuy == null)
                     {
                         LocalData.lstPreBuy = new ObservableCollection<EntrustModel>();
                     }
-                    LocalData.lstPreBuy.Add(temp2);
+                    LocalData.lstPreBuy.Add(preEntrust);
                     // Assigning LstPreBuy only raises change notification; the list itself already
                     // lives in LocalData.
                     LstPreBuy = LocalData.lstPreBuy;
                 }
                 else if (EntrustBS == "1")
                 {
-                    temp2.PreEntrustNO = StockCode + "presell" + Convert.ToString(LocalData.lstPreSell.Count + 1);
+                    preEntrust.PreEntrustNO = StockCode + "presell" + Convert.ToString(LocalData.lstPreSell.Count + 1);
                     if (LocalData.lstPreSell == null)
                     {
                         LocalData.lstPreSell = new ObservableCollection<EntrustModel>();
                     }
-                    LocalData.lstPreSell.Add(temp2);
+                    LocalData.lstPreSell.Add(preEntrust);
                     LstPreSell = LocalData.lstPreSell;
                 }
                 ret = true;
@@ -3301,8 +3301,8 @@ namespace Privirio.MeldaLia.EntrustTrade
             {
                 param = "0";
             }
-            int tt = Convert.ToInt32(param);
-            if (tt == 1)
+            int deleteMode = Convert.ToInt32(param);
+            if (deleteMode == 1)
             {
                 int deleteSet = 0;
                 // i-- after RemoveAt keeps the scan on the item that moved into the removed slot.
@@ -3333,7 +3333,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                     return;
                 }
             }
-            else if (tt == 0)
+            else if (deleteMode == 0)
             {
                 LstPreBuy.Clear();
                 LstPreSell.Clear();
