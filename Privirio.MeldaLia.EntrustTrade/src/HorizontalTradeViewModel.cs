@@ -2166,11 +2166,11 @@ namespace Privirio.MeldaLia.EntrustTrade
                     // The numeric argument and view name are passed unchanged to
                     // ExcelHelper.GetExprotLst together with the grid rows; its bool and message
                     // become this method's result.
-                    return ExcelHelper.GetExprotLst(305633, "Privirio.MeldaLia.Query.OrderQueryView", EntrustQueryViewModel.LstData, file, null, out result);
+                    return ExcelHelper.GetExprotLst(T2FuncConts.IDQueryOrder, "Privirio.MeldaLia.Query.OrderQueryView", EntrustQueryViewModel.LstData, file, null, out result);
                 }
                 if (curFocusGrid == curGrid.deal)
                 {
-                    return ExcelHelper.GetExprotLst(305634, "Privirio.MeldaLia.Query.DealQueryView", DealQueryViewModel.LstData, file, null, out result);
+                    return ExcelHelper.GetExprotLst(T2FuncConts.IDQueryDeal, "Privirio.MeldaLia.Query.DealQueryView", DealQueryViewModel.LstData, file, null, out result);
                 }
                 if (curFocusGrid == curGrid.hold)
                 {

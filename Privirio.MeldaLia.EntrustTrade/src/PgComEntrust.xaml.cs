@@ -88,10 +88,10 @@ namespace Privirio.MeldaLia.EntrustTrade
         private void InitDatagridTitle()
         {
             // 当前委托
-            FormatterHelper.DisplayDatagrid(this.dgOrder.Columns, "当前委托", 305633);
+            FormatterHelper.DisplayDatagrid(this.dgOrder.Columns, "当前委托", T2FuncConts.IDQueryOrder);
 
             //远程当日成交
-            FormatterHelper.DisplayDatagrid(this.dgDeal.Columns, "远程当日成交", 305634);
+            FormatterHelper.DisplayDatagrid(this.dgDeal.Columns, "远程当日成交", T2FuncConts.IDQueryDeal);
 
             //远程客户持仓
             FormatterHelper.DisplayDatagrid(this.dgHold.Columns, "远程客户持仓", 305635);

@@ -232,7 +232,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         private void DisplayControl()
         {
             //增加委托显示列
-            FormatterHelper.DisplayDatagrid(this.dgOrder.Columns, "HoriEntrustOrder", 305633);
+            FormatterHelper.DisplayDatagrid(this.dgOrder.Columns, "HoriEntrustOrder", T2FuncConts.IDQueryOrder);
             //增加持仓显示列
             FormatterHelper.DisplayDatagrid(this.dgHold.Columns, "HorizontalHold", 305635);
         }

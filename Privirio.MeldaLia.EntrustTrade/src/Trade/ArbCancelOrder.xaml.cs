@@ -29,7 +29,7 @@ namespace Privirio.MeldaLia.EntrustTrade.Trade
         public ArbCancelOrder()
         {
             InitializeComponent();
-                dgData.Columns.DisplayDatagrid("datagrid_common", 305640);
+                dgData.Columns.DisplayDatagrid("datagrid_common", T2FuncConts.IDArbitrageOrder);
             
             VM = new ArbCancelOrderVM();
             this.DataContext = VM;

@@ -332,7 +332,7 @@ namespace PRIVIRIO.MeldaLia.EntrustTrade._01_EntrustPlace
         {
             // If the send call returns false, the callback is not relied on and LstData is set to
             // null. That makes Select and Cancel return early and CanExport return false.
-            if (!SendT2Msg.AsyncSendT2Adapter(305640, "ent_batchord_req", this, ((message, t2Data) =>
+            if (!SendT2Msg.AsyncSendT2Adapter(T2FuncConts.IDArbitrageOrder, "ent_batchord_req", this, ((message, t2Data) =>
             {
                 // A wt_no column is added and filled with fund_account and entrust_no joined by an
                 // underscore; for example, account 1001 with entrust number 57 gives "1001_57".
@@ -388,7 +388,7 @@ namespace PRIVIRIO.MeldaLia.EntrustTrade._01_EntrustPlace
         {
             // Exports the rows currently held, using the same function number and layout name that
             // the query uses.
-            return ExcelHelper.GetExprotLst(305640, "ent_batchord_req", this.lstData, filepath, null, out errorInfo);
+            return ExcelHelper.GetExprotLst(T2FuncConts.IDArbitrageOrder, "ent_batchord_req", this.lstData, filepath, null, out errorInfo);
         }
 
         /// <summary>
@@ -508,7 +508,7 @@ namespace PRIVIRIO.MeldaLia.EntrustTrade._01_EntrustPlace
         {
             // Created lazily and shared by the query, the row conversion, the cancel adapter and
             // the column-index lookup.
-            return itemsSourceAdapter ?? (itemsSourceAdapter = new COM.T2.ItemsSourceAdapter(305640, "ent_batchord_req"));
+            return itemsSourceAdapter ?? (itemsSourceAdapter = new COM.T2.ItemsSourceAdapter(T2FuncConts.IDArbitrageOrder, "ent_batchord_req"));
         }
 
 

@@ -15,7 +15,7 @@ namespace PRIVIRIO.MeldaLia.EntrustTrade._01_EntrustPlace
         public PageBatCancelOrdView()
         {
             InitializeComponent();
-            dgData.Columns.DisplayDatagrid("ent_batchord_req", 305640);
+            dgData.Columns.DisplayDatagrid("ent_batchord_req", Privirio.MeldaLia.T2.T2FuncConts.IDArbitrageOrder);
             DataContext = new PageBatCancelOrd();
             Loaded += (s, e) => LoadingHelper.OnBusyChanged += ShowBusy;
             Unloaded += (s, e) => LoadingHelper.OnBusyChanged -= ShowBusy;
