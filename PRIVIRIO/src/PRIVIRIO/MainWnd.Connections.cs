@@ -164,7 +164,7 @@ namespace PRIVIRIO
                 meldaLia.PushHQInfo(HqStatusText, IsH5Online);
         }
 
-        private void SwitchToServerMode()
+        private void SetTradeOnline()
         {
             IsServerOnline = true;
             // Trading status is kept in HqInfoAddress, apart from HqStatusText, so the trading and
@@ -175,7 +175,7 @@ namespace PRIVIRIO
                 meldaLia.PushHQInfo(HqInfoAddress, IsServerOnline);
         }
 
-        private void SwitchToBackupServer()
+        private void SetTradeOffline()
         {
             // This only marks trading as offline and shows the offline label. It selects no other
             // server.

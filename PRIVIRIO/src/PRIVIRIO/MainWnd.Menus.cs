@@ -185,7 +185,7 @@ namespace PRIVIRIO
                 // for the K-line area and 0 for all other areas. While IsFallBackFlag is set,
                 // nothing is recorded, so a layout applied during a step back does not add a new
                 // entry.
-                if (menu.ID == 1003)
+                if (menu.ID == Const.ANALYSE_PLUGIN_ID)
                 {
                     LayoutOperation.CurLayout.AddFallbackItem(menu.ID, Convert.ToInt32(LayoutOperation.PANELTYPE.TIMECHART));
                 }
@@ -217,7 +217,7 @@ namespace PRIVIRIO
             {
                 // Each branch gives the chosen view Z-index 5 and lower values to the rest, and it
                 // also sets visibility so that only that view is shown.
-                case 1000://行情功能区
+                case Const.QUOTATION_PLUGIN_ID://行情功能区
                     {
                         //设置主体功能区显隐
                         Panel.SetZIndex(quotaMain, 5);
@@ -232,7 +232,7 @@ namespace PRIVIRIO
                         multipleScr.Visibility = Visibility.Collapsed;
                     }
                     break;
-                case 1003://K线功能区
+                case Const.ANALYSE_PLUGIN_ID://K线功能区
                     {
                         //设置主体功能区显隐
                         Panel.SetZIndex(analysePlugin, 5);
@@ -257,7 +257,7 @@ namespace PRIVIRIO
                         multipleScr.Visibility = Visibility.Collapsed;
                     }
                     break;
-                case 1004://多图分析功能区
+                case Const.MULTLECODE_PLUGIN_ID://多图分析功能区
                     {
                         //设置主体功能区显隐
                         Panel.SetZIndex(multeChartCtrl, 5);
@@ -290,7 +290,7 @@ namespace PRIVIRIO
                         multeChartCtrl.UpdateStocks();
                     }
                     break;
-                case 1005://多周期控件
+                case Const.MULTLEPERIOD_PLUGIN_ID://多周期控件
                     {
                         quotaMain.Visibility = Visibility.Collapsed;
                         multePeriod.Visibility = Visibility.Visible;
@@ -311,7 +311,7 @@ namespace PRIVIRIO
                         }
                     }
                     break;
-                case 1006://图表联动功能区
+                case Const.MULTLESCREAN_PLUGIN_ID://图表联动功能区
                     {
                         multipleScr.Visibility = Visibility.Visible;
                         quotaMain.Visibility = Visibility.Collapsed;
@@ -347,32 +347,32 @@ namespace PRIVIRIO
             //判断当前选中功能区
             switch (LayoutOperation.CurLayout.CurPluginId)
             {
-                case 1000://行情
+                case Const.QUOTATION_PLUGIN_ID://行情
                     {
                         object resTag = TryFindResource("focusImageBrush");
                         bt_Market.Tag = resTag as ImageBrush;
                     }
                     break;
-                case 1003://K线功能区
+                case Const.ANALYSE_PLUGIN_ID://K线功能区
                     {
                          // In the K-line area the highlighted button depends on the panel ID.
                          // Panel 1 tags the time-chart button, 2 the K-line button and 4 the FOne
                          // button; any other panel leaves every button at its default brush.
                          switch (LayoutOperation.CurLayout.CurPanelId)
                          {
-                             case 1:
+                             case (int)LayoutOperation.PANELTYPE.TimeChart:
                                 {
                                     object resTag = TryFindResource("focusImageBrush");
                                     bt_timeChart.Tag = resTag as ImageBrush;
                                 }
                                  break;
-                             case 2:
+                             case (int)LayoutOperation.PANELTYPE.KLine:
                                  {
                                      object resTag = TryFindResource("ketFoucsImageBrush");
                                      bt_KLine.Tag = resTag as ImageBrush;
                                  }
                                  break;
-                             case 4:
+                             case (int)LayoutOperation.PANELTYPE.FOne:
                                 {
                                     object resTag = TryFindResource("foneFoucsImageBrush");
                                     bt_FOne.Tag = resTag as ImageBrush;
@@ -644,12 +644,12 @@ namespace PRIVIRIO
         private void SelectMarketPlugin(object sender, RoutedEventArgs e)
         {
             // Only the plugin ID is changed here, and the panel ID keeps its current value.
-            LayoutOperation.CurLayout.CurPluginId = 1000;
+            LayoutOperation.CurLayout.CurPluginId = Const.QUOTATION_PLUGIN_ID;
         }
 
-        private void SelectSecondaryPlugin(object sender, RoutedEventArgs e)
+        private void SelectOptionalPlugin(object sender, RoutedEventArgs e)
         {
-            LayoutOperation.CurLayout.CurPluginId = 1002;
+            LayoutOperation.CurLayout.CurPluginId = Const.OPTIONAL_PLUGIN_ID;
         }
 
         private void OnTimeChartClick(object sender, RoutedEventArgs e)
@@ -668,7 +668,7 @@ namespace PRIVIRIO
                 // The panel ID is set before the plugin ID, and the 1003 branch of ApplyLayout
                 // replaces it only when it is -1, so the chosen panel is kept.
                 LayoutOperation.CurLayout.CurPanelId = Convert.ToInt32(LayoutOperation.PANELTYPE.TIMECHART);
-                LayoutOperation.CurLayout.CurPluginId = 1003;
+                LayoutOperation.CurLayout.CurPluginId = Const.ANALYSE_PLUGIN_ID;
             }
             else
             {
@@ -689,7 +689,7 @@ namespace PRIVIRIO
                 // This works like OnTimeChartClick but selects the K-line panel within the same
                 // 1003 area.
                 LayoutOperation.CurLayout.CurPanelId = Convert.ToInt32(LayoutOperation.PANELTYPE.KLINE);
-                LayoutOperation.CurLayout.CurPluginId = 1003;
+                LayoutOperation.CurLayout.CurPluginId = Const.ANALYSE_PLUGIN_ID;
             }
             else
             {
@@ -713,7 +713,7 @@ namespace PRIVIRIO
             if (DB.Database.Database.QuoteStock != null)
             {
                 LayoutOperation.CurLayout.CurPanelId = Convert.ToInt32(LayoutOperation.PANELTYPE.FONE);
-                LayoutOperation.CurLayout.CurPluginId = 1003;
+                LayoutOperation.CurLayout.CurPluginId = Const.ANALYSE_PLUGIN_ID;
             }
             else
             {

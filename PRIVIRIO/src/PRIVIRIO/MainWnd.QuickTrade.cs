@@ -80,8 +80,8 @@ namespace PRIVIRIO
             // A failed system call gives 0, the same as "input just happened", so callers can't
             // tell the two apart.
             if (!GetLastInputInfo(ref vInfo)) return 0;
-            long II = vInfo.dwTime;
-            return unchecked((uint)GetTickCount() - (uint)II);
+            long lastInputTicks = vInfo.dwTime;
+            return unchecked((uint)GetTickCount() - (uint)lastInputTicks);
         }
         #endregion
         public void MsgHandle(int value, string srcHandleID= null)
@@ -587,7 +587,7 @@ namespace PRIVIRIO
             }
             switch (Id)
             {
-                case 11116://转自营页面
+                case Const.BROWSE_QUOTE://转自营页面
                     // For ID 11116, a new MeldaLiaMain is built on each switch. It replaces
                     // the panel contents after the trend state is marked closed.
                     StartQuoteThread(11116, new Action(()=>
@@ -673,9 +673,9 @@ namespace PRIVIRIO
             // Each control is looked up by name in the visual tree only while its field is still
             // null, so later calls reuse what was found.
             if (sp_continuenmae == null)
-                sp_continuenmae = (StackPanel)TreeHelper.FindChild<StackPanel>(this, "sp_continuenmae");
+                sp_continuenmae = TreeHelper.FindChild<StackPanel>(this, "sp_continuenmae");
             if (tb_clientName == null)
-                tb_clientName = (TextBlock)TreeHelper.FindChild<TextBlock>(this, "tb_clientName");
+                tb_clientName = TreeHelper.FindChild<TextBlock>(this, "tb_clientName");
             if (tb_clientName != null)
             {
                 // The client name is read again from appSettings on every call, even when the
@@ -684,7 +684,7 @@ namespace PRIVIRIO
             }
             // The rectangle field is filled from the element named "f_continte".
             if (statusRectangle == null)
-                statusRectangle = (Rectangle)TreeHelper.FindChild<Rectangle>(this, "f_continte");
+                statusRectangle = TreeHelper.FindChild<Rectangle>(this, "f_continte");
 
         }
 

@@ -155,21 +155,21 @@ namespace PRIVIRIO
         }
 
         /// <summary>
-        /// Uses newsPageSize as a countdown of blink steps. Even values hide the button and odd
+        /// Uses mailBlinkSteps as a countdown of blink steps. Even values hide the button and odd
         /// values show it, so from 10 it alternates over ten ticks and ends visible at 1.
         /// </summary>
         void BlinkEMailButton(object sender, EventArgs e)
         {
-            // When the count reaches zero, blinking stops by clearing isTradeReady. The counter is
+            // When the count reaches zero, blinking stops by clearing isMailBlinking. The counter is
             // reset to 10, ready for the next blink run.
-            if (newsPageSize == 0)
+            if (mailBlinkSteps == 0)
             {
-                isTradeReady = false;
-                newsPageSize = 10;
+                isMailBlinking = false;
+                mailBlinkSteps = 10;
                 return;
             }
-            btnEMail.Visibility = newsPageSize % 2 == 0 ? Visibility.Hidden : Visibility.Visible;
-            newsPageSize--;
+            btnEMail.Visibility = mailBlinkSteps % 2 == 0 ? Visibility.Hidden : Visibility.Visible;
+            mailBlinkSteps--;
         }
         /// <summary>
         /// 20150702 NewTipsNews
@@ -316,7 +316,7 @@ namespace PRIVIRIO
         /// <summary>
         /// 距上次轮换公告的秒数
         /// </summary>
-        private int GetSysInfoC;
+        private int noticeRotateTicks;
 
         /// <summary>
         /// 下一条要显示的公告
@@ -387,35 +387,35 @@ namespace PRIVIRIO
             // The clock and trade status below still update every tick.
             if (!GlobalData.IsLock)
             {
-                retryCount++;
-                pendingCount++;
+                noticeListTicks++;
+                tipNewsTicks++;
                 // With marqueeDuration at 20, the system notice list is re-requested every 20
                 // ticks.
-                if (retryCount >= marqueeDuration)
+                if (noticeListTicks >= marqueeDuration)
                 {
-                    retryCount = 0;
-                    T2Operate.GetNoticeInfoList(COM.Model.NoticeTypes.SYS_NOTICE, OnNoticeDataReceived2, 10, 1);
+                    noticeListTicks = 0;
+                    T2Operate.GetNoticeInfoList(COM.Model.NoticeTypes.SYS_NOTICE, OnSysNoticeListReceived, 10, 1);
                 }
-                // A heartIntervalSeconds of zero disables this poll entirely rather than firing
+                // A refreshIntervalSeconds of zero disables this poll entirely rather than firing
                 // every tick.
-                if (pendingCount >= heartIntervalSeconds && heartIntervalSeconds != 0)
+                if (tipNewsTicks >= refreshIntervalSeconds && refreshIntervalSeconds != 0)
                 {
-                    pendingCount = 0;
+                    tipNewsTicks = 0;
                     NewTipsNews(null,null);
                 }
-                if (isTradeReady)
+                if (isMailBlinking)
                 {
                     BlinkEMailButton(null, null);
                 }
             }
             if (!GlobalData.IsLock)
             {
-                GetSysInfoC++;//获取公告元素
-                // GetSysInfoC counts ticks up to initialPanelIndex before fetching system info. It
+                noticeRotateTicks++;//获取公告元素
+                // noticeRotateTicks counts ticks up to noticeRotateInterval before fetching system info. It
                 // then restarts from zero.
-                if (GetSysInfoC >= initialPanelIndex)
+                if (noticeRotateTicks >= noticeRotateInterval)
                 {
-                    GetSysInfoC = 0;
+                    noticeRotateTicks = 0;
                     GetSysInfo();
                 }
             }
@@ -566,7 +566,7 @@ namespace PRIVIRIO
             LayoutOperation.CurLayout.curPanelIdChanged += OnPanelIdChanged;
             // The plugin id is set after the handler is attached, so a change notification raised
             // by this assignment reaches SelectFirstMenu.
-            LayoutOperation.CurLayout.CurPluginId = 1000;
+            LayoutOperation.CurLayout.CurPluginId = Const.QUOTATION_PLUGIN_ID;
 
             analysePlugin.quoPanel.EveQuickEntrust -= ShowQuickBuy;
             analysePlugin.quoPanel.EveQuickEntrust += ShowQuickBuy;
@@ -640,7 +640,7 @@ namespace PRIVIRIO
                 bt_fenping.Visibility = System.Windows.Visibility.Collapsed;
             }
             // 消息公告 20150702
-            T2Operate.GetNoticeInfoList(COM.Model.NoticeTypes.SYS_NOTICE, OnNoticeDataReceived2, 10, 1);
+            T2Operate.GetNoticeInfoList(COM.Model.NoticeTypes.SYS_NOTICE, OnSysNoticeListReceived, 10, 1);
             //数据加载
             if (!string.IsNullOrEmpty(GlobalData.Account))
             {
@@ -673,7 +673,7 @@ namespace PRIVIRIO
             LocalData.getLocalPreEntrustInfo();
 
 
-            AgreementLoader agreementLoader = new AgreementLoader(new Action<List<AgreementItem>, string>(OnMenuDataReceived));
+            AgreementLoader agreementLoader = new AgreementLoader(new Action<List<AgreementItem>, string>(OnOpenAgreementsReceived));
             agreementLoader.RefreshPactStatus();
 
 
@@ -713,7 +713,7 @@ namespace PRIVIRIO
         /// <summary>
         /// 初始化新闻通知
         /// </summary>
-        private void OnMenuDataReceived(List<AgreementItem> model, string show)
+        private void OnOpenAgreementsReceived(List<AgreementItem> model, string show)
         {
             // Nothing changes on null or empty agreement data. Otherwise the text is rebuilt on
             // the UI thread through the dispatcher and the agreement window opens with the list
@@ -730,12 +730,12 @@ namespace PRIVIRIO
                     {
                         // The inlines are cleared before a new Run is added, so the marquee shows
                         // exactly one message.
-                        loopCanvas1.Inlines.Clear();
+                        agreementNoticeText.Inlines.Clear();
                         Run ru = new Run();
                         ru.Text = "行号通知暂无数据，请耐心等待！";
                         ru.Foreground = System.Windows.Media.Brushes.White;
-                        loopCanvas1.Inlines.Add(ru);
-                        loopCanvas1.Visibility = Visibility.Visible;
+                        agreementNoticeText.Inlines.Add(ru);
+                        agreementNoticeText.Visibility = Visibility.Visible;
                         if (stockAgreementWnd != null)
                         {
                             stockAgreementWnd.Close();
@@ -812,16 +812,16 @@ namespace PRIVIRIO
             UcfContext.SetUser(account);
         }
 
-        private void OnSessionRefresh(object sender, EventArgs e)
+        private void OnT2Registered(object sender, EventArgs e)
         {
             // Session and refresh events are marshalled to the window's dispatcher, so the server
             // switch runs on the UI thread.
-            this.Dispatcher.BeginInvoke(new Action(SwitchToServerMode), null);
+            this.Dispatcher.BeginInvoke(new Action(SetTradeOnline), null);
         }
 
-        private void OnRefreshRequested(object sender, EventArgs e)
+        private void OnT2Closed(object sender, EventArgs e)
         {
-            this.Dispatcher.BeginInvoke(new Action(SwitchToBackupServer), null);
+            this.Dispatcher.BeginInvoke(new Action(SetTradeOffline), null);
         }
 
         private string GetServerAddress()
@@ -846,14 +846,14 @@ namespace PRIVIRIO
             return QuoteService.connectStatic;
         }
 
-        private void OnQuoteStatusChanged(object sender, EventArgs e)
+        private void OnQuoteConnected(object sender, EventArgs e)
         {
             // Quote and trading status changes are handled on the UI thread, through ConnectH5 and
             // GoOffline respectively.
             this.Dispatcher.BeginInvoke(new Action(ConnectH5), null);
         }
 
-        private void OnTradeStatusChanged(object sender, EventArgs e)
+        private void OnQuoteConnectFailed(object sender, EventArgs e)
         {
             this.Dispatcher.BeginInvoke(new Action(GoOffline), null);
         }
@@ -862,13 +862,13 @@ namespace PRIVIRIO
 
 
         /// <summary>
-        /// statue1 drives the trading indicator and statue2 the quote indicator, matching the calls
+        /// isTradeOnline drives the trading indicator and isQuoteOnline the quote indicator, matching the calls
         /// that pass IsServerOnline, IsH5Online. The tooltips show the current HqStatusText and
         /// HqInfoAddress.
         /// </summary>
-        private void UpdateConnectionImages(bool statue1, bool statue2)
+        private void UpdateConnectionImages(bool isTradeOnline, bool isQuoteOnline)
         {
-            if (statue2)
+            if (isQuoteOnline)
             {
                 T2H5ConImage.Fill = TryFindResource("ConnectOkImg") as ImageBrush;
             }
@@ -876,7 +876,7 @@ namespace PRIVIRIO
             {
                 T2H5ConImage.Fill = TryFindResource("ConnectFalImg") as ImageBrush;
             }
-            if (statue1)
+            if (isTradeOnline)
             {
                 T2ConImage.Fill = TryFindResource("ConnectOkImg") as ImageBrush;
             }

@@ -71,28 +71,28 @@ namespace PRIVIRIO
             //改变grid的行 
             gd_main.Height = height;
 
-            double contNum;
+            double arrowAngle;
             // Reads the flag before it is flipped below: false gives the WND_EXTEND tooltip and
             // angle 0, true gives WND_SHRINK and 180 degrees.
             if (!GlobalData.IsShowToolBar)
             {
                 convertToolBar.ToolTip = TryFindResource(ResourceConstants.WND_EXTEND).ToString();
-                contNum = 0;
+                arrowAngle = 0;
             }
             else
             {
                 convertToolBar.ToolTip = TryFindResource(ResourceConstants.WND_SHRINK).ToString();
-                contNum = 180;
+                arrowAngle = 180;
             }
 
             // Flipped only after the tooltip and angle are chosen. AnimateToolBarArrow never flips
             // it, so it reuses whatever state this method last left.
             GlobalData.IsShowToolBar = !GlobalData.IsShowToolBar;
 
-            // A zero-length duration makes the rotation jump straight to contNum, and the
+            // A zero-length duration makes the rotation jump straight to arrowAngle, and the
             // animation then holds that angle on the button's RotateTransform.
             Duration duration1 = new Duration(new TimeSpan(0, 0, 0, 0, 0));
-            DoubleAnimation startAngle = new DoubleAnimation(contNum, duration1);
+            DoubleAnimation startAngle = new DoubleAnimation(arrowAngle, duration1);
             convertToolBar.RenderTransform.BeginAnimation(RotateTransform.AngleProperty, startAngle);
             OnMarketPanelSizeChanged(null, null);
         }
@@ -110,19 +110,19 @@ namespace PRIVIRIO
             collapsedHeight = gd_main.Height;
             gd_main.Height = height;
 
-            double contNum;
+            double arrowAngle;
             if (!GlobalData.IsShowToolBar)
             {
                 convertToolBar.ToolTip = TryFindResource(ResourceConstants.WND_EXTEND).ToString();
-                contNum = 0;
+                arrowAngle = 0;
             }
             else
             {
                 convertToolBar.ToolTip = TryFindResource(ResourceConstants.WND_SHRINK).ToString();
-                contNum = 180;
+                arrowAngle = 180;
             }
             Duration duration1 = new Duration(new TimeSpan(0, 0, 0, 0, 0));
-            DoubleAnimation startAngle = new DoubleAnimation(contNum, duration1);
+            DoubleAnimation startAngle = new DoubleAnimation(arrowAngle, duration1);
             convertToolBar.RenderTransform.BeginAnimation(RotateTransform.AngleProperty, startAngle);
         }
 
@@ -317,10 +317,10 @@ namespace PRIVIRIO
         private void OnShowAgreementClick(object sender, RoutedEventArgs e)
         {
             // isExistPact is cleared before RefreshPactStatus runs, and the loader reports back
-            // through OnMenuDataReceived. OnCancelClick sets the same flag to true instead.
+            // through OnOpenAgreementsReceived. OnCancelClick sets the same flag to true instead.
             GlobalData.isExistPact = false;
-            AgreementLoader uIAsync = new AgreementLoader(OnMenuDataReceived);
-            uIAsync.RefreshPactStatus();
+            AgreementLoader agreementLoader = new AgreementLoader(OnOpenAgreementsReceived);
+            agreementLoader.RefreshPactStatus();
 
         }
 
@@ -480,7 +480,7 @@ namespace PRIVIRIO
         /// </summary>
         private void OnPluginIdButtonClick(object sender, RoutedEventArgs e)
         {
-            LayoutOperation.CurLayout.CurPluginId = 1006;
+            LayoutOperation.CurLayout.CurPluginId = Const.MULTLESCREAN_PLUGIN_ID;
         }
         /// <summary>
         /// 左侧菜单展开和收缩
@@ -495,7 +495,7 @@ namespace PRIVIRIO
 
         private void OnBalanceWayClick(object sender, RoutedEventArgs e)
         {
-            Window wnd = new WndBalanceWay() as Window;
+            Window wnd = new WndBalanceWay();
             wnd.Owner = this;
             wnd.ShowDialog();
         }
@@ -544,7 +544,7 @@ namespace PRIVIRIO
         {
             // Only a maximise while panel 1 is current makes the analysis plugin refresh its
             // stock.
-            if (this.WindowState == System.Windows.WindowState.Maximized && LayoutOperation.CurLayout.CurPanelId == 1)
+            if (this.WindowState == System.Windows.WindowState.Maximized && LayoutOperation.CurLayout.CurPanelId == (int)LayoutOperation.PANELTYPE.TimeChart)
             {
                 //这里是去调用一下当前股票的接口 重新获取数据
                 //组合屏全屏的时候，还需要通过重设当前代码（设当前的股票代码）来保证开收盘的图是可以完整显示的
@@ -605,7 +605,7 @@ namespace PRIVIRIO
         /// <summary>
         /// 状态栏通知文字（协议通知），有通知时显示
         /// </summary>
-        internal TextBlock loopCanvas1;
+        internal TextBlock agreementNoticeText;
         internal StackPanel sp_TradeStatus;
         internal TextBlock lbTradeStatus;
         internal HsButton btnEMail;
@@ -739,8 +739,8 @@ namespace PRIVIRIO
 
             mq_prompt = new HsMarquee();
             gridStatusBar.Children.Add(mq_prompt);
-            loopCanvas1 = new TextBlock { VerticalAlignment = VerticalAlignment.Center, Visibility = Visibility.Collapsed };
-            gridStatusBar.Children.Add(loopCanvas1);
+            agreementNoticeText = new TextBlock { VerticalAlignment = VerticalAlignment.Center, Visibility = Visibility.Collapsed };
+            gridStatusBar.Children.Add(agreementNoticeText);
 
             sp_TradeStatus = new StackPanel { Orientation = Orientation.Horizontal, VerticalAlignment = VerticalAlignment.Center };
             lbTradeStatus = new TextBlock();

@@ -185,7 +185,7 @@ namespace PRIVIRIO
                     break;
                 case Key.Escape:
                     // Escape only sets the current plugin id to 1000; nothing else happens here.
-                    LayoutOperation.CurLayout.CurPluginId = 1000;
+                    LayoutOperation.CurLayout.CurPluginId = Const.QUOTATION_PLUGIN_ID;
                     break;
                 case Key.Enter:
                     // While GlobalData.IsLock is set, Enter does nothing.
@@ -223,7 +223,7 @@ namespace PRIVIRIO
                     {
                         // Outside DealAnalysis, F5 shows the time chart when LastKineTimeChrtId is
                         // -1 or kline, and the K-line otherwise.
-                        if ((int)LayoutOperation.CurLayout.LastKineTimeChrtId == -1)
+                        if (LayoutOperation.CurLayout.LastKineTimeChrtId == LayoutOperation.PANELTYPE.None)
                         {
                             this.OnTimeChartClick(null, null);
                         }

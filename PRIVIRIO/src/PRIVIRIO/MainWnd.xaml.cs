@@ -79,10 +79,10 @@ namespace PRIVIRIO
 
         private string latestNotifyId;
         private int marqueeDuration;
-        private int retryCount;
-        private int newsPageSize = 10;
-        private int heartIntervalSeconds;
-        private int pendingCount;
+        private int noticeListTicks;
+        private int mailBlinkSteps = 10;
+        private int refreshIntervalSeconds;
+        private int tipNewsTicks;
         private DateTime lastRefreshTime;
 
         private List<COM.Model.NewsList> NewsItems = new List<COM.Model.NewsList>();
@@ -103,8 +103,8 @@ namespace PRIVIRIO
         private bool isMenuReady = true;
         private DispatcherTimer refreshTimer;
         private bool IsUnlockedState = true;
-        private bool isTradeReady;
-        private int initialPanelIndex = 2;
+        private bool isMailBlinking;
+        private int noticeRotateInterval = 2;
         private int lastPanelIndex;
 
         private WndStockAgreement stockAgreementWnd;
@@ -217,19 +217,19 @@ namespace PRIVIRIO
             dateTime.Tag = System.DateTime.Now;
             //订阅自定义事件
 
-            UcfContext.T2.OnClose -= OnRefreshRequested;
+            UcfContext.T2.OnClose -= OnT2Closed;
             // Each handler is removed before it is added, so creating another window or running
             // this code again leaves one subscription on these static events, not duplicates.
-            UcfContext.T2.OnRegister -= OnSessionRefresh;
-            UcfContext.T2.OnClose += OnRefreshRequested;
-            UcfContext.T2.OnRegister += OnSessionRefresh;
+            UcfContext.T2.OnRegister -= OnT2Registered;
+            UcfContext.T2.OnClose += OnT2Closed;
+            UcfContext.T2.OnRegister += OnT2Registered;
             //股票报价订阅
-            QuoteService.OnConnectFail -= OnTradeStatusChanged;
-            QuoteService.OnConnectSuccess -= OnQuoteStatusChanged;
-            // A failed quote connection goes to OnTradeStatusChanged; a successful one goes to
-            // both OnQuoteStatusChanged and onConnectSuccess, which is added further down.
-            QuoteService.OnConnectFail += OnTradeStatusChanged;
-            QuoteService.OnConnectSuccess += OnQuoteStatusChanged;
+            QuoteService.OnConnectFail -= OnQuoteConnectFailed;
+            QuoteService.OnConnectSuccess -= OnQuoteConnected;
+            // A failed quote connection goes to OnQuoteConnectFailed; a successful one goes to
+            // both OnQuoteConnected and onConnectSuccess, which is added further down.
+            QuoteService.OnConnectFail += OnQuoteConnectFailed;
+            QuoteService.OnConnectSuccess += OnQuoteConnected;
             //行情页面切换股票
             Database.OnQuoteStockChangeEvent -= OnQuoteStockChanged;
             Database.OnQuoteStockChangeEvent += OnQuoteStockChanged;
@@ -416,10 +416,10 @@ namespace PRIVIRIO
                     }
 
                     // Same fallback pattern as the lock timeout: the system value if set, 30 if
-                    // empty; the result is stored in heartIntervalSeconds.
+                    // empty; the result is stored in refreshIntervalSeconds.
                     int refreshSecond = string.IsNullOrEmpty(outContent) ? 30 : Convert.ToInt32(outContent);
 
-                    this.heartIntervalSeconds = refreshSecond;
+                    this.refreshIntervalSeconds = refreshSecond;
                 }
                 //初始化心跳线程
                 this.StartHeartbeat();
@@ -428,8 +428,8 @@ namespace PRIVIRIO
             {
                 // Browse-market mode skips quotes, auto-lock and the heartbeat, and goes straight
                 // to menu 11116.
-                DB.Database.Database.CurMainMenuID = 11116;
-                MainMenuChanged(11116);
+                DB.Database.Database.CurMainMenuID = Const.BROWSE_QUOTE;
+                MainMenuChanged(Const.BROWSE_QUOTE);
             }
         }
 
@@ -448,8 +448,8 @@ namespace PRIVIRIO
             if (!string.IsNullOrEmpty(COM.Model.GlobalData.Account))
             {
                 // Agreement status is refreshed only when an account is set; the results come back
-                // through OnMenuDataReceived.
-                AgreementLoader agreementLoader = new AgreementLoader(new Action<List<AgreementItem>, string>(OnMenuDataReceived));
+                // through OnOpenAgreementsReceived.
+                AgreementLoader agreementLoader = new AgreementLoader(new Action<List<AgreementItem>, string>(OnOpenAgreementsReceived));
                 agreementLoader.RefreshPactStatus();
             }
 
@@ -487,8 +487,8 @@ namespace PRIVIRIO
                 this.btnEMail.Visibility = Visibility.Collapsed;
                 this.sp_BuySell.Visibility = Visibility.Collapsed;
                 this.bt_Cancel.Visibility = Visibility.Collapsed;
-                DB.Database.Database.CurMainMenuID = 11116;
-                quotaMain.SetZindexMaxQuotaGrid(11116, ShowQuickBuy, ShowQuickSell);
+                DB.Database.Database.CurMainMenuID = Const.BROWSE_QUOTE;
+                quotaMain.SetZindexMaxQuotaGrid(Const.BROWSE_QUOTE, ShowQuickBuy, ShowQuickSell);
             }
             // Only when a text block was found before is it looked up again by the name "QuickLogin"
             // in the visual tree and set to the current user's account.
@@ -582,7 +582,7 @@ namespace PRIVIRIO
         /// <summary>
         /// 公告数据应答
         /// </summary>
-        private void OnNoticeDataReceived2(IT2ESBMessage message, DataTable dataTable)
+        private void OnSysNoticeListReceived(IT2ESBMessage message, DataTable dataTable)
         {
             NoticeContext context = new NoticeContext();
             context.Host = this;
