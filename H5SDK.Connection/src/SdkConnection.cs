@@ -191,10 +191,10 @@ namespace H5SDK.Connection
         /// </summary>
         public Dictionary<int, string> T2BasicDic = new Dictionary<int, string>()
         {
-            { 301294, "查询商品规格接口" },
-            { 301293, "查询交割区域接口" },
-            { 301295, "查询商品等级接口" },
-            { 301292, "查询商品品牌接口" }
+            { Const.WAREHOUSE_ID, "查询商品规格接口" },
+            { Const.DELIPLACE_ID, "查询交割区域接口" },
+            { Const.GRADE_ID, "查询商品等级接口" },
+            { Const.BRAND_ID, "查询商品品牌接口" }
         };
         #endregion
 
@@ -458,7 +458,7 @@ namespace H5SDK.Connection
                     // whole method stops.
                     switch (item.Key)
                     {
-                        case 301292:
+                        case Const.BRAND_ID:
                             List<string> brandsList = tempBasicData.BrandList;
                             foreach (DataRow tempRow in valueTable.Rows)
                             {
@@ -466,7 +466,7 @@ namespace H5SDK.Connection
                                 brandsList.Add(tempBrand);
                             }
                             break;
-                        case 301295:
+                        case Const.GRADE_ID:
                             List<string> gradeList = tempBasicData.GradeList;
                             foreach (DataRow tempRow in valueTable.Rows)
                             {
@@ -474,7 +474,7 @@ namespace H5SDK.Connection
                                 gradeList.Add(tempGrade);
                             }
                             break;
-                        case 301294:
+                        case Const.WAREHOUSE_ID:
                             // Warehouse names are read from the licenseplatename column.
                             List<string> warehouseList = tempBasicData.WarehouseList;
                             foreach (DataRow tempRow in valueTable.Rows)
@@ -483,7 +483,7 @@ namespace H5SDK.Connection
                                 warehouseList.Add(tempWarehouse);
                             }
                             break;
-                        case 301293:
+                        case Const.DELIPLACE_ID:
 
                             // Delivery places are read from the RAFTORID column.
                             List<string> placeList = tempBasicData.DeliveryPlaceList;

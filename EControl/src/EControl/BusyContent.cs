@@ -39,14 +39,14 @@ namespace EControl
             "IsBusy", typeof(bool), typeof(BusyContent),
             new PropertyMetadata(false,new PropertyChangedCallback(OnIsBusyChange)));
 
-        private static void OnIsBusyChange(DependencyObject e, DependencyPropertyChangedEventArgs o)
+        private static void OnIsBusyChange(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var uc = (BusyContent)e;
+            var uc = (BusyContent)d;
             // When the template is not applied yet, the update is skipped; OnApplyTemplate later
             // reads IsBusy and catches up.
             if (uc._part_canvas != null)
             {
-                if ((bool)o.NewValue)
+                if ((bool)e.NewValue)
                 {
                     VisualStateManager.GoToState(uc._part_canvas, "Busy", false);
                     uc._part_canvas.Visibility = Visibility.Visible;

@@ -553,7 +553,7 @@ namespace PRIVIRIO
             {
                 browshMarketWindow.isBrowshMarket = true;
                 browshMarketWindow.ReLoginMethod();
-                HSUCF.WPF.Core.UcfContext.EventAggregator.Publish(System.Convert.ToBoolean(COM.Model.GlobalData.OffLineFg), true, "SwitchModule");
+                HSUCF.WPF.Core.UcfContext.EventAggregator.Publish(COM.Model.GlobalData.OffLineFg, true, "SwitchModule");
                 browshMarketWindow.Visibility = Visibility.Visible;
                 IsLogin(false);
                 this.Hide();
@@ -1349,7 +1349,7 @@ namespace PRIVIRIO
                 {
                     browshMarketWindow.isBrowshMarket = false;
                     browshMarketWindow.ReLoginMethod();
-                    HSUCF.WPF.Core.UcfContext.EventAggregator.Publish(System.Convert.ToBoolean(COM.Model.GlobalData.OffLineFg), true, "SwitchModule");
+                    HSUCF.WPF.Core.UcfContext.EventAggregator.Publish(COM.Model.GlobalData.OffLineFg, true, "SwitchModule");
                     browshMarketWindow.Visibility = Visibility.Visible;
                 }
                 reLoginWnd.ShowInTaskbar = false;
@@ -1396,7 +1396,7 @@ namespace PRIVIRIO
             e.Handled = true;
         }
 
-        private void ToCoveredOption_Click(object sender, RoutedEventArgs e)
+        private void btnAsset_Click(object sender, RoutedEventArgs e)
         {
             txtPasswd.LabelContent = COM.XmlOperate.IniOperate.GetDisplaySetting("Account", "OptionalPassword", default(enumBizType));
             cmbHq.Visibility = Visibility.Hidden;
@@ -1408,7 +1408,7 @@ namespace PRIVIRIO
             ReadOperatorList(AccountType.ToString());
         }
 
-        private void ToVerticalSpread_Click(object sender, RoutedEventArgs e)
+        private void btnTrade_Click(object sender, RoutedEventArgs e)
         {
             txtPasswd.LabelContent = COM.XmlOperate.IniOperate.GetDisplaySetting("Account", "SpotPassword", default(enumBizType));
             cmbHq.Visibility = Visibility.Visible;
