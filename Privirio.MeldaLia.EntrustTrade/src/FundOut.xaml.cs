@@ -103,9 +103,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 取消
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnCancel_Click(object a, RoutedEventArgs e)
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
             // Puts the form back to its starting state: the first market, an amount of 0.00, empty
             // passwords, and an enabled submit button, then asks the view model to reload.
@@ -122,9 +122,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 打开资金密码软键盘
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OpenSoftKeyBoard(object a, RoutedEventArgs e)
+        private void OpenSoftKeyBoard(object sender, RoutedEventArgs e)
         {
             // Opens the popup that hosts the payment password keypad.
             this.keyBoard.IsOpen = true;
@@ -147,9 +147,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// SoftKey_PreviewKeyDown
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void SoftKey_PreviewKeyDown(object a, KeyEventArgs e)
+        private void SoftKey_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Escape or Enter closes the payment keypad popup. Marking the key handled keeps it
             // from reaching other handlers.
@@ -163,9 +163,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 打开银行密码软键盘
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OpenKeyPad(object a, RoutedEventArgs e)
+        private void OpenKeyPad(object sender, RoutedEventArgs e)
         {
             // Opens the popup that hosts the bank password keypad.
             this.keyPad.IsOpen = true;
@@ -183,9 +183,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// keyPad_PreviewKeyDown
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void keyPad_PreviewKeyDown(object a, KeyEventArgs e)
+        private void keyPad_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Escape or Enter closes the bank keypad popup and stops the key there.
             if (e.Key == Key.Escape || e.Key == Key.Return)
@@ -200,9 +200,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 确认
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnSubmit_Click(object a, RoutedEventArgs e)
+        private void btnSubmit_Click(object sender, RoutedEventArgs e)
         {
             // 验证数据是否为空
             if (this.viewModel.Balance == "")
@@ -321,9 +321,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 当证券市场下拉框内容发生变化时
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void cmbMarketId_TextChanged(object a, TextChangedEventArgs e)
+        private void cmbMarketId_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Attached to the market combo box. A non-empty
             // market triggers the balance query and the linked account query for that market's

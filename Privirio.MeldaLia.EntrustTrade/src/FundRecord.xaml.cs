@@ -65,7 +65,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// panel receives this tunnelling event before its children and marks it handled, each
         /// press moves focus once.
         /// </summary>
-        private void Control_PreviewKeyDown(object a, KeyEventArgs e)
+        private void Control_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             var control = e.OriginalSource as UIElement;
             if (e.Key == Key.Return)
@@ -78,9 +78,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// btnClear_Click
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnClear_Click(object a, RoutedEventArgs e)
+        private void btnClear_Click(object sender, RoutedEventArgs e)
         {
             // Clearing resets the page through the view model's Refresh rather than touching the
             // controls directly.
@@ -90,9 +90,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 查询
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnQuery_Click(object a, RoutedEventArgs e)
+        private void btnQuery_Click(object sender, RoutedEventArgs e)
         {
             // 检查输入的时间开始、结束时间合法性
             if (System.DateTime.Compare(Convert.ToDateTime(dtpStart.Value), Convert.ToDateTime(dtpEnd.Value)) > 0)

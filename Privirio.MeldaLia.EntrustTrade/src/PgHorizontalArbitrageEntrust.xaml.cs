@@ -146,9 +146,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 显示F3滚动查询页
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void popF3Entrust_Click(object a, RoutedEventArgs e)
+        private void popF3Entrust_Click(object sender, RoutedEventArgs e)
         {
             // Calls whatever the owner assigned. No check for null is made here.
             showF3Entrust();
@@ -157,9 +157,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 鼠标进入
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void showF3Entrust_MouseEnter(object a, MouseEventArgs e)
+        private void showF3Entrust_MouseEnter(object sender, MouseEventArgs e)
         {
             // The brushes come from application resources by key. MouseLeave puts back the
             // matching resting pair.
@@ -169,9 +169,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 鼠标移出
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void showF3Entrust_MouseLeave(object a, MouseEventArgs e)
+        private void showF3Entrust_MouseLeave(object sender, MouseEventArgs e)
         {
             plyF3Entrust.Fill = (System.Windows.Media.Brush)Application.Current.Resources["EBF7FF-Brush"];
             lblEntrust.Foreground = (System.Windows.Media.Brush)Application.Current.Resources["003399-Brush"];
@@ -180,7 +180,7 @@ namespace Privirio.MeldaLia.EntrustTrade
 
         #region 价格类型和买卖方向选项切换
         //判断投机套利下拉，给买卖方向赋值
-        private void cmbPriceType_KeyDown(object a, KeyEventArgs e)
+        private void cmbPriceType_KeyDown(object sender, KeyEventArgs e)
         {
             //投机
             if (e.Key == Key.D0 || e.Key == Key.NumPad0)
@@ -200,9 +200,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 改变开平属性
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void cmbCloseType_KeyDown(object a, KeyEventArgs e)
+        private void cmbCloseType_KeyDown(object sender, KeyEventArgs e)
         {
             //开仓
             if (e.Key == Key.D0 || e.Key == Key.NumPad0)
@@ -252,9 +252,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 显示委托数量选择弹出框
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnamount_Click(object a, RoutedEventArgs e)
+        private void btnamount_Click(object sender, RoutedEventArgs e)
         {
             // Opening the popup also runs nunTransAmount_ValueChanged, which the markup attaches
             // to the popup's Opened event, so focus moves into the selected row.
@@ -264,9 +264,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 委托数量选择下拉列表改变后触发
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void lstAmountType_SelectionChanged(object a, SelectionChangedEventArgs e)
+        private void lstAmountType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // SelectionChanged also fires when the selection is cleared, and there is then no row
             // to mark.
@@ -312,9 +312,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 手控取消成交量变化驱动数量
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void popAmountSet_Closed(object a, EventArgs e)
+        private void popAmountSet_Closed(object sender, EventArgs e)
         {
             // Closing by any route applies the chosen amount type and then recomputes IsEnabled
             // from IsLock. The selection handler may have changed IsLock while the popup was open.
@@ -322,7 +322,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             setControlLock();
         }
 
-        private void popAmountSet_KeyDown(object a, KeyEventArgs e)
+        private void popAmountSet_KeyDown(object sender, KeyEventArgs e)
         {
 
         }
@@ -330,9 +330,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 回车选择数量类型后取消跳出自动数量显示区域，设置委托数量值
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void lstAmountType_KeyDown(object a, KeyEventArgs e)
+        private void lstAmountType_KeyDown(object sender, KeyEventArgs e)
         {
             // Return closes the popup, which runs popAmountSet_Closed to apply the amount, and
             // puts focus back on the quantity box.
@@ -377,11 +377,11 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 成交量输入框获得焦点时全选
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void nunTransAmount_GotFocus(object a, RoutedEventArgs e)
+        private void nunTransAmount_GotFocus(object sender, RoutedEventArgs e)
         {
-            ((TextBox)a).SelectAll();
+            ((TextBox)sender).SelectAll();
         }
 
         /// <summary>
@@ -409,9 +409,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 修改成交量值后更新数量类型里的数量值
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void nunTransAmount_ValueChanged(object a, EventArgs e)
+        private void nunTransAmount_ValueChanged(object sender, EventArgs e)
         {
             // The markup attaches this to the popup's Opened event. It focuses the selected row,
             // then writes the view model's AutoAmount into every row so that each row shows the
@@ -479,16 +479,16 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 数量类型选择数值界面弹出框点击Close时关闭弹出框
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btn_close_Click(object a, RoutedEventArgs e)
+        private void btn_close_Click(object sender, RoutedEventArgs e)
         {
             // Closing raises Closed, so popAmountSet_Closed applies the amount type just as
             // pressing Return does.
             popAmountSet.IsOpen = false;
         }
 
-        private void popAmountSet_KeyUp(object a, KeyEventArgs e)
+        private void popAmountSet_KeyUp(object sender, KeyEventArgs e)
         {
 
         }
@@ -498,9 +498,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 通过回车键选择自动数量改变数量选择后将焦点转到成交量输入框
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void lstAmountType_GotFocus(object a, RoutedEventArgs e)
+        private void lstAmountType_GotFocus(object sender, RoutedEventArgs e)
         {
             // The markup also attaches this to the row text box's LostFocus. Leaving the typed
             // amount therefore runs setAmount, which copies the auto amount when row 1 is selected
@@ -510,9 +510,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 按键跳转 回车、上下键处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void wrppnl_kyDown(object a, System.Windows.Input.KeyEventArgs e)
+        private void wrppnl_kyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             // Runs as PreviewKeyDown on the input panel, so it sees keys before the focused
             // control does. Named controls are tested through e.Source, which WPF reports as the
@@ -679,9 +679,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 交割 ：按键跳转 回车、上下键处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void wrpExpd_PreviewKeyDown(object a, KeyEventArgs e)
+        private void wrpExpd_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Navigation for the delivery panel: Enter and Right move to the next control and Left
             // moves to the previous one. Left from the date picker jumps back to the price box and
@@ -935,9 +935,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 委托按钮方向键处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnEntrust_PreviewKeyDown(object a, KeyEventArgs e)
+        private void btnEntrust_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Right and Down are swallowed so focus cannot leave the button forward. Up and Left
             // go back to the quantity box with its value selected. Other keys, including Enter,
@@ -998,9 +998,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 关闭窗口时保存自动数量和窗口位置
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void W_Hor_Entrust_Closed(object a, EventArgs e)
+        private void W_Hor_Entrust_Closed(object sender, EventArgs e)
         {
             // AutoAmount is written back only when the key already exists in the settings. The
             // window's Left and Top are stored in GlobalData.
@@ -1019,9 +1019,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 拖动页面
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void W_Hor_Entrust_MouseLeftButtonDown(object a, MouseButtonEventArgs e)
+        private void W_Hor_Entrust_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // DragMove only works while the left button is down, which is why the state is checked
             // first.
@@ -1031,7 +1031,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
         }
 
-        private void titlebar_MouseLeftButtonUp(object a, MouseButtonEventArgs e)
+        private void titlebar_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
 
         }
@@ -1054,7 +1054,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         #endregion
 
         #region 按键实现
-        private void W_Hor_Entrust_PreviewKeyDown(object a, KeyEventArgs e)
+        private void W_Hor_Entrust_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             //Esc：关闭窗口
             if (e.Key == Key.Escape)
@@ -1090,16 +1090,16 @@ namespace Privirio.MeldaLia.EntrustTrade
             tbx.SelectAll();
         }
 
-        private void nmbAmount_KeyDown(object a, KeyEventArgs e)
+        private void nmbAmount_KeyDown(object sender, KeyEventArgs e)
         {
         }
 
         /// <summary>
         /// 数量输入框按下键时关闭数量弹出框
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void nmbAmount_PreviewKeyDown(object a, KeyEventArgs e)
+        private void nmbAmount_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Down)
             {
@@ -1112,9 +1112,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 下单界面输入合约搜索
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void cmbStockCode_PreviewKeyDown(object a, KeyEventArgs e)
+        private void cmbStockCode_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Ctrl+E passes through untouched instead of opening the keyboard wizard.
             if ((e.Key == Key.E) && (Keyboard.Modifiers == ModifierKeys.Control))
@@ -1147,14 +1147,14 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 刷新合约数据
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void lblFresh_MouseEnter(object a, MouseEventArgs e)
+        private void lblFresh_MouseEnter(object sender, MouseEventArgs e)
         {
             lblFresh.Foreground = Brushes.Blue;
         }
 
-        private void lblFresh_MouseLeave(object a, MouseEventArgs e)
+        private void lblFresh_MouseLeave(object sender, MouseEventArgs e)
         {
             lblFresh.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF52A2D6"));
         }
@@ -1162,22 +1162,22 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 刷新期转现合约
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void lblFresh_GotFocus(object a, RoutedEventArgs e)
+        private void lblFresh_GotFocus(object sender, RoutedEventArgs e)
         {
             // The markup runs this when the refresh button gets focus or the mouse enters it, so
             // the amounts refresh at once instead of waiting up to two seconds for the timer.
             tradeVM.GetEnableAmount();
         }
 
-        private void btnFresh_Click(object a, RoutedEventArgs e)
+        private void btnFresh_Click(object sender, RoutedEventArgs e)
         {
         }
         #endregion
 
         #region 帮助
-        private void lblHelp_MouseDown(object a, MouseButtonEventArgs e)
+        private void lblHelp_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Each click builds a new help window, and ShowDialog blocks this window until it
             // closes.
@@ -1185,48 +1185,48 @@ namespace Privirio.MeldaLia.EntrustTrade
             helpPg.ShowDialog();
         }
 
-        private void lblHelp_MouseLeave(object a, MouseEventArgs e)
+        private void lblHelp_MouseLeave(object sender, MouseEventArgs e)
         {
             lblHelp.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF52A2D6"));
         }
 
-        private void lblHelp_MouseEnter(object a, MouseEventArgs e)
+        private void lblHelp_MouseEnter(object sender, MouseEventArgs e)
         {
             lblHelp.Foreground = Brushes.Blue;
         }
         #endregion
 
-        private void btnHelp_GotFocus(object a, RoutedEventArgs e)
+        private void btnHelp_GotFocus(object sender, RoutedEventArgs e)
         {
 
         }
 
-        private void btnHelp_MouseEnter(object a, MouseEventArgs e)
+        private void btnHelp_MouseEnter(object sender, MouseEventArgs e)
         {
 
         }
 
-        private void btnHelp_Click(object a, RoutedEventArgs e)
+        private void btnHelp_Click(object sender, RoutedEventArgs e)
         {
 
         }
 
-        private void W_Hor_Entrust_SizeChanged(object a, SizeChangedEventArgs e)
+        private void W_Hor_Entrust_SizeChanged(object sender, SizeChangedEventArgs e)
         {
 
         }
 
         #region 客户账户
-        private void cmbCustomer_KeyDown(object a, KeyEventArgs e)
+        private void cmbCustomer_KeyDown(object sender, KeyEventArgs e)
         {
         }
 
         /// <summary>
         /// 客户账号回车跳转到合约，Esc关闭窗口
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void cmbCustomer_PreviewKeyDown(object a, KeyEventArgs e)
+        private void cmbCustomer_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Enter with the drop-down closed jumps to the contract box. With it open, Enter is
             // left to the combo box to commit the choice.
@@ -1250,7 +1250,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
         }
 
-        void cmbCustomer_LostFocus(object a, RoutedEventArgs e)
+        void cmbCustomer_LostFocus(object sender, RoutedEventArgs e)
         {
             // Empty text is accepted. Validation runs only while focus stays inside this window
             // and only for operator users; other users pass any text here.
@@ -1324,16 +1324,16 @@ namespace Privirio.MeldaLia.EntrustTrade
 
         #region 手输入委托价格、成交量验证
 
-        private void txtPrice_LostFocus(object a, RoutedEventArgs e)
+        private void txtPrice_LostFocus(object sender, RoutedEventArgs e)
         {
         }
 
         /// <summary>
         /// 数量输入框失去焦点时更新委托数量
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void nmbAmount_LostFocus(object a, RoutedEventArgs e)
+        private void nmbAmount_LostFocus(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -1491,9 +1491,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 价格类型改变时标题显示区域里相应属性也会改变
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void cmbPriceType_SelectionChanged(object a, SelectionChangedEventArgs e)
+        private void cmbPriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Index 0 sets EntrustBS to Add and index 1 to Subtract. All amount labels are turned
             // black first, then the pair that limits the next order turns red. For example,
@@ -1555,9 +1555,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 开平类型改变时标题显示区域里相应属性也会改变
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void cmbCloseType_SelectionChanged(object a, SelectionChangedEventArgs e)
+        private void cmbCloseType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             //买卖类型
             if (cmbMakeOrChange.SelectedItem == null)
@@ -1684,9 +1684,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 定时取行情数据回显，并处理可下单数据
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        void timer_Tick(object a, ElapsedEventArgs e)
+        void timer_Tick(object sender, ElapsedEventArgs e)
         {
             // Asks the view model to refresh the available amounts on every tick. The elapsed
             // arguments are not used.
@@ -1696,7 +1696,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         #endregion
 
         #region 价格批量增减 Up Down  1 4 3 5 
-        private void txtprice_valueChange(object a, RoutedPropertyChangedEventArgs<decimal?> e)
+        private void txtprice_valueChange(object sender, RoutedPropertyChangedEventArgs<decimal?> e)
         {
         }
 

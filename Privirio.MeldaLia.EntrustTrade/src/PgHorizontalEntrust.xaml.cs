@@ -429,9 +429,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 打开F3窗口
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnF3Entrust_Click(Object a, RoutedEventArgs e)
+        private void BtnF3Entrust_Click(Object sender, RoutedEventArgs e)
         {
             // Activates the owner first, then calls showF3Entrust, which has no null check.
             if (this.Owner != null)
@@ -443,9 +443,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 鼠标进入
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnF3Entrust_MouseEnter(Object a, MouseEventArgs e)
+        private void BtnF3Entrust_MouseEnter(Object sender, MouseEventArgs e)
         {
             // Swaps in the hover brushes from application resources; MouseLeave restores
             // TopMenuBarBrush and F3Drawing, the resources the XAML uses.
@@ -455,9 +455,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 鼠标离开
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnF3Entrust_MouseLeave(Object a, MouseEventArgs e)
+        private void BtnF3Entrust_MouseLeave(Object sender, MouseEventArgs e)
         {
             plyF3Entrust.Fill = (Brush)Application.Current.Resources["TopMenuBarBrush"];
             lblEntrust.Foreground = ((Brush)Application.Current.Resources["F3Drawing"]);
@@ -469,9 +469,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 买卖方向键盘处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void CmbPriceType_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void CmbPriceType_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Digit 0 picks buy and 1 picks sell; Down toggles between them. Keys already marked
             // handled by WrpMain_PreviewKeyDown, which tunnels first and handles Up and Down on
@@ -499,9 +499,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 开平方向的键盘事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void CmbMakeOrChange_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void CmbMakeOrChange_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Digits 0, 1 and 2 select open, reverse open and close; any other key keeps the
             // combo's default behaviour.
@@ -541,9 +541,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 打开并聚焦下单手数设置框
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnAmountLock_Click(Object a, RoutedEventArgs e)
+        private void BtnAmountLock_Click(Object sender, RoutedEventArgs e)
         {
             // Focuses the list so the arrow keys move between amount modes at once.
             popAmountSet.IsOpen = true;
@@ -552,9 +552,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 切换下单方式清空list选中项
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void LstAmountType_SelectionChanged(Object a, SelectionChangedEventArgs e)
+        private void LstAmountType_SelectionChanged(Object sender, SelectionChangedEventArgs e)
         {
             // Clearing the selection also raises this event; with nothing selected there is
             // nothing to apply.
@@ -617,9 +617,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 处理关闭popup事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PopAmountSet_Closed(Object a, EventArgs e)
+        private void PopAmountSet_Closed(Object sender, EventArgs e)
         {
             // Applies the chosen mode, returns focus to the amount box, then applies it once more
             // and syncs the lock so the button's enabled state follows the final mode.
@@ -633,9 +633,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 处理下单手数设置popup框内键盘事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PopAmountSet_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void PopAmountSet_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Enter anywhere in the amount popup closes it, which runs PopAmountSet_Closed.
             if (e.Key == Key.Return)
@@ -646,9 +646,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 处理下单手数设置改变事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void LstAmountType_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void LstAmountType_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Enter closes the popup and returns to the amount box; marking it handled keeps the
             // list from acting on it.
@@ -692,19 +692,19 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 鼠标移动事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnAmountTypeMouseMove(Object a, RoutedEventArgs e)
+        private void OnAmountTypeMouseMove(Object sender, RoutedEventArgs e)
         {
         }
         /// <summary>
         /// 自动全选
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FreeAmountBox_GotFocus(Object a, RoutedEventArgs e)
+        private void FreeAmountBox_GotFocus(Object sender, RoutedEventArgs e)
         {
-            ((TextBox)a).SelectAll();
+            ((TextBox)sender).SelectAll();
         }
 
         /// <summary>
@@ -730,9 +730,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 下单手数设置框打开
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PopAmountSet_Opened(Object a, EventArgs e)
+        private void PopAmountSet_Opened(Object sender, EventArgs e)
         {
             // Opening shows the selected item's editor and focuses it; if the list has not
             // generated its item containers yet, FocusAmountTypeEditor does nothing.
@@ -785,9 +785,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 关闭下单手数设置框
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnAmountSetOk_Click(Object a, RoutedEventArgs e)
+        private void BtnAmountSetOk_Click(Object sender, RoutedEventArgs e)
         {
             // Closing runs PopAmountSet_Closed, which applies the mode and restores focus to the
             // amount box.
@@ -796,9 +796,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 在下单手数按钮上检测到回车键时，打开下单手数设置
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnAmountLock_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void BtnAmountLock_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Enter on the lock button opens the amount popup, the same as a click.
             if (e.Key == Key.Return)
@@ -809,9 +809,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 对下单手数选择切换事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FreeAmountBox_LostFocus(Object a, RoutedEventArgs e)
+        private void FreeAmountBox_LostFocus(Object sender, RoutedEventArgs e)
         {
             // Reapplies the mode on leaving the free-amount editor, so for mode 1 the typed
             // AutoAmout reaches the lock button and the amount box.
@@ -821,9 +821,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 对下单价格切换事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void LstPriceType_SelectionChanged(Object a, SelectionChangedEventArgs e)
+        private void LstPriceType_SelectionChanged(Object sender, SelectionChangedEventArgs e)
         {
             // Reset before the null check, so any change of price-mode selection lets later
             // refreshes overwrite the price again.
@@ -855,9 +855,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 打开并聚焦到下单价格设置
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnPriceType_Click(Object a, RoutedEventArgs e)
+        private void BtnPriceType_Click(Object sender, RoutedEventArgs e)
         {
             // Opens the price-mode popup with the list focused for the arrow keys.
             this.popPriceTypeSet.IsOpen = true;
@@ -866,17 +866,17 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// popup中鼠标离开事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PopPriceTypeSet_MouseLeave(Object a, MouseEventArgs e)
+        private void PopPriceTypeSet_MouseLeave(Object sender, MouseEventArgs e)
         {
         }
         /// <summary>
         /// 价格设置框打开
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PopPriceTypeSet_Opened(Object a, EventArgs e)
+        private void PopPriceTypeSet_Opened(Object sender, EventArgs e)
         {
             // Opening the popup drops the typed-price flag, so the next mode pick or refresh
             // overwrites the box.
@@ -885,26 +885,26 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 关闭
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PopPriceTypeSet_Closed(Object a, EventArgs e)
+        private void PopPriceTypeSet_Closed(Object sender, EventArgs e)
         {
         }
         /// <summary>
         /// 价格设置框键盘事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PriceTypePopup_KeyDown(Object a, KeyEventArgs e)
+        private void PriceTypePopup_KeyDown(Object sender, KeyEventArgs e)
         {
         }
 
         /// <summary>
         /// lstPriceType选择事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void LstPriceType_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void LstPriceType_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Unlike the two-item amount list, moves stop at the ends: Down on the last mode and
             // Up on the first do nothing.
@@ -934,7 +934,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// lists pass through it too, which is why list sources are matched. OriginalSource is the
         /// element that holds focus, Source the named control.
         /// </summary>
-        private void WrpMain_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void WrpMain_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             UIElement curElement = e.OriginalSource as UIElement;
             if (e.Key == Key.Return)
@@ -1102,9 +1102,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 检测焦点跳转交互事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void WrpExpd_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void WrpExpd_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Router for the extended row, also tunnelling ahead of its fields, so a key marked
             // handled here never reaches ChkPreBuy_PreviewKeyDown or BtnEntrust_PreviewKeyDown.
@@ -1151,9 +1151,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 显示委托按钮有焦点时背景设置
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnEntrust_GotFocus(Object a, RoutedEventArgs e)
+        private void BtnEntrust_GotFocus(Object sender, RoutedEventArgs e)
         {
             // The focus highlight uses the button's own mouse-over brush with a red border;
             // ResetEntrustButton undoes it on LostFocus.
@@ -1175,7 +1175,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// focuses the box at fault, clears ContractInfo and returns. DoEntrust is called only
         /// after every check and the confirmation have passed.
         /// </summary>
-        private void BtnEntrust_Click(Object a, RoutedEventArgs e)
+        private void BtnEntrust_Click(Object sender, RoutedEventArgs e)
         {
             string errorNo, reply;
 
@@ -1440,9 +1440,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 窗口加载
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Window_Loaded(Object a, RoutedEventArgs e)
+        private void Window_Loaded(Object sender, RoutedEventArgs e)
         {
             // Marks this page as current; SetStockFocus and SetCustomerFocus move focus only on
             // HTrade or HTradeExpend.
@@ -1470,9 +1470,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 卸载
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Window_Unloaded(Object a, RoutedEventArgs e)
+        private void Window_Unloaded(Object sender, RoutedEventArgs e)
         {
             // The timer is only disabled, not disposed, so StartArbitrageTimer can restart the
             // same instance on the next load.
@@ -1484,34 +1484,34 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 品种代码获得焦点
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void CmbStockCode_GotFocus(Object a, RoutedEventArgs e)
+        private void CmbStockCode_GotFocus(Object sender, RoutedEventArgs e)
         {
         }
         /// <summary>
         /// 窗口预览键盘事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Window_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void Window_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
         }
         /// <summary>
         /// 窗口可见性变化
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Window_IsVisibleChanged(Object a, DependencyPropertyChangedEventArgs e)
+        private void Window_IsVisibleChanged(Object sender, DependencyPropertyChangedEventArgs e)
         {
         }
 
         /// <summary>
         /// 价格文本框选择事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TxtPrice_GotFocus(Object a, RoutedEventArgs e)
+        private void TxtPrice_GotFocus(Object sender, RoutedEventArgs e)
         {
             // A zero price is cleared on entry, so typing starts in an empty box rather than after
             // a 0.
@@ -1546,9 +1546,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 下单价格类型的事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void CmbPriceType_SelectionChanged(Object a, SelectionChangedEventArgs e)
+        private void CmbPriceType_SelectionChanged(Object sender, SelectionChangedEventArgs e)
         {
             if (cmbPriceType.SelectedItem == null)
             {
@@ -1610,9 +1610,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 指令类型的事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void CmbMakeOrChange_SelectionChanged(Object a, SelectionChangedEventArgs e)
+        private void CmbMakeOrChange_SelectionChanged(Object sender, SelectionChangedEventArgs e)
         {
             if (cmbMakeOrChange.SelectedItem == null)
             {
@@ -1693,9 +1693,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 输入框按下按键事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TxtPrice_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void TxtPrice_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Down opens the price-mode popup with the list focused and refreshes the price from
             // the current mode.
@@ -1755,9 +1755,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 手数文本框按下键盘事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void NmbAmount_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void NmbAmount_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Ctrl+Down is tested first because the plain Down test would also match it; both open
             // the amount popup and reapply the mode.
@@ -1800,9 +1800,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 下单按钮焦点离开事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnEntrust_LostFocus(Object a, RoutedEventArgs e)
+        private void BtnEntrust_LostFocus(Object sender, RoutedEventArgs e)
         {
             // Clears the contract summary built on GotFocus and restores the button's normal look.
             tradeVM.ContractInfo = "";
@@ -1812,9 +1812,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 下单按钮键盘事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnEntrust_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void BtnEntrust_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Down and Right are swallowed so focus stays on the button; Left goes to pre-buy and
             // Up back to the amount box.
@@ -1845,9 +1845,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 预买选择框键盘事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ChkPreBuy_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void ChkPreBuy_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // Left jumps to the price box, Up unchecks pre-buy, Down checks it, and Enter or Right
             // moves to the order button.
@@ -1882,9 +1882,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 预开仓选择按钮焦点获得事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ChkPreBuy_GotFocus(Object a, RoutedEventArgs e)
+        private void ChkPreBuy_GotFocus(Object sender, RoutedEventArgs e)
         {
             // The check box sits inside bdPreBuy, so the red border marks focus; LostFocus sets it
             // back to transparent.
@@ -1894,9 +1894,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 预开仓选择按钮焦点离开事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ChkPreBuy_LostFocus(Object a, RoutedEventArgs e)
+        private void ChkPreBuy_LostFocus(Object sender, RoutedEventArgs e)
         {
             bdPreBuy.BorderBrush = Brushes.Transparent;
         }
@@ -1904,9 +1904,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 品种代码键盘事件处理，包括键盘精灵录入等等
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void CmbStockCode_KeyDown(Object a, KeyEventArgs e)
+        private void CmbStockCode_KeyDown(Object sender, KeyEventArgs e)
         {
             //调用软键盘
             if (e.Key == Key.E && Keyboard.Modifiers == ModifierKeys.Control)
@@ -1961,9 +1961,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 品种代码焦点键盘录入事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void CmbStockCode_ShowKeyboard(Object a, KeyEventArgs e)
+        private void CmbStockCode_ShowKeyboard(Object sender, KeyEventArgs e)
         {
             // Only letter and digit keys open a KeyboardWizard next to the contract box.
             if (ComHelper.IsLetterOrNum(e.Key))
@@ -2131,18 +2131,18 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 帮助按钮获得焦点
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnHelp_GotFocus(Object a, RoutedEventArgs e)
+        private void BtnHelp_GotFocus(Object sender, RoutedEventArgs e)
         {
         }
 
         /// <summary>
         /// 刷新按钮焦点事件处理，刷新可用数量和套利报价
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnFresh_Focus(Object a, RoutedEventArgs e)
+        private void BtnFresh_Focus(Object sender, RoutedEventArgs e)
         {
             // Wired to both GotFocus and MouseEnter, so merely hovering over the refresh button
             // reloads amounts and arbitrage quotes.
@@ -2150,7 +2150,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             tradeVM.GetArbitragePrice();
         }
 
-        private void BtnHelp_Click(Object a, RoutedEventArgs e)
+        private void BtnHelp_Click(Object sender, RoutedEventArgs e)
         {
             // Each click builds a new help dialog and shows it modally.
             helpWindow = new tradeHelp();
@@ -2160,18 +2160,18 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 刷新按钮单击
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnFresh_Click(Object a, RoutedEventArgs e)
+        private void BtnFresh_Click(Object sender, RoutedEventArgs e)
         {
         }
 
         /// <summary>
         /// 下单价格框失去焦点处理事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TxtPrice_LostFocus(Object a, RoutedEventArgs e)
+        private void TxtPrice_LostFocus(Object sender, RoutedEventArgs e)
         {
             // Convert.ToDecimal turns a null Value into 0; anything that cannot be converted is
             // also taken as 0.
@@ -2322,9 +2322,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 刷新鼠标进入
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BdFresh_MouseEnter(Object a, MouseEventArgs e)
+        private void BdFresh_MouseEnter(Object sender, MouseEventArgs e)
         {
             lblFresh.Foreground = Brushes.Blue;
         }
@@ -2332,9 +2332,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 刷新鼠标移出
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BdFresh_MouseLeave(Object a, MouseEventArgs e)
+        private void BdFresh_MouseLeave(Object sender, MouseEventArgs e)
         {
             // Leaving restores the XAML colour #00509d, parsed into a new brush each time.
             lblFresh.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#00509d"));
@@ -2343,9 +2343,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 帮助鼠标进入
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void LblHelp_MouseEnter(Object a, MouseEventArgs e)
+        private void LblHelp_MouseEnter(Object sender, MouseEventArgs e)
         {
             lblHelp.Foreground = Brushes.Blue;
         }
@@ -2353,9 +2353,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 帮助鼠标移出
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void LblHelp_MouseLeave(Object a, MouseEventArgs e)
+        private void LblHelp_MouseLeave(Object sender, MouseEventArgs e)
         {
             lblHelp.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#00509d"));
         }
@@ -2363,9 +2363,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 打开帮助文档
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void LblHelp_MouseDown(Object a, MouseButtonEventArgs e)
+        private void LblHelp_MouseDown(Object sender, MouseButtonEventArgs e)
         {
             // Created when missing or when the previous dialog has been closed, since a closed
             // window cannot be shown again; BtnHelp_Click may replace it with a new one.
@@ -2376,16 +2376,16 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 单击刷新可用数量
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BdFresh_MouseDown(Object a, MouseButtonEventArgs e)
+        private void BdFresh_MouseDown(Object sender, MouseButtonEventArgs e)
         {
             // A left click on the refresh border reloads only the available amounts, not the
             // arbitrage quotes.
             tradeVM.GetEnableAmount();
         }
 
-        private void NmbAmount_LostFocus(Object a, RoutedEventArgs e)
+        private void NmbAmount_LostFocus(Object sender, RoutedEventArgs e)
         {
             try
             {
@@ -2501,9 +2501,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 更新下单价格
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TxtPrice_ValueChanged(Object a, RoutedPropertyChangedEventArgs<Decimal?> e)
+        private void TxtPrice_ValueChanged(Object sender, RoutedPropertyChangedEventArgs<Decimal?> e)
         {
             try
             {
@@ -2518,15 +2518,15 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
         }
 
-        private void NmbAmount_GotFocus(Object a, RoutedEventArgs e)
+        private void NmbAmount_GotFocus(Object sender, RoutedEventArgs e)
         {
         }
 
-        private void CmbCustomer_KeyDown(Object a, KeyEventArgs e)
+        private void CmbCustomer_KeyDown(Object sender, KeyEventArgs e)
         {
         }
 
-        private void CmbCustomer_PreviewKeyDown(Object a, KeyEventArgs e)
+        private void CmbCustomer_PreviewKeyDown(Object sender, KeyEventArgs e)
         {
             // With the drop-down open, Enter is left to the combo to pick an item; with it closed,
             // focus moves to the contract box and a new quote is fetched.
@@ -2560,17 +2560,17 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 帮助按钮鼠标进入
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BtnHelp_MouseEnter(Object a, MouseEventArgs e)
+        private void BtnHelp_MouseEnter(Object sender, MouseEventArgs e)
         {
         }
 
-        private void Window_SizeChanged(Object a, SizeChangedEventArgs e)
+        private void Window_SizeChanged(Object sender, SizeChangedEventArgs e)
         {
         }
 
-        private void CmbCustomer_SelectionChanged(Object a, SelectionChangedEventArgs e)
+        private void CmbCustomer_SelectionChanged(Object sender, SelectionChangedEventArgs e)
         {
             // Reloads available amounts for the chosen account.
             tradeVM.GetEnableAmount();
@@ -2579,9 +2579,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 客户框失去焦点事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void CmbCustomer_LostFocus(Object a, RoutedEventArgs e)
+        private void CmbCustomer_LostFocus(Object sender, RoutedEventArgs e)
         {
             // Empty or blank text is not validated.
             if (cmbCustomer.InnerText == null || cmbCustomer.InnerText.Trim() == "")
@@ -2656,16 +2656,16 @@ namespace Privirio.MeldaLia.EntrustTrade
             return true;
         }
 
-        private void Window_LostFocus(Object a, RoutedEventArgs e)
+        private void Window_LostFocus(Object sender, RoutedEventArgs e)
         {
         }
 
         /// <summary>
         /// 鼠标按下拖拽窗体
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Window_MouseLeftButtonDown(Object a, MouseButtonEventArgs e)
+        private void Window_MouseLeftButtonDown(Object sender, MouseButtonEventArgs e)
         {
             // DragMove works only while the left button is down, hence the check; clicks on the
             // contract box are routed here too.
@@ -2678,9 +2678,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 窗口关闭，保存设置
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Window_Closed(Object a, EventArgs e)
+        private void Window_Closed(Object sender, EventArgs e)
         {
             // Saves the position that InitDisplay and Window_Loaded restore.
             GlobalData.WinLeft = this.Left;
@@ -2737,9 +2737,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 窗口键盘事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Window_KeyDown(Object a, KeyEventArgs e)
+        private void Window_KeyDown(Object sender, KeyEventArgs e)
         {
             // Escape anywhere in the window closes it and hands activation back to the owner;
             // Ctrl+K opens the F3 window.
@@ -2760,17 +2760,17 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
         }
 
-        private void Label_MouseLeftButtonDown(Object a, RoutedEventArgs e)
+        private void Label_MouseLeftButtonDown(Object sender, RoutedEventArgs e)
         {
             this.DragMove();
         }
 
-        private void CmbMakeOrChange_LabelMouseLeftButtonDown(Object a, RoutedEventArgs e)
+        private void CmbMakeOrChange_LabelMouseLeftButtonDown(Object sender, RoutedEventArgs e)
         {
             this.DragMove();
         }
 
-        private void CmbPriceType_LostFocus(Object a, RoutedEventArgs e)
+        private void CmbPriceType_LostFocus(Object sender, RoutedEventArgs e)
         {
             // Leaving the buy/sell box fetches a new quote and reapplies the amount mode, so every
             // pass through it refreshes both.
@@ -2778,7 +2778,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             ApplyAmountType();
         }
 
-        private void BtnHide_Click(Object a, RoutedEventArgs e)
+        private void BtnHide_Click(Object sender, RoutedEventArgs e)
         {
             // The button's own text carries the state. Hiding shrinks the window and canvas to the
             // 35-pixel first row and zeroes the other rows; showing goes back to 95. Both heights
@@ -2803,7 +2803,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
         }
 
-        private void NmbAmount_ValueChanged(Object a, RoutedPropertyChangedEventArgs<Decimal?> e)
+        private void NmbAmount_ValueChanged(Object sender, RoutedPropertyChangedEventArgs<Decimal?> e)
         {
             try
             {
@@ -2837,9 +2837,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 实时刷新事件响应函数
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ArbitrageTimer_Elapsed(Object a, ElapsedEventArgs e)
+        private void ArbitrageTimer_Elapsed(Object sender, ElapsedEventArgs e)
         {
             // With no SynchronizingObject set, System.Timers raises Elapsed on a thread-pool
             // thread, so this call to the view model runs off the UI thread.
@@ -2849,9 +2849,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 下单价格增加事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TxtPrice_ValueIncremented(Object a, NumericUpDownChangedRoutedEventArgs e)
+        private void TxtPrice_ValueIncremented(Object sender, NumericUpDownChangedRoutedEventArgs e)
         {
             // In LasterPrice mode a spinner step is refused with a message and marked handled; in
             // other modes the step goes through.
@@ -2866,9 +2866,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 下单价格减事件处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TxtPrice_ValueDecremented(Object a, NumericUpDownChangedRoutedEventArgs e)
+        private void TxtPrice_ValueDecremented(Object sender, NumericUpDownChangedRoutedEventArgs e)
         {
             // Same rule for downward steps as for increments.
             if (tradeVM.PriceType == EnumPriceType.LasterPrice)

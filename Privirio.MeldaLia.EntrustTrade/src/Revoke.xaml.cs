@@ -73,9 +73,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 回车移动焦点
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void StackPanel_PreviewKeyDown(object a, KeyEventArgs e)
+        private void StackPanel_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // This handler is attached both to the panel and to every button. PreviewKeyDown
             // tunnels from the panel down to the button, so the panel's call runs first, and
@@ -95,9 +95,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 全选
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnAll_Click(object a, RoutedEventArgs e)
+        private void btnAll_Click(object sender, RoutedEventArgs e)
         {
             // A null or empty list does nothing. Otherwise every row's Checked field becomes true,
             // whatever it held before, and no request is sent.
@@ -117,9 +117,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 反选
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnInverse_Click(object a, RoutedEventArgs e)
+        private void btnInverse_Click(object sender, RoutedEventArgs e)
         {
             // The same null and empty guard applies here as in the other selection handlers.
             if (m_VM.ListRevoke != null && m_VM.ListRevoke.Count > 0)
@@ -145,9 +145,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 清空
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnClear_Click(object a, RoutedEventArgs e)
+        private void btnClear_Click(object sender, RoutedEventArgs e)
         {
             // Clears the check on every row and sends no request; a null or empty list is left
             // alone.
@@ -164,9 +164,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 批量撤单
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnAllRevoke_Click(object a, RoutedEventArgs e)
+        private void btnAllRevoke_Click(object sender, RoutedEventArgs e)
         {
             // The three lists are filled in step, so the same index in each belongs to one row.
             // The revoke loop below depends on this to pass a matching seat number, contract
@@ -293,9 +293,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 批量撤买
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnRevokeBuy_Click(object a, RoutedEventArgs e)
+        private void btnRevokeBuy_Click(object sender, RoutedEventArgs e)
         {
             // Follows the same flow as btnAllRevoke_Click, except that only rows whose Direction
             // equals CommonConstant.Buy are collected and checked, and the prompt ends with the
@@ -406,9 +406,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 批量撤卖
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnRevokeSell_Click(object a, RoutedEventArgs e)
+        private void btnRevokeSell_Click(object sender, RoutedEventArgs e)
         {
             // Mirrors btnRevokeBuy_Click for rows whose Direction equals CommonConstant.Sell, with
             // the prompt ending in the TiaoMaiChu text.
@@ -512,9 +512,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 撤销选中委托
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnRevoke_Click(object a, RoutedEventArgs e)
+        private void btnRevoke_Click(object sender, RoutedEventArgs e)
         {
             // Unlike the other batch handlers, this one collects only rows whose Checked field is
             // already true, and it leaves their checks unchanged while collecting.
@@ -617,9 +617,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         /// <summary>
         /// 撤单
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void dgRevoke_MouseDoubleClick(object a, MouseButtonEventArgs e)
+        private void dgRevoke_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             // The row acted on is the grid's CurrentItem, the item holding the current cell, and
             // not a row looked up from the mouse position. It is cast to DatagridViewModel for the
