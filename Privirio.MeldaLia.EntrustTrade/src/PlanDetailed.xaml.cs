@@ -196,10 +196,10 @@ namespace Privirio.MeldaLia.EntrustTrade
             // Does nothing unless both boxes hold a code and the codes differ.
             if ((this.tbPurchasePlan.Text != "") && ((this.tbSalePlan.Text != "") && (this.tbPurchasePlan.Text != this.tbSalePlan.Text)))
             {
-                string str = this.tbPurchasePlan.Text;
-                string str2 = this.tbSalePlan.Text;
-                this.tbPurchasePlan.Text = str2;
-                this.tbSalePlan.Text = str;
+                string purchasePlanText = this.tbPurchasePlan.Text;
+                string salePlanText = this.tbSalePlan.Text;
+                this.tbPurchasePlan.Text = salePlanText;
+                this.tbSalePlan.Text = purchasePlanText;
                 this.viewModel.PurchasePlanQuery(this.tbPurchasePlan.Text);
                 this.viewModel.SalePlanQuery(this.tbSalePlan.Text);
             }
@@ -214,8 +214,8 @@ namespace Privirio.MeldaLia.EntrustTrade
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BtnConfirm_Click(object sender, RoutedEventArgs e)
         {
-            List<string> list = new List<string>();
-            List<string> list2 = new List<string>();
+            List<string> purchaseCommodities = new List<string>();
+            List<string> saleCommodities = new List<string>();
             this.purchaseHoldDetails.Clear();
             // A row counts only when Selected is true and LockedAmount is above zero, so a ticked
             // row with no quantity is left out. Commodity names are collected once each, in grid
@@ -225,29 +225,29 @@ namespace Privirio.MeldaLia.EntrustTrade
                 if (Convert.ToBoolean(this.viewModel.Adapter.GetField("Selected", model)) && (Convert.ToDecimal(this.viewModel.Adapter.GetField("LockedAmount", model)) > 0M))
                 {
                     this.purchaseHoldDetails.Add(new HoldDetailedModel { HoldDetailNo = Convert.ToString(this.viewModel.Adapter.GetField("HoldDetailNo", model)), LockedAmount = Convert.ToDecimal(this.viewModel.Adapter.GetField("LockedAmount", model)) });
-                    if (!list.Contains(Convert.ToString(this.viewModel.Adapter.GetField("Commodity", model))))
+                    if (!purchaseCommodities.Contains(Convert.ToString(this.viewModel.Adapter.GetField("Commodity", model))))
                     {
-                        list.Add(Convert.ToString(this.viewModel.Adapter.GetField("Commodity", model)));
+                        purchaseCommodities.Add(Convert.ToString(this.viewModel.Adapter.GetField("Commodity", model)));
                     }
                 }
             }
             this.saleHoldDetails.Clear();
             // Same collection for the sale grid; it also takes SellDllName and SellValue from the
             // qualifying rows.
-            foreach (DatagridViewModel model2 in this.viewModel.ListSalePlan)
+            foreach (DatagridViewModel saleModel in this.viewModel.ListSalePlan)
             {
-                if (Convert.ToBoolean(this.viewModel.Adapter.GetField("Selected", model2)) && (Convert.ToDecimal(this.viewModel.Adapter.GetField("LockedAmount", model2)) > 0M))
+                if (Convert.ToBoolean(this.viewModel.Adapter.GetField("Selected", saleModel)) && (Convert.ToDecimal(this.viewModel.Adapter.GetField("LockedAmount", saleModel)) > 0M))
                 {
-                    this.saleHoldDetails.Add(new HoldDetailedModel { HoldDetailNo = Convert.ToString(this.viewModel.Adapter.GetField("HoldDetailNo", model2)), LockedAmount = Convert.ToDecimal(this.viewModel.Adapter.GetField("LockedAmount", model2)) });
-                    if (!list2.Contains(Convert.ToString(this.viewModel.Adapter.GetField("Commodity", model2))))
+                    this.saleHoldDetails.Add(new HoldDetailedModel { HoldDetailNo = Convert.ToString(this.viewModel.Adapter.GetField("HoldDetailNo", saleModel)), LockedAmount = Convert.ToDecimal(this.viewModel.Adapter.GetField("LockedAmount", saleModel)) });
+                    if (!saleCommodities.Contains(Convert.ToString(this.viewModel.Adapter.GetField("Commodity", saleModel))))
                     {
-                        list2.Add(Convert.ToString(this.viewModel.Adapter.GetField("Commodity", model2)));
+                        saleCommodities.Add(Convert.ToString(this.viewModel.Adapter.GetField("Commodity", saleModel)));
                     }
                     // Overwritten for every qualifying sale row, so the last one in grid order
                     // wins. Example: if rows A and B both qualify, B's SellDllName and SellValue
                     // are sent.
-                    this.sellDllName = Convert.ToString(this.viewModel.Adapter.GetField("SellDllName", model2));
-                    this.sellValue = Convert.ToString(this.viewModel.Adapter.GetField("SellValue", model2));
+                    this.sellDllName = Convert.ToString(this.viewModel.Adapter.GetField("SellDllName", saleModel));
+                    this.sellValue = Convert.ToString(this.viewModel.Adapter.GetField("SellValue", saleModel));
                 }
             }
             // The first two checks use the freshly built lists. The rest use the private totals
@@ -278,20 +278,20 @@ namespace Privirio.MeldaLia.EntrustTrade
             {
                 // Joins the commodity names with the "、" separator and trims the trailing one in
                 // the prompt. Example: X and Y become "X、Y、", which is shown as "X、Y".
-                string msg = "";
-                string str4 = "";
-                foreach (string str5 in list)
+                string purchaseCommodityText = "";
+                string saleCommodityText = "";
+                foreach (string commodity in purchaseCommodities)
                 {
-                    msg = msg + str5 + "、";
+                    purchaseCommodityText = purchaseCommodityText + commodity + "、";
                 }
-                foreach (string str6 in list2)
+                foreach (string commodity in saleCommodities)
                 {
-                    str4 = str4 + str6 + "、";
+                    saleCommodityText = saleCommodityText + commodity + "、";
                 }
                 // The prompt is built from display settings, with line breaks between the parts.
                 // Any answer except Cancel goes ahead. saleLockAmount is shown because it equals
                 // purchaseLockAmount at this point.
-                if (UIElementHelper.ShowWarning(((((((((IniOperate.GetDisplaySetting("HOLDDETAIL", "confirmLockMessage", enumBizType.T2) + "\r\n") + IniOperate.GetDisplaySetting("HOLDDETAIL", "purchaesCommodity", enumBizType.T2)) + msg.TrimEnd(new char[] { '、' })) + "\r\n") + IniOperate.GetDisplaySetting("HOLDDETAIL", "saleCommodity", enumBizType.T2)) + str4.TrimEnd(new char[] { '、' })) + "\r\n") + IniOperate.GetDisplaySetting("HOLDDETAIL", "lockNumber", enumBizType.T2)) + this.saleLockAmount.ToString(), MessageBoxButton.OKCancel) != MessageBoxResult.Cancel)
+                if (UIElementHelper.ShowWarning(((((((((IniOperate.GetDisplaySetting("HOLDDETAIL", "confirmLockMessage", enumBizType.T2) + "\r\n") + IniOperate.GetDisplaySetting("HOLDDETAIL", "purchaesCommodity", enumBizType.T2)) + purchaseCommodityText.TrimEnd(new char[] { '、' })) + "\r\n") + IniOperate.GetDisplaySetting("HOLDDETAIL", "saleCommodity", enumBizType.T2)) + saleCommodityText.TrimEnd(new char[] { '、' })) + "\r\n") + IniOperate.GetDisplaySetting("HOLDDETAIL", "lockNumber", enumBizType.T2)) + this.saleLockAmount.ToString(), MessageBoxButton.OKCancel) != MessageBoxResult.Cancel)
                 {
                     string msgInfo = string.Empty;
                     // The plan codes are read from the text boxes as they stand now, which may
@@ -308,12 +308,12 @@ namespace Privirio.MeldaLia.EntrustTrade
                     {
                         // The failure text always ends in a line break; the server message is
                         // appended only when it is not empty.
-                        string str7 = IniOperate.GetDisplaySetting("HOLDDETAIL", "lockFailed", enumBizType.T2) + "\r\n";
+                        string failureMessage = IniOperate.GetDisplaySetting("HOLDDETAIL", "lockFailed", enumBizType.T2) + "\r\n";
                         if (msgInfo != "")
                         {
-                            str7 = str7 + msgInfo;
+                            failureMessage = failureMessage + msgInfo;
                         }
-                        UIElementHelper.ShowWarning(str7);
+                        UIElementHelper.ShowWarning(failureMessage);
                     }
                 }
             }
@@ -359,10 +359,10 @@ namespace Privirio.MeldaLia.EntrustTrade
                 if (row != null)
                 {
                     // The spinner sits in the last column because the constructor adds it last.
-                    int num2 = ((DataGrid) this.dgPurchasePlan).Columns.Count - 1;
+                    int lastColumnIndex = ((DataGrid) this.dgPurchasePlan).Columns.Count - 1;
                     // GetVisualChild searches the row's visual tree for the cells presenter, whose
                     // generator returns the cell at that column index.
-                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(num2);
+                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(lastColumnIndex);
                     if (cell != null)
                     {
                         UIElement uiElement = cell.Content as UIElement;
@@ -372,8 +372,8 @@ namespace Privirio.MeldaLia.EntrustTrade
                             // IndexOf gives the Selected field's position in DatagridColFileds,
                             // and the flag is written into that slot. This is the flag the total
                             // loops and BtnConfirm_Click read as "Selected".
-                            int num3 = this.viewModel.Adapter.IndexOf("Selected", false);
-                            this.viewModel.ListPurchasePlan[index].DatagridColFileds[num3].Field = true;
+                            int selectedFieldIndex = this.viewModel.Adapter.IndexOf("Selected", false);
+                            this.viewModel.ListPurchasePlan[index].DatagridColFileds[selectedFieldIndex].Field = true;
                         }
                     }
                 }
@@ -408,8 +408,8 @@ namespace Privirio.MeldaLia.EntrustTrade
                 DataGridRow row = ((ItemsControl) this.dgPurchasePlan).ItemContainerGenerator.ContainerFromIndex(index) as DataGridRow;
                 if (row != null)
                 {
-                    int num2 = ((DataGrid) this.dgPurchasePlan).Columns.Count - 1;
-                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(num2);
+                    int lastColumnIndex = ((DataGrid) this.dgPurchasePlan).Columns.Count - 1;
+                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(lastColumnIndex);
                     if (cell != null)
                     {
                         UIElement uiElement = cell.Content as UIElement;
@@ -426,14 +426,14 @@ namespace Privirio.MeldaLia.EntrustTrade
                             this.purchaseBailBalance -= Convert.ToDecimal(this.viewModel.Adapter.GetField("SellValue", this.viewModel.ListPurchasePlan[index]));
                             this.viewModel.BailBalance -= Convert.ToDecimal(this.viewModel.Adapter.GetField("SellValue", this.viewModel.ListPurchasePlan[index]));
                             child.Value = null;
-                            int num3 = this.viewModel.Adapter.IndexOf("Selected", false);
-                            int num4 = this.viewModel.Adapter.IndexOf("LockedAmount", false);
-                            int num5 = this.viewModel.Adapter.IndexOf("SellValue", false);
+                            int selectedFieldIndex = this.viewModel.Adapter.IndexOf("Selected", false);
+                            int lockedAmountIndex = this.viewModel.Adapter.IndexOf("LockedAmount", false);
+                            int sellValueIndex = this.viewModel.Adapter.IndexOf("SellValue", false);
                             // LockedAmount and SellValue are reset to integer 0. SellValue
                             // otherwise holds a formatted string; Convert.ToDecimal accepts both.
-                            this.viewModel.ListPurchasePlan[index].DatagridColFileds[num3].Field = false;
-                            this.viewModel.ListPurchasePlan[index].DatagridColFileds[num4].Field = 0;
-                            this.viewModel.ListPurchasePlan[index].DatagridColFileds[num5].Field = 0;
+                            this.viewModel.ListPurchasePlan[index].DatagridColFileds[selectedFieldIndex].Field = false;
+                            this.viewModel.ListPurchasePlan[index].DatagridColFileds[lockedAmountIndex].Field = 0;
+                            this.viewModel.ListPurchasePlan[index].DatagridColFileds[sellValueIndex].Field = 0;
                             // Only the private fields were updated above, so they are copied to
                             // the bound properties here. BailBalance was already lowered directly.
                             this.viewModel.PurchaseBailBalance = this.purchaseBailBalance;
@@ -454,18 +454,18 @@ namespace Privirio.MeldaLia.EntrustTrade
         private void PurchaseLockAmount_ValueChanged(object sender, RoutedPropertyChangedEventArgs<decimal?> e)
         {
             FrameworkElement element = (FrameworkElement) sender;
-            decimal num = 0M;
+            decimal inputAmount = 0M;
             if (element != null)
             {
-                HsNumericUpDown down = element as HsNumericUpDown;
+                HsNumericUpDown spinner = element as HsNumericUpDown;
                 // A null, zero or negative value counts as 0.
-                if ((down.Value != null) && (down.Value > 0M))
+                if ((spinner.Value != null) && (spinner.Value > 0M))
                 {
-                    num = Convert.ToDecimal(down.Value);
+                    inputAmount = Convert.ToDecimal(spinner.Value);
                 }
             }
-            decimal num2 = 0M;
-            decimal num3 = 0M;
+            decimal longPrice = 0M;
+            decimal depositPerUnit = 0M;
             // The row is found from the grid's CurrentItem. Unlike the check handlers, this loop
             // does not stop at the first match, so every row with that HoldDetailNo is updated.
             object currentItem = ((DataGrid) this.dgPurchasePlan).CurrentItem;
@@ -478,30 +478,30 @@ namespace Privirio.MeldaLia.EntrustTrade
                         // The deposit per unit is SellLockAmount / HoldBail, worked out only when
                         // HoldBail is positive and 0 otherwise. Example: 600 / 50 gives 12, so a
                         // quantity of 10 stores SellValue "120.00".
-                        decimal num4 = Convert.ToDecimal(this.viewModel.Adapter.GetField("HoldBail", model));
-                        if (num4 > 0M)
+                        decimal holdBail = Convert.ToDecimal(this.viewModel.Adapter.GetField("HoldBail", model));
+                        if (holdBail > 0M)
                         {
-                            num3 = Convert.ToDecimal(this.viewModel.Adapter.GetField("SellLockAmount", model)) / num4;
+                            depositPerUnit = Convert.ToDecimal(this.viewModel.Adapter.GetField("SellLockAmount", model)) / holdBail;
                         }
                         // The row's LongPrice is the upper limit for the quantity. Anything above
                         // it shows a warning and sets both the stored quantity and the spinner to
                         // 0.
-                        num2 = Convert.ToDecimal(this.viewModel.Adapter.GetField("LongPrice", model));
-                        if (num > num2)
+                        longPrice = Convert.ToDecimal(this.viewModel.Adapter.GetField("LongPrice", model));
+                        if (inputAmount > longPrice)
                         {
                             UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting("HOLDDETAIL", "insufficientLongStandingQuantity", enumBizType.T2));
                             int index = this.viewModel.Adapter.IndexOf("LockedAmount", false);
-                            model.DatagridColFileds[index].Field = num = 0M;
+                            model.DatagridColFileds[index].Field = inputAmount = 0M;
                             (element as HsNumericUpDown).Value = 0M;
                         }
                         else
                         {
-                            int num6 = this.viewModel.Adapter.IndexOf("LockedAmount", false);
-                            int num7 = this.viewModel.Adapter.IndexOf("SellValue", false);
-                            model.DatagridColFileds[num6].Field = num;
+                            int lockedAmountIndex = this.viewModel.Adapter.IndexOf("LockedAmount", false);
+                            int sellValueIndex = this.viewModel.Adapter.IndexOf("SellValue", false);
+                            model.DatagridColFileds[lockedAmountIndex].Field = inputAmount;
                             // The deposit is stored as a string with two decimals. Example: a
                             // ratio of 3.333 times 12 is 39.996, stored as "40.00".
-                            model.DatagridColFileds[num7].Field = (num3 * num).ToString("#######0.00");
+                            model.DatagridColFileds[sellValueIndex].Field = (depositPerUnit * inputAmount).ToString("#######0.00");
                         }
                     }
                 }
@@ -556,16 +556,16 @@ namespace Privirio.MeldaLia.EntrustTrade
                 DataGridRow row = ((ItemsControl) this.dgSalePlan).ItemContainerGenerator.ContainerFromIndex(index) as DataGridRow;
                 if (row != null)
                 {
-                    int num2 = ((DataGrid) this.dgSalePlan).Columns.Count - 1;
-                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(num2);
+                    int lastColumnIndex = ((DataGrid) this.dgSalePlan).Columns.Count - 1;
+                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(lastColumnIndex);
                     if (cell != null)
                     {
                         UIElement uiElement = cell.Content as UIElement;
                         if (uiElement != null)
                         {
                             ((UIElement) GetVisualChild<HsNumericUpDown>(uiElement)).IsEnabled = true;
-                            int num3 = this.viewModel.Adapter.IndexOf("Selected", false);
-                            this.viewModel.ListSalePlan[index].DatagridColFileds[num3].Field = true;
+                            int selectedFieldIndex = this.viewModel.Adapter.IndexOf("Selected", false);
+                            this.viewModel.ListSalePlan[index].DatagridColFileds[selectedFieldIndex].Field = true;
                         }
                     }
                 }
@@ -597,8 +597,8 @@ namespace Privirio.MeldaLia.EntrustTrade
                 DataGridRow row = ((ItemsControl) this.dgSalePlan).ItemContainerGenerator.ContainerFromIndex(index) as DataGridRow;
                 if (row != null)
                 {
-                    int num2 = ((DataGrid) this.dgSalePlan).Columns.Count - 1;
-                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(num2);
+                    int lastColumnIndex = ((DataGrid) this.dgSalePlan).Columns.Count - 1;
+                    DataGridCell cell = (DataGridCell) GetVisualChild<DataGridCellsPresenter>(row).ItemContainerGenerator.ContainerFromIndex(lastColumnIndex);
                     if (cell != null)
                     {
                         UIElement uiElement = cell.Content as UIElement;
@@ -612,14 +612,14 @@ namespace Privirio.MeldaLia.EntrustTrade
                             this.saleBailBalance -= Convert.ToDecimal(this.viewModel.Adapter.GetField("SellValue", this.viewModel.ListSalePlan[index]));
                             this.viewModel.BailBalance -= Convert.ToDecimal(this.viewModel.Adapter.GetField("SellValue", this.viewModel.ListSalePlan[index]));
                             child.Value = null;
-                            int num3 = this.viewModel.Adapter.IndexOf("Selected", false);
-                            int num4 = this.viewModel.Adapter.IndexOf("LockedAmount", false);
-                            int num5 = this.viewModel.Adapter.IndexOf("SellValue", false);
+                            int selectedFieldIndex = this.viewModel.Adapter.IndexOf("Selected", false);
+                            int lockedAmountIndex = this.viewModel.Adapter.IndexOf("LockedAmount", false);
+                            int sellValueIndex = this.viewModel.Adapter.IndexOf("SellValue", false);
                             // Same resets as the purchase side: Selected false, and LockedAmount
                             // and SellValue set to integer 0.
-                            this.viewModel.ListSalePlan[index].DatagridColFileds[num3].Field = false;
-                            this.viewModel.ListSalePlan[index].DatagridColFileds[num4].Field = 0;
-                            this.viewModel.ListSalePlan[index].DatagridColFileds[num5].Field = 0;
+                            this.viewModel.ListSalePlan[index].DatagridColFileds[selectedFieldIndex].Field = false;
+                            this.viewModel.ListSalePlan[index].DatagridColFileds[lockedAmountIndex].Field = 0;
+                            this.viewModel.ListSalePlan[index].DatagridColFileds[sellValueIndex].Field = 0;
                             this.viewModel.SaleBailBalance = this.saleBailBalance;
                             this.viewModel.SaleLockAmount = this.saleLockAmount;
                         }
@@ -637,17 +637,17 @@ namespace Privirio.MeldaLia.EntrustTrade
         private void SaleLockAmount_ValueChanged(object sender, RoutedPropertyChangedEventArgs<decimal?> e)
         {
             FrameworkElement element = (FrameworkElement) sender;
-            decimal num = 0M;
+            decimal inputAmount = 0M;
             if (element != null)
             {
-                HsNumericUpDown down = element as HsNumericUpDown;
-                if ((down.Value != null) && (down.Value > 0M))
+                HsNumericUpDown spinner = element as HsNumericUpDown;
+                if ((spinner.Value != null) && (spinner.Value > 0M))
                 {
-                    num = Convert.ToDecimal(down.Value);
+                    inputAmount = Convert.ToDecimal(spinner.Value);
                 }
             }
-            decimal num2 = 0M;
-            decimal num3 = 0M;
+            decimal longPrice = 0M;
+            decimal depositPerUnit = 0M;
             object currentItem = ((DataGrid) this.dgSalePlan).CurrentItem;
             if (currentItem != null)
             {
@@ -657,27 +657,27 @@ namespace Privirio.MeldaLia.EntrustTrade
                     {
                         // With HoldBail at zero or below, the ratio stays 0 and the stored deposit
                         // becomes "0.00".
-                        decimal num4 = Convert.ToDecimal(this.viewModel.Adapter.GetField("HoldBail", model));
-                        if (num4 > 0M)
+                        decimal holdBail = Convert.ToDecimal(this.viewModel.Adapter.GetField("HoldBail", model));
+                        if (holdBail > 0M)
                         {
-                            num3 = Convert.ToDecimal(this.viewModel.Adapter.GetField("SellLockAmount", model)) / num4;
+                            depositPerUnit = Convert.ToDecimal(this.viewModel.Adapter.GetField("SellLockAmount", model)) / holdBail;
                         }
-                        num2 = Convert.ToDecimal(this.viewModel.Adapter.GetField("LongPrice", model));
+                        longPrice = Convert.ToDecimal(this.viewModel.Adapter.GetField("LongPrice", model));
                         // A quantity above LongPrice is replaced by 0, so this row adds nothing to
                         // the totals rebuilt below.
-                        if (num > num2)
+                        if (inputAmount > longPrice)
                         {
                             UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting("HOLDDETAIL", "insufficientLongStandingQuantity", enumBizType.T2));
                             int index = this.viewModel.Adapter.IndexOf("LockedAmount", false);
-                            model.DatagridColFileds[index].Field = num = 0M;
+                            model.DatagridColFileds[index].Field = inputAmount = 0M;
                             (element as HsNumericUpDown).Value = 0M;
                         }
                         else
                         {
-                            int num6 = this.viewModel.Adapter.IndexOf("LockedAmount", false);
-                            int num7 = this.viewModel.Adapter.IndexOf("SellValue", false);
-                            model.DatagridColFileds[num6].Field = num;
-                            model.DatagridColFileds[num7].Field = (num3 * num).ToString("#######0.00");
+                            int lockedAmountIndex = this.viewModel.Adapter.IndexOf("LockedAmount", false);
+                            int sellValueIndex = this.viewModel.Adapter.IndexOf("SellValue", false);
+                            model.DatagridColFileds[lockedAmountIndex].Field = inputAmount;
+                            model.DatagridColFileds[sellValueIndex].Field = (depositPerUnit * inputAmount).ToString("#######0.00");
                         }
                     }
                 }
@@ -712,24 +712,24 @@ namespace Privirio.MeldaLia.EntrustTrade
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T GetVisualChild<T>(Visual parent) where T: Visual
         {
-            T local2;
-            local2 = default(T);
+            T found;
+            found = default(T);
             int childrenCount = VisualTreeHelper.GetChildrenCount(parent);
             for (int i = 0; i < childrenCount; i++)
             {
                 Visual child = (Visual) VisualTreeHelper.GetChild(parent, i);
-                local2 = child as T;
+                found = child as T;
                 // The child's subtree is searched only when the child itself is not a T.
-                if (local2 == null)
+                if (found == null)
                 {
-                    local2 = GetVisualChild<T>(child);
+                    found = GetVisualChild<T>(child);
                 }
-                if (local2 != null)
+                if (found != null)
                 {
                     break;
                 }
             }
-            return local2;
+            return found;
         }
 
         /// <summary>
