@@ -363,8 +363,7 @@ namespace COM.T2
                     // culture and rejects DBNull, which yields null.
                     case DataType.LiteDecimal:
                         ////此类型只为转换而存在，常规计算不会用到，所以不需接入级别
-                        var ltdecV = Convert.ToDecimal(row);
-                        targetValue = ltdecV;
+                        targetValue = Convert.ToDecimal(row);
                         break;
 
                     case DataType.String:
@@ -476,7 +475,6 @@ namespace COM.T2
         /// </returns>
         public static List<DatagridViewModel> GetGather(int[] keys, int[] sums, IEnumerable<DatagridViewModel> source, int stockname)
         {
-            IEnumerable<DatagridViewModel> mtableRows = source;
             // Output rows have the layout [keys[0], stockname, keys[1..], sums...], so each holds
             // keys.Length + sums.Length + 1 fields. Example: keys {0, 3}, sums {5, 6} and
             // stockname 2 give [f0, f2, f3, f5, f6].
@@ -489,7 +487,7 @@ namespace COM.T2
             {
                 // Each source row is compared against every group built so far, in creation order;
                 // the search is linear, so the cost grows with rows times groups.
-                foreach (DatagridViewModel tableModel in mtableRows)
+                foreach (DatagridViewModel tableModel in source)
                 {
                     bool isOver = false;
 

@@ -371,22 +371,22 @@ namespace COM.T2
         {
             try
             {
-                string s = "";
+                string macAddress = "";
                 ManagementClass query = new ManagementClass("Win32_NetworkAdapterConfiguration");
                 ManagementObjectCollection queryCollection1 = query.GetInstances();
                 foreach (ManagementObject mo in queryCollection1)
                 {
                     if (mo["IPEnabled"].ToString() == "True")
                     {
-                        s = mo["MacAddress"].ToString();
+                        macAddress = mo["MacAddress"].ToString();
                         break;
                     }
                 }
-                if (s != "")
+                if (macAddress != "")
                 {
-                    GlobalData.MacAddress = s;
+                    GlobalData.MacAddress = macAddress;
                 }
-                UcfContext.LogInfo("MAC地址：" + s);
+                UcfContext.LogInfo("MAC地址：" + macAddress);
             }
             catch (Exception exp)
             {

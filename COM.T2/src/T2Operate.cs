@@ -758,7 +758,6 @@ namespace COM.T2
 
             T2Exception ex = null;
             string sInfo = string.Empty;
-            string temp;
             DataTable retDt = SyncSendT2(funcID, "持仓锁定", keys, values, ref ex, ref sInfo);
             if (retDt != null && retDt.Rows.Count > 0)
             {
@@ -770,8 +769,7 @@ namespace COM.T2
                 }
                 else if (ex != null)
                 {
-                    temp = ex.ErrorInfo.Split(new char[] { '(' })[1].Replace("SQLERR=-4088", "").Replace("DB2 SQL error", "");
-                    result = temp;
+                    result = ex.ErrorInfo.Split(new char[] { '(' })[1].Replace("SQLERR=-4088", "").Replace("DB2 SQL error", "");
                 }
                 else
                 {
@@ -780,8 +778,7 @@ namespace COM.T2
             }
             else if (ex != null)
             {
-                temp = ex.ErrorInfo.Split(new char[] { '(' })[1].Replace("SQLERR=-4088", "").Replace("DB2 SQL error", "");
-                result = temp;
+                result = ex.ErrorInfo.Split(new char[] { '(' })[1].Replace("SQLERR=-4088", "").Replace("DB2 SQL error", "");
             }
             else
             {
@@ -834,7 +831,6 @@ namespace COM.T2
 
             T2Exception ex = null;
             string sInfo = string.Empty;
-            string temp;
             DataTable retDt = SyncSendT2(funcID, "持仓解锁", keys, values, ref ex, ref sInfo);
             if (retDt != null && retDt.Rows.Count > 0)
             {
@@ -846,8 +842,7 @@ namespace COM.T2
                 }
                 else if (ex != null)
                 {
-                    temp = ex.ErrorInfo.Split(new char[] { '(' })[1].Replace("SQLERR=-4088", "").Replace("DB2 SQL error", "");
-                    result = temp;
+                    result = ex.ErrorInfo.Split(new char[] { '(' })[1].Replace("SQLERR=-4088", "").Replace("DB2 SQL error", "");
                 }
                 else
                 {
@@ -856,8 +851,7 @@ namespace COM.T2
             }
             else if (ex != null)
             {
-                temp = ex.ErrorInfo.Split(new char[] { '(' })[1].Replace("SQLERR=-4088", "").Replace("DB2 SQL error", "");
-                result = temp;
+                result = ex.ErrorInfo.Split(new char[] { '(' })[1].Replace("SQLERR=-4088", "").Replace("DB2 SQL error", "");
             }
             else
             {

@@ -142,7 +142,7 @@ namespace Privirio.MeldaLia.Main
         /// Time of the last pushed message handled while the StockOrd option is on.
         /// OnPubMessageHandler measures the gap to it to decide whether to refresh prices.
         /// </summary>
-        private DateTime bt;
+        private DateTime lastPushTime;
 
         /// <summary>
         /// 是否锁屏
@@ -342,7 +342,7 @@ namespace Privirio.MeldaLia.Main
                 UcfContext.LogInfo("------响应消息推送回调 开始解析数据------");
             }
             // MCHelper turns the raw message into a table. A null or empty table ends handling, so
-            // nothing is shown and bt is left unchanged.
+            // nothing is shown and lastPushTime is left unchanged.
             DataTable dt = MCHelper.GetPublishedMsg(id, value, e);
             if (GlobalData.logLever == 1)
             {
@@ -364,13 +364,13 @@ namespace Privirio.MeldaLia.Main
             // Every non-empty message is shown in the response pane with type HQ, whatever the
             // throttle below decides.
             ctlResponse.Refresh(dt,ResponseMsgType.HQ);
-            var ts = DateTime.Now - bt;
+            var ts = DateTime.Now - lastPushTime;
             if (GlobalData.logLever == 1)
             {
-                UcfContext.LogInfo("------两次刷新 时间间隔为秒数&毫秒数------" + ts.Seconds + "---" + ts.Milliseconds + "---" + DateTime.Now.ToLongTimeString() + "---" + bt.ToLongTimeString(), null);
+                UcfContext.LogInfo("------两次刷新 时间间隔为秒数&毫秒数------" + ts.Seconds + "---" + ts.Milliseconds + "---" + DateTime.Now.ToLongTimeString() + "---" + lastPushTime.ToLongTimeString(), null);
             }
-            // The price refresh and the bt update happen only when the Common/StockOrd option is
-            // on.
+            // The price refresh and the lastPushTime update happen only when the Common/StockOrd
+            // option is on.
             if (XmlGrobal.OrdRansact["Common"]["StockOrd"])
             {
                     if (GlobalData.logLever == 1)
@@ -378,8 +378,8 @@ namespace Privirio.MeldaLia.Main
                         UcfContext.LogInfo("------响应消息org----- ------秒数------" + ts.Milliseconds);
                     }
                     // Throttle: a refresh starts if the whole gap exceeds 800 ms. For example, a
-                    // gap of 1.2 s refreshes; 0.5 s is skipped. bt still moves forward on a skip,
-                    // so messages that keep arriving under 800 ms apart start no refresh.
+                    // gap of 1.2 s refreshes; 0.5 s is skipped. lastPushTime still moves forward on
+                    // a skip, so messages that keep arriving under 800 ms apart start no refresh.
                     if (ts.TotalMilliseconds > 800)
                     {
                         // The background thread only posts the work to the dispatcher, so the
@@ -417,9 +417,9 @@ namespace Privirio.MeldaLia.Main
                         t.Start();
                     }
 
-                // bt is updated for every non-empty message handled with the option on, whether or
-                // not a refresh was started.
-                bt = DateTime.Now;
+                // lastPushTime is updated for every non-empty message handled with the option on,
+                // whether or not a refresh was started.
+                lastPushTime = DateTime.Now;
                 return;
             }
         }
@@ -491,13 +491,13 @@ namespace Privirio.MeldaLia.Main
         /// <summary>
         /// 查询并且下单
         /// </summary>
-        /// <param name="obj"></param>
-        private void setPreEntrustBtn(bool obj)
+        /// <param name="isOpen"></param>
+        private void setPreEntrustBtn(bool isOpen)
         {
             // true switches to the pre-order page and false to the default quote page. The content
             // switch is skipped when that page is already current, but the bar button and
             // accordion highlight are always refreshed.
-            if (obj)
+            if (isOpen)
             {
                 if (curUcID != PrivirioMenuConfig.PreEntrustUserControl)
                     ChangeContinousFrmeContent(PrivirioMenuConfig.PreEntrustUserControl);
@@ -880,8 +880,7 @@ namespace Privirio.MeldaLia.Main
         {
             // The accordion's items are read from the Menus/Menu nodes of the menu XML file at
             // PrivirioConfig.funcMenuXmlPath.
-            var menu = XMLOperate.GetMenuInfoByXml(PrivirioConfig.funcMenuXmlPath, @"Menus/Menu");
-            this.menu.ItemsSource = menu;
+            this.menu.ItemsSource = XMLOperate.GetMenuInfoByXml(PrivirioConfig.funcMenuXmlPath, @"Menus/Menu");
         }
 
         public UserControl GetMain()
@@ -1345,8 +1344,7 @@ namespace Privirio.MeldaLia.Main
             // Paints the clicked accordion button with the CurrentPageBackground resource and
             // white text, then restores the previous one, so only one accordion button stays
             // highlighted.
-            var br = Application.Current.Resources["CurrentPageBackground"] as Brush;
-            btn.Background = br;
+            btn.Background = Application.Current.Resources["CurrentPageBackground"] as Brush;
             btn.Foreground = Brushes.White;
             if (menuHyperlink != null) {
                 menuHyperlink.Background = Brushes.Transparent;
@@ -1795,17 +1793,17 @@ namespace Privirio.MeldaLia.Main
 
                     }
 
-                    var tb = this.buttonPool.Acquire();
-                    tb.Name = item.Key;
-                    tb.MinHeight = 20;
-                    tb.Height = 20;
-                    tb.FontSize = 14;
-                    tb.Content = item.Value;
+                    var button = this.buttonPool.Acquire();
+                    button.Name = item.Key;
+                    button.MinHeight = 20;
+                    button.Height = 20;
+                    button.FontSize = 14;
+                    button.Content = item.Value;
                     // Removing the handler before adding it keeps one handler on a pooled button
                     // that an earlier rebuild already wired.
-                    tb.Click -= new RoutedEventHandler(button_ExtendButton_Click);
-                    tb.Click += new RoutedEventHandler(button_ExtendButton_Click);
-                    this.rootFilter.Children.Add(tb);
+                    button.Click -= new RoutedEventHandler(button_ExtendButton_Click);
+                    button.Click += new RoutedEventHandler(button_ExtendButton_Click);
+                    this.rootFilter.Children.Add(button);
 
                 }
             }
@@ -1843,8 +1841,8 @@ namespace Privirio.MeldaLia.Main
         {
             // The button's Name is the extension key from GetExButtons, and it is passed back to
             // the current page's IFilter.
-            var tag = sender as Button;
-            if (tag != null)
+            var button = sender as Button;
+            if (button != null)
             {
                 var page = this.frmContinuousPage.Content as UserControl;
                 if (page == null)
@@ -1854,7 +1852,7 @@ namespace Privirio.MeldaLia.Main
                 var child = page.DataContext as IFilter;
                 if (child != null)
                 {
-                    child.ExButtonClick(tag.Name);
+                    child.ExButtonClick(button.Name);
                 }
             }
         }
@@ -1934,14 +1932,14 @@ namespace Privirio.MeldaLia.Main
             }
 
   
-            bool isNormModeFormCofig = true;
+            bool showPriceRange = true;
             // The PriceRange option decides whether the price-range area is shown. It is applied
             // only to the window that matches LocalData.curHoriPage.
-            isNormModeFormCofig = XmlGrobal.OrdRansact["Common"]["PriceRange"];
+            showPriceRange = XmlGrobal.OrdRansact["Common"]["PriceRange"];
 
             if (LocalData.curHoriPage == HPage.QuickEntrust)
             {
-                if (isNormModeFormCofig)
+                if (showPriceRange)
                 {
                     f3Entrust.tradeVM.IsShowAbriPrice = Visibility.Visible;
                 }
@@ -1952,7 +1950,7 @@ namespace Privirio.MeldaLia.Main
             }
             else if (LocalData.curHoriPage == HPage.ArbitEntrust)
             {
-                if (isNormModeFormCofig)
+                if (showPriceRange)
                 {
                     pgHArbiEntrust.tradeVM.IsShowAbriPrice = Visibility.Visible;
                 }
@@ -1963,7 +1961,7 @@ namespace Privirio.MeldaLia.Main
             }
             else if (LocalData.curHoriPage == HPage.NormalEntrust)
             {
-                if (isNormModeFormCofig)
+                if (showPriceRange)
                 {
                     pgHEntrust.tradeVM.IsShowAbriPrice = Visibility.Visible;
                 }
@@ -2544,12 +2542,12 @@ namespace Privirio.MeldaLia.Main
                 pgHArbiEntrust.Show();
             }
         }
-        void setCurHPageTwo(string v)
+        void setCurHPageTwo(string pageID)
         {
-            // Applies the expansion option to the window named by v. When expanded, the extra area
-            // is shown in row 1, the normal fields go to row 2, and the blank is hidden; otherwise
-            // the rows swap and the blank shows. Any other ID changes nothing.
-            if (v == PrivirioMenuConfig.ChargeEntrustUserControl)
+            // Applies the expansion option to the window named by pageID. When expanded, the extra
+            // area is shown in row 1, the normal fields go to row 2, and the blank is hidden;
+            // otherwise the rows swap and the blank shows. Any other ID changes nothing.
+            if (pageID == PrivirioMenuConfig.ChargeEntrustUserControl)
             {
                 if (GlobalData.IsShowHorizontalExpEntrust)
                 {
@@ -2566,7 +2564,7 @@ namespace Privirio.MeldaLia.Main
                     pgHEntrust.tradeVM.RowNormal = 1;
                 }
             }
-            else if (v == PrivirioMenuConfig.BatchOrderUserControl)
+            else if (pageID == PrivirioMenuConfig.BatchOrderUserControl)
             {
                 if (GlobalData.IsShowHorizontalExpEntrust)
                 {
@@ -2651,11 +2649,11 @@ namespace Privirio.MeldaLia.Main
             }
         }
 
-        private void f3Entrust_NewOrder(bool obj)
+        private void f3Entrust_NewOrder(bool isShow)
         {
             // Both values switch to the normal window. false also closes the quick window and
             // drops the reference, so a later f3Entrust_Set ends up building a new one.
-            if (obj)
+            if (isShow)
             {
                 LocalData.curHoriPage = HPage.NormalEntrust;
                 ShowHEntrust();

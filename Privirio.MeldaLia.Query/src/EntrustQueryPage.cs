@@ -26,10 +26,9 @@ partial class EntrustQueryPage : QueryCriteriaBase, COM.Interface.ITradeFunc, CO
     protected override void QueryInfo()
     {
         //使用方法调用
-        bool bFlag = COM.T2.SendT2Msg.AsyncSendT2Adapter(301636, "A21", (COM.T2.IGetClassField)this, new OnReceivedDataTableDelegate(TransformT2Data), true);
         // Only a failed send clears the list here; after a successful send the old data stays
         // until the reply arrives.
-        if (!bFlag)
+        if (!COM.T2.SendT2Msg.AsyncSendT2Adapter(T2FuncConts.IDHisOrder, "A21", this, new OnReceivedDataTableDelegate(TransformT2Data), true))
         {
             LstBuyData = null;
         }

@@ -23,10 +23,9 @@ partial class TransactionQueryPage : QueryCriteriaBase, COM.Interface.ITradeFunc
     protected override void QueryInfo()
     {
         //使用方法调用
-        bool bFlag = COM.T2.SendT2Msg.AsyncSendT2Adapter(301635, "A29", (COM.T2.IGetClassField)this, new OnReceivedDataTableDelegate(TransformT2Data), true);
         // A failed send empties the list at once; a successful send changes nothing until the
         // reply callback runs.
-        if (!bFlag)
+        if (!COM.T2.SendT2Msg.AsyncSendT2Adapter(T2FuncConts.IDHisDeal, "A29", this, new OnReceivedDataTableDelegate(TransformT2Data), true))
         {
             LstBuyData = null;
         }

@@ -276,7 +276,7 @@ namespace Privirio.MeldaLia.T2
             if (UcfContext.T2.Connected)
             {
                 IT2ESBMessage msgIn = null;
-                int functionid = 305632;
+                int functionid = T2FuncConts.EnabledAmount;
                 string userTradeAccount = getTradeUserAccount(tradeUserAccount);
                 List<string> lstFields = new List<string>
                 {
@@ -347,7 +347,7 @@ namespace Privirio.MeldaLia.T2
             if (UcfContext.T2.Connected)
             {
                 IT2ESBMessage msgIn = null;
-                int functionid = 305648;
+                int functionid = T2FuncConts.ArbEnabledAmount;
                 string userTradeAccount = getTradeUserAccount(tradeUserAccount);
                 List<string> lstFields = new List<string>
                 {
@@ -410,7 +410,7 @@ namespace Privirio.MeldaLia.T2
             if (UcfContext.T2.Connected)
             {
                 IT2ESBMessage msgIn = null;
-                int functionid = 305532;
+                int functionid = T2FuncConts.ArbitragePriceQuery;
 
                 //固定格式
                 List<string> lstFields = new List<string>
@@ -471,7 +471,7 @@ namespace Privirio.MeldaLia.T2
             if (UcfContext.T2.Connected)
             {
                 IT2ESBMessage msgIn = null;
-                int functionid = 305630;
+                int functionid = T2FuncConts.StockInfoQuery;
 
                 List<string> fields = new List<string>() { TradeHelper.Constant.USERID, TradeHelper.Constant.StockCode, TradeHelper.Constant.BRANCHNO, TradeHelper.Constant.ACTIONIN };
                 List<object> values = new List<object>() { tradeUserId, stockCode, "", actionIn };
@@ -1143,7 +1143,7 @@ namespace Privirio.MeldaLia.T2
             if (UcfContext.T2.Connected)
             {
                 IT2ESBMessage msgIn = null;
-                int functionid = 305634;
+                int functionid = T2FuncConts.IDQueryDeal;
 
                 List<string> lstFields = new List<string>
                 {
@@ -1199,7 +1199,7 @@ namespace Privirio.MeldaLia.T2
             if (UcfContext.T2.Connected)
             {
                 IT2ESBMessage msgIn = null;
-                int functionid = 305634;
+                int functionid = T2FuncConts.IDQueryDeal;
 
                 List<string> lstFields = new List<string>
                 {
@@ -1253,7 +1253,7 @@ namespace Privirio.MeldaLia.T2
             if (UcfContext.T2.Connected)
             {
                 IT2ESBMessage msgIn = null;
-                int functionid = 307067;
+                int functionid = T2FuncConts.IDQueryHoldDetailed;
 
                 string branchid = "";
                 if (GlobalData.LoginMarkets.Count > 0)
@@ -1319,7 +1319,7 @@ namespace Privirio.MeldaLia.T2
             if (UcfContext.T2.Connected)
             {
                 IT2ESBMessage msgIn = null;
-                int functionid = 307067;
+                int functionid = T2FuncConts.IDQueryHoldDetailed;
 
                 string branchid = "";
                 if (GlobalData.LoginMarkets.Count > 0)

@@ -415,23 +415,23 @@ namespace AccountBalance
 		}
 
 		/// <summary>
-		/// Builds two lists for the request: parameter values in list and name strings in list2.
-		/// When IsOperate is true, the root user id and market id are sent. Other users also send
-		/// their own UserID, and list2 gets one extra entry to match. Only the first logged-in
-		/// market is used, so LoginMarkets must hold at least one entry.
+		/// Builds two lists for the request: parameter values in paramValues and name strings in
+		/// paramNames. When IsOperate is true, the root user id and market id are sent. Other users
+		/// also send their own UserID, and paramNames gets one extra entry to match. Only the first
+		/// logged-in market is used, so LoginMarkets must hold at least one entry.
 		/// </summary>
 		private void QueryManageFund()
 		{
-			List<object> list;
-			List<string> list2;
+			List<object> paramValues;
+			List<string> paramNames;
 			if (GlobalData.CurrentUser.IsOperate())
 			{
-				list = new List<object>
+				paramValues = new List<object>
 				{
 					GlobalData.CurrentUser.RootUserId,
 					GlobalData.LoginMarkets[0].MarketID
 				};
-				list2 = new List<string>
+				paramNames = new List<string>
 				{
 					"OQueryUserBalanceByUserID",
 					"FirstJSCD"
@@ -439,13 +439,13 @@ namespace AccountBalance
 			}
 			else
 			{
-				list = new List<object>
+				paramValues = new List<object>
 				{
 					GlobalData.CurrentUser.RootUserId,
 					GlobalData.CurrentUser.UserID,
 					GlobalData.LoginMarkets[0].MarketID
 				};
-				list2 = new List<string>
+				paramNames = new List<string>
 				{
 					"OQueryUserBalanceByUserID",
 					"OQueryUserBalanceHoldback",
@@ -455,7 +455,7 @@ namespace AccountBalance
 			// The call returns without waiting, and the reply is delivered to OnRcvDtalAction.
 			// Nothing here tracks or cancels an earlier request, so each refresh produces its own
 			// reply that overwrites the figures when it lands.
-			SendT2Msg.AsyncSendT2(306296, list2, list, new OnReceivedDataTableDelegate(this.OnRcvDtalAction), "ECS_TM", true, null);
+			SendT2Msg.AsyncSendT2(306296, paramNames, paramValues, new OnReceivedDataTableDelegate(this.OnRcvDtalAction), "ECS_TM", true, null);
 		}
 
 		/// <summary>

@@ -35,7 +35,7 @@ namespace QueryPage
             // LstBuyData is cleared when the request cannot be sent. Otherwise the callback sets
             // LstBuyData when the reply arrives.
             if (!SendT2Msg.AsyncSendT2Adapter
-                         (301635,
+                         (T2FuncConts.IDHisDeal,
                          "301635",
                          this,
                          (msg, dt) =>
@@ -46,8 +46,7 @@ namespace QueryPage
                              {
                                  // The column holds a packed table rather than plain values, which
                                  // is why it is unpacked before the adapter builds the rows.
-                                 var clk = T2Operate.GetDtFromByteArray(dt.Rows[0]["risk_list"]);                                 
-                                 LstBuyData =Adapter.GetObserveCollection(clk);
+                                 LstBuyData =Adapter.GetObserveCollection(T2Operate.GetDtFromByteArray(dt.Rows[0]["risk_list"]));
                                  
                              }
                              else

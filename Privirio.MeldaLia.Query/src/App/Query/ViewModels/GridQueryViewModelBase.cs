@@ -104,7 +104,7 @@ namespace App.Query.ViewModels
         }
 
 
-        private ItemsSourceAdapter model;
+        private ItemsSourceAdapter adapter;
 
         /// <summary>
         /// The adapter is built from whatever funcID and dgvName hold at the first call; calling
@@ -112,11 +112,11 @@ namespace App.Query.ViewModels
         /// </summary>
         protected ItemsSourceAdapter GetItemsSourceAdapter()
         {
-            if (model == null)
+            if (adapter == null)
             {
-                model = new ItemsSourceAdapter(funcID, dgvName);
+                adapter = new ItemsSourceAdapter(funcID, dgvName);
                 IEnumerable<COM.XmlOperate.MyGrid.Column> lstColumns =
-                    model.T2OutList.Where(a => a.CanFilter);
+                    adapter.T2OutList.Where(a => a.CanFilter);
                 HeaderValues =
                   new Dictionary<string, string>(lstColumns.Count());
                 if (lstColumns != null)
@@ -127,7 +127,7 @@ namespace App.Query.ViewModels
                     }
                 }
             }
-            return model;
+            return adapter;
         }
     }
 }

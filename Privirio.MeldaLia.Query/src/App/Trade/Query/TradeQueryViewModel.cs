@@ -30,7 +30,7 @@ namespace App.Trade.Query
         {
             // If the send reports failure the list is cleared at once; otherwise the results
             // arrive later in OnReceivedData.
-            if (!SendT2Msg.AsyncSendT2Adapter(301636, "85", this, OnReceivedData, true))
+            if (!SendT2Msg.AsyncSendT2Adapter(T2FuncConts.IDHisOrder, "85", this, OnReceivedData, true))
             {
                 LstBuyData = null;
             }
@@ -153,7 +153,7 @@ namespace App.Trade.Query
 
         public bool Export2Excel(string fileFullName, out string message)
         {
-            return ExcelHelper.GetExprotLst(funcID, dgvName, (IList<DatagridViewModel>)LstBuyData, fileFullName, null, out message);
+            return ExcelHelper.GetExprotLst(funcID, dgvName, LstBuyData, fileFullName, null, out message);
         }
 
         public bool CanExport()

@@ -58,15 +58,15 @@ namespace Privirio.MeldaLia.Query
 
         protected override void QueryInfo()
         {
-            // If the send fails at once, the summary is cleared; otherwise test receives the reply
-            // table.
-            if (!SendT2Msg.AsyncSendT2Adapter(T2FunctionID.HoldSummaryQuery, "合约当前持仓合计", this, test, true))
+            // If the send fails at once, the summary is cleared; otherwise OnHoldSummaryReceived
+            // receives the reply table.
+            if (!SendT2Msg.AsyncSendT2Adapter(T2FunctionID.HoldSummaryQuery, "合约当前持仓合计", this, OnHoldSummaryReceived, true))
             {
                 ListHoldSummary = null;
             }
         }
 
-        void test(IT2ESBMessage esb, DataTable dt)
+        void OnHoldSummaryReceived(IT2ESBMessage esb, DataTable dt)
         {
             // Only a reshaped table with at least one row is shown; a null or empty table sets the
             // list to null, not to an empty collection.

@@ -88,8 +88,8 @@ namespace Privirio.MeldaLia.Query
             // failure on the buy pager also skips the sell pager.
             try
             {
-                ((HsComboBox)ComHelper.GetChildObjects<HsComboBox>(pagBuy)[0]).SelectedIndex = 1;
-                ((HsComboBox)ComHelper.GetChildObjects<HsComboBox>(pagSell)[0]).SelectedIndex = 1;
+                ComHelper.GetChildObjects<HsComboBox>(pagBuy)[0].SelectedIndex = 1;
+                ComHelper.GetChildObjects<HsComboBox>(pagSell)[0].SelectedIndex = 1;
                 
             }
             catch

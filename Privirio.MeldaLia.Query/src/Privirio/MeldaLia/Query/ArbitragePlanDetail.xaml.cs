@@ -92,8 +92,8 @@ namespace Privirio.MeldaLia.Query
             // swallows it. If the buy pager fails, the sell pager keeps its default selection.
             try
             {
-                ((HsComboBox)ComHelper.GetChildObjects<HsComboBox>(pagBuy)[0]).SelectedIndex = 1;
-                ((HsComboBox)ComHelper.GetChildObjects<HsComboBox>(pagSell)[0]).SelectedIndex = 1;
+                ComHelper.GetChildObjects<HsComboBox>(pagBuy)[0].SelectedIndex = 1;
+                ComHelper.GetChildObjects<HsComboBox>(pagSell)[0].SelectedIndex = 1;
 
             }
             catch

@@ -194,7 +194,7 @@ namespace Privirio.MeldaLia.Query
                 // returned; an empty balance with no message stays blank silently.
                 if (Balance == "" && msg!="")
                 { 
-                    UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting((enumBizType)0,"C19") + "失败：" + msg);
+                    UIElementHelper.ShowWarning(IniOperate.GetDisplaySetting(enumBizType.Continuous,"C19") + "失败：" + msg);
                 }
             }
         }

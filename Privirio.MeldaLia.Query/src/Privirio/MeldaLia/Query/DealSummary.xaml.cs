@@ -25,7 +25,7 @@ namespace Privirio.MeldaLia.Query
         public DealSummary()
         {
             InitializeComponent();
-            FormatterHelper.DisplayDatagrid(this.dgDealSummary.Columns, "DealSummary", (int)T2FunctionID.DealSummaryQuery);
+            FormatterHelper.DisplayDatagrid(this.dgDealSummary.Columns, "DealSummary", T2FunctionID.DealSummaryQuery);
             this.dealSummaryViewModel = DealSummaryViewModel.Current();
             this.DataContext = this.dealSummaryViewModel;
             // Removing before adding keeps this control's handler attached to the view model only

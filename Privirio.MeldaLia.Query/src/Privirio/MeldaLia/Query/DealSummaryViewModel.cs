@@ -52,18 +52,18 @@ namespace Privirio.MeldaLia.Query
         public decimal transSellAmount;
 
 
-        private static DealSummaryViewModel _boardMsg;
+        private static DealSummaryViewModel _instance;
         /// <summary>
         /// Creates the instance on the first call and returns that same object afterwards, so its
         /// list, totals and filter value persist between page loads.
         /// </summary>
         public static DealSummaryViewModel Current()
         {
-            if (_boardMsg == null)
+            if (_instance == null)
             {
-                _boardMsg = new DealSummaryViewModel();
+                _instance = new DealSummaryViewModel();
             }
-            return _boardMsg;
+            return _instance;
         }
 
 
@@ -151,8 +151,8 @@ namespace Privirio.MeldaLia.Query
         {
             // The reply is first converted to a row table. A null or empty table takes the path at
             // the end, which clears the list and zeroes every total.
-            DataTable dtGoods = Privirio.MeldaLia.T2.T2Service.DealRecordListDt(dt); 
-            if (dtGoods != null && dtGoods.Rows.Count > 0)
+            DataTable dtRecords = Privirio.MeldaLia.T2.T2Service.DealRecordListDt(dt); 
+            if (dtRecords != null && dtRecords.Rows.Count > 0)
             {
                 // The totals restart at zero before summing, so repeated replies don't pile up.
                 // Example: rows with BUYAMOUNT 100 and 250 give a buyAmount of 350.
@@ -160,17 +160,17 @@ namespace Privirio.MeldaLia.Query
                 sellAmount = 0;
                 transBuyAmount = 0;
                 transSellAmount = 0;
-                ListDealSummary = Adapter.GetObserveCollection(dtGoods);
+                ListDealSummary = Adapter.GetObserveCollection(dtRecords);
                 if (ListDealSummary != null)
                 {
-                    foreach (DatagridViewModel day in ListDealSummary)
+                    foreach (DatagridViewModel row in ListDealSummary)
                     {
                         // For each cell, the column position is looked up by name through the
                         // adapter, and the value is converted to decimal before it is added.
-                        buyAmount += Convert.ToDecimal(day.DatagridColFileds[Adapter.IndexOf("BUYAMOUNT", false)].Field);//总买出金额
-                        sellAmount += Convert.ToDecimal(day.DatagridColFileds[Adapter.IndexOf("SELLAMOUNT", false)].Field);//总卖出金额
-                        transBuyAmount += Convert.ToDecimal(day.DatagridColFileds[Adapter.IndexOf("TRANSBUYAMOUNT", false)].Field);//转让总买出金额
-                        transSellAmount += Convert.ToDecimal(day.DatagridColFileds[Adapter.IndexOf("TRANSSELLAMOUNT", false)].Field);//转让总卖出金额
+                        buyAmount += Convert.ToDecimal(row.DatagridColFileds[Adapter.IndexOf("BUYAMOUNT", false)].Field);//总买出金额
+                        sellAmount += Convert.ToDecimal(row.DatagridColFileds[Adapter.IndexOf("SELLAMOUNT", false)].Field);//总卖出金额
+                        transBuyAmount += Convert.ToDecimal(row.DatagridColFileds[Adapter.IndexOf("TRANSBUYAMOUNT", false)].Field);//转让总买出金额
+                        transSellAmount += Convert.ToDecimal(row.DatagridColFileds[Adapter.IndexOf("TRANSSELLAMOUNT", false)].Field);//转让总卖出金额
                     }
                 }
 

@@ -23,7 +23,7 @@ namespace Privirio.MeldaLia.Query
         public GoodsSummary()
         {
             InitializeComponent();
-            FormatterHelper.DisplayDatagrid(this.dgPlanSummary.Columns, "GoodsSummary", (int)T2FunctionID.PlanSummaryQuery);
+            FormatterHelper.DisplayDatagrid(this.dgPlanSummary.Columns, "GoodsSummary", T2FunctionID.PlanSummaryQuery);
             this.goodsSummaryViewModel = GoodsSummaryViewModel.Current();
             this.DataContext = this.goodsSummaryViewModel;
             // Detaching first stops this control's handler from being added a second time.

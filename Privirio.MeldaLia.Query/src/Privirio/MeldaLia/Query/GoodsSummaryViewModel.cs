@@ -40,18 +40,18 @@ namespace Privirio.MeldaLia.Query
         public Dictionary<string, string> exButtonMap;
 
 
-        private static GoodsSummaryViewModel _boardMsg;
+        private static GoodsSummaryViewModel _instance;
         /// <summary>
         /// The first call creates the instance and every later call returns it, so the row list and
         /// filter value survive between loads.
         /// </summary>
         public static GoodsSummaryViewModel Current()
         {
-            if (_boardMsg == null)
+            if (_instance == null)
             {
-                _boardMsg = new GoodsSummaryViewModel();
+                _instance = new GoodsSummaryViewModel();
             }
-            return _boardMsg;
+            return _instance;
         }
 
 

@@ -25,7 +25,7 @@ namespace Privirio.MeldaLia.Query
         public HoldSummaryQuery()
         {
             InitializeComponent();
-            FormatterHelper.DisplayDatagrid(this.dgHoldSummary.Columns, "HoldSummaryQuery", (int)T2FunctionID.HoldSummaryQuery);
+            FormatterHelper.DisplayDatagrid(this.dgHoldSummary.Columns, "HoldSummaryQuery", T2FunctionID.HoldSummaryQuery);
             this.holdSummaryViewModel = HoldSummaryViewModel.Current();
             this.DataContext = this.holdSummaryViewModel;
             holdSummaryViewModel.ActOpenSummary -= holdSummaryViewModel_ActOpenSummary;

@@ -20,7 +20,7 @@ namespace Privirio.MeldaLia.Query
         public LockQuery()
         {
             InitializeComponent();
-            FormatterHelper.DisplayDatagrid(this.dgLock.Columns, "LockQuery", (int)T2FunctionID.LockQuery);
+            FormatterHelper.DisplayDatagrid(this.dgLock.Columns, "LockQuery", T2FunctionID.LockQuery);
         }
 
        

@@ -29,8 +29,8 @@ namespace Privirio.MeldaLia.Query
             InitializeComponent();
             // Both grids share the "User" layout key and the plan detail query id, so they get the
             // same columns.
-            FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, "User", (int)T2FunctionID.PlanDetailQuery);
-            FormatterHelper.DisplayDatagrid(this.dgSell.Columns, "User", (int)T2FunctionID.PlanDetailQuery);
+            FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, "User", T2FunctionID.PlanDetailQuery);
+            FormatterHelper.DisplayDatagrid(this.dgSell.Columns, "User", T2FunctionID.PlanDetailQuery);
 
             this.planDetailViewModel = new PlanDetailViewModel();
             this.DataContext = this.planDetailViewModel;

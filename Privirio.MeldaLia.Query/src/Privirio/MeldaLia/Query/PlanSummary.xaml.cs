@@ -26,7 +26,7 @@ namespace Privirio.MeldaLia.Query
         {
             InitializeComponent();
 
-            FormatterHelper.DisplayDatagrid(dgPlanSummary.Columns, QueryModuleFormatterFile.PlanSummaryQueryFormatter, (int)T2FunctionID.PlanSummaryQuery);
+            FormatterHelper.DisplayDatagrid(dgPlanSummary.Columns, QueryModuleFormatterFile.PlanSummaryQueryFormatter, T2FunctionID.PlanSummaryQuery);
 
             viewModel = PlanSummaryViewModel.Current();
             this.DataContext = viewModel;

@@ -19,7 +19,7 @@ namespace Privirio.MeldaLia.Query
         {
             InitializeComponent();
 
-            FormatterHelper.DisplayDatagrid(this.dgBill.Columns, QueryModuleFormatterFile.QueryBillFormatter, (int)T2FunctionID.BillQuery);
+            FormatterHelper.DisplayDatagrid(this.dgBill.Columns, QueryModuleFormatterFile.QueryBillFormatter, T2FunctionID.BillQuery);
 
             viewModel = QueryBillViewModel.Current();
             this.DataContext = viewModel;

@@ -12,6 +12,7 @@ using System.Windows.Input;
 using Privirio.MeldaLia.Query.Base;
 using Privirio.MeldaLia.Query.View;
 using Privirio.MeldaLia.Common;
+using Privirio.MeldaLia.T2;
 using HSUCF.WPF.Controls;
 using COM.XmlOperate;
 using COM.T2;
@@ -32,9 +33,9 @@ namespace Privirio.MeldaLia.Query
 
             // Both grids use the same formatter file and function number, so they get the same
             // column layout.
-            FormatterHelper.DisplayDatagrid(this.dgBuyHold.Columns, QueryModuleFormatterFile.QueryHoldBuyDetailedFormatter, 307067);
+            FormatterHelper.DisplayDatagrid(this.dgBuyHold.Columns, QueryModuleFormatterFile.QueryHoldBuyDetailedFormatter, T2FuncConts.IDQueryHoldDetailed);
 
-            FormatterHelper.DisplayDatagrid(this.dgSellHold.Columns, QueryModuleFormatterFile.QueryHoldBuyDetailedFormatter, 307067);
+            FormatterHelper.DisplayDatagrid(this.dgSellHold.Columns, QueryModuleFormatterFile.QueryHoldBuyDetailedFormatter, T2FuncConts.IDQueryHoldDetailed);
 
             // Unlike the other query screens, this one creates a new view model per control
             // instead of calling Current().
@@ -89,12 +90,12 @@ namespace Privirio.MeldaLia.Query
             {
                 string contractNo = Convert.ToString(viewModel.Adapter.GetField(ViewFields.CONTRACT_NO, (COM.Model.DatagridViewModel)obj));
                 string signType = Convert.ToString(viewModel.Adapter.GetField(ViewFields.SIGN_TYPE, (COM.Model.DatagridViewModel)obj));
-                string bga = "3";
+                string entrustDirection = "3";
                 decimal amount = Convert.ToDecimal(viewModel.Adapter.GetField(ViewFields.AMOUNT_AVAILABLE, (COM.Model.DatagridViewModel)obj));
                 decimal price = Convert.ToDecimal(viewModel.Adapter.GetField(ViewFields.PRICE_ENTRUST, (COM.Model.DatagridViewModel)obj));
                 TransConfirm win = new TransConfirm();
 
-                win.InitData(contractNo, signType, bga, amount, price);
+                win.InitData(contractNo, signType, entrustDirection, amount, price);
                 win.WindowState = WindowState.Normal;
                 win.Owner = Application.Current.MainWindow;
                 // Gives the dialog a way to make this control reload its holdings.
@@ -122,11 +123,11 @@ namespace Privirio.MeldaLia.Query
             {
                 string contractNo = Convert.ToString(viewModel.Adapter.GetField(ViewFields.CONTRACT_NO, (COM.Model.DatagridViewModel)obj));
                 string signType = Convert.ToString(viewModel.Adapter.GetField(ViewFields.SIGN_TYPE, (COM.Model.DatagridViewModel)obj));
-                string bga = "4";
+                string entrustDirection = "4";
                 decimal amount = Convert.ToDecimal(viewModel.Adapter.GetField(ViewFields.AMOUNT_AVAILABLE, (COM.Model.DatagridViewModel)obj));
                 decimal price = Convert.ToDecimal(viewModel.Adapter.GetField(ViewFields.PRICE_ENTRUST, (COM.Model.DatagridViewModel)obj));
                 TransConfirm win = new TransConfirm();
-                win.InitData(contractNo, signType, bga, amount, price);
+                win.InitData(contractNo, signType, entrustDirection, amount, price);
                 win.WindowState = WindowState.Normal;
                 win.Owner = Application.Current.MainWindow;
                 win.refreshHold = new RefreshHoldDelegate(HoldRefresh);

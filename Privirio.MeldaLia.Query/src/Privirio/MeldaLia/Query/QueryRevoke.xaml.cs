@@ -20,7 +20,7 @@ namespace Privirio.MeldaLia.Query
         {
             InitializeComponent();
 
-            FormatterHelper.DisplayDatagrid(dgRevoked.Columns, QueryModuleFormatterFile.RevokeQueryFormatter, (int)T2FunctionID.QueryRevoke);
+            FormatterHelper.DisplayDatagrid(dgRevoked.Columns, QueryModuleFormatterFile.RevokeQueryFormatter, T2FunctionID.QueryRevoke);
 
             viewModel = QueryRevokeViewModel.Current();
             this.DataContext = viewModel;

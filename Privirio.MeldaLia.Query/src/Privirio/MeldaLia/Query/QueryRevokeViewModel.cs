@@ -79,13 +79,13 @@ namespace Privirio.MeldaLia.Query
         {
             // When the request can't be sent, no callback will arrive, so the list is cleared here
             // instead.
-            if (!T2Operate.RevokeQuery(2, OnReceivedDataTableDelegate))
+            if (!T2Operate.RevokeQuery(2, OnRevokeListReceived))
             {
                 ListRevoke = null; 
             }
         }
 
-        private void OnReceivedDataTableDelegate(IT2ESBMessage message, DataTable dataTable)
+        private void OnRevokeListReceived(IT2ESBMessage message, DataTable dataTable)
         {
             // A reply with zero rows becomes null rather than an empty collection, so CanExport
             // returns false for it.

@@ -319,7 +319,7 @@ namespace Privirio.MeldaLia.Query
             // side. The summary call is made first, but neither call waits for the other, and each
             // reply updates its own state. Any other ID falls through to a single request answered
             // by CallbackBuy.
-            if (funcID == 305634)
+            if (funcID == T2FuncConts.IDQueryDeal)
             {
                 GetDealDetailSummery();
                 QueryDealDetail();
@@ -417,7 +417,7 @@ namespace Privirio.MeldaLia.Query
                 // For 305640 a column is appended before conversion that joins the variety code
                 // and contract code with a slash, so a row holding X and Y shows X/Y. The reply
                 // table itself is changed.
-                if (esbmsg.FunctionID == 305640)
+                if (esbmsg.FunctionID == T2FuncConts.IDArbitrageOrder)
                 {
                     //个数为品种合约的拼接
                     DataColumn dataColumn = new DataColumn("Dynamic_VarietyCode_Contract_code", typeof(string));
@@ -593,7 +593,7 @@ namespace Privirio.MeldaLia.Query
                 // to the transfer total when its Transfer column is the text "1" and to the plain
                 // total otherwise. For example, buy rows with Qty 5 (Transfer 1) and Qty 3
                 // (Transfer 0) give transBuyAmount 5 and buyAmount 3.
-                if (funcID == 305634)
+                if (funcID == T2FuncConts.IDQueryDeal)
                 {
 
                     if (lstbuy != null)
@@ -672,8 +672,7 @@ namespace Privirio.MeldaLia.Query
                                                // The records arrive packed in the first cell of the
                                                // first reply row, and T2Operate.GetDtFromByteArray
                                                // unpacks that cell into a table.
-                                               var sellObj = dataTable.Rows[0][0];
-                                               sellData = T2Operate.GetDtFromByteArray(sellObj);
+                                               sellData = T2Operate.GetDtFromByteArray(dataTable.Rows[0][0]);
 
                                                if (sellData != null && sellData.Rows.Count > 0)
                                                {
@@ -727,8 +726,7 @@ namespace Privirio.MeldaLia.Query
                                                
                                                List<DatagridViewModel> lstbuy;
                                                if (dataTable == null || dataTable.Rows.Count == 0) return;
-                                               var buyObj = dataTable.Rows[0][0];
-                                               buyData = T2Operate.GetDtFromByteArray(buyObj);
+                                               buyData = T2Operate.GetDtFromByteArray(dataTable.Rows[0][0]);
 
                                                if (buyData != null && buyData.Rows.Count > 0)
                                                {
@@ -831,8 +829,7 @@ namespace Privirio.MeldaLia.Query
                                             
                                                List<DatagridViewModel> lstSell;
                                                if (dataTable == null || dataTable.Rows.Count == 0) return;
-                                               var sellObj = dataTable.Rows[0][0];
-                                               sellData = T2Operate.GetDtFromByteArray(sellObj);
+                                               sellData = T2Operate.GetDtFromByteArray(dataTable.Rows[0][0]);
 
                                                if (sellData != null && sellData.Rows.Count > 0)
                                                {
@@ -877,8 +874,7 @@ namespace Privirio.MeldaLia.Query
                                               
                                                List<DatagridViewModel> lstbuy;
                                                if (dataTable == null || dataTable.Rows.Count == 0) return;
-                                               var buyObj = dataTable.Rows[0][0];
-                                               buyData = T2Operate.GetDtFromByteArray(buyObj);
+                                               buyData = T2Operate.GetDtFromByteArray(dataTable.Rows[0][0]);
 
                                                if (buyData != null && buyData.Rows.Count > 0)
                                                {
@@ -1123,8 +1119,7 @@ namespace Privirio.MeldaLia.Query
                                                // Here the packed records sit in column 3 of the
                                                // first reply row, not in column 0 as in the
                                                // arbitrage replies.
-                                               var resultobj = dataTable.Rows[0][3];
-                                               resultDt = T2Operate.GetDtFromByteArray(resultobj);
+                                               resultDt = T2Operate.GetDtFromByteArray(dataTable.Rows[0][3]);
 
                                                if (resultDt != null && resultDt.Rows.Count > 0)
                                                {
@@ -1169,8 +1164,7 @@ namespace Privirio.MeldaLia.Query
                                            {
                                                DataTable resultDt = new DataTable();
                                                if (dataTable == null || dataTable.Rows.Count == 0) return;
-                                               var resultobj = dataTable.Rows[0][3];
-                                               resultDt = T2Operate.GetDtFromByteArray(resultobj);
+                                               resultDt = T2Operate.GetDtFromByteArray(dataTable.Rows[0][3]);
 
                                                if (resultDt != null && resultDt.Rows.Count > 0)
                                                {

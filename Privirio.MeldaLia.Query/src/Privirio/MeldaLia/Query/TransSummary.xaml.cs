@@ -25,7 +25,7 @@ namespace Privirio.MeldaLia.Query
         public TransSummary()
         {
             InitializeComponent();
-            FormatterHelper.DisplayDatagrid(dgTransSummary.Columns, QueryModuleFormatterFile.TransSummaryQueryFormatter, (int)T2FunctionID.TransSummaryQuery);
+            FormatterHelper.DisplayDatagrid(dgTransSummary.Columns, QueryModuleFormatterFile.TransSummaryQueryFormatter, T2FunctionID.TransSummaryQuery);
 
             viewModel = TransSummaryViewModel.Current();
             this.DataContext = viewModel;

@@ -124,7 +124,7 @@ namespace Privirio.MeldaLia.Query
             // If the send fails, the list is cleared and zero totals are reported.
             if (
                 !SendT2Msg.AsyncSendT2Adapter(T2FunctionID.TransSummaryQuery, T2OpType.TransSummaryQueryText, this,
-                    OnReceivedDataTableDelegate, true))
+                    OnTransSummaryReceived, true))
             {
                 ListTransSummary = null;
                 buyAmount = 0;
@@ -134,7 +134,7 @@ namespace Privirio.MeldaLia.Query
                 refreshSummary();
             }
         }
-        private void OnReceivedDataTableDelegate(IT2ESBMessage message, DataTable dataTable)
+        private void OnTransSummaryReceived(IT2ESBMessage message, DataTable dataTable)
         {
             // All checks and sums below apply to the table DealRecordListDt returns, not to the
             // raw reply.

@@ -50,8 +50,8 @@ namespace Privirio.MeldaLia.Query.View
             // Column setup has to come after InitializeComponent, because dgBuy and dgSell are
             // only assigned while the markup loads; both grids use the same string-table entry and
             // numeric id.
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x7e), 0x4a9e2);
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgSell.Columns, ResourceStrings.StringTable.GetString(0x7e), 0x4a9e2);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x7e), T2FuncConts.IDQueryDeal);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgSell.Columns, ResourceStrings.StringTable.GetString(0x7e), T2FuncConts.IDQueryDeal);
             this.viewModel = new ExButtonHandlerViewModel();
             base.DataContext = this.viewModel;
             this.viewModel.RemoveExButtonClickListener(new Action<string>(this.OnShowSummary));
@@ -90,8 +90,8 @@ namespace Privirio.MeldaLia.Query.View
             // failure on the buy pager also skips the sell pager.
             try
             {
-                (ComHelper.GetChildObjects<HsComboBox>(this.pagBuy)[0] as ComboBox).SelectedIndex = 1;
-                (ComHelper.GetChildObjects<HsComboBox>(this.pagSell)[0] as ComboBox).SelectedIndex = 1;
+                ComHelper.GetChildObjects<HsComboBox>(this.pagBuy)[0].SelectedIndex = 1;
+                ComHelper.GetChildObjects<HsComboBox>(this.pagSell)[0].SelectedIndex = 1;
             }
             catch
             {

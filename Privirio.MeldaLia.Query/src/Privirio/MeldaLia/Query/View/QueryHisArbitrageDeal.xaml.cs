@@ -7,6 +7,7 @@ namespace Privirio.MeldaLia.Query.View
 {
     using COM.XmlOperate;
     using HSUCF.WPF.Controls;
+    using Privirio.MeldaLia.T2;
     using System;
     using System.CodeDom.Compiler;
     using System.ComponentModel;
@@ -26,7 +27,7 @@ namespace Privirio.MeldaLia.Query.View
             // This has to run before the column setup, because dgBuy is only assigned when the
             // markup loads and Connect runs.
             this.InitializeComponent();
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1b56), 0x49a43);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1b56), T2FuncConts.IDHisDeal);
             this.viewModel = new TransactionQueryPage();
             base.DataContext = this.viewModel;
         }

@@ -7,6 +7,7 @@ namespace Privirio.MeldaLia.Query.View
 {
     using COM.XmlOperate;
     using HSUCF.WPF.Controls;
+    using Privirio.MeldaLia.T2;
     using System;
     using System.CodeDom.Compiler;
     using System.ComponentModel;
@@ -26,7 +27,7 @@ namespace Privirio.MeldaLia.Query.View
             // Loading the markup first is what assigns dgBuy, which the column setup on the next
             // line reads.
             this.InitializeComponent();
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1bfe), 0x49a44);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1bfe), T2FuncConts.IDHisOrder);
             this.viewModel = new EntrustQueryPage();
             base.DataContext = this.viewModel;
         }

@@ -8,6 +8,7 @@ namespace Privirio.MeldaLia.Query.View
     using QueryPage;
     using COM.XmlOperate;
     using HSUCF.WPF.Controls;
+    using Privirio.MeldaLia.T2;
     using System;
     using System.CodeDom.Compiler;
     using System.ComponentModel;
@@ -27,7 +28,7 @@ namespace Privirio.MeldaLia.Query.View
             // Must precede the column setup, because dgBuy stays null until the markup loads and
             // Connect assigns it.
             this.InitializeComponent();
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1caa), 0x49a43);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1caa), T2FuncConts.IDHisDeal);
             this.viewModel = new QueryPageViewModel();
             base.DataContext = this.viewModel;
         }

@@ -7,6 +7,7 @@ namespace Privirio.MeldaLia.Query.View
 {
     using COM.XmlOperate;
     using HSUCF.WPF.Controls;
+    using Privirio.MeldaLia.T2;
     using System;
     using System.CodeDom.Compiler;
     using System.ComponentModel;
@@ -27,7 +28,7 @@ namespace Privirio.MeldaLia.Query.View
             // Has to run first, because the column setup below reads dgBuy, which Connect assigns
             // during loading.
             this.InitializeComponent();
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1d3a), 0x49a44);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0x1d3a), T2FuncConts.IDHisOrder);
             this.viewModel = new TradeQueryViewModel();
             base.DataContext = this.viewModel;
         }

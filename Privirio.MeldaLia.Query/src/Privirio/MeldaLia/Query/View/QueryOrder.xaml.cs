@@ -43,8 +43,8 @@ namespace Privirio.MeldaLia.Query.View
         public QueryOrder()
         {
             this.InitializeComponent();
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0xd6e), 0x4a9e1);
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgSell.Columns, ResourceStrings.StringTable.GetString(0xd6e), 0x4a9e1);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgBuy.Columns, ResourceStrings.StringTable.GetString(0xd6e), T2FuncConts.IDQueryOrder);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(this.dgSell.Columns, ResourceStrings.StringTable.GetString(0xd6e), T2FuncConts.IDQueryOrder);
             this.viewModel = new ArbEntrustCancelQuery();
             base.DataContext = this.viewModel;
             // Restores the width saved by Border_SizeChanged, so a newly built instance opens with

@@ -8,6 +8,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Privirio.MeldaLia.QueryButtons;
+using Privirio.MeldaLia.T2;
 
 namespace Privirio.MeldaLia.Query.View
 {
@@ -28,8 +29,8 @@ namespace Privirio.MeldaLia.Query.View
             InitializeComponent();
 
             //表格中数据显示
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(dgBuy.Columns, Privirio.MeldaLia.Query.CustomResource.QueryDaytimeFormatter, 305635);
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(dgSell.Columns, Privirio.MeldaLia.Query.CustomResource.QueryDaytimeFormatter, 305635);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(dgBuy.Columns, Privirio.MeldaLia.Query.CustomResource.QueryDaytimeFormatter, T2FuncConts.IDQueryPlan);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(dgSell.Columns, Privirio.MeldaLia.Query.CustomResource.QueryDaytimeFormatter, T2FuncConts.IDQueryPlan);
 
             planDataContext = new QueryPlanViewModel();
             this.DataContext = planDataContext;

@@ -5,6 +5,7 @@
  */
 using System.Windows;
 using System.Windows.Controls;
+using Privirio.MeldaLia.T2;
 
 namespace Privirio.MeldaLia.Query.View
 {
@@ -17,8 +18,8 @@ namespace Privirio.MeldaLia.Query.View
         {
             InitializeComponent();
             //表格中数据显示
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(dgBuy.Columns, Privirio.MeldaLia.Query.CustomResource.QueryPreFormatter, 4, null);
-            COM.XmlOperate.FormatterHelper.DisplayDatagrid(dgSell.Columns, Privirio.MeldaLia.Query.CustomResource.QueryPreFormatter, 4, null);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(dgBuy.Columns, Privirio.MeldaLia.Query.CustomResource.QueryPreFormatter, T2FuncConts.IDQueryPre, null);
+            COM.XmlOperate.FormatterHelper.DisplayDatagrid(dgSell.Columns, Privirio.MeldaLia.Query.CustomResource.QueryPreFormatter, T2FuncConts.IDQueryPre, null);
         }
     }
 }

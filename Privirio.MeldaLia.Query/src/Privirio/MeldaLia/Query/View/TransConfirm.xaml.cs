@@ -73,8 +73,8 @@ namespace Privirio.MeldaLia.Query.View
             model.EntrustPro = COM.Model.ApplyPricetype.cOption_Limit;
             model.StockCodeFar = "";
             string message = "";
-            string errcode = "";
-            if (!Privirio.MeldaLia.T2.T2Service.SubmitEntrust(model, out message, out errcode))
+            string entrustNo = "";
+            if (!Privirio.MeldaLia.T2.T2Service.SubmitEntrust(model, out message, out entrustNo))
             {
                 MessageBox.Show(message, "委托失败！");
             }
