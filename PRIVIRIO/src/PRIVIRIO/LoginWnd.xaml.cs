@@ -53,7 +53,7 @@ namespace PRIVIRIO
         public static LoginWnd reLoginWnd;
         public static bool isNeedRestart = false;
         private MainWnd browshMarketWindow; //浏览行情窗体
-        private AssetMain mm;
+        private AssetMain assetWindow;
         public static String version;
 
         private List<Operator> lstDelOperator = new List<Operator>();
@@ -350,8 +350,7 @@ namespace PRIVIRIO
                 if (nodeItem.Attributes["Account"].Value == cmbOperator.Text.Trim() && nodeItem.Attributes["AccountType"].Value == AccountType.ToString())
                 {
                     nodeItem.ParentNode.RemoveChild(nodeItem);
-                    var fileNameS = "User.xml";
-                    XMLOperate.SaveFile(configXml, fileNameS);
+                    XMLOperate.SaveFile(configXml, "User.xml");
                     break;
                 }
             }
@@ -371,8 +370,7 @@ namespace PRIVIRIO
             xNode.Attributes.Append(MenuName);
 
             xParentNode.AppendChild(xNode);
-            var fileName = "User.xml";
-            XMLOperate.SaveFile(configXml, fileName);
+            XMLOperate.SaveFile(configXml, "User.xml");
         }
 
         void LoginWnd_Loaded(object sender, RoutedEventArgs e)
@@ -657,8 +655,7 @@ namespace PRIVIRIO
                 }
             }
 
-            var fileName = "User.xml";
-            XMLOperate.SaveFile(configXml, fileName);
+            XMLOperate.SaveFile(configXml, "User.xml");
         }
 
         private void RemoveToXmlFile(IList<Operator> operators, HSUCF.Tools.HSXmlReader xReader)
@@ -715,8 +712,7 @@ namespace PRIVIRIO
                 Application.Current.Dispatcher.Invoke(new Action(
                     delegate
                     {
-                        string strh5ConnectError = PRIVIRIO.Properties.Resources.strH5ConnectError;
-                        msg.Text = strh5ConnectError;
+                        msg.Text = PRIVIRIO.Properties.Resources.strH5ConnectError;
                         btnLogin.IsEnabled = false;
                     }), null);
             }
@@ -1009,9 +1005,9 @@ namespace PRIVIRIO
         /// <summary>
         /// 登录业务处理
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void DoLogin(object a, RoutedEventArgs e)
+        private void DoLogin(object sender, RoutedEventArgs e)
         {
             if (AccountType == LoginMode.YW)
             {
@@ -1057,18 +1053,18 @@ namespace PRIVIRIO
             reLoginWnd.ShowDialog();
         }
         
-        private void AssetLogin(object sender)
+        private void AssetLogin(object state)
         {
             string strErrorInfo = string.Empty;
-            string[] paras = sender as String[];
+            string[] paras = state as String[];
             if (loginBiz.AssetLogin(paras[0], paras[1], string.Empty, ref strErrorInfo))
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    mm = new AssetMain();
-                    mm.Show();
-                    mm.Closed += new EventHandler(OnWindowClosed);
-                    mm.Closed += new EventHandler(OnMainWndClosed);
+                    assetWindow = new AssetMain();
+                    assetWindow.Show();
+                    assetWindow.Closed += new EventHandler(OnWindowClosed);
+                    assetWindow.Closed += new EventHandler(OnMainWndClosed);
                     this.Hide();
                 }));
                 base.Dispatcher.BeginInvoke(new Action(() =>
@@ -1090,10 +1086,10 @@ namespace PRIVIRIO
             }
         }
 
-        private void CheckLogin(object sender)
+        private void CheckLogin(object state)
         {
             string strErrorInfo = string.Empty;
-            string[] paras = sender as String[];
+            string[] paras = state as String[];
             if (loginBiz.CheckLogin(paras[0], paras[1], string.Empty, ref strErrorInfo))
             {
                 XMLOperate.Instance.ReadSystemSetting();
@@ -1242,7 +1238,7 @@ namespace PRIVIRIO
             base.Close();
         }
 
-        private void OnMainWndClosed(object arg1, EventArgs arg2)
+        private void OnMainWndClosed(object sender, EventArgs e)
         {
             if (isNeedRestart)
             {

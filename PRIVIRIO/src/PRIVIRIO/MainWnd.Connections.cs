@@ -73,15 +73,15 @@ namespace PRIVIRIO
         {
             // An empty result counts as success, so the grid is filled. Any other text is only
             // logged, and the quote grid is then left uninitialized.
-            string a = SdkConnection.Instance.GetMarketList(true);
-            if (string.IsNullOrEmpty(a))
+            string loadError = SdkConnection.Instance.GetMarketList(true);
+            if (string.IsNullOrEmpty(loadError))
             {
                 quotaMain.InitialQuotaGrid();
                 UcfContext.LogInfo(Localization.StringTable.Get(7468), null);
             }
             else
             {
-                UcfContext.LogInfo(a,null);
+                UcfContext.LogInfo(loadError,null);
             }
         }
         #endregion

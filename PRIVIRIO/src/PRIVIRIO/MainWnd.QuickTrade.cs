@@ -485,9 +485,9 @@ namespace PRIVIRIO
 
         private void OnMessageCenterClick(object sender, RoutedEventArgs e)
         {
-            Window version = new MsgCenter("","");
-            version.Owner = this;
-            version.ShowDialog();
+            Window messageCenter = new MsgCenter("","");
+            messageCenter.Owner = this;
+            messageCenter.ShowDialog();
         }
 
         /// <summary>
@@ -497,32 +497,32 @@ namespace PRIVIRIO
         {
             // A new dialog is built on each click. Removing before adding leaves exactly one
             // Restart handler attached.
-            ConStatusDetail version = new ConStatusDetail();
-            version.EveRestartApp -= LoginWnd.reLoginWnd.Restart;
-            version.EveRestartApp += LoginWnd.reLoginWnd.Restart;
-            version.H5Status = HqStatusText;
+            ConStatusDetail statusDetail = new ConStatusDetail();
+            statusDetail.EveRestartApp -= LoginWnd.reLoginWnd.Restart;
+            statusDetail.EveRestartApp += LoginWnd.reLoginWnd.Restart;
+            statusDetail.H5Status = HqStatusText;
             // When offline, the offline text replaces the live quote status text.
             if(GlobalData.OffLineFg)
-                version.H5Status = "离线";
-            version.T2Status = HqInfoAddress;
-            version.VersionStatus = string.Format("当前版本号为：{0}", LoginWnd.version);
-            version.Owner = this;
-            version.ShowDialog();
+                statusDetail.H5Status = "离线";
+            statusDetail.T2Status = HqInfoAddress;
+            statusDetail.VersionStatus = string.Format("当前版本号为：{0}", LoginWnd.version);
+            statusDetail.Owner = this;
+            statusDetail.ShowDialog();
         }
 
         private void OnStatusBarClick(object sender, MouseButtonEventArgs e)
         {
             // Same dialog as the connection-icon click, opened from the status bar.
-            ConStatusDetail version = new ConStatusDetail();
-            version.EveRestartApp -= LoginWnd.reLoginWnd.Restart;
-            version.EveRestartApp += LoginWnd.reLoginWnd.Restart;
-            version.H5Status = HqStatusText;
+            ConStatusDetail statusDetail = new ConStatusDetail();
+            statusDetail.EveRestartApp -= LoginWnd.reLoginWnd.Restart;
+            statusDetail.EveRestartApp += LoginWnd.reLoginWnd.Restart;
+            statusDetail.H5Status = HqStatusText;
             if (GlobalData.OffLineFg)
-                version.H5Status = "离线";
-            version.T2Status = HqInfoAddress;
-            version.VersionStatus = string.Format("当前版本号为：{0}", LoginWnd.version);
-            version.Owner = this;
-            version.ShowDialog();
+                statusDetail.H5Status = "离线";
+            statusDetail.T2Status = HqInfoAddress;
+            statusDetail.VersionStatus = string.Format("当前版本号为：{0}", LoginWnd.version);
+            statusDetail.Owner = this;
+            statusDetail.ShowDialog();
         }
 
         #region 通用方法

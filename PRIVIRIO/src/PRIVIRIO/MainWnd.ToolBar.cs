@@ -396,15 +396,15 @@ namespace PRIVIRIO
                 d = new ResourceDictionary() { Source = uri };
                 resourceDictionaries.Add(uri, d);
             }
-            Collection<ResourceDictionary> app = Application.Current.Resources.MergedDictionaries;
-            if (app.Contains(d))
+            Collection<ResourceDictionary> mergedDicts = Application.Current.Resources.MergedDictionaries;
+            if (mergedDicts.Contains(d))
                 return;
             // The new skin is merged before the old one is removed, so resource keys that both
             // define stay resolvable throughout the switch.
-            app.Add(d);
+            mergedDicts.Add(d);
             if (GlobalData.G_OldSkinDict != null)
             {
-                app.Remove(GlobalData.G_OldSkinDict);
+                mergedDicts.Remove(GlobalData.G_OldSkinDict);
             }        
 
             GlobalData.G_OldSkinDict = d;

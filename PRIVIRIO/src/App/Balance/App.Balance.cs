@@ -39,13 +39,13 @@ namespace App.Balance
                 }
             }
         }
-        public BalanceViewModel(Window a)
+        public BalanceViewModel(Window owner)
         {
             BalanceUsage = new App.BalanceUsage.BalanceUsageViewModel();
             AccountBalance = new App.AccountBalance.AccountBalanceViewModel();
             // The holding list's reload is handed to the picker, so a successful balance transfer
             // refreshes the list.
-            UserSelection = new App.UserSelection.UserSelectionViewModel(AccountBalance.LoadAccountBalances, a);
+            UserSelection = new App.UserSelection.UserSelectionViewModel(AccountBalance.LoadAccountBalances, owner);
             InitFirstAccount();
         }
         /// <summary>
@@ -61,13 +61,13 @@ namespace App.Balance
                 BalanceUsage.SetAccount(SnapShotCaches.Instance.T2MarketIdList[0]);
             }
         }
-        private void SelectMarket(int a)
+        private void SelectMarket(int marketIndex)
         {
-            if (a > -1 && a < SnapShotCaches.Instance.T2MarketIdList.Count)
+            if (marketIndex > -1 && marketIndex < SnapShotCaches.Instance.T2MarketIdList.Count)
             {
-                string _value = SnapShotCaches.Instance.T2MarketIdList[a];
-                UserSelection.SetAccount(_value);
-                BalanceUsage.SetAccount(_value);
+                string marketId = SnapShotCaches.Instance.T2MarketIdList[marketIndex];
+                UserSelection.SetAccount(marketId);
+                BalanceUsage.SetAccount(marketId);
                 // The market id must be stored first, because both loads send it with their
                 // queries.
                 UserSelection.ApplyUserSelection(UserSelection.SelectUser);

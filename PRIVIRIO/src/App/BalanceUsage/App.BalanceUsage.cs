@@ -27,7 +27,7 @@ namespace App.BalanceUsage
 
         private decimal totalBalance;
 
-        private string currentAccount;
+        private string currentMarketId;
         /// <summary>
         /// Slot 0 is filled by the used-balance reply and slot 1 by the usable-balance reply; both
         /// start at 1, so before any reply the usable count works out to 1.
@@ -90,16 +90,16 @@ namespace App.BalanceUsage
         /// </summary>
         public string GetAccount()
         {
-            return currentAccount;
+            return currentMarketId;
         }
         /// <summary>
         /// 当前账户
         /// </summary>
-        public void SetAccount(string a)
+        public void SetAccount(string marketId)
         {
-            if (currentAccount != a)
+            if (currentMarketId != marketId)
             {
-                currentAccount = a;
+                currentMarketId = marketId;
             }
         }
         /// <summary>
@@ -108,8 +108,8 @@ namespace App.BalanceUsage
         internal void LoadUsedBalance(string user_account)
         {
             List<string> keylist = new List<string>() { "pas_id", "market_no" };
-            // currentAccount holds the market id given to SetAccount and is sent as market_no.
-            List<object> valuelist = new List<object>() { user_account, currentAccount };
+            // currentMarketId holds the market id given to SetAccount and is sent as market_no.
+            List<object> valuelist = new List<object>() { user_account, currentMarketId };
             SendT2Msg.AsyncSendT2(305637, keylist, valuelist, OnUsedBalanceReceived, PrivirioConfig.T2Server, true, null);
         }
 
@@ -138,28 +138,28 @@ namespace App.BalanceUsage
         /// 客户
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void LoadAccount(UserModel a)
+        internal void LoadAccount(UserModel user)
         {
             // A null account sends nothing; otherwise both queries go out one after the other, and
             // their replies may arrive in either order.
-            if (a == null)
+            if (user == null)
             {
                 return;
             }
-            LoadUsedBalance(a.Account);
-            LoadCanUseBalance(a.UserID);
+            LoadUsedBalance(user.Account);
+            LoadCanUseBalance(user.UserID);
         }
         /// <summary>
         /// 会员账户
         /// </summary>
-        internal void LoadTradeAccount(TradeAccountModel a)
+        internal void LoadTradeAccount(TradeAccountModel account)
         {
-            if (a == null)
+            if (account == null)
             {
                 return;
             }
-            LoadUsedBalance(a.Account);
-            LoadCanUseBalance(a.UserID);
+            LoadUsedBalance(account.Account);
+            LoadCanUseBalance(account.UserID);
         }
         /// <summary>
         /// 查询指定市场的账户可委托数量
@@ -167,13 +167,13 @@ namespace App.BalanceUsage
         internal void LoadCanUseBalance(string user_id)
         {
             // Without a market id no query is sent, and the usable figure keeps its last value.
-            if (string.IsNullOrEmpty(currentAccount))
+            if (string.IsNullOrEmpty(currentMarketId))
             {
                 return;
             }
             List<string> keylist = new List<string>() { "user_id", "pas_id", "market_no" };
             // The logged-in user's id goes out as user_id and the given id as pas_id.
-            List<object> valuelist = new List<object>() { GlobalData.CurrentUser.UserID, user_id, currentAccount };
+            List<object> valuelist = new List<object>() { GlobalData.CurrentUser.UserID, user_id, currentMarketId };
 
             SendT2Msg.AsyncSendT2(301464, keylist, valuelist, OnCanUseBalanceReceived, PrivirioConfig.T2Server, true, null);
         }

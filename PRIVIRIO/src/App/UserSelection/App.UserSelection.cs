@@ -60,25 +60,25 @@ namespace App.UserSelection
                 }
             }
         }
-        internal UserSelectionViewModel(Action a, Window b)
+        internal UserSelectionViewModel(Action refreshAction, Window owner)
         {
             // Set through the field so the setter's reload does not run while no accounts are
             // loaded; -1 means nothing is picked.
             selectUser = -1;
-            refreshAction = a;
-            owner = b;
+            this.refreshAction = refreshAction;
+            this.owner = owner;
         }
-        internal void ApplyUserSelection(int a)
+        internal void ApplyUserSelection(int index)
         {
             // An index of -1, or one past the end of the list, is ignored and sends nothing.
-            if (a > -1 && accounts != null && accounts.Count > a)
+            if (index > -1 && accounts != null && accounts.Count > index)
             {
-                LoadAccount(accounts[a]);
+                LoadAccount(accounts[index]);
             }
         }
-        internal void LoadUsers(string a)
+        internal void LoadUsers(string marketId)
         {
-            List<object> values = new List<object> { GlobalData.CurrentUser.Account, a };
+            List<object> values = new List<object> { GlobalData.CurrentUser.Account, marketId };
             List<string> keys = new List<string> { "pas_id", "market_no" };
             SendT2Msg.AsyncSendT2(305645, keys, values, OnUsersReceived, PrivirioConfig.T2Server, true, null);
         }

@@ -29,8 +29,7 @@ namespace PRIVIRIO.Login.Window
         /// </summary>
         public AgreeDetail(string contetn) : this()
         {
-            string strDesc = ConvertExtendedASCII(contetn);
-            wb.NavigateToString(strDesc);
+            wb.NavigateToString(ConvertExtendedASCII(contetn));
         }
         #endregion
 

@@ -24,25 +24,25 @@ namespace PRIVIRIO.Login.Window
         {
             InitializeComponent();
             cmbMarket.ItemsSource = SnapShotCaches.Instance.T2MarketIdList;
-            _T2CA = new BalanceViewModel(this);
-            _T2CA.BalanceUsage.LoadAccount(GlobalData.CurrentUser);
+            balanceViewModel = new BalanceViewModel(this);
+            balanceViewModel.BalanceUsage.LoadAccount(GlobalData.CurrentUser);
             // Needs trade accounts and at least one market; otherwise UserSelection is never given
             // a market.
             if (GlobalData.LstTradeAccouts != null && SnapShotCaches.Instance.T2MarketIdList != null && SnapShotCaches.Instance.T2MarketIdList.Count > 0)
             {
-                _T2CA.UserSelection.LoadUsers(SnapShotCaches.Instance.T2MarketIdList[0]);
+                balanceViewModel.UserSelection.LoadUsers(SnapShotCaches.Instance.T2MarketIdList[0]);
             }
-            spuser.DataContext = _T2CA.BalanceUsage;
-            spSubuser.DataContext = _T2CA.UserSelection;
-            _T2CA.AccountBalance.LoadAccountBalances();
-            gbData.DataContext = _T2CA.AccountBalance;
-            this.DataContext = _T2CA;
+            spuser.DataContext = balanceViewModel.BalanceUsage;
+            spSubuser.DataContext = balanceViewModel.UserSelection;
+            balanceViewModel.AccountBalance.LoadAccountBalances();
+            gbData.DataContext = balanceViewModel.AccountBalance;
+            this.DataContext = balanceViewModel;
         }
         #endregion
 
         #region【全局变量】
 
-        private BalanceViewModel _T2CA;
+        private BalanceViewModel balanceViewModel;
         #endregion
         #region【全局事件】
 

@@ -117,15 +117,15 @@ namespace PRIVIRIO.Login.Window
         /// <summary>
         /// 重置密码回调
         /// </summary>
-        /// <param name="err"></param>
+        /// <param name="message"></param>
         /// <param name="result"></param>
-        private   void OnGetReseltPassResult(HSUCF.Communication.IT2ESBMessage err, DataTable result)
+        private   void OnGetReseltPassResult(HSUCF.Communication.IT2ESBMessage message, DataTable result)
         {
             // True when the reply is null or has no rows; that case shows the generic empty-reply
             // warning.
-            bool isReseltsus = result == null || result.Rows.Count <= 0;
+            bool noReply = result == null || result.Rows.Count <= 0;
             BtnNextEnable = true;
-            if (isReseltsus)
+            if (noReply)
             {
                 FormMessageBox( PrivirioConfig.T2ReturnNull);
                 return;
@@ -189,8 +189,8 @@ namespace PRIVIRIO.Login.Window
         /// <param name="dt"></param>
         private void OnGetResult(HSUCF.Communication.IT2ESBMessage message, DataTable dt)
         {
-            bool isOut = dt == null || dt.Rows.Count <= 0;
-            if (isOut)
+            bool noReply = dt == null || dt.Rows.Count <= 0;
+            if (noReply)
             {
                 BtnEnable = true;
                 return;

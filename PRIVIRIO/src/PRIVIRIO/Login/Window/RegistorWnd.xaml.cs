@@ -393,8 +393,7 @@ namespace PRIVIRIO.Login.Window
         }
         void DoTimerImpl(object state)
         {
-            int org = RestSeconds;
-            RestSeconds = org - 1;
+            RestSeconds = RestSeconds - 1;
             if (restTime == 0)
             {
                 restTime = 120;

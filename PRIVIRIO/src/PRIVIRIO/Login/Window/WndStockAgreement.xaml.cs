@@ -38,7 +38,7 @@ namespace PRIVIRIO.Login.Window
         /// <summary>
         /// 查询未签署、未接受协议的加载器
         /// </summary>
-        private AgreementLoader myViewModel;
+        private AgreementLoader agreementLoader;
         /// <summary>
         /// 业务类型： agree=未签署协议 accept=未接受协议
         /// </summary>
@@ -71,7 +71,7 @@ namespace PRIVIRIO.Login.Window
             busiType = showBtn;
             // The loader reports its results through SetLoadDataModel, so a later
             // RefreshPactStatus rebinds this window's list and mode.
-            myViewModel = new AgreementLoader(SetLoadDataModel);
+            agreementLoader = new AgreementLoader(SetLoadDataModel);
 
             // The two mode checks are independent: any value other than "agree" or "accept" keeps
             // the XAML default title and leaves both bulk buttons collapsed.
@@ -189,16 +189,16 @@ namespace PRIVIRIO.Login.Window
         /// <summary>
         /// 签署协议（数据到达T2后的回调方法)
         /// </summary>
-        /// <param name="__aMsg"></param>
+        /// <param name="message"></param>
         /// <param name="dtResult"></param>
-        private void AgreeForceMSG(IT2ESBMessage __aMsg, DataTable dtResult)
+        private void AgreeForceMSG(IT2ESBMessage message, DataTable dtResult)
         {
             string strError = "";
             // A null or empty reply counts as failure, and the message text comes from the T2
             // message itself.
             if (dtResult == null || dtResult.Rows.Count < 1)
             {
-                strError = T2Operate.GetErrorInfo(__aMsg);
+                strError = T2Operate.GetErrorInfo(message);
             }
             else
             {
@@ -212,7 +212,7 @@ namespace PRIVIRIO.Login.Window
             // Reruns the loader chain, whose reply rebinds the list. If neither query returns
             // rows, loadCallback is never called, and the list keeps its previous items, including
             // the one just signed.
-            myViewModel.RefreshPactStatus();
+            agreementLoader.RefreshPactStatus();
 
             // Only the re-enable is dispatched; ShowWarning and RefreshPactStatus above run on the
             // callback's own thread.
@@ -300,9 +300,9 @@ namespace PRIVIRIO.Login.Window
         /// <summary>
         /// 单笔详细查看协议弹窗
         /// </summary>
-        /// <param name="__aMsg"></param>
+        /// <param name="message"></param>
         /// <param name="dtResult"></param>
-        private void ShowDetailMsg(IT2ESBMessage __aMsg, DataTable dtResult)
+        private void ShowDetailMsg(IT2ESBMessage message, DataTable dtResult)
         {
             // An empty reply opens no dialog and shows no message.
             if (dtResult == null || dtResult.Rows.Count < 1)
@@ -372,9 +372,9 @@ FieldNames,
         /// <summary>
         /// 全部签署协议的回调，成功后关闭窗口
         /// </summary>
-        /// <param name="__aMsg"></param>
+        /// <param name="message"></param>
         /// <param name="dtResult"></param>
-        private void AgreeAllMsg(IT2ESBMessage __aMsg, DataTable dtResult)
+        private void AgreeAllMsg(IT2ESBMessage message, DataTable dtResult)
         {
             // The dispatched action below captures isSuccess, so the outcome is fixed before the
             // action is queued.
@@ -382,7 +382,7 @@ FieldNames,
             string strError = "";
             if (dtResult == null || dtResult.Rows.Count < 1)
             {
-                strError = T2Operate.GetErrorInfo(__aMsg);
+                strError = T2Operate.GetErrorInfo(message);
             }
             else
             {
@@ -445,13 +445,13 @@ FieldNames,
         /// Same flow as AgreeAllMsg: report the result, re-enable btnAgree, and close only when
         /// rows came back.
         /// </summary>
-        private void ReleaseForceMsg(IT2ESBMessage __aMsg, DataTable dtResult)
+        private void ReleaseForceMsg(IT2ESBMessage message, DataTable dtResult)
         {
             bool isSuccess = false;
             string strError = "";
             if (dtResult == null || dtResult.Rows.Count < 1)
             {
-                strError = T2Operate.GetErrorInfo(__aMsg);
+                strError = T2Operate.GetErrorInfo(message);
             }
             else
             {
@@ -534,31 +534,31 @@ namespace AgreementLoading
         /// <summary>
         /// 未签署协议查询的回调
         /// </summary>
-        /// <param name="__aMsg"></param>
+        /// <param name="message"></param>
         /// <param name="dtResult"></param>
-        private void OnAgreeQueryReceived(IT2ESBMessage __aMsg, DataTable dtResult)
+        private void OnAgreeQueryReceived(IT2ESBMessage message, DataTable dtResult)
         {
 
-            List<AgreementItem> lComGroupModel;
+            List<AgreementItem> agreements;
             // A null or empty reply means there are no unsigned agreements and falls through to
             // the accept query.
             if (dtResult == null || dtResult.Rows.Count < 1)
             {
-                lComGroupModel = null;
+                agreements = null;
             }
             else
             {
-                lComGroupModel = CreateAgreementItems(dtResult);
+                agreements = CreateAgreementItems(dtResult);
             }
 
             
               
-            if (lComGroupModel != null)
+            if (agreements != null)
             {
                 // The flag tells OnAcceptQueryReceived that agreements were found, which
                 // suppresses its warning.
                 GlobalData.isExistPact = true;
-                loadCallback(lComGroupModel, "agree");
+                loadCallback(agreements, "agree");
             }
             else
             {
@@ -587,14 +587,14 @@ namespace AgreementLoading
         /// <summary>
         /// 未接受协议查询的回调
         /// </summary>
-        /// <param name="__aMsg"></param>
+        /// <param name="message"></param>
         /// <param name="dtResult"></param>
-        private void OnAcceptQueryReceived(IT2ESBMessage __aMsg, DataTable dtResult)
+        private void OnAcceptQueryReceived(IT2ESBMessage message, DataTable dtResult)
         {
-            List<AgreementItem> lComGroupModel;
+            List<AgreementItem> agreements;
             if (dtResult == null || dtResult.Rows.Count < 1)
             {
-              lComGroupModel = null;
+              agreements = null;
             }
             else
             {
@@ -606,21 +606,21 @@ namespace AgreementLoading
                     // empty reply.
                     if ( temp != null && temp.Rows.Count>0)
                     {
-                        lComGroupModel = CreateAgreementItems(temp);
+                        agreements = CreateAgreementItems(temp);
                        
                     }
                     else
                     {
-                        lComGroupModel = null;
+                        agreements = null;
                     }
             }
-            if (lComGroupModel != null)
+            if (agreements != null)
             {
                 
 
                 GlobalData.isExistPact = true;
 
-                loadCallback(lComGroupModel,"accept");
+                loadCallback(agreements,"accept");
             }
             else
             {
