@@ -698,8 +698,7 @@ namespace H5SDK.Connection
         public string GetMarketName(string MarketCode)
         {
             // Returns the first matching FinanceName, or null when no market has that code.
-            var v = from q in AllmarketList where q.FinanceMic == MarketCode select q.FinanceName;
-            return v.FirstOrDefault();
+            return (from q in AllmarketList where q.FinanceMic == MarketCode select q.FinanceName).FirstOrDefault();
         }
 
         public List<int> GetMainMenuList()

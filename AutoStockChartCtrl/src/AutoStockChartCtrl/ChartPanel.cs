@@ -898,28 +898,28 @@ namespace AutoStockChartCtrl
                 baseValue = startValue;
                 ScaleTicks.Clear();
                 ScalePoints.Clear();
-                // With a 400-pixel plot, yportioncount is 8 intervals per half and pl is 400 / 2 /
-                // 8 = 25 pixels.
+                // With a 400-pixel plot, yportioncount is 8 intervals per half and tickSpacing is
+                // 400 / 2 / 8 = 25 pixels.
                 int yportioncount = Convert.ToInt32(Math.Floor(panelHeight / 50));   //每个Y间距最少50个位置
-                double pl = panelHeight / 2 / yportioncount;
+                double tickSpacing = panelHeight / 2 / yportioncount;
                 // Upper half ticks are colored Up. At i = 0 the tick sits at the top (Y equals the
                 // title height) with value first + 25 * 8 * valuePerPiexs; the last one here, at i
                 // = 7, is first + 25 * valuePerPiexs.
                 for (int i = 0; i < yportioncount; i++)
                 {
-                    ScaleTicks.Add(i * pl);
-                    ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = sources[0].Value + pl * (yportioncount - i) * valuePerPiexs, colurType = ColurType.Up });
+                    ScaleTicks.Add(i * tickSpacing);
+                    ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = sources[0].Value + tickSpacing * (yportioncount - i) * valuePerPiexs, colurType = ColurType.Up });
                 }
                 // The lower half includes both ends, so it has yportioncount + 1 ticks: the middle
                 // tick at i = 0 is Flat and equals the first value, and the bottom tick is first -
                 // 200 * valuePerPiexs in the 400-pixel example.
                 for (int i = 0; i <= yportioncount; i++)
                 {
-                    ScaleTicks.Add(panelHeight / 2 + i * pl);
+                    ScaleTicks.Add(panelHeight / 2 + i * tickSpacing);
                     ColurType type = ColurType.Down;
                     if (i == 0)
                         type = ColurType.Flat;
-                    ScalePoints.Add(new YPoint { X = 0, Y = panelHeight / 2 + i * pl + panelTitle.ActualHeight, Y_value = sources[0].Value - pl * i * valuePerPiexs, colurType = type });
+                    ScalePoints.Add(new YPoint { X = 0, Y = panelHeight / 2 + i * tickSpacing + panelTitle.ActualHeight, Y_value = sources[0].Value - tickSpacing * i * valuePerPiexs, colurType = type });
                 }
                 // The axis panel receives the same list object, not a copy, so later Clear and Add
                 // calls on ScalePoints are seen by the axis.
@@ -1050,19 +1050,19 @@ namespace AutoStockChartCtrl
                 ScaleTicks.Clear();
                 ScalePoints.Clear();
                 int yportioncount = Convert.ToInt32(Math.Floor(panelHeight / 50));   //每个Y间距最少50个位置
-                double pl = panelHeight / 2 / yportioncount;
+                double tickSpacing = panelHeight / 2 / yportioncount;
                 for (int i = 0; i < yportioncount; i++)
                 {
-                    ScaleTicks.Add(i * pl);
-                    ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = sources[0].Value + pl * (yportioncount - i) * valuePerPiexs, colurType = ColurType.Up });
+                    ScaleTicks.Add(i * tickSpacing);
+                    ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = sources[0].Value + tickSpacing * (yportioncount - i) * valuePerPiexs, colurType = ColurType.Up });
                 }
                 for (int i = 0; i <= yportioncount; i++)
                 {
-                    ScaleTicks.Add(panelHeight / 2 + i * pl);
+                    ScaleTicks.Add(panelHeight / 2 + i * tickSpacing);
                     ColurType type = ColurType.Down;
                     if (i == 0)
                         type = ColurType.Flat;
-                    ScalePoints.Add(new YPoint { X = 0, Y = panelHeight / 2 + i * pl + panelTitle.ActualHeight, Y_value = sources[0].Value - pl * i * valuePerPiexs, colurType = type });
+                    ScalePoints.Add(new YPoint { X = 0, Y = panelHeight / 2 + i * tickSpacing + panelTitle.ActualHeight, Y_value = sources[0].Value - tickSpacing * i * valuePerPiexs, colurType = type });
                 }
                 MainSeries.YPoints = ScalePoints;
                 UpdatePercentScale(baseValue);
@@ -1268,14 +1268,14 @@ namespace AutoStockChartCtrl
             // entries from 0 to 200 and ScalePoints gets 8 labels, the top one reading 200 *
             // valuePerPiexs, which is max / 0.85.
             int yportioncount = Convert.ToInt32(Math.Floor(panelHeight / 25));   //每个Y间距最少25个位置
-            double pl = panelHeight / yportioncount;
+            double tickSpacing = panelHeight / yportioncount;
             for (int i = 0; i <= yportioncount; i++)
             {
-                ScaleTicks.Add(i * pl);
+                ScaleTicks.Add(i * tickSpacing);
                 // The bottom tick gets a tick line but no label, because its value would be zero.
                 if (yportioncount == i)
                     break;
-                ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = (panelHeight - pl * i) * perPiexs });
+                ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = (panelHeight - tickSpacing * i) * perPiexs });
             }
             MainSeries.YPoints = ScalePoints;
         }
@@ -1376,13 +1376,13 @@ namespace AutoStockChartCtrl
                 ScaleTicks.Clear();
                 ScalePoints.Clear();
                 int yportioncount = Convert.ToInt32(Math.Floor(panelHeight / 25));   //每个Y间距最少25个位置
-                double pl = panelHeight / yportioncount;
+                double tickSpacing = panelHeight / yportioncount;
                 for (int i = 0; i <= yportioncount; i++)
                 {
-                    ScaleTicks.Add(i * pl);
+                    ScaleTicks.Add(i * tickSpacing);
                     if (yportioncount == i)
                         break;
-                    ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = (panelHeight - pl * i) * perPiexs });
+                    ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = (panelHeight - tickSpacing * i) * perPiexs });
                 }
                 MainSeries.YPoints = ScalePoints;
             }
@@ -1572,15 +1572,15 @@ namespace AutoStockChartCtrl
                 // With 0.01 per pixel, minimum -1 and a 200-pixel plot, the 8 labels go from 1.0
                 // at the top (i = 0) to 0.0 at i = 4 and down to -0.75 at i = 7.
                 int yportioncount = Convert.ToInt32(Math.Floor(_panelHight / 25));   //每个Y间距最少25个位置
-                double pl = _panelHight / yportioncount;
+                double tickSpacing = _panelHight / yportioncount;
                 for (int i = 0; i <= yportioncount; i++)
                 {
-                    ScaleTicks.Add(i * pl);
+                    ScaleTicks.Add(i * tickSpacing);
                     if (yportioncount == i)
                         break;
                     // Labels are placed in panel coordinates by adding the title height to the
                     // tick position.
-                    ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = (_panelHight - pl * i) * valuePerPiexs + fsAxisMinValue });
+                    ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = (_panelHight - tickSpacing * i) * valuePerPiexs + fsAxisMinValue });
                 }
                 MainSeries.YPoints = ScalePoints;
                 #endregion
@@ -1991,13 +1991,13 @@ namespace AutoStockChartCtrl
             }
             // There are 8 intervals on a 200-pixel plot; the bottom tick gets a line but no label.
             int yportioncount = Convert.ToInt32(Math.Floor(_panelHight / 25));   //每个Y间距最少25个位置
-            double pl = _panelHight / yportioncount;
+            double tickSpacing = _panelHight / yportioncount;
             for (int i = 0; i <= yportioncount; i++)
             {
-                ScaleTicks.Add(i * pl);
+                ScaleTicks.Add(i * tickSpacing);
                 if (yportioncount == i)
                     break;
-                ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = (_panelHight - pl * i) * valuePerPiexs + fsAxisMinValue1 });
+                ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = (_panelHight - tickSpacing * i) * valuePerPiexs + fsAxisMinValue1 });
             }
             MainSeries.YPoints = ScalePoints;
             #endregion
@@ -2355,13 +2355,13 @@ namespace AutoStockChartCtrl
                 return;
             }
             int yportioncount = Convert.ToInt32(Math.Floor(_panelHight / 25));   //每个Y间距最少25个位置
-            double pl = _panelHight / yportioncount;
+            double tickSpacing = _panelHight / yportioncount;
             for (int i = 0; i <= yportioncount; i++)
             {
-                ScaleTicks.Add(i * pl);
+                ScaleTicks.Add(i * tickSpacing);
                 if (yportioncount == i)
                     break;
-                ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = (_panelHight - pl * i) * valuePerPiexs + fsAxisMinValue2 });
+                ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = (_panelHight - tickSpacing * i) * valuePerPiexs + fsAxisMinValue2 });
             }
             MainSeries.YPoints = ScalePoints;
             #endregion
@@ -2501,13 +2501,13 @@ namespace AutoStockChartCtrl
             ScaleTicks.Clear();
             ScalePoints.Clear();
             int yportioncount = Convert.ToInt32(Math.Floor(_panelHight / 25));   //每个Y间距最少25个位置
-            double pl = _panelHight / yportioncount;
+            double tickSpacing = _panelHight / yportioncount;
             for (int i = 0; i <= yportioncount; i++)
             {
-                ScaleTicks.Add(i * pl);
+                ScaleTicks.Add(i * tickSpacing);
                 if (yportioncount == i)
                     break;
-                ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = (_panelHight - pl * i) * valuePerPiexs + fsAxisMinValue2 });
+                ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = (_panelHight - tickSpacing * i) * valuePerPiexs + fsAxisMinValue2 });
             }
             MainSeries.YPoints = ScalePoints;
             #endregion
@@ -2707,13 +2707,13 @@ namespace AutoStockChartCtrl
                 return;
             }
             int yportioncount = Convert.ToInt32(Math.Floor(_panelHight / 25));   //每个Y间距最少25个位置
-            double pl = _panelHight / yportioncount;
+            double tickSpacing = _panelHight / yportioncount;
             for (int i = 0; i <= yportioncount; i++)
             {
-                ScaleTicks.Add(i * pl);
+                ScaleTicks.Add(i * tickSpacing);
                 if (yportioncount == i)
                     break;
-                ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = (_panelHight - pl * i) * valuePerPiexs + fsAxisMinValue3 });
+                ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = (_panelHight - tickSpacing * i) * valuePerPiexs + fsAxisMinValue3 });
             }
             MainSeries.YPoints = ScalePoints;
             #endregion
@@ -2972,13 +2972,13 @@ namespace AutoStockChartCtrl
             ScaleTicks.Clear();
             ScalePoints.Clear();
             int yportioncount = Convert.ToInt32(Math.Floor(_panelHight / 25));   //每个Y间距最少25个位置
-            double pl = _panelHight / yportioncount;
+            double tickSpacing = _panelHight / yportioncount;
             for (int i = 0; i <= yportioncount; i++)
             {
-                ScaleTicks.Add(i * pl);
+                ScaleTicks.Add(i * tickSpacing);
                 if (yportioncount == i)
                     break;
-                ScalePoints.Add(new YPoint { X = 0, Y = i * pl + panelTitle.ActualHeight, Y_value = (_panelHight - pl * i) * valuePerPiexs + fsAxisMinValue3 });
+                ScalePoints.Add(new YPoint { X = 0, Y = i * tickSpacing + panelTitle.ActualHeight, Y_value = (_panelHight - tickSpacing * i) * valuePerPiexs + fsAxisMinValue3 });
             }
             MainSeries.YPoints = ScalePoints;
             #endregion
@@ -3029,8 +3029,7 @@ namespace AutoStockChartCtrl
 
             double x = canvas.XPoints.FirstOrDefault(p => p.XTimeStamp == lastPricePointlist[curIndex].TimeStamp).X;    //计算当前数据点X值
             // X comes from the exact timestamp match in XPoints, like every other indicator point.
-            TrancePoint trance = new TrancePoint { Y_value = U / D * 100, X = x, Timestamp = lastPricePointlist[curIndex].TimeStamp };
-            return trance;
+            return new TrancePoint { Y_value = U / D * 100, X = x, Timestamp = lastPricePointlist[curIndex].TimeStamp };
         }
 
         /// <summary>

@@ -115,22 +115,22 @@ namespace AutoStockChartCtrl
             }
         }
 
-        private void tb_hide_MouseDown(object i, System.Windows.Input.MouseButtonEventArgs o)
+        private void tb_hide_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             // Hidden keeps the panel's layout slot, and nothing in this class shows the panel
             // again.
             this.Visibility = System.Windows.Visibility.Hidden;
         }
 
-        private void InfoPanel_DragDelta(object i, System.Windows.Controls.Primitives.DragDeltaEventArgs o)
+        private void InfoPanel_DragDelta(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs e)
         {
             // Canvas.GetLeft and GetTop return NaN when never set, so the panel needs explicit
             // Left and Top values before a drag can move it.
-            System.Windows.Controls.Canvas.SetLeft(this, System.Windows.Controls.Canvas.GetLeft(this) + o.HorizontalChange);
-            System.Windows.Controls.Canvas.SetTop(this, System.Windows.Controls.Canvas.GetTop(this) + o.VerticalChange);
+            System.Windows.Controls.Canvas.SetLeft(this, System.Windows.Controls.Canvas.GetLeft(this) + e.HorizontalChange);
+            System.Windows.Controls.Canvas.SetTop(this, System.Windows.Controls.Canvas.GetTop(this) + e.VerticalChange);
         }
 
-        private void sp_info_Loaded(object i, System.Windows.RoutedEventArgs o)
+        private void sp_info_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
             // The template's StackPanel has no name, so this handler is where it gets captured,
             // and the first rows are built here.
@@ -138,13 +138,13 @@ namespace AutoStockChartCtrl
             {
                 this.sp_info.Children.Clear();
             }
-            this.sp_info = (i as System.Windows.Controls.StackPanel);
+            this.sp_info = (sender as System.Windows.Controls.StackPanel);
             this.InitialCtrl();
         }
 
-        private void bd_Infopanel_Loaded(object i, System.Windows.RoutedEventArgs o)
+        private void bd_Infopanel_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            this.bd_Infopanel = (i as System.Windows.Controls.Border);
+            this.bd_Infopanel = (sender as System.Windows.Controls.Border);
             // The background and border take their brushes from the shared chart canvas's
             // BackBrushValue and ChartHostCtrlBorderBrush.
             System.Windows.Data.Binding binding = new System.Windows.Data.Binding();

@@ -64,29 +64,29 @@ namespace AutoStockChartCtrl
             RootPanle.Children.Clear();
             foreach (string Template in OwnerChart.TitleNames)
             {
-                PanelTitleItem titleitem2 = new PanelTitleItem();
-                titleitem2.HostPanel = this;
-                titleitem2.Title = Template;
-                titleitem2.VerticalAlignment = VerticalAlignment.Center;
+                PanelTitleItem titleItem = new PanelTitleItem();
+                titleItem.HostPanel = this;
+                titleItem.Title = Template;
+                titleItem.VerticalAlignment = VerticalAlignment.Center;
             
-                titleitem2.InitalCtrl();
-                titleitem2.Value = "";
-                RootPanle.Children.Add(titleitem2);
-                PaneltitleList.Add(titleitem2);
+                titleItem.InitalCtrl();
+                titleItem.Value = "";
+                RootPanle.Children.Add(titleItem);
+                PaneltitleList.Add(titleItem);
             }
             // Indicator titles follow the plain titles, so their items come after them in the row
             // and in PaneltitleList.
             foreach (PanelTitleModel Template in OwnerChart.IndexTitles)
             {
-                PanelTitleItem titleitem2 = new PanelTitleItem();
-                titleitem2.HostPanel = this;
-                titleitem2.Title = Template.TitleName;
-                titleitem2.VerticalAlignment = VerticalAlignment.Center;
+                PanelTitleItem titleItem = new PanelTitleItem();
+                titleItem.HostPanel = this;
+                titleItem.Title = Template.TitleName;
+                titleItem.VerticalAlignment = VerticalAlignment.Center;
 
-                titleitem2.InitalCtrl();
-                titleitem2.Value = "";
-                RootPanle.Children.Add(titleitem2);
-                PaneltitleList.Add(titleitem2);
+                titleItem.InitalCtrl();
+                titleItem.Value = "";
+                RootPanle.Children.Add(titleItem);
+                PaneltitleList.Add(titleItem);
             }
         }
 

@@ -33,9 +33,9 @@ namespace YValueLabels
             return this.ownerPanel;
         }
 
-        internal void SetOwnerPanel(ChartPanel i)
+        internal void SetOwnerPanel(ChartPanel value)
         {
-            this.ownerPanel = i;
+            this.ownerPanel = value;
         }
 
         internal YSeriseValueType GetValueType()
@@ -43,9 +43,9 @@ namespace YValueLabels
             return this.valueType;
         }
 
-        internal void SetValueType(YSeriseValueType i)
+        internal void SetValueType(YSeriseValueType value)
         {
-            this.valueType = i;
+            this.valueType = value;
         }
 
         internal HorizontalAlignment GetLabelAlignment()
@@ -53,9 +53,9 @@ namespace YValueLabels
             return this.labelAlignment;
         }
 
-        internal void SetLabelAlignment(HorizontalAlignment i)
+        internal void SetLabelAlignment(HorizontalAlignment value)
         {
-            this.labelAlignment = i;
+            this.labelAlignment = value;
         }
 
         public YValueLabelPanel()
@@ -175,9 +175,9 @@ namespace YValueLabels
         /// so labels follow colour changes there. A colurType outside Up, Down and Flat leaves the
         /// foreground as it was.
         /// </summary>
-        private void UpdateLabelColor(TextBlock i, ColurType o)
+        private void UpdateLabelColor(TextBlock label, ColurType colorType)
         {
-            switch (o)
+            switch (colorType)
             {
                 case ColurType.Up:
                 {
@@ -185,7 +185,7 @@ namespace YValueLabels
                     object upSource = this.GetOwnerPanel().GetSharedCanvas();
                     upBinding.Source = upSource;
                     upBinding.Path = new PropertyPath("ChartUpColor", new object[0]);
-                    i.SetBinding(TextBlock.ForegroundProperty, upBinding);
+                    label.SetBinding(TextBlock.ForegroundProperty, upBinding);
                     return;
                 }
                 case ColurType.Down:
@@ -194,7 +194,7 @@ namespace YValueLabels
                     object downSource = this.GetOwnerPanel().GetSharedCanvas();
                     binding.Source = downSource;
                     binding.Path = new PropertyPath("ChartDownColor", new object[0]);
-                    i.SetBinding(TextBlock.ForegroundProperty, binding);
+                    label.SetBinding(TextBlock.ForegroundProperty, binding);
                     return;
                 }
                 case ColurType.Flat:
@@ -203,7 +203,7 @@ namespace YValueLabels
                     object flatSource = this.GetOwnerPanel().GetSharedCanvas();
                     flatBinding.Source = flatSource;
                     flatBinding.Path = new PropertyPath("ChartFlatColor", new object[0]);
-                    i.SetBinding(TextBlock.ForegroundProperty, flatBinding);
+                    label.SetBinding(TextBlock.ForegroundProperty, flatBinding);
                     break;
                 }
                 default:

@@ -83,15 +83,15 @@ namespace EControl
 
         void CompositionTarget_Rendering(object sender, EventArgs e)
         {
-            DateTime time2 = System.DateTime.Now;
+            DateTime now = System.DateTime.Now;
             ESystemPara.renderingCount++;
-            TimeSpan span = time2 - oldtime;
+            TimeSpan span = now - oldtime;
             if (span.TotalSeconds >= 1)
             {
                 // Counts are divided by the real elapsed time and truncated; for example, 62
                 // renders over 1.02 s gives 60.78, which is stored as 60.
                 this.FPS =(int) (ESystemPara.renderingCount / span.TotalSeconds);
-                oldtime = time2; 
+                oldtime = now; 
                 // Resetting the counter together with oldtime makes each reading cover only its
                 // own window of at least one second.
                 ESystemPara.renderingCount = 0;

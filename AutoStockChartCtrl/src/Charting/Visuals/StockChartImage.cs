@@ -95,21 +95,21 @@ namespace Charting.Visuals
             get { return visualChildren.Count; }
         }
 
-        public void AddChild(Visual i)
+        public void AddChild(Visual visual)
         {
             // The list and the visual and logical trees must change together; a visual in the tree
             // but missing from the list would never be reached through GetVisualChild.
-            visualChildren.Add(i);
-            base.AddVisualChild(i);
-            base.AddLogicalChild(i);
+            visualChildren.Add(visual);
+            base.AddVisualChild(visual);
+            base.AddLogicalChild(visual);
         }
 
-        public void RemoveVisual(Visual i)
+        public void RemoveVisual(Visual visual)
         {
             // Mirrors AddChild, so a visual leaves the list and both trees at once.
-            visualChildren.Remove(i);
-            base.RemoveVisualChild(i);
-            base.RemoveLogicalChild(i);
+            visualChildren.Remove(visual);
+            base.RemoveVisualChild(visual);
+            base.RemoveLogicalChild(visual);
         }
 
         /// <summary>
@@ -177,8 +177,7 @@ namespace Charting.Visuals
             // yields null.
             HitTestResult result = VisualTreeHelper.HitTest(this, p);
             if (result == null) { return null; }
-            DrawingVisual drawingVisual = result.VisualHit as DrawingVisual;
-            return drawingVisual;
+            return result.VisualHit as DrawingVisual;
         }
 
         /// <summary>
@@ -229,20 +228,20 @@ namespace Charting.Visuals
             {
                 Pen avgPen = null;
                 Pen linePen = null;
-                LinearGradientBrush pl = null;
+                LinearGradientBrush fillBrush = null;
                 // The skin chooses the average pen, the price line pen and the fill; skins other
                 // than Black and White leave them null.
                 if (skinType == SkinType.Black)
                 {
                     avgPen = YellowLinePen;
                     linePen = LightGrayPen;
-                    pl = PriceFillColor;
+                    fillBrush = PriceFillColor;
                 }
                 else if (skinType == SkinType.White)
                 {
                     avgPen = OrangeLinePen;
                     linePen = BlueLinePen;
-                    pl = LightAreaBrush;
+                    fillBrush = LightAreaBrush;
                 }
                 using (DrawingContext dc = drawingG.RenderOpen())
                 {
@@ -276,7 +275,7 @@ namespace Charting.Visuals
 
                     // The fill is drawn first with a transparent outline, so the average and price
                     // lines drawn afterwards lie on top of it.
-                    dc.DrawGeometry(pl, new Pen(Brushes.Transparent, 1), myPathGeometry);
+                    dc.DrawGeometry(fillBrush, new Pen(Brushes.Transparent, 1), myPathGeometry);
                     // Consecutive points are joined, so n points give n-1 segments and a single
                     // point draws no line.
                     for (int i = 0; i < avglist.Count - 1; i++)
