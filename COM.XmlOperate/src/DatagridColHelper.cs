@@ -85,14 +85,15 @@ namespace COM.XmlOperate
 
         #region 写入文件操作
 
-        public void SaveConfigXml(XmlDocument xmlDoc, string xpath = "UserSettings/DatagridGroup/Group")
+        public void SaveConfigXml(XmlDocument xmlDoc, string xpath = "//UserSettings/DatagridGroup")
         {
             try
             {
-                // If the xpath matches nothing, root is null and RemoveAll throws, which is logged
-                // and leaves the document unchanged; RemoveAll drops the node's attributes as well
-                // as its children. Only the in-memory XmlDocument changes, and writing it to disk
-                // is left to the caller.
+                // The xpath names the node that holds the Group elements, the one ReadConfigXml
+                // reads them from. If it matches nothing, root is null and RemoveAll throws, which
+                // is logged and leaves the document unchanged; RemoveAll drops the node's
+                // attributes as well as its children. Only the in-memory XmlDocument changes, and
+                // writing it to disk is left to the caller.
                 XmlNode root = xmlDoc.SelectSingleNode(xpath);
                 root.RemoveAll();
 

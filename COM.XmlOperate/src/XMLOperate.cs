@@ -617,8 +617,8 @@ namespace COM.XmlOperate
         /// <returns></returns>
         public Dictionary<string, List<StockXMLIn>> GetOptionalPlate(string path, string nodepath)
         {
-            // Maps tab names to watchlists. Every named tab seen up to and including the current
-            // account's first tab gets an entry, but only that tab is filled with stocks.
+            // Maps tab names to watchlists. Every named tab gets an entry, and the current
+            // account's tabs are filled with their stocks.
             Dictionary<string, List<StockXMLIn>> keyValuePairs = new Dictionary<string, List<StockXMLIn>>();
             var reader = new HSUCF.Tools.HSXmlReader();
             XmlDocument doc= DESCryptoService.GetDocument(path);
@@ -660,11 +660,10 @@ namespace COM.XmlOperate
                             stockXMLs.Add(stockXML);
                         }
                         // The indexer adds or replaces, so this also covers a tab with an empty
-                        // name. The loop then stops at the first matching tab. With tabs A for
-                        // account X, B for Y and C for Y while Y is logged in, the result is A
-                        // empty, B filled, and C absent.
+                        // name. Every tab of the account is filled: with tabs A for account X, B
+                        // for Y and C for Y while Y is logged in, the result is A empty, B and C
+                        // filled.
                         keyValuePairs[name] = stockXMLs;
-                        break;
                     }
                 }
             }

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using COM.Model;
 using COM.QuotationDataBase;
 using COM.XmlOperate;
 using HSUCF.Cache;
+using HSUCF.Tools;
 using Xunit;
 
 namespace PRIVIRIO.Tests
@@ -38,6 +40,34 @@ namespace PRIVIRIO.Tests
             Assert.True(XmlGrobal.OrdRansact["Setting"]["LockPrice"]);
             Assert.True(XmlGrobal.OrdRansact["Common"]["IsShowHorizontalExpEntrust"]);
             Assert.Equal(3, XmlGrobal.ShortcutKeySets.Count);
+
+            // Grid column groups are saved where they are read from.
+            XmlDocument doc = DESCryptoService.GetDocument(ToolCustomize.UserConfigPath);
+            XmlNode groups = doc.SelectSingleNode("//UserSettings/DatagridGroup");
+            groups.InnerXml = "<Group Name=\"Hq\"><Datagrid Name=\"dg\"><Col Name=\"Price\" Order=\"1\" DefaultOrder=\"1\" Complex=\"True\" Basic=\"True\" Header=\"价格\" Width=\"60\" Vis=\"True\" /></Datagrid></Group>";
+            DatagridColHelper layouts = new DatagridColHelper();
+            layouts.ReadConfigXml(new HSXmlReader { Document = doc });
+            groups.RemoveAll();
+            layouts.SaveConfigXml(doc);
+            DatagridColHelper reread = new DatagridColHelper();
+            reread.ReadConfigXml(new HSXmlReader { Document = doc });
+            Assert.Equal(60d, Assert.Single(reread.LstGroup).GetDatagrid("dg").GetCol("Price").Width);
+
+            // Every watch list tab of the logged-in account is read with its stocks.
+            UserModel user = GlobalData.CurrentUser;
+            try
+            {
+                GlobalData.CurrentUser = new UserModel { Account = "A1" };
+                doc.SelectSingleNode("/SystemConfig/OptionalStockList").InnerXml += "<Tab Name=\"金属\" Account=\"A1\"><Info ProdCode=\"AG01\" HqTypeCode=\"X\" /></Tab><Tab Name=\"贵金属\" Account=\"A1\"><Info ProdCode=\"AU01\" HqTypeCode=\"X\" /></Tab>";
+                XMLOperate.SaveFile(doc, ToolCustomize.UserConfigPath);
+                operate.ReadSystemSetting();
+                Assert.Equal("AG01", Assert.Single(XmlGrobal.GB_OptionalPlate["金属"]).ProdCode);
+                Assert.Equal("AU01", Assert.Single(XmlGrobal.GB_OptionalPlate["贵金属"]).ProdCode);
+            }
+            finally
+            {
+                GlobalData.CurrentUser = user;
+            }
         }
 
         [Fact]
