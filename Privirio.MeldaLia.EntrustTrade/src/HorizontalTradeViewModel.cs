@@ -3016,15 +3016,15 @@ namespace Privirio.MeldaLia.EntrustTrade
                 return;
             }
 
-            // DoAllEntrust returns the concatenated PreEntrustNO values of the orders that
-            // succeeded.
+            // DoAllEntrust returns the PreEntrustNO values of the orders that succeeded, each
+            // between commas, so a number is matched whole ("ABpreb1" is not in ",ABpreb10,").
             successId = DoAllEntrust();
 
 
             //将委托成交的从预委托列表中去除
             for (int i = 0; i < LocalData.lstPreBuy.Count; i++)
             {
-                if (successId.Contains(LocalData.lstPreBuy[i].PreEntrustNO))
+                if (successId.Contains("," + LocalData.lstPreBuy[i].PreEntrustNO + ","))
                 {
                     LocalData.lstPreBuy.RemoveAt(i);
                     i--;
@@ -3032,7 +3032,7 @@ namespace Privirio.MeldaLia.EntrustTrade
             }
             for (int i = 0; i < LocalData.lstPreSell.Count; i++)
             {
-                if (successId.Contains(LocalData.lstPreSell[i].PreEntrustNO))
+                if (successId.Contains("," + LocalData.lstPreSell[i].PreEntrustNO + ","))
                 {
                     LocalData.lstPreSell.RemoveAt(i);
                     i--;
@@ -3063,7 +3063,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         {
             int failCount = 0;
             int successCount = 0;
-            string successId = "";
+            string successId = ",";
             bool result = false;
             if (entrustList.Count == 1)
             {
@@ -3072,7 +3072,7 @@ namespace Privirio.MeldaLia.EntrustTrade
                 result = OnceEntrust(temp,out outMsg);
                 if (result)
                 {
-                    successId += temp.PreEntrustNO;
+                    successId += temp.PreEntrustNO + ",";
                     HsMessageBox.Show(Application.Current.MainWindow,"委托成功", "提示", MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, false);
                 }
                 
@@ -3086,8 +3086,8 @@ namespace Privirio.MeldaLia.EntrustTrade
                     if (result)
                     {
                         successCount++;
-                        successId += temp.PreEntrustNO;
-                        successId += temp.PreEntrustNO;
+                        successId += temp.PreEntrustNO + ",";
+                        successId += temp.PreEntrustNO + ",";
                         continue;
                     }
                     if (!result)
@@ -3176,8 +3176,14 @@ namespace Privirio.MeldaLia.EntrustTrade
                 if (EntrustBS == "0")
                 {
                     // The pre-order number is the contract code, a side tag and the list count
-                    // plus one, e.g. code "AB" with two buy pre-orders gives "ABpreb3".
-                    preEntrust.PreEntrustNO = StockCode + "preb" + Convert.ToString(LocalData.lstPreBuy.Count + 1);
+                    // plus one, e.g. code "AB" with two buy pre-orders gives "ABpreb3", or the
+                    // next number not in use after one was sent or deleted.
+                    int preNo = LocalData.lstPreBuy.Count + 1;
+                    while (LocalData.lstPreBuy.Any(p => p.PreEntrustNO == StockCode + "preb" + preNo))
+                    {
+                        preNo++;
+                    }
+                    preEntrust.PreEntrustNO = StockCode + "preb" + Convert.ToString(preNo);
                     if (LocalData.lstPreBuy == null)
                     {
                         LocalData.lstPreBuy = new ObservableCollection<EntrustModel>();
@@ -3189,7 +3195,12 @@ namespace Privirio.MeldaLia.EntrustTrade
                 }
                 else if (EntrustBS == "1")
                 {
-                    preEntrust.PreEntrustNO = StockCode + "presell" + Convert.ToString(LocalData.lstPreSell.Count + 1);
+                    int preNo = LocalData.lstPreSell.Count + 1;
+                    while (LocalData.lstPreSell.Any(p => p.PreEntrustNO == StockCode + "presell" + preNo))
+                    {
+                        preNo++;
+                    }
+                    preEntrust.PreEntrustNO = StockCode + "presell" + Convert.ToString(preNo);
                     if (LocalData.lstPreSell == null)
                     {
                         LocalData.lstPreSell = new ObservableCollection<EntrustModel>();

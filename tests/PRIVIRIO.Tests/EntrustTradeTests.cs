@@ -269,6 +269,13 @@ namespace PRIVIRIO.Tests
                 Assert.Equal("AG01", kept.StockCode);
                 Assert.Equal(3m, kept.EntrustAmount);
                 Assert.Equal(5008m, kept.EntrustPrice);
+
+                // After the first one is sent (and so taken off the list), a new one gets a
+                // number of its own.
+                Assert.True(vm.DoEntrust(out result, out entrustNo));
+                LocalData.lstPreBuy.Remove(kept);
+                Assert.True(vm.DoEntrust(out result, out entrustNo));
+                Assert.Equal(2, LocalData.lstPreBuy.Select(p => p.PreEntrustNO).Distinct().Count());
             }
             finally
             {
