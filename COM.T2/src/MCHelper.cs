@@ -1,10 +1,10 @@
 /*
  * Keeps one message-bus subscriber per topic in a static cache, creating and subscribing it on
- * first request and returning the cached one afterwards. Creation gets a subscriber from
- * UcfContext, attaches the caller's handler, then subscribes with filters chosen by topic name and
- * the current user. GetPublishedMsg unpacks a published byte buffer into a DataTable and logs its
- * first row. CancelTopic and CancelAllTopic remove cache entries, so a later InitMCSubscriber call
- * builds a fresh subscriber for that topic.
+ * first request and returning the cached one, with the caller's handler attached, afterwards.
+ * Creation gets a subscriber from UcfContext, attaches the caller's handler, then subscribes with
+ * filters chosen by topic name and the current user. GetPublishedMsg unpacks a published byte
+ * buffer into a DataTable and logs its first row. CancelTopic and CancelAllTopic remove cache
+ * entries, so a later InitMCSubscriber call builds a fresh subscriber for that topic.
  */
 namespace COM.T2
 {
@@ -53,9 +53,9 @@ namespace COM.T2
             //// whether we have the topic subscriber ?
             IMC2Subscriber sub = null;
 
-            // The handler is attached only when the topic is new; a later call for a cached topic
-            // returns the existing subscriber, and the handler passed with that call is never
-            // attached.
+            // A new topic gets a subscriber with the handler attached; a later call for a cached
+            // topic returns the existing subscriber with its handler attached too, once, so a
+            // repeated call with the same handler does not deliver twice.
             if (!subscribers.ContainsKey(topic))
             {
                 // Subscribe logs its own MC2Exception and rethrows it. A subscriber whose
@@ -90,6 +90,8 @@ namespace COM.T2
             else
             {
                 sub = subscribers[topic];
+                sub.OnPublished -= Recieved;
+                sub.OnPublished += Recieved;
             }
 
             return sub;

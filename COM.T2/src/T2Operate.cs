@@ -297,10 +297,10 @@ namespace COM.T2
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetNoticeInfoListByCode(string code, OnReceivedDataTableDelegate callback)
         {
-            bool result = false;
+            bool result = true;
             if (false == UcfContext.T2.Connected)
             {
-                return result;
+                return false;
             }
 
             int funcID = T2FunctionID.GetNoticeInfoByCode;
@@ -741,8 +741,8 @@ namespace COM.T2
                 IT2Packer packer = UcfContext.T2.GetT2Packer();
                 try
                 {
-                    values[9] = PackLockedDetail(packer, longLockPositionDetail);//锁定的持仓明细
-                    values[10] = PackLockedDetail(packer, shortLockPositionDetail);//锁定的持仓明细
+                    values[9] = longLockPositionDetail == null ? null : PackLockedDetail(packer, longLockPositionDetail);//锁定的持仓明细
+                    values[10] = shortLockPositionDetail == null ? null : PackLockedDetail(packer, shortLockPositionDetail);//锁定的持仓明细
                 }
                 catch
                 {
@@ -814,8 +814,8 @@ namespace COM.T2
                 IT2Packer packer = UcfContext.T2.GetT2Packer();
                 try
                 {
-                    values[8] = PackUnLockedDetail(packer, longUnLockPositionDetail);//锁定的持仓明细
-                    values[9] = PackUnLockedDetail(packer, shortUnLockPositionDetail);//锁定的持仓明细
+                    values[8] = longUnLockPositionDetail == null ? null : PackUnLockedDetail(packer, longUnLockPositionDetail);//锁定的持仓明细
+                    values[9] = shortUnLockPositionDetail == null ? null : PackUnLockedDetail(packer, shortUnLockPositionDetail);//锁定的持仓明细
                 }
                 catch
                 {

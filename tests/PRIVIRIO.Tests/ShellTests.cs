@@ -124,6 +124,7 @@ namespace PRIVIRIO.Tests
             notice.Load();
             MsgInfo one = Assert.Single(notice.Messages);
             Assert.Equal("现货市场正常开市", one.Content);
+            Assert.True(T2Operate.GetNoticeInfoListByCode("N1", (m, t) => { }));
         }
 
         [Fact]

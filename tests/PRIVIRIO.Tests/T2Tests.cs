@@ -171,6 +171,16 @@ namespace PRIVIRIO.Tests
             string lockedNo = Reply(cb => T2Operate.LockPositionQuery("01", "", cb)).Rows.Cast<DataRow>().Last()["locked_no"].ToString();
             Assert.True(T2Operate.UnLockPosition("01", "R20000001", "R20000001", 1, lockedNo, null, null, ref result), result);
             Assert.Equal(0m, newest("1")["locked_amount"]);
+
+            // Details for one side only: the chosen sell holding is locked, the buy side is left
+            // to the server.
+            PlaceOrder("AU01", 460m, "0");
+            PlaceOrder("AU01", 440m, "1");
+            PlaceOrder("AU01", 440m, "1");
+            Func<DataRow> newestShort = () => Reply(cb => T2Operate.HoldDetailQuery("01", "1", "AU01", cb)).Rows.Cast<DataRow>().Last();
+            shorts = new List<HoldDetailedModel> { new HoldDetailedModel { HoldDetailNo = newestShort()["HoldDetailNo"].ToString(), LockedAmount = 1 } };
+            Assert.True(T2Operate.LockPosition("01", "R20000001", "R20000001", "AU01", "AU01", 1, null, shorts, ref result), result);
+            Assert.Equal(1m, newestShort()["locked_amount"]);
         }
 
         [Fact]
@@ -179,15 +189,19 @@ namespace PRIVIRIO.Tests
             Login();
             DataTable published = null;
             using (ManualResetEventSlim done = new ManualResetEventSlim())
+            using (ManualResetEventSlim secondDone = new ManualResetEventSlim())
             {
                 MCHelper.InitMCSubscriber("TRADE_INFO_PUBLISH_TANSACTOR", (id, data, info) =>
                 {
                     published = MCHelper.GetPublishedMsg(id, data, info);
                     done.Set();
                 });
+                // A second caller of the same topic gets the reports too.
+                MCHelper.InitMCSubscriber("TRADE_INFO_PUBLISH_TANSACTOR", (id, data, info) => secondDone.Set());
                 string entrustNo = PlaceOrder("AG01", 5100m);
 
                 Assert.True(done.Wait(10000));
+                Assert.True(secondDone.Wait(10000));
                 MCHelper.CancelAllTopic();
                 Assert.Equal(entrustNo, published.Rows[0]["StreamID"]);
             }
