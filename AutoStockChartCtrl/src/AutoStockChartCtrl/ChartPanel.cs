@@ -982,7 +982,7 @@ namespace AutoStockChartCtrl
         {
             // Converts quotes beyond those already drawn or staged into appendData with the same Y
             // formula as BuildPricePath, so staged points line up with drawn ones. When the scale
-            // has grown, the drawn points are first projected again.
+            // has grown, the drawn and staged points are first projected again.
             bool merged = false;
             int cnt = sources.Count;
             double startValue = sources[0].Value;
@@ -1002,8 +1002,13 @@ namespace AutoStockChartCtrl
                     double x = canvas.XPoints.FirstOrDefault(p => p.XTimeStamp == dt).X;
                     targetData.Add(new TrancePoint { X = x, Y = panelHeight * 0.5 + (centerValue - sources[i].Value) / valuePerPiexs, Timestamp = sources[i].TimeStamp, Y_value = sources[i].Value });
                 }
-                // For the price line the mouse-tracking points are rebuilt, because the drawn
-                // points' Y values have just changed.
+                // The staged points are projected again on the same scale.
+                foreach (TrancePoint staged in appendData)
+                {
+                    staged.Y = panelHeight * 0.5 + (centerValue - staged.Y_value) / valuePerPiexs;
+                }
+                // For the price line the mouse-tracking points are rebuilt, because the drawn and
+                // staged points' Y values have just changed.
                 if (isRedraw && isPriceLine)
                 {
                     BuildChartPoints();
@@ -1289,8 +1294,8 @@ namespace AutoStockChartCtrl
         private bool AppendVolumePath(List<DataSerise> sources, List<TrancePoint> targetData)
         {
             // Works like AppendPricePath, but for volume: bars are staged in PrimaryPoints, the
-            // drawn list is re-projected only when the largest volume grows, and true is returned
-            // on a rescale or a 30-bar merge.
+            // drawn and staged bars are re-projected only when the largest volume grows, and true
+            // is returned on a rescale or a 30-bar merge.
             bool changed = false;
             if (sources.Count == 0)
             {
@@ -1332,6 +1337,11 @@ namespace AutoStockChartCtrl
                     DateTime dt = sources[i].TimeStamp;
                     double x = canvas.XPoints.FirstOrDefault(p => p.XTimeStamp == dt).X;
                     targetData.Add(new TrancePoint { X = x, Y = y, Tag = colur, Timestamp = dt, Y_value = sources[i].Value });
+                }
+                // The staged bars are sized again on the same scale.
+                foreach (TrancePoint staged in PrimaryPoints)
+                {
+                    staged.Y = panelHeight - staged.Y_value / perPiexs;
                 }
             }
             // As with the price path, the last drawn bar is restaged as the overlap. For example,
