@@ -43,6 +43,11 @@ namespace PRIVIRIO
         public const string IP = "IP";
 
         /// <summary>
+        /// 登录状态消息中的账号列
+        /// </summary>
+        public const string ACCOUNT = "Account";
+
+        /// <summary>
         /// 左侧菜单展开收缩的事件标识
         /// </summary>
         public const string TOGGLELEFTBUTTON = "TOGGLELEFTBUTTON";

@@ -105,14 +105,12 @@ namespace PRIVIRIO
             board.SetUser(txtPasswd);
             this.ApplySkin(new Uri("Theme/Red/LoginSkin.xaml", UriKind.RelativeOrAbsolute));
             txtVersion.Text = string.Format("Ver {0}", version);
-            XmlNode skinNode = hsXmlReader.GetXmlNode("Skin", 0);//读取皮肤选择
-            if (null == skinNode)
-                return;
-            if (skinNode.InnerText == "red")
+            XmlNode skinNode = configXml == null ? null : hsXmlReader.GetXmlNode("Skin", 0);//读取皮肤选择
+            if (null != skinNode && skinNode.InnerText == "red")
             {
                 this.ApplySkin(new Uri("Theme/Red/LoginSkin.xaml", UriKind.RelativeOrAbsolute));
             }
-            else if (skinNode.InnerText == "dark")
+            else if (null != skinNode && skinNode.InnerText == "dark")
             {
                 this.ApplySkin(new Uri("Theme/Dark/LoginSkin.xaml", UriKind.RelativeOrAbsolute));
                 GlobalData.ChangeTheme(true);
@@ -1517,7 +1515,7 @@ namespace PRIVIRIO
                         updateNotice.Topmost = true;
                         updateNotice.NoticeStateChanged += (s, e) =>
                             {
-                                if (e.UpdateNoticeState == UpdateNoticeState.Cancel)
+                                if (e.UpdateNoticeState == UpdateNoticeState.Cancel && result != null)
                                 {
                                     result.IsCanceled = true;
                                 }

@@ -571,8 +571,8 @@ namespace PRIVIRIO
                 foreach (XmlNode xmlSubtemp in xnTemp.ChildNodes)
                 {
                     // The existing MenuInfo objects are renamed in place rather than rebuilt. Each
-                    // ID from the file's top-level entries is looked up below the top-level menus
-                    // held in menuInfos.
+                    // ID from the file's top-level entries is looked up among the top-level menus
+                    // held in menuInfos and below them.
                     MenuInfo menu = FindMenuInAll(XmlEx.XmlValueToInt(xmlSubtemp.Attributes[XmlGrobal.GB_MainMenu_FunctionPageID]));
                     if (menu != null)
                     {
@@ -586,6 +586,10 @@ namespace PRIVIRIO
         {
             foreach (MenuInfo menu in menuInfos)
             {
+                if (menu.ID == id)
+                {
+                    return menu;
+                }
                 MenuInfo men = FindMenuInChildren(menu, id);
                 if (men != null)
                 {

@@ -196,18 +196,18 @@ namespace PRIVIRIO
             if (dataTable == null || dataTable.Rows.Count <= 0)
                 return;
 
-            // Messages without the IP column are ignored.
-            if (dataTable.Columns.Contains(ResourceConstants.IP))
+            // Messages without the IP or account column are ignored.
+            if (dataTable.Columns.Contains(ResourceConstants.IP) && dataTable.Columns.Contains(ResourceConstants.ACCOUNT))
             {
                 string clientIP = dataTable.Rows[0][ResourceConstants.IP].ToString();
                 // SelfAddress is split on ':' and only the first part is kept, so a "host:port"
                 // value yields just the host.
                 string selfIP = UcfContext.T2.SelfAddress.Split(':')[0];
 
-                // Relogin happens only when the broadcast value differs from this client's own
-                // host and equals UiPublic.Account. Invoke blocks this callback until the UI
-                // thread has run ShowSysNoticeAndRelogin.
-                if (clientIP != selfIP && clientIP == UiPublic.Account)
+                // Relogin happens only when the broadcast address differs from this client's own
+                // host and the broadcast account is UiPublic.Account. Invoke blocks this callback
+                // until the UI thread has run ShowSysNoticeAndRelogin.
+                if (clientIP != selfIP && dataTable.Rows[0][ResourceConstants.ACCOUNT].ToString() == UiPublic.Account)
                 {
                     App.Current.Dispatcher.Invoke(new Action(ShowSysNoticeAndRelogin));
                 }
