@@ -56,7 +56,7 @@ namespace COM.Model
 
         public static bool IsEncrypt = false;
 
-        public static string StrEncrypt = "4923NJHJHKJHHDSJHJKHFFUI78340KHJKJ";
+        public static string StrEncrypt = string.Empty;
 
         public static bool PushSort = false;
 

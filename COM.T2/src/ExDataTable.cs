@@ -480,9 +480,9 @@ namespace COM.T2
             // stockname 2 give [f0, f2, f3, f5, f6].
             List<DatagridViewModel> table = new List<DatagridViewModel>();
 
-            // Any exception ends processing and returns the groups built so far. Examples are an
-            // index beyond a row's fields, an empty keys array when a new group is started, or a
-            // sum field that is null or not numeric.
+            // Any exception ends processing and goes on to the caller, so no partial totals are
+            // returned. Examples are an index beyond a row's fields, an empty keys array when a
+            // new group is started, or a sum field that is null or not numeric.
             try
             {
                 // Each source row is compared against every group built so far, in creation order;
@@ -584,7 +584,7 @@ namespace COM.T2
             }
             catch (Exception)
             {
-
+                throw;
             }
 
             return table;
@@ -598,7 +598,7 @@ namespace COM.T2
         private static object ComputeDataTable(object str1, object str2)
         {
             // decimal.Parse uses the current culture and throws on null, empty or non-numeric
-            // text, and GetGather's catch absorbs that. Example: 3.5 and "2" give 5.5.
+            // text, and GetGather passes that on to its caller. Example: 3.5 and "2" give 5.5.
             decimal count = decimal.Parse(str1.ToString());
             return decimal.Parse(str2.ToString()) + count;
         }

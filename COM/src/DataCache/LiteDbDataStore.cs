@@ -513,8 +513,13 @@ namespace DataCache
             Timer.Restart();
 
             // Rounds up so a partial last batch gets its own task, for example 1234 items gives
-            // 2.468, then 3 tasks covering 500, 500 and 234 items.
+            // 2.468, then 3 tasks covering 500, 500 and 234 items. An empty source has no batch
+            // to wait for.
             int _workerCount = Convert.ToInt32(Math.Ceiling((count / 500d)));
+            if (_workerCount == 0)
+            {
+                return;
+            }
 
             Task<List<T>>[] newTaskss = new Task<List<T>>[_workerCount];
 
