@@ -331,7 +331,7 @@ namespace COM.XmlOperate
                 ///  是否显示报价工具栏 缺失补齐
                 if (operateSystem.ContainsKey("IsShowToolBar"))
                 {
-                    GlobalData.IsShowToolBar = operateSystem["IsShowToolBar"] == "true";
+                    GlobalData.IsShowToolBar = string.Equals(operateSystem["IsShowToolBar"], "true", StringComparison.OrdinalIgnoreCase);
                 }
                 else
                 {

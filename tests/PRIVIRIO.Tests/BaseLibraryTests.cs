@@ -32,11 +32,14 @@ namespace PRIVIRIO.Tests
             Assert.True(XmlGrobal.OperateSystem.ContainsKey("WinLeft"));
             XmlGrobal.OperateSystem["TopN"] = "20";
             XmlGrobal.OrdRansact["Setting"]["LockPrice"] = true;
+            // The main window stores the toolbar flag as a bool's text.
+            XmlGrobal.OperateSystem["IsShowToolBar"] = true.ToString();
 
             XMLOperate.Instance.SaveTemParam();
             operate.ReadSysTemParam();
 
             Assert.Equal("20", XmlGrobal.OperateSystem["TopN"]);
+            Assert.True(GlobalData.IsShowToolBar);
             Assert.True(XmlGrobal.OrdRansact["Setting"]["LockPrice"]);
             Assert.True(XmlGrobal.OrdRansact["Common"]["IsShowHorizontalExpEntrust"]);
             Assert.Equal(3, XmlGrobal.ShortcutKeySets.Count);
