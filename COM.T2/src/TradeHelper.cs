@@ -46,6 +46,7 @@ namespace COM.T2
             dest.Brand = source.Brand;
             dest.Level = source.Level;
             dest.DliveryPlace = source.DliveryPlace;
+            dest.Warehouse = source.Warehouse;
             dest.DeliveryDate = source.DeliveryDate;
             dest.CloseOrder = source.CloseOrder;
             // EntrustWay is not copied; it is always set to "web" whatever the source holds.

@@ -34,7 +34,7 @@ namespace PRIVIRIO.Tests
 
         private static string PlaceOrder()
         {
-            EntrustModel order = new EntrustModel { StockCode = "AG01", StockCodeFar = "", EntrustBS = "0", EntrustTS = "0", EntrustPro = "1", EntrustPrice = 5200m, EntrustAmount = 1, CloseOrder = "0", UserTradeAccount = "", Brand = "", Level = "", DliveryPlace = "", Warehouse = "", EntrustStyle = "0" };
+            EntrustModel order = new EntrustModel { StockCode = "AG01", StockCodeFar = "", EntrustBS = "0", EntrustTS = "0", EntrustPro = "1", EntrustPrice = 5200m, EntrustAmount = 1, CloseOrder = "0", UserTradeAccount = "", Brand = "", Level = "", DliveryPlace = "", Warehouse = "一号库", EntrustStyle = "0" };
             string result, entrustNo;
             Assert.True(T2Service.SubmitEntrust(order, out result, out entrustNo), result);
             return entrustNo;
@@ -75,6 +75,7 @@ namespace PRIVIRIO.Tests
 
             Assert.True(page.Done.Wait(10000));
             Assert.Equal(entrustNo, page.Received.EntrustNo);
+            Assert.Equal("一号库", page.Received.Warehouse);
         }
 
         [Fact]
