@@ -3055,9 +3055,9 @@ namespace Privirio.MeldaLia.EntrustTrade
         }
 
         /// <summary>
-        /// One order: success gets a pop-up and its PreEntrustNO is recorded. Several orders: each
-        /// failure asks whether to continue, and a final summary counts successes, failures and
-        /// orders not attempted.
+        /// One order: success gets a pop-up and its PreEntrustNO is recorded, a failure a pop-up
+        /// with its reason. Several orders: each failure asks whether to continue, and a final
+        /// summary counts successes, failures and orders not attempted.
         /// </summary>
         private string DoAllEntrust()
         {
@@ -3074,6 +3074,10 @@ namespace Privirio.MeldaLia.EntrustTrade
                 {
                     successId += temp.PreEntrustNO + ",";
                     HsMessageBox.Show(Application.Current.MainWindow,"委托成功", "提示", MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, false);
+                }
+                else
+                {
+                    HsMessageBox.Show(Application.Current.MainWindow, "委托失败" + outMsg, "提示", MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, false);
                 }
                 
             }

@@ -104,6 +104,8 @@ namespace Privirio.MeldaLia.EntrustTrade
             // User settings are loaded first, so the focus button and side set here are the values
             // left after that call.
             VM.iniUserSet();
+            // The deal tab's grid binds the deal view model, which only this refresh creates.
+            VM.refreshQueryContainDeal();
             if (tabType == ConstStr.Buy)
             {                
                 VM.curFocusButton = ButtonType.buy;

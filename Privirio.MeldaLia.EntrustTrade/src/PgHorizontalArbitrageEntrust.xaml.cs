@@ -1043,7 +1043,7 @@ namespace Privirio.MeldaLia.EntrustTrade
         {
             // The default quantity is set before LoadPage, and the timer starts only afterwards,
             // so the first GetEnableAmount tick finds a loaded view model.
-            LocalData.curHoriPage = HPage.HArbitage;
+            LocalData.curHoriPage = HPage.Rejected;
 
             loadNoamlEntrustPara();
             tradeVM.LoadPage();
