@@ -342,6 +342,9 @@ namespace PRIVIRIO
             XmlNodeList xNodelist = xReader.GetXmlNodeList("SingleUser");
 
             RemoveToXmlFile(lstDelOperator, xReader);
+            // The removals are saved with this document below, so the list is done with; kept,
+            // it would remove an account logged in again since at the window's close.
+            lstDelOperator.Clear();
 
             foreach (XmlNode nodeItem in xNodelist)
             {
@@ -526,6 +529,11 @@ namespace PRIVIRIO
         private void EnterMarket()
         {
             Mouse.SetCursor(Cursors.Wait);
+            // The message texts are read at a trade login; the quote windows use them too.
+            if (XmlGrobal.GB_MessageBoxDic == null)
+            {
+                XmlGrobal.GB_MessageBoxDic = XMLOperate.Instance.GetMSGBoxShowNode("MessageBox.xml", "/MessageBoxList");
+            }
             if (GlobalData.OffLineFg)
             {
                 if (!SnapShotCaches.Instance.GetMarketInitFlag())
